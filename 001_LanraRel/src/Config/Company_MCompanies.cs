@@ -10,7 +10,7 @@ namespace LanraRel.Config
 	/// Record over one row of Company_Profiles, keyed by name together with main_comp, so the same
 	/// name may appear under different main companies.
 	/// </summary>
-	public class Company_MCompanies:  GarnoDorGeneral_Record
+	public class Company_MCompanies:  EBisGeneral_Record
 	{
 		private string tblName;
 		public bool DoNotUpdateLocations_CompanyNames;
@@ -250,11 +250,11 @@ namespace LanraRel.Config
 					// AddSelectIdentity() will not work on SQLExpress since there is not a transaction on the connection
 					// this method will also give backwards compatibility to SQL2000 and MSDE
 					// but _ONLY_ on a single insert statement at a time!
-					GarnoDorGeneral_Record.TableNameForPKeyGet = tblName;
+					EBisGeneral_Record.TableNameForPKeyGet = tblName;
 					// The shared handler captures the new identity value for one inserted row;
 					// these static fields allow only one insert at a time.
-					da.RowUpdated += new SqlRowUpdatedEventHandler(GarnoDorGeneral_Record.OnRowUpdated);
-					GarnoDorGeneral_Record.cn = cb.GetUpdateCommand().Connection;
+					da.RowUpdated += new SqlRowUpdatedEventHandler(EBisGeneral_Record.OnRowUpdated);
+					EBisGeneral_Record.cn = cb.GetUpdateCommand().Connection;
 				}
 
 				DataSet dsC = ds.GetChanges();
@@ -268,7 +268,7 @@ namespace LanraRel.Config
 						{
 							// Copies the new identity back into the row before AcceptChanges, so
 							// later updates and deletes address the inserted record.
-							ds.Tables[0].Rows[0]["id"] = GarnoDorGeneral_Record.NewPKeyVal;
+							ds.Tables[0].Rows[0]["id"] = EBisGeneral_Record.NewPKeyVal;
 						}
 						ds.AcceptChanges();
 					}
@@ -318,8 +318,8 @@ namespace LanraRel.Config
 				}
 				if ( this.WillInsert )
 				{
-					da.RowUpdated -= new SqlRowUpdatedEventHandler(GarnoDorGeneral_Record.OnRowUpdated);
-					GarnoDorGeneral_Record.cn.Close();
+					da.RowUpdated -= new SqlRowUpdatedEventHandler(EBisGeneral_Record.OnRowUpdated);
+					EBisGeneral_Record.cn.Close();
 					this.WillInsert = false;
 					this.DidInsert = true;
 				}

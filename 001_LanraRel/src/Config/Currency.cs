@@ -10,7 +10,7 @@ using LanraRel.Records;
 
 namespace LanraRel.Config
 {
-	public class Currency : GarnoDorGeneral_Record
+	public class Currency : EBisGeneral_Record
 	{
 		private InsertedRecord insertedRecord;
 		public event InsertedRecord Inserted_Record
@@ -69,7 +69,7 @@ namespace LanraRel.Config
 		public Currency(string ConnectionString)
 		{
 			ds = new DataSet();
-			LanraRel.Records.GarnoDorGeneral_Record.dbString = ConnectionString;
+			LanraRel.Records.EBisGeneral_Record.dbString = ConnectionString;
 			tblName = "Options_Currency";
 			// A forced save reloads the record by its current name and then saves it again.
 			ReloadInfo_ForForceSave += new GeneralDelegate(ReloadInfoForForceSave);
@@ -185,9 +185,9 @@ namespace LanraRel.Config
 				{
 					// The table name, connection and RowUpdated handler are static on the base
 					// record, so the new key lands in NewPKeyVal that every instance shares.
-					LanraRel.Records.GarnoDorGeneral_Record.TableNameForPKeyGet = tblName;
-					da.RowUpdated += new SqlRowUpdatedEventHandler(LanraRel.Records.GarnoDorGeneral_Record.OnRowUpdated);
-					LanraRel.Records.GarnoDorGeneral_Record.cn  = cb.GetUpdateCommand().Connection;
+					LanraRel.Records.EBisGeneral_Record.TableNameForPKeyGet = tblName;
+					da.RowUpdated += new SqlRowUpdatedEventHandler(LanraRel.Records.EBisGeneral_Record.OnRowUpdated);
+					LanraRel.Records.EBisGeneral_Record.cn  = cb.GetUpdateCommand().Connection;
 					
 				}
 
@@ -205,7 +205,7 @@ namespace LanraRel.Config
 						{
 							// The generated key is copied into the row before AcceptChanges, so
 							// later updates target the inserted record.
-							ds.Tables[0].Rows[0]["id"] = LanraRel.Records.GarnoDorGeneral_Record.NewPKeyVal;
+							ds.Tables[0].Rows[0]["id"] = LanraRel.Records.EBisGeneral_Record.NewPKeyVal;
 						}
 						ds.AcceptChanges();
 					}
@@ -239,8 +239,8 @@ namespace LanraRel.Config
 					if(WillInsert)
 					{
 						// Refresh listener 
-						da.RowUpdated -= new SqlRowUpdatedEventHandler(LanraRel.Records.GarnoDorGeneral_Record.OnRowUpdated);
-						LanraRel.Records.GarnoDorGeneral_Record.cn.Close();
+						da.RowUpdated -= new SqlRowUpdatedEventHandler(LanraRel.Records.EBisGeneral_Record.OnRowUpdated);
+						LanraRel.Records.EBisGeneral_Record.cn.Close();
 
 						WillInsert = false;
 						DidInsert =true;
@@ -248,7 +248,7 @@ namespace LanraRel.Config
 						{
 							// The catch covers an event with no subscribers. A
 							// NullReferenceException thrown inside a handler is also swallowed.
-							insertedRecord(LanraRel.Records.GarnoDorGeneral_Record.NewPKeyVal);
+							insertedRecord(LanraRel.Records.EBisGeneral_Record.NewPKeyVal);
 						}
 						catch(NullReferenceException){}
 					}
@@ -257,7 +257,7 @@ namespace LanraRel.Config
 						WillDelete = false;
 						try
 						{
-							deletedRecord(LanraRel.Records.GarnoDorGeneral_Record.NewPKeyVal);
+							deletedRecord(LanraRel.Records.EBisGeneral_Record.NewPKeyVal);
 						}
 						catch(NullReferenceException){}
 					} 
@@ -289,8 +289,8 @@ namespace LanraRel.Config
 		public void Delete()
 		{
 			//Take note of the Key:
-			LanraRel.Records.GarnoDorGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
-			long ID_tobe_deleted = LanraRel.Records.GarnoDorGeneral_Record.NewPKeyVal;
+			LanraRel.Records.EBisGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
+			long ID_tobe_deleted = LanraRel.Records.EBisGeneral_Record.NewPKeyVal;
 			DidInsert = false;
 			WillInsert = false;
 			WillDelete = true;

@@ -7,7 +7,7 @@ namespace LanraRel.Config {
     using System.Data;
     using System.Data.SqlClient;
     
-    public partial class Users : GarnoDorGeneral_Record {
+    public partial class Users : EBisGeneral_Record {
         
         public static string Get_Username_FromLoginPassword(string ConnectionString, string password) {
             if (Options_All.EncryptedPasswords(ConnectionString)) {
@@ -17,7 +17,7 @@ namespace LanraRel.Config {
                 command.Dispose();
                 command = null;
                 for (int i = 0; (i < table.Rows.Count); i = (i + 1)) {
-                    string str2 = GarnoDorEncryption.DoActualWork(false, table.Rows[i]["password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
+                    string str2 = EBisEncryption.DoActualWork(false, table.Rows[i]["password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
                     if ((str2 == password)) {
                         str = table.Rows[i]["username"].ToString();
                         break;
@@ -157,7 +157,7 @@ namespace LanraRel.Config {
                 if ((encryptedPasswords 
                             && Convert.ToBoolean(ds.Tables[0].Rows[0]["pass_encrypt"]))) {
                     string str = ds.Tables[0].Rows[0]["password"].ToString();
-                    return GarnoDorEncryption.DoActualWork(false, str, "ENCRYPTION_KEY_PLACEHOLDER");
+                    return EBisEncryption.DoActualWork(false, str, "ENCRYPTION_KEY_PLACEHOLDER");
                 }
                 return ds.Tables[0].Rows[0]["password"].ToString();
             }
@@ -1106,7 +1106,7 @@ namespace LanraRel.Config {
                 if ((encryptedPasswords 
                             && Convert.ToBoolean(ds.Tables[0].Rows[0]["inspect_pass_encrypt"]))) {
                     string str = ds.Tables[0].Rows[0]["inspect_password"].ToString();
-                    return GarnoDorEncryption.DoActualWork(false, str, "ENCRYPTION_KEY_PLACEHOLDER");
+                    return EBisEncryption.DoActualWork(false, str, "ENCRYPTION_KEY_PLACEHOLDER");
                 }
                 return ds.Tables[0].Rows[0]["inspect_password"].ToString();
             }

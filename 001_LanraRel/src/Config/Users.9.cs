@@ -7,7 +7,7 @@ using LanraRel.Records;
 
 namespace LanraRel.Config
 {
-    public partial class Users : GarnoDorGeneral_Record
+    public partial class Users : EBisGeneral_Record
     {
         /// <summary>
         /// Turns this account's flags into a role preset. Everything is first set to true, then a

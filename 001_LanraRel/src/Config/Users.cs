@@ -7,7 +7,7 @@ using LanraRel.Security;
 
 namespace LanraRel.Config
 {
-	public partial class Users : LanraRel.Records.GarnoDorGeneral_Record
+	public partial class Users : LanraRel.Records.EBisGeneral_Record
 	{
         private bool bHasChangedInspectPass = false;
 
@@ -254,7 +254,7 @@ namespace LanraRel.Config
                 string temp;
                 if (isDirtyPassword == true && encryptedPasswords == true && Convert.ToBoolean(ds.Tables[0].Rows[0]["pass_encrypt"]) == false)
 				{
-					temp = GarnoDorEncryption.DoActualWork(true, Password, "ENCRYPTION_KEY_PLACEHOLDER");
+					temp = EBisEncryption.DoActualWork(true, Password, "ENCRYPTION_KEY_PLACEHOLDER");
 
                     ds.Tables[0].Rows[0]["password"] = temp;
                     ds.Tables[0].Rows[0]["pass_encrypt"] = true;
@@ -262,7 +262,7 @@ namespace LanraRel.Config
 
                 if (isDirtyInspectPassword == true && encryptedPasswords == true && Convert.ToBoolean(ds.Tables[0].Rows[0]["inspect_pass_encrypt"]) == false)
                 {
-                    temp = GarnoDorEncryption.DoActualWork(true, InspectorPassword, "ENCRYPTION_KEY_PLACEHOLDER");
+                    temp = EBisEncryption.DoActualWork(true, InspectorPassword, "ENCRYPTION_KEY_PLACEHOLDER");
 
                     ds.Tables[0].Rows[0]["inspect_password"] = temp;
                     ds.Tables[0].Rows[0]["inspect_pass_encrypt"] = true;
@@ -531,7 +531,7 @@ namespace LanraRel.Config
 				if (p == "" || Password == "")
 					return false;
 
-				p = GarnoDorEncryption.DoActualWork(false, p, "ENCRYPTION_KEY_PLACEHOLDER");
+				p = EBisEncryption.DoActualWork(false, p, "ENCRYPTION_KEY_PLACEHOLDER");
 
 				if (p == Password)
 					return true;
@@ -654,7 +654,7 @@ namespace LanraRel.Config
 				}
 				else
 				{
-					p = GarnoDorEncryption.DoActualWork(false, p, "ENCRYPTION_KEY_PLACEHOLDER");
+					p = EBisEncryption.DoActualWork(false, p, "ENCRYPTION_KEY_PLACEHOLDER");
 
 					if (p == Password)
 						encryptedPasswordStatus = "ok";
@@ -733,7 +733,7 @@ namespace LanraRel.Config
 
 				for (int i = 0; i < dt.Rows.Count; i++)
 				{
-					string rec = GarnoDorEncryption.DoActualWork(false, dt.Rows[i]["inspect_password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
+					string rec = EBisEncryption.DoActualWork(false, dt.Rows[i]["inspect_password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
 
 					if (rec == InspectorPassword)
 					{
@@ -799,7 +799,7 @@ namespace LanraRel.Config
 
 				for (int i = 0; i < dt.Rows.Count; i++)
 				{
-					string rec = GarnoDorEncryption.DoActualWork(false, dt.Rows[i]["inspect_password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
+					string rec = EBisEncryption.DoActualWork(false, dt.Rows[i]["inspect_password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
 
 					if (rec == Password)
 					{
@@ -872,11 +872,11 @@ namespace LanraRel.Config
 
 				for (int i = 0; i < dt.Rows.Count; i++)
 				{
-					string rec = GarnoDorEncryption.DoActualWork(false, dt.Rows[i]["password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
+					string rec = EBisEncryption.DoActualWork(false, dt.Rows[i]["password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
 
 					if (rec == Password)
 					{
-						RetVal = GarnoDorEncryption.DoActualWork(false, dt.Rows[i]["inspect_password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
+						RetVal = EBisEncryption.DoActualWork(false, dt.Rows[i]["inspect_password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
 						break;
 					}
 				}

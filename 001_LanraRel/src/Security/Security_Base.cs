@@ -41,12 +41,12 @@ namespace LanraRel.Security
 		public string dbString = "";
 		private string strUserName = "";
 		private string ld_locid = "";
-		private GarnoDor_Sections enumSectionName;
+		private EBis_Sections enumSectionName;
 		
 		private bool ld_realtime = false;
 		private bool ld_initialized = false;
 
-		public Security_Base(string ConnectionString, string UserName, GarnoDor_Sections SectionName)
+		public Security_Base(string ConnectionString, string UserName, EBis_Sections SectionName)
 		{
 			dbString = ConnectionString;
 			strUserName = UserName.Trim();
@@ -91,76 +91,76 @@ namespace LanraRel.Security
 			ld_locid = null;
 		}
 
-		private string GetSP_Name(GarnoDor_Sections SectionName)
+		private string GetSP_Name(EBis_Sections SectionName)
 		{
 			string sp = "";
 			switch (SectionName)
 			{
-				case GarnoDor_Sections.PurchaseOrders:
+				case EBis_Sections.PurchaseOrders:
 					sp = "Users_Security_PurchaseOrders";
 					break;
 
-				case GarnoDor_Sections.Cores:
+				case EBis_Sections.Cores:
 					sp = "Users_Security_Cores";
 					break;
 
-                case GarnoDor_Sections.InspectionInfo_Parts:
+                case EBis_Sections.InspectionInfo_Parts:
                     sp = "Users_Security_PartsInspect";
                     break;
 
-                case GarnoDor_Sections.MasterParts:
+                case EBis_Sections.MasterParts:
                     sp = "Users_Security_MParts";
                     break;
 
-                case GarnoDor_Sections.OverTheCounter:
+                case EBis_Sections.OverTheCounter:
 					sp = "Users_Security_OTC";
 					break;
 
-				case GarnoDor_Sections.Customers:
+				case EBis_Sections.Customers:
 					sp = "Users_Security_Customers";
 					break;
 
-				case GarnoDor_Sections.Aircraft:
+				case EBis_Sections.Aircraft:
 					sp = "Users_Security_Aircraft";
 					break;
 
-				case GarnoDor_Sections.MasterVendors:
+				case EBis_Sections.MasterVendors:
 					sp = "Users_Security_Vendors";
 					break;
 
-				case GarnoDor_Sections.CustomFields:
+				case EBis_Sections.CustomFields:
 					sp = "Users_Security_CustomItems";
 					break;
 
-				case GarnoDor_Sections.Users:
+				case EBis_Sections.Users:
 					sp = "Users_Security_Users";
 					break;
 
-				case GarnoDor_Sections.Tools:
+				case EBis_Sections.Tools:
 					sp = "Users_Security_Tools";
 					break;
 
-				case GarnoDor_Sections.RepairOrder:
+				case EBis_Sections.RepairOrder:
 					sp = "Users_Security_RO";
 					break;
 
-				case GarnoDor_Sections.WorkOrder:
+				case EBis_Sections.WorkOrder:
 					sp = "Users_Security_WO";
 					break;
 
-				case GarnoDor_Sections.WorkOrder_General:
+				case EBis_Sections.WorkOrder_General:
 					sp = "Users_Security_WorkOrders_General";
 					break;
 
-				case GarnoDor_Sections.WorkOrder_Parts:
+				case EBis_Sections.WorkOrder_Parts:
 					sp = "Users_Security_WorkOrders_Parts";
 					break;
 
-				case GarnoDor_Sections.RepairOrder_General:
+				case EBis_Sections.RepairOrder_General:
 					sp = "Users_Security_RepairOrders_General";
 					break;
 
-				case GarnoDor_Sections.RepairOrder_Parts:
+				case EBis_Sections.RepairOrder_Parts:
 					sp = "Users_Security_RepairOrders_Parts";
 					break;
 

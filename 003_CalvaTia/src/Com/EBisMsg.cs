@@ -4,6 +4,11 @@ using System.Data;
 namespace CalvaTia.Com
 {
 	/// <summary>
+	/// Written as a number into the message's MessageType table.
+	/// </summary>
+	public enum MessageType { Message_Warning, ShutDownEBis }
+
+	/// <summary>
 	/// EBisMessages class helps to send and receive messages in EBis format.
 	/// </summary>
 	public class EBisMsg

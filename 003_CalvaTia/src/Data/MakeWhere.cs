@@ -3,6 +3,7 @@ using CalvaTia.Text;
 
 namespace CalvaTia.Data
 {
+	public enum AddFilterType { IsNull, IsNotNull, NumberGreater, TextEqual, TextRange, Date_GreaterEqual, Date_LessEqual }
 
 	public class MakeWhere
 	{

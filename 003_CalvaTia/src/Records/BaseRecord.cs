@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using CalvaTia.Formatting;
 using CalvaTia.Data;
-using CalvaTia.Security;
 
 namespace CalvaTia.Records
 {

@@ -21,12 +21,12 @@ namespace LanraRel.Customize.Fields
 		string loc_id;
 		long lngID;
 		string strVal = "";
-		LanraRel.Records.GarnoDor_Sections myForWhat;
+		LanraRel.Records.EBis_Sections myForWhat;
 
 		SqlDataAdapter da;			//for updates
 		DataSet ds;
 		// Functions /////////////////////////////////////////////////
-		public CustomFields_Record(string ConnectionString, string LocationID, LanraRel.Records.GarnoDor_Sections ForWhat)
+		public CustomFields_Record(string ConnectionString, string LocationID, LanraRel.Records.EBis_Sections ForWhat)
 		{
 			dbString = ConnectionString;
 			myForWhat = ForWhat;
@@ -281,7 +281,7 @@ namespace LanraRel.Customize.Fields
 			return LanraRel.Records.LoadSaveDate.GetDate(ds,0,FieldName);
 		}
 
-		public static string GetField_Type(string ConnectionString, string FieldName, LanraRel.Records.GarnoDor_Sections ForWhat)
+		public static string GetField_Type(string ConnectionString, string FieldName, LanraRel.Records.EBis_Sections ForWhat)
 		{			
 			return GetField_Type(ConnectionString, FieldName, CustomFields_GetForWhat.GetForWhat(ForWhat));
 		}
@@ -337,27 +337,27 @@ namespace LanraRel.Customize.Fields
 		/// Several report sections share a table with their base section. Unlisted sections return
 		/// "", and callers build SQL from that name.
 		/// </summary>
-		public static string GetTableName(LanraRel.Records.GarnoDor_Sections myType)
+		public static string GetTableName(LanraRel.Records.EBis_Sections myType)
 		{
 			switch(myType)
 			{
-				case LanraRel.Records.GarnoDor_Sections.MasterVendors:
+				case LanraRel.Records.EBis_Sections.MasterVendors:
 					return "Custom_Vendors";
-				case LanraRel.Records.GarnoDor_Sections.MasterParts:
+				case LanraRel.Records.EBis_Sections.MasterParts:
 					return "Custom_MParts";
-				case LanraRel.Records.GarnoDor_Sections.Rotables:
+				case LanraRel.Records.EBis_Sections.Rotables:
 					return "Custom_Rotables";
-				case LanraRel.Records.GarnoDor_Sections.Tools:
+				case LanraRel.Records.EBis_Sections.Tools:
 					return "Custom_Tools";
-				case LanraRel.Records.GarnoDor_Sections.Customers:
+				case LanraRel.Records.EBis_Sections.Customers:
 					return "Custom_Customers";
-				case LanraRel.Records.GarnoDor_Sections.Aircraft_Maintenance:
+				case LanraRel.Records.EBis_Sections.Aircraft_Maintenance:
 					return "Custom_Maintenance";
 				//custom reports
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_Customers_General:
+				case LanraRel.Records.EBis_Sections.CustomReports_Customers_General:
 					return "Custom_Customers";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_MasterParts_General:
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_MasterParts_Stock:
+				case LanraRel.Records.EBis_Sections.CustomReports_MasterParts_General:
+				case LanraRel.Records.EBis_Sections.CustomReports_MasterParts_Stock:
 					return "Custom_MParts";
 				default:
 					return "";
@@ -376,39 +376,39 @@ namespace LanraRel.Customize.Fields
 		/// These strings must match the name values in Custom_Schema, and GetEnum maps them back
 		/// without regard to case.
 		/// </summary>
-		public static string GetForWhat(LanraRel.Records.GarnoDor_Sections ForWhat)
+		public static string GetForWhat(LanraRel.Records.EBis_Sections ForWhat)
 		{
 			switch(ForWhat)
 			{
-				case LanraRel.Records.GarnoDor_Sections.MasterVendors:
+				case LanraRel.Records.EBis_Sections.MasterVendors:
 					return "Vendors";
-				case LanraRel.Records.GarnoDor_Sections.Tools:
+				case LanraRel.Records.EBis_Sections.Tools:
 					return "Tools";
-				case LanraRel.Records.GarnoDor_Sections.Customers:
+				case LanraRel.Records.EBis_Sections.Customers:
 					return "Customers";
-				case LanraRel.Records.GarnoDor_Sections.MasterParts:
+				case LanraRel.Records.EBis_Sections.MasterParts:
 					return "Master Parts";
-				case LanraRel.Records.GarnoDor_Sections.Aircraft_Maintenance:
+				case LanraRel.Records.EBis_Sections.Aircraft_Maintenance:
 					return "Maintenance";
-				case LanraRel.Records.GarnoDor_Sections.Rotables:
+				case LanraRel.Records.EBis_Sections.Rotables:
 					return "Master Parts (Rotables)";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_Customers_General:
+				case LanraRel.Records.EBis_Sections.CustomReports_Customers_General:
 					return "Customers (General)";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_Customers_Aircraft:
+				case LanraRel.Records.EBis_Sections.CustomReports_Customers_Aircraft:
 					return "Customers (Aircraft)";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_Customers_OTC:
+				case LanraRel.Records.EBis_Sections.CustomReports_Customers_OTC:
 					return "Customers (OTC)";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_Customers_Maintenance:
+				case LanraRel.Records.EBis_Sections.CustomReports_Customers_Maintenance:
 					return "Customers (Maintenance)";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_MasterParts_General:
+				case LanraRel.Records.EBis_Sections.CustomReports_MasterParts_General:
 					return "Master Parts (General)";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_MasterParts_Stock:
+				case LanraRel.Records.EBis_Sections.CustomReports_MasterParts_Stock:
 					return "Master Parts (Stock)";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_MasterParts_History:
+				case LanraRel.Records.EBis_Sections.CustomReports_MasterParts_History:
 					return "Master Parts (History)";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_OTC_Totals:
+				case LanraRel.Records.EBis_Sections.CustomReports_OTC_Totals:
 					return "OTC Totals";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_PO_Totals:
+				case LanraRel.Records.EBis_Sections.CustomReports_PO_Totals:
 					return "P/O Totals";
 				default:
 					return "";
@@ -444,7 +444,7 @@ namespace LanraRel.Customize.Fields
 		public CustomFields_GetEnum_FromForWhat()
 		{
 		}
-		public static LanraRel.Records.GarnoDor_Sections GetEnum(string ForWhat)
+		public static LanraRel.Records.EBis_Sections GetEnum(string ForWhat)
 		{
 			// Matching ignores case. Unknown names give None, which the table mappers turn into
 			// "". A null argument throws.
@@ -452,37 +452,37 @@ namespace LanraRel.Customize.Fields
 			{
 				//Original Entries First Off
 				case "master parts":
-					return LanraRel.Records.GarnoDor_Sections.MasterParts;
+					return LanraRel.Records.EBis_Sections.MasterParts;
 				case "vendors":
-					return LanraRel.Records.GarnoDor_Sections.MasterVendors;
+					return LanraRel.Records.EBis_Sections.MasterVendors;
 				case "tools":
-					return LanraRel.Records.GarnoDor_Sections.Tools;
+					return LanraRel.Records.EBis_Sections.Tools;
 				case "maintenance":
-					return LanraRel.Records.GarnoDor_Sections.Aircraft_Maintenance;
+					return LanraRel.Records.EBis_Sections.Aircraft_Maintenance;
 				case "customers":
-					return LanraRel.Records.GarnoDor_Sections.Customers;
+					return LanraRel.Records.EBis_Sections.Customers;
 				case "master parts (rotables)":
-					return LanraRel.Records.GarnoDor_Sections.Rotables;
+					return LanraRel.Records.EBis_Sections.Rotables;
 				case "customers (general)":
-					return LanraRel.Records.GarnoDor_Sections.CustomReports_Customers_General;
+					return LanraRel.Records.EBis_Sections.CustomReports_Customers_General;
 				case "customers (aircraft)":
-					return LanraRel.Records.GarnoDor_Sections.CustomReports_Customers_Aircraft;
+					return LanraRel.Records.EBis_Sections.CustomReports_Customers_Aircraft;
 				case "customers (otc)":
-					return LanraRel.Records.GarnoDor_Sections.CustomReports_Customers_OTC;
+					return LanraRel.Records.EBis_Sections.CustomReports_Customers_OTC;
 				case "customers (maintenance)":
-					return LanraRel.Records.GarnoDor_Sections.CustomReports_Customers_Maintenance;
+					return LanraRel.Records.EBis_Sections.CustomReports_Customers_Maintenance;
 				case "master parts (general)":
-					return LanraRel.Records.GarnoDor_Sections.CustomReports_MasterParts_General;
+					return LanraRel.Records.EBis_Sections.CustomReports_MasterParts_General;
 				case "master parts (stock)":
-					return LanraRel.Records.GarnoDor_Sections.CustomReports_MasterParts_Stock;
+					return LanraRel.Records.EBis_Sections.CustomReports_MasterParts_Stock;
 				case "master parts (history)":
-					return LanraRel.Records.GarnoDor_Sections.CustomReports_MasterParts_History;
+					return LanraRel.Records.EBis_Sections.CustomReports_MasterParts_History;
 				case "otc totals":
-					return LanraRel.Records.GarnoDor_Sections.CustomReports_OTC_Totals;
+					return LanraRel.Records.EBis_Sections.CustomReports_OTC_Totals;
 				case "p/o totals":
-					return LanraRel.Records.GarnoDor_Sections.CustomReports_PO_Totals;
+					return LanraRel.Records.EBis_Sections.CustomReports_PO_Totals;
 				default:
-					return LanraRel.Records.GarnoDor_Sections.None;
+					return LanraRel.Records.EBis_Sections.None;
 			}
 		}			
 	}
@@ -494,33 +494,33 @@ namespace LanraRel.Customize.Fields
 		public CustomFields_GetMainTable()
 		{
 		}
-		public static string GetMainTable(LanraRel.Records.GarnoDor_Sections section)
+		public static string GetMainTable(LanraRel.Records.EBis_Sections section)
 		{
 			switch (section)
 			{
-				case LanraRel.Records.GarnoDor_Sections.MasterVendors:
+				case LanraRel.Records.EBis_Sections.MasterVendors:
 					return "Vendors";
-				case LanraRel.Records.GarnoDor_Sections.MasterParts:
+				case LanraRel.Records.EBis_Sections.MasterParts:
 					return "MParts";
-				case LanraRel.Records.GarnoDor_Sections.Rotables:
+				case LanraRel.Records.EBis_Sections.Rotables:
 					return "MParts_Rotables_Record";
-				case LanraRel.Records.GarnoDor_Sections.Tools:
+				case LanraRel.Records.EBis_Sections.Tools:
 					return "Tools";
-				case LanraRel.Records.GarnoDor_Sections.Customers:
+				case LanraRel.Records.EBis_Sections.Customers:
 					return "Customers";
-				case LanraRel.Records.GarnoDor_Sections.Aircraft_Maintenance:
+				case LanraRel.Records.EBis_Sections.Aircraft_Maintenance:
 					return "Aircraft_Maint";
 				//custom reports
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_Customers_General:
+				case LanraRel.Records.EBis_Sections.CustomReports_Customers_General:
 					return "Customers";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_OTC_Totals:
+				case LanraRel.Records.EBis_Sections.CustomReports_OTC_Totals:
 					return "Customers_Totals_OTC";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_PO_Totals:
+				case LanraRel.Records.EBis_Sections.CustomReports_PO_Totals:
 					return "PO_Totals";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_MasterParts_History:
+				case LanraRel.Records.EBis_Sections.CustomReports_MasterParts_History:
 					return "MParts_History";
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_MasterParts_General:
-				case LanraRel.Records.GarnoDor_Sections.CustomReports_MasterParts_Stock:
+				case LanraRel.Records.EBis_Sections.CustomReports_MasterParts_General:
+				case LanraRel.Records.EBis_Sections.CustomReports_MasterParts_Stock:
 					return "MParts";
 				default:
 					return "";
@@ -540,7 +540,7 @@ namespace LanraRel.Customize.Fields
 		public CustomFields_GetCustomTable()
 		{
 		}
-		public static string GetCustomTable(LanraRel.Records.GarnoDor_Sections section)
+		public static string GetCustomTable(LanraRel.Records.EBis_Sections section)
 		{
 			return CustomFields_GetTableNames.GetTableName(section);
 		}
@@ -560,7 +560,7 @@ namespace LanraRel.Customize.Fields
 		string strForWhat;
 		DataSet ds;
 
-		public CustomFields_Schema(string ConnectionString, LanraRel.Records.GarnoDor_Sections ForWhat)
+		public CustomFields_Schema(string ConnectionString, LanraRel.Records.EBis_Sections ForWhat)
 		{
 			dbString = ConnectionString;
 			strForWhat = CustomFields_GetForWhat.GetForWhat(ForWhat);

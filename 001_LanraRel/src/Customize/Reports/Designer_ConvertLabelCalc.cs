@@ -13,18 +13,18 @@ namespace LanraRel.Customize.Reports
 		public Designer_ConvertLabelCalc()
 		{
 		}
-		public static string CreateCalulation(Records.GarnoDor_Sections section, string ConnectionString, string FullLabelCalculation, string CalculationName)
+		public static string CreateCalulation(Records.EBis_Sections section, string ConnectionString, string FullLabelCalculation, string CalculationName)
 		{
 			DataTable dt = new DataTable();
 			switch (section)
 			{
-				case Records.GarnoDor_Sections.MasterVendors:
+				case Records.EBis_Sections.MasterVendors:
 					dt = Lists.PreDefined.Vendors(ConnectionString);
 					break;
-				case Records.GarnoDor_Sections.CustomReports_MasterParts_General:
+				case Records.EBis_Sections.CustomReports_MasterParts_General:
 					dt = Lists.PreDefined.MParts_General(ConnectionString);
 					break;
-				case Records.GarnoDor_Sections.CustomReports_MasterParts_Stock:
+				case Records.EBis_Sections.CustomReports_MasterParts_Stock:
 					dt = Lists.PreDefined.MParts_Stock(ConnectionString);
 					break;
 			}

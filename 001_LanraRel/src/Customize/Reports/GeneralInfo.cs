@@ -17,7 +17,7 @@ namespace LanraRel.Customize.Reports
 		/// <summary>
 		/// Get the Type of a Reports (Form, Table, Report).
 		/// </summary>
-		public static Records.GarnoDor_Sections GetReportType(string ConnectionString, string ReportName)
+		public static Records.EBis_Sections GetReportType(string ConnectionString, string ReportName)
 		{
 			if (ReportName == "")
 			{
@@ -112,17 +112,17 @@ namespace LanraRel.Customize.Reports
 		/// <summary>
 		/// Get the Real Field Name for special Filters
 		/// </summary>
-		public static string GetRealField_SpecialFilter(Records.GarnoDor_Sections section, string FieldName)
+		public static string GetRealField_SpecialFilter(Records.EBis_Sections section, string FieldName)
 		{
 			switch (section)
 			{
-				case Records.GarnoDor_Sections.MasterVendors: 
+				case Records.EBis_Sections.MasterVendors: 
 					if (FieldName == "Total Amount Spent")
 					{
 						return "amountspent";
 					}
 					return "";
-				case Records.GarnoDor_Sections.CustomReports_MasterParts_General: 
+				case Records.EBis_Sections.CustomReports_MasterParts_General: 
 					if (FieldName == "Stock Qty")
 					{
 						return "stock";

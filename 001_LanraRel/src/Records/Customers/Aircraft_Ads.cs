@@ -11,7 +11,7 @@ namespace LanraRel.Records.Customers
 	/// change that row and set IsDirty. Nothing reaches the database until SaveInfo runs, which
 	/// Load and AddNew also call first when a record is already loaded.
 	/// </summary>
-	public class Aircraft_Ads : GarnoDorGeneral_Record
+	public class Aircraft_Ads : EBisGeneral_Record
 	{	
 		private string tblName;
 
@@ -30,9 +30,9 @@ namespace LanraRel.Records.Customers
 		public Aircraft_Ads(string ConnectionString)
 		{
 			ds = new DataSet();	
-			// dbString is static on GarnoDorGeneral_Record, so each new instance replaces the
+			// dbString is static on EBisGeneral_Record, so each new instance replaces the
 			// connection string for every record class that reads it.
-			GarnoDorGeneral_Record.dbString = ConnectionString;
+			EBisGeneral_Record.dbString = ConnectionString;
             tblName = "Aircraft_Ads";
 			//Associate methods handlers to force save delegates
 			ReloadInfo_ForForceSave+=new GeneralDelegate(ReloadInfoForForceSave);
@@ -87,7 +87,7 @@ namespace LanraRel.Records.Customers
 			JustLoadedRecord();
 			if(da==null)
 			{
-				da = new SqlDataAdapter("",GarnoDorGeneral_Record.dbString);
+				da = new SqlDataAdapter("",EBisGeneral_Record.dbString);
 			}
 			else
 			{

@@ -20,7 +20,7 @@ namespace LanraRel.Records.Customers
 	/// prepared. Static helpers advance flown time and cycles, import and export XML, and roll
 	/// annual dates forward.
 	/// </summary>
-	public class Aircraft_Maintenance : GarnoDorGeneral_Record
+	public class Aircraft_Maintenance : EBisGeneral_Record
 	{
 	
 		//Events
@@ -41,10 +41,10 @@ namespace LanraRel.Records.Customers
 		public Aircraft_Maintenance(string ConnectionString, string UserName) 
 		{
 			ds = new DataSet();
-			GarnoDorGeneral_Record.dbString = ConnectionString;
+			EBisGeneral_Record.dbString = ConnectionString;
             this.Set_UserID(UserName);
 
-            objSec = new Security_Base(ConnectionString, UserName, GarnoDor_Sections.Aircraft);			
+            objSec = new Security_Base(ConnectionString, UserName, EBis_Sections.Aircraft);			
 			tblName = "Aircraft_Maint";
 
             // SaveInfo falls back to ForceSave when an update hits no row. These handlers give the
@@ -373,16 +373,16 @@ namespace LanraRel.Records.Customers
                 if (this.WillInsert == true)
 				{
 					//Event Handler
-                    GarnoDorGeneral_Record.TableNameForPKeyGet = tblName;
+                    EBisGeneral_Record.TableNameForPKeyGet = tblName;
                     // The insert key comes back through static state on the base record.
                     // TableNameForPKeyGet, cn and NewPKeyVal are shared by every record object.
                     // The handler is attached only for an insert and removed in the insert branch
                     // below, and two inserts must not run at the same time.
-                    this.da.RowUpdated += new SqlRowUpdatedEventHandler(GarnoDorGeneral_Record.OnRowUpdated);
+                    this.da.RowUpdated += new SqlRowUpdatedEventHandler(EBisGeneral_Record.OnRowUpdated);
                     // GetUpdateCommand makes the builder generate its commands now. Its connection
                     // is stored in the static cn, which is closed in the insert branch below once
                     // the save succeeded.
-                    GarnoDorGeneral_Record.cn = cb.GetUpdateCommand().Connection;
+                    EBisGeneral_Record.cn = cb.GetUpdateCommand().Connection;
 				}//end if
 
 				//Implement the changes in the record
@@ -403,7 +403,7 @@ namespace LanraRel.Records.Customers
                             // OnRowUpdated captured is written into ds before AcceptChanges, so
                             // the row ends up Unchanged with its real id. The log entry below and
                             // every later update use that id.
-                            ds.Tables[0].Rows[0]["id"] = GarnoDorGeneral_Record.NewPKeyVal;
+                            ds.Tables[0].Rows[0]["id"] = EBisGeneral_Record.NewPKeyVal;
                         }
                         // AcceptChanges marks ds as matching the database and drops rows that were
                         // deleted, so the next GetChanges holds only later edits.
@@ -456,8 +456,8 @@ namespace LanraRel.Records.Customers
                         // Removing a handler matches by method, so a new delegate for the same
                         // static method detaches the one added earlier. Left attached, it would
                         // run on every later save through this adapter.
-                        da.RowUpdated -= new SqlRowUpdatedEventHandler(GarnoDorGeneral_Record.OnRowUpdated);
-                        GarnoDorGeneral_Record.cn.Close();
+                        da.RowUpdated -= new SqlRowUpdatedEventHandler(EBisGeneral_Record.OnRowUpdated);
+                        EBisGeneral_Record.cn.Close();
 
                         this.WillInsert = false;
                         DidInsert = true;
@@ -467,7 +467,7 @@ namespace LanraRel.Records.Customers
                         // caught here.
                         try
                         {
-                            Inserted_Record(GarnoDorGeneral_Record.NewPKeyVal);
+                            Inserted_Record(EBisGeneral_Record.NewPKeyVal);
                         }
                         catch (NullReferenceException)
                         { 
@@ -482,7 +482,7 @@ namespace LanraRel.Records.Customers
                         {
                             // NewPKeyVal holds the key that Delete stored before it marked the
                             // row.
-                            Deleted_Record(GarnoDorGeneral_Record.NewPKeyVal);
+                            Deleted_Record(EBisGeneral_Record.NewPKeyVal);
                         }
                         catch (NullReferenceException)
                         {
@@ -517,8 +517,8 @@ namespace LanraRel.Records.Customers
             // reading its current values throws DeletedRowInaccessibleException. The key is parked
             // in the static NewPKeyVal because the delete branch of SaveInfo passes that value to
             // Deleted_Record.
-            GarnoDorGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
-            long id = LanraRel.GarnoDorGeneral_Record.NewPKeyVal;            
+            EBisGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
+            long id = LanraRel.EBisGeneral_Record.NewPKeyVal;            
 
             // WillInsert is cleared so SaveInfo neither hooks the insert-key handler nor writes an
             // id back into the deleted row. WillDelete makes SaveInfo skip the last-modified stamp
@@ -637,7 +637,7 @@ namespace LanraRel.Records.Customers
         private static void UpdateCustomFields(long Maintenance_ID,
             AircraftMaintenanceType enumTimeOrCycle, MaintenanceType EngineType, double AmountToAdd)
         {
-            CustomFields_Record objFlds = new CustomFields_Record(dbString, "", GarnoDor_Sections.Aircraft_Maintenance);
+            CustomFields_Record objFlds = new CustomFields_Record(dbString, "", EBis_Sections.Aircraft_Maintenance);
             objFlds.LoadInfo(Maintenance_ID);
 
             string strFldNum;
@@ -3861,7 +3861,7 @@ namespace LanraRel.Records.Customers
                     da.Update(dsCh);
 
                     //Log to Security
-                    Security_Base objSec = new Security_Base(ConnectionString, UserName, GarnoDor_Sections.Customers);
+                    Security_Base objSec = new Security_Base(ConnectionString, UserName, EBis_Sections.Customers);
                     objSec.Load();
                     // Logged under the Customers section, and only after the update succeeded.
                     objSec.LogDatabaseTransaction("Aircraft_Maint", 

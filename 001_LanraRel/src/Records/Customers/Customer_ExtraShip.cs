@@ -9,10 +9,10 @@ namespace LanraRel.Records.Customers
 {
 	/// <summary>
 	/// One extra shipping address of one customer, found by customer id (fid) and description. The
-	/// DataSet, adapter and state flags come from GarnoDorGeneral_Record. At most one row is held,
+	/// DataSet, adapter and state flags come from EBisGeneral_Record. At most one row is held,
 	/// always row 0.
 	/// </summary>
-	public class Customer_ExtraShip : GarnoDorGeneral_Record
+	public class Customer_ExtraShip : EBisGeneral_Record
 	{
 		long fid;
 

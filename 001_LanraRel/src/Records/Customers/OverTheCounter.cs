@@ -5,13 +5,13 @@ using System.Data.SqlClient;
 using CalvaTia.Data;
 
 namespace LanraRel.Records.Customers {
-	public class OverTheCounter : GarnoDorGeneral_Record {
+	public class OverTheCounter : EBisGeneral_Record {
 		// Constructor --------------------------------------------
 		public OverTheCounter(string ConnectionString, string UserName) {
 			ds = new DataSet();
-			GarnoDorGeneral_Record.dbString = ConnectionString;
+			EBisGeneral_Record.dbString = ConnectionString;
 			Set_UserID (UserName);
-			objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, GarnoDor_Sections.OverTheCounter);
+			objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, EBis_Sections.OverTheCounter);
 			tblName = "Customers_OTCInfo";
 			ReloadInfo_ForForceSave += new GeneralDelegate(ReloadInfoForForceSave);
 			SaveInfo_ForForceSave += new GeneralDelegate(SaveInfoForForceSave);

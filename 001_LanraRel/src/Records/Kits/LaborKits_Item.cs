@@ -16,7 +16,7 @@ namespace LanraRel.Records.Kits
 	/// One labor line of a kit, held as row 0 of ds table 0 and saved to Kits_Labor_Indiv. Every
 	/// getter falls back to 0, false or "" when no row is loaded.
 	/// </summary>
-	public class LaborKits_Item : GarnoDorGeneral_Record
+	public class LaborKits_Item : EBisGeneral_Record
 	{
 		#region Implementation of RII List
 

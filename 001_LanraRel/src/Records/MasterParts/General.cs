@@ -12,7 +12,7 @@ namespace LanraRel.Records.MasterParts
     /// Wraps one MParts row held in row 0 of ds. Loading another part first saves and then replaces
     /// the current one.
     /// </summary>
-    public class General : GarnoDorGeneral_Record
+    public class General : EBisGeneral_Record
 	{
 		private string LoadedPart = "";
         private string partNumDeleted = "";
@@ -69,7 +69,7 @@ namespace LanraRel.Records.MasterParts
 			glbLocNow = LocationID;
 
 			//Components:
-			objSec = new LanraRel.Security.Security_Base(ConnectionString , UserName, GarnoDor_Sections.MasterParts);
+			objSec = new LanraRel.Security.Security_Base(ConnectionString , UserName, EBis_Sections.MasterParts);
 
 			// Modifications:
 			tblName= "MParts";
@@ -109,7 +109,7 @@ namespace LanraRel.Records.MasterParts
             glbLocNow = LocationID;
 
             //Components:
-            objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, GarnoDor_Sections.MasterParts);
+            objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, EBis_Sections.MasterParts);
 
             // Modifications:
             tblName = "MParts";
@@ -731,7 +731,7 @@ namespace LanraRel.Records.MasterParts
             // The id and part number are captured before the row is deleted. Once Delete is called
             // the row's fields can no longer be read, and after the save the row is gone. lKeepID
             // holds the same value for the audit loop and DidDeleteRecord.
-            GarnoDorGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
+            EBisGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
             // The part number is kept for Deleted_Record, the item delete log and the per-location
             // audit entries.
             partNumDeleted = PartNumber;
@@ -1143,7 +1143,7 @@ namespace LanraRel.Records.MasterParts
 		/// <returns>true if it exists, otherwise false.</returns>
 		static public bool DoesPartNumberExist(string ConnectionString , string PartNumber)
 		{
-			DoesItemExist objDoesItemExist = new DoesItemExist(ConnectionString , GarnoDor_Sections.MasterParts , PartNumber);
+			DoesItemExist objDoesItemExist = new DoesItemExist(ConnectionString , EBis_Sections.MasterParts , PartNumber);
 			return objDoesItemExist.DoesRecordExist();
 		}
 

@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 namespace LanraRel.Records.MasterParts
 {
 	#region	Load/Save Stock_SN Table
-	public class Stock_SN : GarnoDorGeneral_Record
+	public class Stock_SN : EBisGeneral_Record
 	{
 		private string											tblName;
 		private LanraRel.Security.Security_Base					objSec;
@@ -23,11 +23,11 @@ namespace LanraRel.Records.MasterParts
 		public Stock_SN(string ConnectionString, string UserName, string LocationNow)
 		{
 			ds = new DataSet();
-			GarnoDorGeneral_Record.dbString							= ConnectionString;
+			EBisGeneral_Record.dbString							= ConnectionString;
 			Set_UserID(UserName);
-			GarnoDorGeneral_Record.glbLocNow						= LocationNow;
+			EBisGeneral_Record.glbLocNow						= LocationNow;
 
-			objSec												= new LanraRel.Security.Security_Base(ConnectionString, UserName, GarnoDor_Sections.MasterParts);
+			objSec												= new LanraRel.Security.Security_Base(ConnectionString, UserName, EBis_Sections.MasterParts);
 
 			tblName												= "MParts_Serial";
 
@@ -125,7 +125,7 @@ namespace LanraRel.Records.MasterParts
 		}
 		public void Load(string PartNumber, string SerialNumber)
 		{
-			SqlConnection cn										= new SqlConnection(GarnoDorGeneral_Record.dbString);
+			SqlConnection cn										= new SqlConnection(EBisGeneral_Record.dbString);
 			cn.Open();
 			SqlCommand cmd											= new SqlCommand();
 			cmd.Connection											= cn;
@@ -133,7 +133,7 @@ namespace LanraRel.Records.MasterParts
 			cmd.CommandText											= "MParts_Serial_GetID";
 			cmd.Parameters.Add("@part_number", PartNumber);
 			cmd.Parameters.Add("@serial", SerialNumber);
-			cmd.Parameters.Add("@loc_id", GarnoDorGeneral_Record.glbLocNow);
+			cmd.Parameters.Add("@loc_id", EBisGeneral_Record.glbLocNow);
 
 			long lngPartID											= 0;
 			try
@@ -177,7 +177,7 @@ namespace LanraRel.Records.MasterParts
 
 			if (da == null)
 			{
-				da = new SqlDataAdapter("", GarnoDorGeneral_Record.dbString);
+				da = new SqlDataAdapter("", EBisGeneral_Record.dbString);
 			}
 			else
 			{
@@ -224,7 +224,7 @@ namespace LanraRel.Records.MasterParts
 					// its owner is STOCK, and its location is the current one.
 					dr["part_number"]						= sval;
 					dr["cust_id"]							= "STOCK";
-					dr["loc_id"]							= GarnoDorGeneral_Record.glbLocNow;
+					dr["loc_id"]							= EBisGeneral_Record.glbLocNow;
 					ds.Tables[0].Rows.Add(dr);
 
 					this.IsDirty							= true;
@@ -249,7 +249,7 @@ namespace LanraRel.Records.MasterParts
 			// just created above.
 			if (FoundRecord && DidAdd == false)
 			{
-				objSec.LogDatabaseTransaction("mparts_serial", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 4, GarnoDorGeneral_Record.glbLocNow);
+				objSec.LogDatabaseTransaction("mparts_serial", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 4, EBisGeneral_Record.glbLocNow);
 			}
 			
 			// Snapshot of the loaded state. SaveInfo compares against these values to decide on
@@ -279,7 +279,7 @@ namespace LanraRel.Records.MasterParts
 				{
 					Last_Modified				= DateTime.Now;
 					Last_Modified_Program		= 1;
-					Last_Modified_User			= GarnoDorGeneral_Record.lngUserID;
+					Last_Modified_User			= EBisGeneral_Record.lngUserID;
 				}
 
 				// An owner of SHOP is always stored as STOCK.
@@ -295,7 +295,7 @@ namespace LanraRel.Records.MasterParts
 					// Duplicate part/serial/location checks run before any write, so db500 leaves
 					// the database untouched. An insert checks all records; an update passes
 					// PrimaryKey so the record's own row can be left out of the check.
-					if (DoesSerialExist(GarnoDorGeneral_Record.dbString, GarnoDorGeneral_Record.glbLocNow, PartNumber, SerialNumber))
+					if (DoesSerialExist(EBisGeneral_Record.dbString, EBisGeneral_Record.glbLocNow, PartNumber, SerialNumber))
 					{
 						throw new ApplicationException("db500");
 					}
@@ -304,11 +304,11 @@ namespace LanraRel.Records.MasterParts
 					// They must be set before da.Update so OnRowUpdated can capture the new key.
 					// They are released again after the update, when the handler is removed and cn
 					// is closed.
-					GarnoDorGeneral_Record.TableNameForPKeyGet	= tblName;
-					da.RowUpdated							+= new SqlRowUpdatedEventHandler(GarnoDorGeneral_Record.OnRowUpdated);
-					GarnoDorGeneral_Record.cn					= cb.GetUpdateCommand().Connection;
+					EBisGeneral_Record.TableNameForPKeyGet	= tblName;
+					da.RowUpdated							+= new SqlRowUpdatedEventHandler(EBisGeneral_Record.OnRowUpdated);
+					EBisGeneral_Record.cn					= cb.GetUpdateCommand().Connection;
 				}
-				else if (WillDelete == false && DoesSerialExist(GarnoDorGeneral_Record.dbString, GarnoDorGeneral_Record.glbLocNow, PartNumber, SerialNumber, PrimaryKey))
+				else if (WillDelete == false && DoesSerialExist(EBisGeneral_Record.dbString, EBisGeneral_Record.glbLocNow, PartNumber, SerialNumber, PrimaryKey))
 				{
 					throw new ApplicationException("db500");
 				}
@@ -331,7 +331,7 @@ namespace LanraRel.Records.MasterParts
 							// The new key captured by OnRowUpdated is written into the row before
 							// AcceptChanges. Done the other way round, the row would be left
 							// Modified and the next save would try to update it again.
-							ds.Tables[0].Rows[0]["id"]				= GarnoDorGeneral_Record.NewPKeyVal;
+							ds.Tables[0].Rows[0]["id"]				= EBisGeneral_Record.NewPKeyVal;
 						}
 						ds.AcceptChanges();
 
@@ -341,11 +341,11 @@ namespace LanraRel.Records.MasterParts
 							#region Event Logging
 							if (WillInsert)
 							{
-								objSec.LogDatabaseTransaction("mparts_serial", ds.Tables[0].Rows[0]["id"].ToString(), this.PartNumber, this.Cost.ToString(), "", "", "", 1, GarnoDorGeneral_Record.glbLocNow);
+								objSec.LogDatabaseTransaction("mparts_serial", ds.Tables[0].Rows[0]["id"].ToString(), this.PartNumber, this.Cost.ToString(), "", "", "", 1, EBisGeneral_Record.glbLocNow);
 							}
 							else
 							{
-								objSec.LogDatabaseTransaction("mparts_serial", ds.Tables[0].Rows[0]["id"].ToString(), this.PartNumber, loadedCost.ToString(), this.Cost.ToString(), "", "", 3, GarnoDorGeneral_Record.glbLocNow);
+								objSec.LogDatabaseTransaction("mparts_serial", ds.Tables[0].Rows[0]["id"].ToString(), this.PartNumber, loadedCost.ToString(), this.Cost.ToString(), "", "", 3, EBisGeneral_Record.glbLocNow);
 							}
 							#endregion
 						}
@@ -361,21 +361,21 @@ namespace LanraRel.Records.MasterParts
 								#region History Logging
 								if (WillInsert)
 								{
-									History.AddHistory_Stock_Serial(GarnoDorGeneral_Record.dbString, GarnoDorGeneral_Record.glbLocNow, objSec.UserName, CustomerID, PartNumber, SerialNumber, "", History_Stock_Serial.AddedSerialRecord, Lot);
+									History.AddHistory_Stock_Serial(EBisGeneral_Record.dbString, EBisGeneral_Record.glbLocNow, objSec.UserName, CustomerID, PartNumber, SerialNumber, "", History_Stock_Serial.AddedSerialRecord, Lot);
 									#region Ixvavan
 									if (Log_ToStockAdjustment)
 									{
-										AdjustLog.AddLog(GarnoDorGeneral_Record.dbString, GarnoDorGeneral_Record.glbLocNow, PartNumber, 1.0, 1.0, this.Cost, 0.0, SerialNumber, objSec.UserName);
+										AdjustLog.AddLog(EBisGeneral_Record.dbString, EBisGeneral_Record.glbLocNow, PartNumber, 1.0, 1.0, this.Cost, 0.0, SerialNumber, objSec.UserName);
 									}
             #endregion
 								}
 								else
 								{
-									History.AddHistory_Stock_Serial(GarnoDorGeneral_Record.dbString, GarnoDorGeneral_Record.glbLocNow, objSec.UserName, CustomerID, PartNumber, SerialNumber, strLoadedSerial, History_Stock_Serial.ChangedSerialNumber, Lot);
+									History.AddHistory_Stock_Serial(EBisGeneral_Record.dbString, EBisGeneral_Record.glbLocNow, objSec.UserName, CustomerID, PartNumber, SerialNumber, strLoadedSerial, History_Stock_Serial.ChangedSerialNumber, Lot);
 									#region Ixvavan
 									if (Log_ToStockAdjustment)
 									{
-										AdjustLog.AddLog(GarnoDorGeneral_Record.dbString, GarnoDorGeneral_Record.glbLocNow, PartNumber, 0.0, 1.0, this.Cost, loadedCost, SerialNumber, objSec.UserName);
+										AdjustLog.AddLog(EBisGeneral_Record.dbString, EBisGeneral_Record.glbLocNow, PartNumber, 0.0, 1.0, this.Cost, loadedCost, SerialNumber, objSec.UserName);
 									}
             #endregion
 								}
@@ -383,7 +383,7 @@ namespace LanraRel.Records.MasterParts
 							}
 							else if (Log_ToStockAdjustment && this.Cost != loadedCost)
 							{
-								AdjustLog.AddLog(GarnoDorGeneral_Record.dbString, GarnoDorGeneral_Record.glbLocNow, PartNumber, 0.0, 1.0, this.Cost, loadedCost, SerialNumber, objSec.UserName);
+								AdjustLog.AddLog(EBisGeneral_Record.dbString, EBisGeneral_Record.glbLocNow, PartNumber, 0.0, 1.0, this.Cost, loadedCost, SerialNumber, objSec.UserName);
 							}
 							strLoadedSerial							= SerialNumber;
 						}
@@ -394,7 +394,7 @@ namespace LanraRel.Records.MasterParts
 						// skip the online update.
 						if (bUpdateIxvavan && loadedPart != "")
 						{
-							PartStore.Manufacturer_Updates.UpdatePartQuantity(GarnoDorGeneral_Record.dbString, manuf_username, manuf_password, "Ixvavan", loadedPart);
+							PartStore.Manufacturer_Updates.UpdatePartQuantity(EBisGeneral_Record.dbString, manuf_username, manuf_password, "Ixvavan", loadedPart);
 						}
 						#endregion
 
@@ -438,8 +438,8 @@ namespace LanraRel.Records.MasterParts
 					{
 						// After an insert, the key-capture handler is detached and the shared
 						// connection closed so a later update does not run it.
-						da.RowUpdated						-= new SqlRowUpdatedEventHandler(GarnoDorGeneral_Record.OnRowUpdated);
-						GarnoDorGeneral_Record.cn.Close();
+						da.RowUpdated						-= new SqlRowUpdatedEventHandler(EBisGeneral_Record.OnRowUpdated);
+						EBisGeneral_Record.cn.Close();
 
 						WillInsert							= false;
 						DidInsert							= true;
@@ -447,7 +447,7 @@ namespace LanraRel.Records.MasterParts
 						{
 							// The events are raised without a null check. The catch lets saving
 							// continue when no handler is attached.
-							this.Inserted_Record(GarnoDorGeneral_Record.NewPKeyVal);
+							this.Inserted_Record(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch (NullReferenceException){}
 					}
@@ -456,7 +456,7 @@ namespace LanraRel.Records.MasterParts
 						WillDelete							= false;
 						try
 						{
-							this.Deleted_Record(GarnoDorGeneral_Record.NewPKeyVal);
+							this.Deleted_Record(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch (NullReferenceException){}
 					}
@@ -515,10 +515,10 @@ namespace LanraRel.Records.MasterParts
 			
 			// The id goes into the shared NewPKeyVal before the delete, because SaveInfo passes
 			// NewPKeyVal to Deleted_Record once the row is gone.
-			GarnoDorGeneral_Record.NewPKeyVal			= Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
+			EBisGeneral_Record.NewPKeyVal			= Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
 
 			#region Event Logging
-			long lngID								= GarnoDorGeneral_Record.NewPKeyVal;
+			long lngID								= EBisGeneral_Record.NewPKeyVal;
 			string strSerial						= SerialNumber;
 			string strPart							= PartNumber;
 			string strC_ID							= CustomerID;
@@ -537,15 +537,15 @@ namespace LanraRel.Records.MasterParts
 
 			// The audit (code 2) and history entries are written only after SaveInfo returned
 			// without throwing.
-			objSec.LogDatabaseTransaction("mparts_serial", lngID.ToString(), strPart, dblCost.ToString(), "", "", "", 2, GarnoDorGeneral_Record.glbLocNow);
+			objSec.LogDatabaseTransaction("mparts_serial", lngID.ToString(), strPart, dblCost.ToString(), "", "", "", 2, EBisGeneral_Record.glbLocNow);
 			#endregion
 
 			#region History Logging
-			History.AddHistory_Stock_Serial(GarnoDorGeneral_Record.dbString, GarnoDorGeneral_Record.glbLocNow, objSec.UserName, strC_ID, strPart, strSerial, "", History_Stock_Serial.DeletedSerialRecord, strLot);
+			History.AddHistory_Stock_Serial(EBisGeneral_Record.dbString, EBisGeneral_Record.glbLocNow, objSec.UserName, strC_ID, strPart, strSerial, "", History_Stock_Serial.DeletedSerialRecord, strLot);
 			#region Ixvavan
 			if (Log_ToStockAdjustment)
 			{
-				AdjustLog.AddLog(GarnoDorGeneral_Record.dbString, GarnoDorGeneral_Record.glbLocNow, strPart, -1.0, -1.0, dblCost, dblCost, strSerial, objSec.UserName);
+				AdjustLog.AddLog(EBisGeneral_Record.dbString, EBisGeneral_Record.glbLocNow, strPart, -1.0, -1.0, dblCost, dblCost, strSerial, objSec.UserName);
 			}
             #endregion
 			#endregion
@@ -800,7 +800,7 @@ namespace LanraRel.Records.MasterParts
 			cmd.Parameters["@loc_id"].Value			= LocationID;
 			cmd.Parameters["@where"].Value			= SpecifiedFilter;
 
-			DataTable	RV							= CalvaTia.Data.AccessSP.Table_SP(GarnoDorGeneral_Record.dbString, "MParts_ListPart_Serials_Filter", cmd);
+			DataTable	RV							= CalvaTia.Data.AccessSP.Table_SP(EBisGeneral_Record.dbString, "MParts_ListPart_Serials_Filter", cmd);
 
 			cmd.Dispose();
 			cmd										= null;
@@ -826,7 +826,7 @@ namespace LanraRel.Records.MasterParts
 				throw new ApplicationException("db503");
 			}
 
-			LanraRel.Security.Security_Base		SecBase	= new LanraRel.Security.Security_Base(ConnectionString, UserName, GarnoDor_Sections.MasterParts);
+			LanraRel.Security.Security_Base		SecBase	= new LanraRel.Security.Security_Base(ConnectionString, UserName, EBis_Sections.MasterParts);
 			SecBase.Load();
 			if (!SecBase.CanEdit)
 			{
@@ -916,7 +916,7 @@ namespace LanraRel.Records.MasterParts
 			// Stock coming in through a PO check-in also adds 1 to the core quantity when needed.
 			if (FromPOCheckIn)
 			{
-				General_PerLocation.AddToCoreQuantity_IfNeeded( GarnoDorGeneral_Record.dbString, UserName, LocationID, partInfo.PartNumber, 1.0 );
+				General_PerLocation.AddToCoreQuantity_IfNeeded( EBisGeneral_Record.dbString, UserName, LocationID, partInfo.PartNumber, 1.0 );
 			}
 			if (LogToAdjustmentLog)
 			{
@@ -979,7 +979,7 @@ namespace LanraRel.Records.MasterParts
 		}
 		public static void DeleteSerialNumber(string ConnectionString, string UserName, string LocationID, long ID_SN, bool LogToAdjustmentLog, string Reason)
 		{
-			LanraRel.Security.Security_Base		SecBase = new LanraRel.Security.Security_Base(ConnectionString, UserName, GarnoDor_Sections.MasterParts);
+			LanraRel.Security.Security_Base		SecBase = new LanraRel.Security.Security_Base(ConnectionString, UserName, EBis_Sections.MasterParts);
 			SecBase.Load();
 			if (!SecBase.CanEdit)
 			{

@@ -16,7 +16,7 @@ namespace LanraRel.Records.OTC
     /// is locked, the user lacks edit rights or the invoice is closed. Saving happens through
     /// SaveInfo, and loading another line saves the current one first.
     /// </summary>
-    public class Parts : GarnoDorGeneral_Record
+    public class Parts : EBisGeneral_Record
 	{
 		/// <summary>
 		/// Backing delegates for the four events below. They are invoked directly, and a missing
@@ -112,7 +112,7 @@ namespace LanraRel.Records.OTC
             ds = new DataSet();
             dbString = ConnectionString;
             Set_UserID(UserName);
-            objSec = new Security_Base(ConnectionString, UserName, GarnoDor_Sections.OverTheCounter);
+            objSec = new Security_Base(ConnectionString, UserName, EBis_Sections.OverTheCounter);
             tblName = "OTC_Parts";
             // These hooks let the base class reload or save this record when ForceSave is reached
             // from a concurrency conflict in SaveInfo.
@@ -313,7 +313,7 @@ namespace LanraRel.Records.OTC
                             // The key reported for this insert is written into ds. Without it
                             // PrimaryKey would go on reading the new row's id as empty and return
                             // 0.
-                            ds.Tables[0].Rows[0]["id"] = GarnoDorGeneral_Record.NewPKeyVal;
+                            ds.Tables[0].Rows[0]["id"] = EBisGeneral_Record.NewPKeyVal;
                         }
 						// AcceptChanges runs only after a successful update. For a delete it
 						// removes the row from ds altogether, which is why the row count is
@@ -391,7 +391,7 @@ namespace LanraRel.Records.OTC
 						// a subscriber is caught the same way.
 						try
 						{
-                            jj(GarnoDorGeneral_Record.NewPKeyVal);
+                            jj(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch(System.NullReferenceException)
 						{
@@ -406,7 +406,7 @@ namespace LanraRel.Records.OTC
 						{
                             // The deleted row is no longer in ds, so the id comes from NewPKeyVal,
                             // which Delete set to this line's id before saving.
-                            jl(GarnoDorGeneral_Record.NewPKeyVal);
+                            jl(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch(System.NullReferenceException)
 						{
@@ -3029,7 +3029,7 @@ namespace LanraRel.Records.OTC
             int iPreviousLCID = 0;
             // One overview object is reused and reloaded for every line, so each row costs a
             // database load.
-            OTC_Overview objOTCOverview = new OTC_Overview(GarnoDorGeneral_Record.dbString, "");
+            OTC_Overview objOTCOverview = new OTC_Overview(EBisGeneral_Record.dbString, "");
             for(int i=0; i<dt.Rows.Count; i++)
             {
                 DataRow dr = dt.Rows[i];

@@ -7,7 +7,7 @@ namespace LanraRel.Records.PO
 	/// <summary>
 	/// Summary description for PO_OverView.
 	/// </summary>
-	public class PO_Overview : GarnoDorGeneral_Record
+	public class PO_Overview : EBisGeneral_Record
 	{
         #region Use as a delegate
         /// <summary>
@@ -56,7 +56,7 @@ namespace LanraRel.Records.PO
 			ds = new DataSet();
 			dbString = ConnectionString;
 			Set_UserID(UserName);
-			objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, GarnoDor_Sections.PurchaseOrders);
+			objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, EBis_Sections.PurchaseOrders);
 			bMoveDownOnly = LanraRel.Config.Users.PO__Status_MoveDownOnly(ConnectionString, UserName);
 			bHasRO = LanraRel.Config.CompanyInfo.Company_HasRO(ConnectionString);
 			tblName = "PO_Overview";
@@ -305,9 +305,9 @@ namespace LanraRel.Records.PO
 					// TableNameForPKeyGet and cn are static members of the base record, so every
 					// record instance shares them. OnRowUpdated is attached only for inserts and
 					// is detached again after the save.
-					GarnoDorGeneral_Record.TableNameForPKeyGet = tblName;
+					EBisGeneral_Record.TableNameForPKeyGet = tblName;
 					this.da.RowUpdated += new SqlRowUpdatedEventHandler(OnRowUpdated);
-					GarnoDorGeneral_Record.cn = dbCommand.GetUpdateCommand().Connection;
+					EBisGeneral_Record.cn = dbCommand.GetUpdateCommand().Connection;
 				}
 				#endregion
 
@@ -327,7 +327,7 @@ namespace LanraRel.Records.PO
 							// After an insert, the local row takes the new key from NewPKeyVal
 							// before AcceptChanges. This lets PrimaryKey, the status logic and
 							// Inserted_Record see the real id.
-							this.ds.Tables[0].Rows[0]["id"] = GarnoDorGeneral_Record.NewPKeyVal;
+							this.ds.Tables[0].Rows[0]["id"] = EBisGeneral_Record.NewPKeyVal;
 						}
 						// AcceptChanges clears the row state so the same changes are not sent
 						// again on the next save.
@@ -430,7 +430,7 @@ namespace LanraRel.Records.PO
 						DidInsert = true;
 
 						try
-						{ Inserted_Record(GarnoDorGeneral_Record.NewPKeyVal); }
+						{ Inserted_Record(EBisGeneral_Record.NewPKeyVal); }
 						catch(NullReferenceException) { }
 					}
 					#endregion
@@ -442,7 +442,7 @@ namespace LanraRel.Records.PO
 						// Delete sets NewPKeyVal to the deleted row's id before the save, so the
 						// id passed here is that of the removed record.
 						try
-						{ Deleted_Record(GarnoDorGeneral_Record.NewPKeyVal); }
+						{ Deleted_Record(EBisGeneral_Record.NewPKeyVal); }
 						catch(NullReferenceException) { }
 					}
 					#endregion
@@ -2955,7 +2955,7 @@ namespace LanraRel.Records.PO
 			SqlCommand cmd = new SqlCommand();
 			cmd.Parameters.Add("@id", SqlDbType.BigInt, 8);
 			cmd.Parameters["@id"].Value = PO_ID;
-			int iRet = CalvaTia.Data.AccessSP.Int_SP(GarnoDorGeneral_Record.dbString,
+			int iRet = CalvaTia.Data.AccessSP.Int_SP(EBisGeneral_Record.dbString,
 				"PO_NumberOfUncheckedInItems", cmd);
 			cmd.Dispose(); cmd = null;
 			if(iRet > 0)

@@ -8,7 +8,7 @@ namespace LanraRel.Records.Tools
 { /// <summary>
 	/// Wrap a record
 	/// </summary>
-	public class Tool : GarnoDorGeneral_Record
+	public class Tool : EBisGeneral_Record
 	{
 		private InsertedRecord 	Inserted_Record_Event;
 		private UpdatedRecord 	Updated_Record_Event;
@@ -52,7 +52,7 @@ namespace LanraRel.Records.Tools
 		{
 			ds=new DataSet();
 			dbString = ConnectionString;
-			objSec = new Security_Base(dbString, UserName, GarnoDor_Sections.Tools);
+			objSec = new Security_Base(dbString, UserName, EBis_Sections.Tools);
 			this.strLocNow = LocationNow;
 			this.tblName="Tools";
 			ReloadInfo_ForForceSave +=new GeneralDelegate(ReloadInfoForForceSave);
@@ -168,11 +168,11 @@ namespace LanraRel.Records.Tools
 					// These members are static, so every record object shares them. They must be
 					// set before da.Update so that OnRowUpdated can pick up the new key for this
 					// table.
-					GarnoDorGeneral_Record.TableNameForPKeyGet		= tblName;
+					EBisGeneral_Record.TableNameForPKeyGet		= tblName;
 					da.RowUpdated += new SqlRowUpdatedEventHandler(OnRowUpdated);
 					// GetUpdateCommand is called here to reach the adapter's connection, which is
 					// closed once the insert has finished.
-					GarnoDorGeneral_Record.cn = cmdBuilder.GetUpdateCommand().Connection;
+					EBisGeneral_Record.cn = cmdBuilder.GetUpdateCommand().Connection;
 				}
 				System.Data.DataSet dsChanges = ds.GetChanges();
 				if (dsChanges!=null)
@@ -183,7 +183,7 @@ namespace LanraRel.Records.Tools
 						da.Update(dsChanges);
 						DidSave = true;
 						if (WillInsert)
-							ds.Tables[0].Rows[0]["id"]=GarnoDorGeneral_Record.NewPKeyVal;
+							ds.Tables[0].Rows[0]["id"]=EBisGeneral_Record.NewPKeyVal;
 
 						// After this, GetChanges returns null, so a repeated SaveInfo has nothing
 						// to send.
@@ -228,7 +228,7 @@ namespace LanraRel.Records.Tools
 							// With no subscriber, the event field is null and the call throws
 							// NullReferenceException, which is ignored. An exception of that type
 							// thrown inside a handler is ignored as well.
-							this.Inserted_Record_Event((long)GarnoDorGeneral_Record.NewPKeyVal);
+							this.Inserted_Record_Event((long)EBisGeneral_Record.NewPKeyVal);
 						}
 						catch (NullReferenceException) {}
 
@@ -240,7 +240,7 @@ namespace LanraRel.Records.Tools
 						{
 							// Gets the id that Delete stored in NewPKeyVal before the row was
 							// removed.
-							this.Deleted_Record_Event(((long)GarnoDorGeneral_Record.NewPKeyVal));
+							this.Deleted_Record_Event(((long)EBisGeneral_Record.NewPKeyVal));
 						}
 						catch (NullReferenceException) {}
 
@@ -283,8 +283,8 @@ namespace LanraRel.Records.Tools
 
 			// The id is read before Rows[0].Delete(). It is copied to a local because NewPKeyVal
 			// is static and shared by every record object.
-			GarnoDorGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
-			long NewPKeyValForLog = (long)GarnoDorGeneral_Record.NewPKeyVal;
+			EBisGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
+			long NewPKeyValForLog = (long)EBisGeneral_Record.NewPKeyVal;
 
 
 			DidInsert	= false;

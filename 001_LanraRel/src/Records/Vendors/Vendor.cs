@@ -21,7 +21,7 @@ namespace LanraRel.Records.Vendors
 	/// Summary description for Vendor.
 	/// </summary>
 	public class Vendor
-		: GarnoDorGeneral_Record
+		: EBisGeneral_Record
 	{
 		#region Internal Interface
 
@@ -62,7 +62,7 @@ namespace LanraRel.Records.Vendors
 			this.Set_UserID(UserName);
 
 			// Security_Base returns roll-ups of rights for the Class names that it's passed.
-			objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, GarnoDor_Sections.MasterVendors);
+			objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, EBis_Sections.MasterVendors);
 
             tblName = "Vendors";
             Set_ForNavigation("Vendors", "vendor");

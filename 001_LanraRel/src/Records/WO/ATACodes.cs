@@ -10,7 +10,7 @@ namespace LanraRel.Records.WO
 	/// One work-order repair code row. The loaded record is always row 0 of table 0 in ds, and
 	/// setters need that row to exist, so call Load or AddNew before setting anything.
 	/// </summary>
-	public class ATACodes : GarnoDorGeneral_Record
+	public class ATACodes : EBisGeneral_Record
 	{
 		private string tblName;
 		private string defDepartment;
@@ -22,11 +22,11 @@ namespace LanraRel.Records.WO
 
 			// dbString is static on the base record, so building any instance repoints every
 			// record object that shares it to this connection string.
-			GarnoDorGeneral_Record.dbString = ConnectionString;
+			EBisGeneral_Record.dbString = ConnectionString;
 			tblName = "WO_ATACodes";
 			// The default department is read once here; a later change to the option is not seen
 			// by this instance.
-			defDepartment = Options_All.DefaultDepartmentForWORO(GarnoDorGeneral_Record.dbString);
+			defDepartment = Options_All.DefaultDepartmentForWORO(EBisGeneral_Record.dbString);
 
 			// For forcing saving/loading on concurrency errors
 			this.ReloadInfo_ForForceSave += new GeneralDelegate(this.ReloadInfoForForceSave);
@@ -88,7 +88,7 @@ namespace LanraRel.Records.WO
 
 			if (da == null)
 			{
-				da = new SqlDataAdapter("", GarnoDorGeneral_Record.dbString);
+				da = new SqlDataAdapter("", EBisGeneral_Record.dbString);
 			}
 			else
 			{
@@ -176,9 +176,9 @@ namespace LanraRel.Records.WO
 				{
 					// The table name, the RowUpdated handler and the connection are shared
 					// statics, and only the insert path fills NewPKeyVal for use below.
-					GarnoDorGeneral_Record.TableNameForPKeyGet = tblName;
+					EBisGeneral_Record.TableNameForPKeyGet = tblName;
 					da.RowUpdated += new SqlRowUpdatedEventHandler(OnRowUpdated);
-					GarnoDorGeneral_Record.cn = cmdBldr.GetUpdateCommand().Connection;
+					EBisGeneral_Record.cn = cmdBldr.GetUpdateCommand().Connection;
 				}
 
 				DataSet tmpDS = new DataSet();
@@ -195,7 +195,7 @@ namespace LanraRel.Records.WO
 						{
 							// The new key goes into ds, not tmpDS, and AcceptChanges follows, so
 							// the ID write is not left as a pending edit.
-							ds.Tables[0].Rows[0]["id"] = GarnoDorGeneral_Record.NewPKeyVal;
+							ds.Tables[0].Rows[0]["id"] = EBisGeneral_Record.NewPKeyVal;
 						}
 						ds.AcceptChanges();
 					}
@@ -231,7 +231,7 @@ namespace LanraRel.Records.WO
 						da.RowUpdated -= new SqlRowUpdatedEventHandler(OnRowUpdated);
 						// Closes the connection captured for the insert on the same path that
 						// removed the handler.
-						GarnoDorGeneral_Record.cn.Close();
+						EBisGeneral_Record.cn.Close();
 						
 						this.WillInsert = false;
 						this.DidInsert = true;
@@ -239,7 +239,7 @@ namespace LanraRel.Records.WO
 						// handler is dropped as well.
 						try
 						{
-							this.Inserted_Record.Invoke(GarnoDorGeneral_Record.NewPKeyVal);
+							this.Inserted_Record.Invoke(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch (NullReferenceException)
 						{
@@ -253,7 +253,7 @@ namespace LanraRel.Records.WO
 						{
 							// NewPKeyVal is the ID that Delete stored just before calling
 							// SaveInfo.
-							this.Deleted_Record.Invoke(GarnoDorGeneral_Record.NewPKeyVal);
+							this.Deleted_Record.Invoke(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch (NullReferenceException)
 						{
@@ -305,8 +305,8 @@ namespace LanraRel.Records.WO
 		/// </summary>
 		public void Delete()
 		{
-			GarnoDorGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
-			long DeletedPKeyVal = GarnoDorGeneral_Record.NewPKeyVal;
+			EBisGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
+			long DeletedPKeyVal = EBisGeneral_Record.NewPKeyVal;
 			this.DidInsert = false;
 			this.WillInsert = false;
 			this.WillDelete = true;

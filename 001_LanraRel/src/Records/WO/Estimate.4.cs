@@ -13,7 +13,7 @@ namespace LanraRel.Records.WO
 	/// This is the Estimate class for working with
 	/// data in the database. 
 	/// </summary>
-	public partial class Estimate : LanraRel.Records.GarnoDorGeneral_Record
+	public partial class Estimate : LanraRel.Records.EBisGeneral_Record
 	{
 		/* ########################################################################## */
 		/* ########################################################################## */

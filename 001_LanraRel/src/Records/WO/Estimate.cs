@@ -16,7 +16,7 @@ using LanraRel.General.Personnel;
 #endregion
 
 namespace LanraRel.Records.WO {
-    public partial class Estimate : GarnoDorGeneral_Record {
+    public partial class Estimate : EBisGeneral_Record {
         /// <summary>
         /// Saves the pending row when dirty. Order matters: lock check, null-text check,
         /// before-save hook, audit fields, adapter update, then side effects (logging, group,
@@ -105,7 +105,7 @@ namespace LanraRel.Records.WO {
                 // is kept so it can be closed once the insert is done.
                 if(WillInsert){
                     TableNameForPKeyGet = tblName;
-                    da.RowUpdated += new SqlRowUpdatedEventHandler(GarnoDorGeneral_Record.OnRowUpdated);
+                    da.RowUpdated += new SqlRowUpdatedEventHandler(EBisGeneral_Record.OnRowUpdated);
                     cn = cb.GetUpdateCommand().Connection;
                 }
 
@@ -252,7 +252,7 @@ namespace LanraRel.Records.WO {
                 // tolerated through the NullReferenceException catch.
                 if(bGetChange){
                     if(WillInsert){
-                        da.RowUpdated -= new SqlRowUpdatedEventHandler(GarnoDorGeneral_Record.OnRowUpdated);
+                        da.RowUpdated -= new SqlRowUpdatedEventHandler(EBisGeneral_Record.OnRowUpdated);
                         // This closes the connection taken from the generated update command
                         // before the insert.
                         cn.Close();
@@ -413,11 +413,11 @@ namespace LanraRel.Records.WO {
                     if(objSec == null){
                         if(Overview.IsRepairOrder(dbString, ForeignID)){
                             bIsRO = true;
-                            objSec = new LanraRel.Security.Security_Base(dbString, strUserName, GarnoDor_Sections.RepairOrder_General);
+                            objSec = new LanraRel.Security.Security_Base(dbString, strUserName, EBis_Sections.RepairOrder_General);
                         }
                         else{
                             bIsRO = false;
-                            objSec = new LanraRel.Security.Security_Base(dbString, strUserName, GarnoDor_Sections.WorkOrder_General);
+                            objSec = new LanraRel.Security.Security_Base(dbString, strUserName, EBis_Sections.WorkOrder_General);
                         }
                     }
                     return objSec.CanEdit;

@@ -8,14 +8,14 @@ namespace LanraRel.Records.WO
 	/// <summary>
 	/// Summary description for Estimate_AvTrak.
 	/// </summary>
-	public class Estimate_AvTrak : GarnoDorGeneral_Record
+	public class Estimate_AvTrak : EBisGeneral_Record
 	{
 		private string tblName, strUserName;
 
 		public Estimate_AvTrak(string ConnectionString,string UserName)
 		{
 			ds = new DataSet();
-			GarnoDorGeneral_Record.dbString = ConnectionString;
+			EBisGeneral_Record.dbString = ConnectionString;
 			strUserName = UserName;
 			tblName = "WO_Estimate_Avtrak";
 		}
@@ -58,7 +58,7 @@ namespace LanraRel.Records.WO
 
 			if (da == null) 
 			{	
-				da = new SqlDataAdapter("",GarnoDorGeneral_Record.dbString);
+				da = new SqlDataAdapter("",EBisGeneral_Record.dbString);
 			}
 			else {	da.SelectCommand.Parameters.Clear();	}
 
@@ -117,9 +117,9 @@ namespace LanraRel.Records.WO
 			SqlCommandBuilder cB = new SqlCommandBuilder(da);
 			if (WillInsert == true) 
 			{
-				GarnoDorGeneral_Record.TableNameForPKeyGet = tblName;
-				da.RowUpdated += new SqlRowUpdatedEventHandler(GarnoDorGeneral_Record.OnRowUpdated);
-				GarnoDorGeneral_Record.cn = cB.GetUpdateCommand().Connection;
+				EBisGeneral_Record.TableNameForPKeyGet = tblName;
+				da.RowUpdated += new SqlRowUpdatedEventHandler(EBisGeneral_Record.OnRowUpdated);
+				EBisGeneral_Record.cn = cB.GetUpdateCommand().Connection;
 			}
 			
 			DataSet fRecord = ds.GetChanges();
@@ -134,7 +134,7 @@ namespace LanraRel.Records.WO
 					// now ... if this was an INSERT, alter my returned DataSet, else when I call AcceptChanges, I will NULLIFY out all my INFO
 					if (WillInsert == true) 
 					{
-						ds.Tables[0].Rows[0]["id"] = GarnoDorGeneral_Record.NewPKeyVal;
+						ds.Tables[0].Rows[0]["id"] = EBisGeneral_Record.NewPKeyVal;
 					}
 					ds.AcceptChanges();
 				}
@@ -162,11 +162,11 @@ namespace LanraRel.Records.WO
 			{
 				if (WillInsert == true) 
 				{
-					da.RowUpdated -= new SqlRowUpdatedEventHandler(GarnoDorGeneral_Record.OnRowUpdated);
-					GarnoDorGeneral_Record.cn.Close();
+					da.RowUpdated -= new SqlRowUpdatedEventHandler(EBisGeneral_Record.OnRowUpdated);
+					EBisGeneral_Record.cn.Close();
 					WillInsert = false;
 					DidInsert = true;
-					try {	Inserted_Record(GarnoDorGeneral_Record.NewPKeyVal);	} 
+					try {	Inserted_Record(EBisGeneral_Record.NewPKeyVal);	} 
 					catch (NullReferenceException nX)
 					{	//	nothing really happened, just Fire the event, to cascade to the rest of teh records.
 					}
@@ -176,7 +176,7 @@ namespace LanraRel.Records.WO
 					if (WillDelete == true) 
 					{
 						WillDelete = false;
-						try {	Deleted_Record(GarnoDorGeneral_Record.NewPKeyVal);	} 
+						try {	Deleted_Record(EBisGeneral_Record.NewPKeyVal);	} 
 						catch (NullReferenceException nX)
 						{	//	nothing really happened, just Fire the event, to cascade to the rest of teh records.
 						}
@@ -203,8 +203,8 @@ namespace LanraRel.Records.WO
 
 		public void Delete()
 		{
-			GarnoDorGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
-			long tmpPrimaryKey = GarnoDorGeneral_Record.NewPKeyVal;
+			EBisGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
+			long tmpPrimaryKey = EBisGeneral_Record.NewPKeyVal;
 			DidInsert = false;
 			WillInsert = false;
 			WillDelete = true;

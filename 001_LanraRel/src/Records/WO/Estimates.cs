@@ -14,7 +14,7 @@ using LanraRel.Records.WO;
 
 namespace LanraRel.Records.WO
 {
-	public partial class Estimate : GarnoDorGeneral_Record
+	public partial class Estimate : EBisGeneral_Record
 	{
         public long Import_CAMPItems(DataTable dt, string LocationID, string RegNumber)
         {

@@ -5,7 +5,7 @@ namespace LanraRel.Records.WO
     /// lives in ds.Tables[0], and all edits go through lock and permission checks before being
     /// saved.
     /// </summary>
-    public class OSR : GarnoDorGeneral_Record
+    public class OSR : EBisGeneral_Record
     {
         private InsertedRecord insertedRecord;
         private UpdatedRecord updatedRecord;
@@ -60,14 +60,14 @@ namespace LanraRel.Records.WO
             ds = new System.Data.DataSet();
             // dbString is static on the base class, so this assignment applies to every record
             // that reads it.
-            GarnoDorGeneral_Record.dbString = ConnectionString;
+            EBisGeneral_Record.dbString = ConnectionString;
             strUserName = UserName;
             Set_UserID(UserName);
             tblName = "WO_OutsideRepair";
-            GarnoDor_Sections section = GarnoDor_Sections.WorkOrder_General;
+            EBis_Sections section = EBis_Sections.WorkOrder_General;
             if (IsRepairOrder)
             {
-                section = GarnoDor_Sections.RepairOrder_General;
+                section = EBis_Sections.RepairOrder_General;
             }
             objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, section);
             // Hooks the base class's force-save path to reload by the current key and to save
@@ -121,7 +121,7 @@ namespace LanraRel.Records.WO
             JustLoadedRecord();
             if (da == null)
             {
-                da = new System.Data.SqlClient.SqlDataAdapter("", GarnoDorGeneral_Record.dbString);
+                da = new System.Data.SqlClient.SqlDataAdapter("", EBisGeneral_Record.dbString);
             }
             else
             {
@@ -148,7 +148,7 @@ namespace LanraRel.Records.WO
                         blanker.SetField(ds, newRow, column);
                     }
                     newRow["fid"] = WO_Estimate_ID;
-                    bool[] taxInfo = Overview.GetOSRTaxInfo(GarnoDorGeneral_Record.dbString, Estimate.GetWorkOrderID(GarnoDorGeneral_Record.dbString, WO_Estimate_ID));
+                    bool[] taxInfo = Overview.GetOSRTaxInfo(EBisGeneral_Record.dbString, Estimate.GetWorkOrderID(EBisGeneral_Record.dbString, WO_Estimate_ID));
                     newRow["tax_labor"] = taxInfo[0];
                     newRow["tax_parts"] = taxInfo[1];
                     newRow["added_by"] = lngUserID;
@@ -159,7 +159,7 @@ namespace LanraRel.Records.WO
                     // The new row is saved, then looked up again by its estimate id. Reloading
                     // through Load replaces the in-memory row with the stored one.
                     SaveInfo();
-                    long newID = GetLatestID(GarnoDorGeneral_Record.dbString, WO_Estimate_ID);
+                    long newID = GetLatestID(EBisGeneral_Record.dbString, WO_Estimate_ID);
                     Load(newID);
                     // Set after the nested Load returns, so the logging below sees the added
                     // state.
@@ -215,9 +215,9 @@ namespace LanraRel.Records.WO
             builder.ConflictOption = System.Data.ConflictOption.OverwriteChanges;
             if (WillInsert)
             {
-                GarnoDorGeneral_Record.TableNameForPKeyGet = tblName;
-                da.RowUpdated += new System.Data.SqlClient.SqlRowUpdatedEventHandler(GarnoDorGeneral_Record.OnRowUpdated);
-                GarnoDorGeneral_Record.cn = builder.GetUpdateCommand().Connection;
+                EBisGeneral_Record.TableNameForPKeyGet = tblName;
+                da.RowUpdated += new System.Data.SqlClient.SqlRowUpdatedEventHandler(EBisGeneral_Record.OnRowUpdated);
+                EBisGeneral_Record.cn = builder.GetUpdateCommand().Connection;
             }
             // GetChanges returns null when nothing changed. The copy is sent to the database, then
             // AcceptChanges marks the original rows unchanged so they are not sent again.
@@ -233,7 +233,7 @@ namespace LanraRel.Records.WO
                     {
                         // The key captured during the insert is copied into the row before
                         // AcceptChanges. PrimaryKey and later updates then use the database id.
-                        ds.Tables[0].Rows[0]["id"] = GarnoDorGeneral_Record.NewPKeyVal;
+                        ds.Tables[0].Rows[0]["id"] = EBisGeneral_Record.NewPKeyVal;
                     }
                     ds.AcceptChanges();
                     if (!WillDelete && ds.Tables[0].Rows.Count > 0 && !TurnOffIntegrationLogging)
@@ -267,15 +267,15 @@ namespace LanraRel.Records.WO
             {
                 if (WillInsert)
                 {
-                    da.RowUpdated -= new System.Data.SqlClient.SqlRowUpdatedEventHandler(GarnoDorGeneral_Record.OnRowUpdated);
-                    GarnoDorGeneral_Record.cn.Close();
+                    da.RowUpdated -= new System.Data.SqlClient.SqlRowUpdatedEventHandler(EBisGeneral_Record.OnRowUpdated);
+                    EBisGeneral_Record.cn.Close();
                     WillInsert = false;
                     DidInsert = true;
                     try
                     {
                         // The delegate is invoked directly. With no subscriber it is null, and the
                         // catch keeps that case silent.
-                        insertedRecord(GarnoDorGeneral_Record.NewPKeyVal);
+                        insertedRecord(EBisGeneral_Record.NewPKeyVal);
                     }
                     catch (System.NullReferenceException)
                     {
@@ -286,7 +286,7 @@ namespace LanraRel.Records.WO
                     WillDelete = false;
                     try
                     {
-                        deletedRecord(GarnoDorGeneral_Record.NewPKeyVal);
+                        deletedRecord(EBisGeneral_Record.NewPKeyVal);
                     }
                     catch (System.NullReferenceException)
                     {
@@ -315,17 +315,17 @@ namespace LanraRel.Records.WO
         {
             if (objSec == null)
             {
-                if (Overview.IsRepairOrder(GarnoDorGeneral_Record.dbString, Estimate.GetWorkOrderID(GarnoDorGeneral_Record.dbString, ForeignID_WO_Estimate_ID)))
+                if (Overview.IsRepairOrder(EBisGeneral_Record.dbString, Estimate.GetWorkOrderID(EBisGeneral_Record.dbString, ForeignID_WO_Estimate_ID)))
                 {
-                    objSec = new LanraRel.Security.Security_Base(GarnoDorGeneral_Record.dbString, strUserName, GarnoDor_Sections.RepairOrder_Parts);
+                    objSec = new LanraRel.Security.Security_Base(EBisGeneral_Record.dbString, strUserName, EBis_Sections.RepairOrder_Parts);
                 }
                 else
                 {
-                    objSec = new LanraRel.Security.Security_Base(GarnoDorGeneral_Record.dbString, strUserName, GarnoDor_Sections.WorkOrder_Parts);
+                    objSec = new LanraRel.Security.Security_Base(EBisGeneral_Record.dbString, strUserName, EBis_Sections.WorkOrder_Parts);
                 }
             }
-            bool itemLocked = Estimate.ShouldItemBeLocked(GarnoDorGeneral_Record.dbString, WO_Estimate_ID);
-            bool workOrderLocked = Overview.ShouldWorkOrderBeLocked(GarnoDorGeneral_Record.dbString, Estimate.GetWorkOrderID(GarnoDorGeneral_Record.dbString, WO_Estimate_ID));
+            bool itemLocked = Estimate.ShouldItemBeLocked(EBisGeneral_Record.dbString, WO_Estimate_ID);
+            bool workOrderLocked = Overview.ShouldWorkOrderBeLocked(EBisGeneral_Record.dbString, Estimate.GetWorkOrderID(EBisGeneral_Record.dbString, WO_Estimate_ID));
             // Checks run in this order. A locked work order blocks everyone. A locked item blocks
             // users without CanEditWhenInspected. The create permission is checked last. An
             // estimate id of 0 or less passes the checks and does nothing.
@@ -359,8 +359,8 @@ namespace LanraRel.Records.WO
             }
             // The id is read before Row.Delete(), because a deleted DataRow's current values can
             // no longer be read. SaveInfo later passes this key to the Deleted_Record event.
-            GarnoDorGeneral_Record.NewPKeyVal = System.Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
-            long deletedID = GarnoDorGeneral_Record.NewPKeyVal;
+            EBisGeneral_Record.NewPKeyVal = System.Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
+            long deletedID = EBisGeneral_Record.NewPKeyVal;
             DidInsert = false;
             WillInsert = false;
             // WillInsert is cleared so SaveInfo takes the delete branch and does not attach the
@@ -415,12 +415,12 @@ namespace LanraRel.Records.WO
         /// </summary>
         public void SetSecurityObject(bool IsRepairOrder)
         {
-            GarnoDor_Sections section = GarnoDor_Sections.WorkOrder_General;
+            EBis_Sections section = EBis_Sections.WorkOrder_General;
             if (IsRepairOrder)
             {
-                section = GarnoDor_Sections.RepairOrder_General;
+                section = EBis_Sections.RepairOrder_General;
             }
-            objSec = new LanraRel.Security.Security_Base(GarnoDorGeneral_Record.dbString, strUserName, section);
+            objSec = new LanraRel.Security.Security_Base(EBisGeneral_Record.dbString, strUserName, section);
         }
 
         /// <summary>
@@ -834,8 +834,8 @@ namespace LanraRel.Records.WO
 
         public void UpdateIfItemLocked()
         {
-            bItemIsLocked = Estimate.ShouldItemBeLocked(GarnoDorGeneral_Record.dbString, ForeignID_WO_Estimate_ID);
-            bWO_IsLocked = Overview.ShouldWorkOrderBeLocked(GarnoDorGeneral_Record.dbString, Estimate.GetWorkOrderID(GarnoDorGeneral_Record.dbString, ForeignID_WO_Estimate_ID));
+            bItemIsLocked = Estimate.ShouldItemBeLocked(EBisGeneral_Record.dbString, ForeignID_WO_Estimate_ID);
+            bWO_IsLocked = Overview.ShouldWorkOrderBeLocked(EBisGeneral_Record.dbString, Estimate.GetWorkOrderID(EBisGeneral_Record.dbString, ForeignID_WO_Estimate_ID));
             // Any inspector name locks the item, even if the estimate does not. For example, with
             // the work order unlocked and CanEditWhenInspected true, the item ends up unlocked.
             // With the work order locked, an inspected item stays locked for every user.

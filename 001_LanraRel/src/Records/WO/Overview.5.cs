@@ -14,7 +14,7 @@ using LanraRel.Records.Customers;
 
 namespace LanraRel.Records.WO
 {
-	public partial class Overview : GarnoDorGeneral_Record
+	public partial class Overview : EBisGeneral_Record
 	{
 		#region " class functions "
 

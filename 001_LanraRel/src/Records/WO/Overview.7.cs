@@ -8,7 +8,7 @@ using System.Data.SqlClient;
 using LanraRel.Config;
 
 namespace LanraRel.Records.WO {
-    public partial class Overview : GarnoDorGeneral_Record {
+    public partial class Overview : EBisGeneral_Record {
 
         #region "List"
 

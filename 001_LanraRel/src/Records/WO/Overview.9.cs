@@ -9,7 +9,7 @@ using LanraRel.Records.WO;
 
 namespace LanraRel.Records.WO
 {
-	public partial class Overview : GarnoDorGeneral_Record
+	public partial class Overview : EBisGeneral_Record
 	{
 		#region Totals
         #region Totals: Customer

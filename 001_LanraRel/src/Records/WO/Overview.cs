@@ -10,7 +10,7 @@ namespace LanraRel.Records.WO
 	/// <summary>
 	/// Summary description for Overview.
 	/// </summary>
-	public partial class Overview : GarnoDorGeneral_Record
+	public partial class Overview : EBisGeneral_Record
 	{
 		private string strOldStatus = "", strPrevWorkOrderNum = "", strPrevRegNumber = "", _loadedCurrencyOverride = "", _loadedStatusNotes = "";
 		private string strForWOTotalsEvent = "", currency_Name = "";
@@ -54,7 +54,7 @@ namespace LanraRel.Records.WO
 		public Overview(string ConnectionString, string UserName)
 		{
 			this.ds = new DataSet();
-			GarnoDorGeneral_Record.dbString = ConnectionString;
+			EBisGeneral_Record.dbString = ConnectionString;
 
 			strUserName = UserName;
 			Set_UserID(UserName);
@@ -66,7 +66,7 @@ namespace LanraRel.Records.WO
 
 			// Element 0 is the currency name and element 1 its id; an id that will not convert
 			// falls back to 1033.
-			string[] currdefault = LanraRel.Config.Currency_Default.GetDefaults(GarnoDorGeneral_Record.dbString);
+			string[] currdefault = LanraRel.Config.Currency_Default.GetDefaults(EBisGeneral_Record.dbString);
 			currency_Name = currdefault[0];
 			try
 			{
@@ -125,9 +125,9 @@ namespace LanraRel.Records.WO
 		{
 			Security_Base sec;
 			if (Is_RepairOrder)
-				sec = new Security_Base(GarnoDorGeneral_Record.dbString, this.strUserName, GarnoDor_Sections.RepairOrder_General);
+				sec = new Security_Base(EBisGeneral_Record.dbString, this.strUserName, EBis_Sections.RepairOrder_General);
 			else
-				sec = new Security_Base(GarnoDorGeneral_Record.dbString, this.strUserName, GarnoDor_Sections.WorkOrder_General);
+				sec = new Security_Base(EBisGeneral_Record.dbString, this.strUserName, EBis_Sections.WorkOrder_General);
 
 			sec = this.objSec;
 			return sec;
@@ -169,7 +169,7 @@ namespace LanraRel.Records.WO
 			// The adapter is reused between loads; old parameters are cleared so they are not sent
 			// to a different stored procedure.
 			if (da == null)
-				da = new SqlDataAdapter("", GarnoDorGeneral_Record.dbString);
+				da = new SqlDataAdapter("", EBisGeneral_Record.dbString);
 			else
 				da.SelectCommand.Parameters.Clear();
 
@@ -247,7 +247,7 @@ namespace LanraRel.Records.WO
 						// Every number, custom ones included, goes through validation, and the
 						// value it returns is what gets stored and later used to look up the new
 						// row's id.
-						number = LanraRel.Config.Numbers.ValidateNextNumberBeforeCreate(GarnoDorGeneral_Record.dbString, locationid, companyname, number, isquote,
+						number = LanraRel.Config.Numbers.ValidateNextNumberBeforeCreate(EBisGeneral_Record.dbString, locationid, companyname, number, isquote,
 							(isro ? LanraRel.Config.enumValidateNextNum.RO : LanraRel.Config.enumValidateNextNum.WO));
 						#endregion
 
@@ -261,7 +261,7 @@ namespace LanraRel.Records.WO
 						// If the override lookup fails or returns empty, the status stays "Open".
 						try
 						{
-							string statusoverride = LanraRel.Config.Options_All.GetNewWOStatusOverride(GarnoDorGeneral_Record.dbString);
+							string statusoverride = LanraRel.Config.Options_All.GetNewWOStatusOverride(EBisGeneral_Record.dbString);
 							if (statusoverride != "")
 								newrow["status"] = statusoverride;
 						}
@@ -272,12 +272,12 @@ namespace LanraRel.Records.WO
 						newrow["ro_next_sub_number"] = 1;
 						newrow["nnumber"] = regnumber;
 						newrow["primary_customer"] = primarycustomer;
-						newrow["date_created"] = Service.GetCurrentDateTime(GarnoDorGeneral_Record.dbString, locationid);
+						newrow["date_created"] = Service.GetCurrentDateTime(EBisGeneral_Record.dbString, locationid);
 
-						newrow["terms"] = LanraRel.Records.Customers.Customer.GetCustomerTerms(GarnoDorGeneral_Record.dbString, primarycustomer);
+						newrow["terms"] = LanraRel.Records.Customers.Customer.GetCustomerTerms(EBisGeneral_Record.dbString, primarycustomer);
 
-						newrow["loc_id_accnt"] = LanraRel.Config.CompanyInfo.GetAirportIdentifier(GarnoDorGeneral_Record.dbString);
-						newrow["tech_rate_esthr_rate"] = LanraRel.Config.Rates.TechnicianRates_GetEstimatedRate(GarnoDorGeneral_Record.dbString
+						newrow["loc_id_accnt"] = LanraRel.Config.CompanyInfo.GetAirportIdentifier(EBisGeneral_Record.dbString);
+						newrow["tech_rate_esthr_rate"] = LanraRel.Config.Rates.TechnicianRates_GetEstimatedRate(EBisGeneral_Record.dbString
 							, locationid, companyname, isro);
 
 						try
@@ -295,7 +295,7 @@ namespace LanraRel.Records.WO
 						#region Repair Order Specifications
 						if (isro)
 						{
-							string invoicedisclaimer = LanraRel.Config.Instructions.GetDefault_ROStatement(GarnoDorGeneral_Record.dbString, locationid);
+							string invoicedisclaimer = LanraRel.Config.Instructions.GetDefault_ROStatement(EBisGeneral_Record.dbString, locationid);
 							// An empty default statement is replaced with the marker text "Use
 							// Regular Disclaimer".
 							if (invoicedisclaimer == "")
@@ -308,24 +308,24 @@ namespace LanraRel.Records.WO
 						}
 						#endregion
 
-						newrow["ot_extra"] = LanraRel.Config.Options.OvertimeRate(GarnoDorGeneral_Record.dbString, locationid);
-						newrow["added_inspect_hrs"] = LanraRel.Config.Options.AddedInspectHours(GarnoDorGeneral_Record.dbString, locationid);
+						newrow["ot_extra"] = LanraRel.Config.Options.OvertimeRate(EBisGeneral_Record.dbString, locationid);
+						newrow["added_inspect_hrs"] = LanraRel.Config.Options.AddedInspectHours(EBisGeneral_Record.dbString, locationid);
 
 						// primary_customer_id must be set before SetTaxInfo,
 						// SetCustomerDiscountInfo and SetAdditionalChargeInfo run, since all three
 						// read it. An empty customer name stores 0, but the looked-up id still
 						// feeds the sales person lookup.
-						long customerIDForPrimary = LanraRel.Records.Customers.Customer.GetCustomerID(GarnoDorGeneral_Record.dbString, primarycustomer);
+						long customerIDForPrimary = LanraRel.Records.Customers.Customer.GetCustomerID(EBisGeneral_Record.dbString, primarycustomer);
 						if (primarycustomer != "")
 							newrow["primary_customer_id"] = customerIDForPrimary;
 						else
 							newrow["primary_customer_id"] = 0;
 
-						newrow["sales_person"] = LanraRel.Records.Customers.Customer.GetSalesPerson(GarnoDorGeneral_Record.dbString, customerIDForPrimary);
+						newrow["sales_person"] = LanraRel.Records.Customers.Customer.GetSalesPerson(EBisGeneral_Record.dbString, customerIDForPrimary);
 
-						newrow["gp_misc_chrg_depart"] = LanraRel.Config.Options_All.DefaultDepartmentForWORO(GarnoDorGeneral_Record.dbString);
+						newrow["gp_misc_chrg_depart"] = LanraRel.Config.Options_All.DefaultDepartmentForWORO(EBisGeneral_Record.dbString);
 
-						newrow["wo_type"] = LanraRel.Config.Options.GetDefault_WOType(GarnoDorGeneral_Record.dbString, locationid);
+						newrow["wo_type"] = LanraRel.Config.Options.GetDefault_WOType(EBisGeneral_Record.dbString, locationid);
 
 
 						//set billing rate
@@ -336,7 +336,7 @@ namespace LanraRel.Records.WO
 							if (billing_rate == "")
 							{
 								newrow["billing_rate_method"] = "Technician Rates";
-								newrow["min_hours"] = LanraRel.Config.Rates.TechnicianRates_GetMinHours(GarnoDorGeneral_Record.dbString, locationid, companyname, isro);
+								newrow["min_hours"] = LanraRel.Config.Rates.TechnicianRates_GetMinHours(EBisGeneral_Record.dbString, locationid, companyname, isro);
 							}
 							else
 							{
@@ -345,7 +345,7 @@ namespace LanraRel.Records.WO
 								else
 									newrow["billing_rate_method"] = "Aircraft Rates";
 								newrow["billing_type"] = billing_rate;
-								double[] ratedata = LanraRel.Config.Rates.GetRateInfo(GarnoDorGeneral_Record.dbString, locationid, companyname, isro, billing_rate);
+								double[] ratedata = LanraRel.Config.Rates.GetRateInfo(EBisGeneral_Record.dbString, locationid, companyname, isro, billing_rate);
 								newrow["billing_rate"] = ratedata[0];
 								newrow["min_hours"] = ratedata[1];
 							}
@@ -354,7 +354,7 @@ namespace LanraRel.Records.WO
 						//set special rates
 						if (!isro)
 						{
-							LanraRel.Records.Customers.SpecialRateInfo specialinfo = LanraRel.Records.Customers.Aircraft.GetSpecialRateInfo(GarnoDorGeneral_Record.dbString, regnumber);
+							LanraRel.Records.Customers.SpecialRateInfo specialinfo = LanraRel.Records.Customers.Aircraft.GetSpecialRateInfo(EBisGeneral_Record.dbString, regnumber);
 
 							newrow["use_special_rate"] = specialinfo.Use;
 							newrow["special_rate"] = specialinfo.Rate;
@@ -362,7 +362,7 @@ namespace LanraRel.Records.WO
 
 						try
 						{
-							string currencyOverride = LanraRel.Records.Customers.Customer.GetCurrencyOverride(GarnoDorGeneral_Record.dbString, primarycustomer);
+							string currencyOverride = LanraRel.Records.Customers.Customer.GetCurrencyOverride(EBisGeneral_Record.dbString, primarycustomer);
 							newrow["currency_override"] = currencyOverride;
 						}
 						catch (Exception)
@@ -438,11 +438,11 @@ namespace LanraRel.Records.WO
 
 			LoadCoreDefaults();
 
-			this.bDoNotAllowStatusChange = LanraRel.Config.Options.WORO_DoNotAllowStatusChange_AmongOpenItems(GarnoDorGeneral_Record.dbString, this.LocationID);
+			this.bDoNotAllowStatusChange = LanraRel.Config.Options.WORO_DoNotAllowStatusChange_AmongOpenItems(EBisGeneral_Record.dbString, this.LocationID);
 			
 			// Elements 0–2 feed the float category, AD/SB category and
 			// no-authorization-when-no-charge options.
-			bool[] logbookfields = LanraRel.Config.Options.LogBook__UseExtraCategories(GarnoDorGeneral_Record.dbString, this.LocationID);
+			bool[] logbookfields = LanraRel.Config.Options.LogBook__UseExtraCategories(EBisGeneral_Record.dbString, this.LocationID);
 			this.bUseFloatCategory = logbookfields[0];
 			this.bUseAD_SBCategory = logbookfields[1];
 			this.bNoAuthYesWhenBillTypeNoCharge = logbookfields[2];
@@ -459,7 +459,7 @@ namespace LanraRel.Records.WO
 		}
 		private void LoadCoreDefaults()
 		{
-			bool[] coreinfo = LanraRel.Config.Options.AutoAdjustCoreInfo(GarnoDorGeneral_Record.dbString, this.LocationID);
+			bool[] coreinfo = LanraRel.Config.Options.AutoAdjustCoreInfo(EBisGeneral_Record.dbString, this.LocationID);
 			this.bAutoAdjust_MPartCoreQty = coreinfo[0];
 			// Element 1 of the core options is not read here.
 			this.bAutoAddCores = coreinfo[2];
@@ -473,14 +473,14 @@ namespace LanraRel.Records.WO
 			if (!bLoadedSecurity || bLoadedRO != IsRO)
 			{
 				#region Load the objSec
-				GarnoDor_Sections whichpage = GarnoDor_Sections.MasterVendors;
-				whichpage = GarnoDor_Sections.WorkOrder;
+				EBis_Sections whichpage = EBis_Sections.MasterVendors;
+				whichpage = EBis_Sections.WorkOrder;
 				if (this.Is_RepairOrder)
 				{
-					whichpage = GarnoDor_Sections.RepairOrder;
+					whichpage = EBis_Sections.RepairOrder;
 				}
 
-				objSec = new Security_Base(GarnoDorGeneral_Record.dbString, strUserName, whichpage);
+				objSec = new Security_Base(EBisGeneral_Record.dbString, strUserName, whichpage);
 				objSec.Load();
 				#endregion
 
@@ -494,7 +494,7 @@ namespace LanraRel.Records.WO
 		private void SetTaxInfo(DataRow newrow, bool IsRO)
 		{
 			#region Location Tax Info
-			LanraRel.Config.Tax tax = new LanraRel.Config.Tax(GarnoDorGeneral_Record.dbString, newrow["loc_id"].ToString());
+			LanraRel.Config.Tax tax = new LanraRel.Config.Tax(EBisGeneral_Record.dbString, newrow["loc_id"].ToString());
 			tax.Load();
 			newrow["tax_method"] = tax.TaxMethod;
 			newrow["tax_rate"] = tax.TaxRate;
@@ -526,16 +526,16 @@ namespace LanraRel.Records.WO
 			// replaces the location rates only when it returns a non-empty method.
 			if (Convert.ToInt64(newrow["primary_customer_id"]) != 0)
 			{
-				LanraRel.Records.Customers.TaxInfo custtax = LanraRel.Records.Customers.Customer.GetTaxableInfo(GarnoDorGeneral_Record.dbString, Convert.ToInt64(newrow["primary_customer_id"]));
+				LanraRel.Records.Customers.TaxInfo custtax = LanraRel.Records.Customers.Customer.GetTaxableInfo(EBisGeneral_Record.dbString, Convert.ToInt64(newrow["primary_customer_id"]));
 
 				newrow["taxable"] = custtax.IsTaxable;
 				if (custtax.County != "")
 				{
-					if (LanraRel.Config.Tax.UsingIndividualTaxRates(GarnoDorGeneral_Record.dbString, newrow["loc_id"].ToString())
+					if (LanraRel.Config.Tax.UsingIndividualTaxRates(EBisGeneral_Record.dbString, newrow["loc_id"].ToString())
 									|| (custtax.CountyAlwaysUse && custtax.County != "")
 									)
 					{
-						LanraRel.Config.TaxedInfo taxinfo = LanraRel.Config.County.GetCountyTaxRate(GarnoDorGeneral_Record.dbString
+						LanraRel.Config.TaxedInfo taxinfo = LanraRel.Config.County.GetCountyTaxRate(EBisGeneral_Record.dbString
 										, newrow["loc_id"].ToString(), custtax.County);
 						if (taxinfo.TaxMethod != "")
 						{
@@ -551,7 +551,7 @@ namespace LanraRel.Records.WO
 
 			if (!Convert.ToBoolean(newrow["taxable"]))
 			{
-				if (LanraRel.Config.Tax.Show_Tax_Warning(GarnoDorGeneral_Record.dbString, newrow["loc_id"].ToString()))
+				if (LanraRel.Config.Tax.Show_Tax_Warning(EBisGeneral_Record.dbString, newrow["loc_id"].ToString()))
 				{
 					try
 					{
@@ -575,13 +575,13 @@ namespace LanraRel.Records.WO
 		/// <param name="WO_Overview_ID"></param>
 		private void SetExtraTaxInfo(long WO_Overview_ID, string locationID)
 		{
-			System.Data.DataTable dtExtraTax = LanraRel.Config.ExtraTax.ListNames(GarnoDorGeneral_Record.dbString, locationID);
+			System.Data.DataTable dtExtraTax = LanraRel.Config.ExtraTax.ListNames(EBisGeneral_Record.dbString, locationID);
 
 			if (dtExtraTax.Rows.Count > 0)
 			{
 				long id = 0;
-				LanraRel.Config.ExtraTax extratax = new LanraRel.Config.ExtraTax(GarnoDorGeneral_Record.dbString);
-				ExtraTax extrataxadding = new ExtraTax(GarnoDorGeneral_Record.dbString, this.objSec.UserName);
+				LanraRel.Config.ExtraTax extratax = new LanraRel.Config.ExtraTax(EBisGeneral_Record.dbString);
+				ExtraTax extrataxadding = new ExtraTax(EBisGeneral_Record.dbString, this.objSec.UserName);
 
 				for (int x = 0; x < dtExtraTax.Rows.Count; x++)
 				{
@@ -627,13 +627,13 @@ namespace LanraRel.Records.WO
 					newrow["parts_discount"] = cust.RepairOrder_PartsDiscount;
 					newrow["parts_discount_isovercost"] = cust.RepairOrder_PartsDiscount_OverCost;
 
-					newrow["no_markup"] = LanraRel.Config.Options.DoNotUseMarkup(GarnoDorGeneral_Record.dbString, newrow["loc_id"].ToString());
+					newrow["no_markup"] = LanraRel.Config.Options.DoNotUseMarkup(EBisGeneral_Record.dbString, newrow["loc_id"].ToString());
 				}
 			}
 			#endregion
 			else if (newrow["nnumber"].ToString() != "")
 			{
-				LanraRel.Records.Customers.Aircraft air = new LanraRel.Records.Customers.Aircraft(GarnoDorGeneral_Record.dbString, "");
+				LanraRel.Records.Customers.Aircraft air = new LanraRel.Records.Customers.Aircraft(EBisGeneral_Record.dbString, "");
 				air.Load(newrow["nnumber"].ToString());
 
 				if (air.DidFindRecord)
@@ -657,7 +657,7 @@ namespace LanraRel.Records.WO
 						|| air.ACTimes_Invoice == "(Use Default)" || air.ACTimes_Invoice == "")
 					{
 						string[] aircraftUse = LanraRel.Records.Customers.Aircraft_Times_Profiles.GetPrefDefaults_EstInvLogBook(
-							GarnoDorGeneral_Record.dbString, air.RegistrationNumber);
+							EBisGeneral_Record.dbString, air.RegistrationNumber);
 
 						if (air.ACTimes_Invoice == "(Use Default)" || air.ACTimes_Invoice == "" && aircraftUse[0] != "")
 							newrow["estinv_actime_profile"] = aircraftUse[0];
@@ -694,7 +694,7 @@ namespace LanraRel.Records.WO
 						newrow["tax_labor_osr"] = false;
 					}
 
-					newrow["no_markup"] = LanraRel.Config.Options.DoNotUseMarkup(GarnoDorGeneral_Record.dbString, newrow["loc_id"].ToString());
+					newrow["no_markup"] = LanraRel.Config.Options.DoNotUseMarkup(EBisGeneral_Record.dbString, newrow["loc_id"].ToString());
 				}
 
 				air.DisposeEverything();
@@ -710,14 +710,14 @@ namespace LanraRel.Records.WO
 		private void SetAdditionalChargeInfo(DataRow newrow)
 		{
 			string locationID = newrow["loc_id"].ToString();
-			LanraRel.Config.AdditionalCharges stats = new LanraRel.Config.AdditionalCharges(GarnoDorGeneral_Record.dbString);
+			LanraRel.Config.AdditionalCharges stats = new LanraRel.Config.AdditionalCharges(EBisGeneral_Record.dbString);
 			stats.Load(locationID);
 
 			// The twin-engine check is made only for work orders; repair orders never set the twin
 			// flags.
 			bool istwin = false;
 			if (!Convert.ToBoolean(newrow["is_ro"])
-				&& LanraRel.Records.Customers.Aircraft.TypeOfEngine(GarnoDorGeneral_Record.dbString, newrow["nnumber"].ToString()) == "Twin")
+				&& LanraRel.Records.Customers.Aircraft.TypeOfEngine(EBisGeneral_Record.dbString, newrow["nnumber"].ToString()) == "Twin")
 				istwin = true;
 			#region Work Orders
 			if (Convert.ToBoolean(newrow["is_ro"]) == false)
@@ -767,7 +767,7 @@ namespace LanraRel.Records.WO
 				long customerID = Convert.ToInt64(newrow["primary_customer_id"]);
 				try
 				{
-					bool nocharge = CalvaTia.Data.AccessSP.Manual_Query_Boolean(GarnoDorGeneral_Record.dbString
+					bool nocharge = CalvaTia.Data.AccessSP.Manual_Query_Boolean(EBisGeneral_Record.dbString
 						, "SELECT TOP 1 woro_noshopsupp FROM Customers WHERE id = " + customerID.ToString());
 					if (nocharge)
 						newrow["shop_supplies_use"] = false;

@@ -17,7 +17,7 @@ namespace LanraRel.Records.WO
 	/// alike. Getters return empty defaults when no row is loaded, but setters need a row. Setters
 	/// write to the row and set IsDirty, and SaveInfo writes the row to the database.
 	/// </summary>
-	public class Parts : GarnoDorGeneral_Record
+	public class Parts : EBisGeneral_Record
 	{
 		//***EVENTS
 		private InsertedRecord oo;
@@ -101,10 +101,10 @@ namespace LanraRel.Records.WO
 			bIsRO = IsRepairOrder;
 			this.bUseSimplePKitDescrip = UseSimplePKitDescrip;
 
-			GarnoDor_Sections eSec = GarnoDor_Sections.MasterVendors;
-			eSec = GarnoDor_Sections.WorkOrder_Parts;
+			EBis_Sections eSec = EBis_Sections.MasterVendors;
+			eSec = EBis_Sections.WorkOrder_Parts;
 			if(IsRepairOrder)
-				eSec = GarnoDor_Sections.RepairOrder_Parts;
+				eSec = EBis_Sections.RepairOrder_Parts;
 
 			objSec = new Security_Base(ConnectionString, UserName, eSec);
 			bCanUserAddPart = Users.CanUserAddPartToWORO(ConnectionString, UserName, IsRepairOrder, true);
@@ -130,10 +130,10 @@ namespace LanraRel.Records.WO
 			Options o = new Options(ConnectionString, LocationID);
 			this.bUseSimplePKitDescrip = o.Parts_Kit_SimpleDescription;
 
-			GarnoDor_Sections eSec = GarnoDor_Sections.MasterVendors;
-			eSec = GarnoDor_Sections.WorkOrder_Parts;
+			EBis_Sections eSec = EBis_Sections.MasterVendors;
+			eSec = EBis_Sections.WorkOrder_Parts;
 			if(IsRepairOrder)
-				eSec = GarnoDor_Sections.RepairOrder_Parts;
+				eSec = EBis_Sections.RepairOrder_Parts;
 
 			objSec = new Security_Base(ConnectionString, UserName, eSec);
 			bCanUserAddPart = Users.CanUserAddPartToWORO(ConnectionString, UserName, IsRepairOrder, true);
@@ -206,16 +206,16 @@ namespace LanraRel.Records.WO
 		/// <param name="IsRepairOrder">Determines whether the secured area is for a W/O (false) or R/O (true)</param>
 		public void SetSecurityObject(bool IsRepairOrder)
 		{
-			GarnoDor_Sections eSec = GarnoDor_Sections.MasterVendors;
-			eSec = GarnoDor_Sections.WorkOrder_Parts;
+			EBis_Sections eSec = EBis_Sections.MasterVendors;
+			eSec = EBis_Sections.WorkOrder_Parts;
 			if(IsRepairOrder == true)
 			{
-				eSec = GarnoDor_Sections.RepairOrder_Parts;
+				eSec = EBis_Sections.RepairOrder_Parts;
 			}
 
 			// Only the section rights and lock flags change here. The add, deduct and master parts
 			// rights and the repair order flag set by the constructor are kept.
-			objSec = new Security_Base(GarnoDorGeneral_Record.dbString, strUserName, eSec);
+			objSec = new Security_Base(EBisGeneral_Record.dbString, strUserName, eSec);
 			this.UpdateIfItemLocked();
 		}
 
@@ -349,7 +349,7 @@ namespace LanraRel.Records.WO
 				{
 					// The base record's row-updated handler needs the table name to fetch the new
 					// identity into NewPKeyVal.
-					GarnoDorGeneral_Record.TableNameForPKeyGet = tblName;					
+					EBisGeneral_Record.TableNameForPKeyGet = tblName;					
 					da.RowUpdated += new SqlRowUpdatedEventHandler(OnRowUpdated);
 					// The connection is kept so it can be closed once the insert is done below.
 					cn = cmdBuild.GetUpdateCommand().Connection;
@@ -370,7 +370,7 @@ namespace LanraRel.Records.WO
 						{
 							// Copies the new key into ds before AcceptChanges, so the row ends up
 							// unchanged and holding its real id.
-							ds.Tables[0].Rows[0]["id"] = GarnoDorGeneral_Record.NewPKeyVal;
+							ds.Tables[0].Rows[0]["id"] = EBisGeneral_Record.NewPKeyVal;
 						}
 						ds.AcceptChanges();
 						IsDirty = false;
@@ -467,7 +467,7 @@ namespace LanraRel.Records.WO
 						{
 							// Invoking an event with no subscribers throws NullReferenceException,
 							// and the catch turns that into a no-op.
-							oo(GarnoDorGeneral_Record.NewPKeyVal);
+							oo(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch(NullReferenceException){}
 					}
@@ -478,7 +478,7 @@ namespace LanraRel.Records.WO
 						{
 							// NewPKeyVal still holds the id that Delete stored before removing the
 							// row.
-							oq(GarnoDorGeneral_Record.NewPKeyVal);
+							oq(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch(NullReferenceException){}
 					}
@@ -524,7 +524,7 @@ namespace LanraRel.Records.WO
 			cmdSel.Parameters.Add("@kit_part_ov_id", Kit_Part_OV_ID);
 			cmdSel.Parameters.Add("@kit_use_simple_descrip", this.bUseSimplePKitDescrip);
 			
-			AccessSP.NonQuery(GarnoDorGeneral_Record.dbString, "WO_Parts_UpdatePKitOV", cmdSel);
+			AccessSP.NonQuery(EBisGeneral_Record.dbString, "WO_Parts_UpdatePKitOV", cmdSel);
 
 			cmdSel.Dispose();
 			cmdSel = null;
@@ -542,8 +542,8 @@ namespace LanraRel.Records.WO
 		/// </summary>
 		private void UpdatePartsDestinationsOnPO()
 		{
-			int lngOldItem = Estimate.GetItemNumber(GarnoDorGeneral_Record.dbString, this.loadedEstID);
-			int lngNewItem = Estimate.GetItemNumber(GarnoDorGeneral_Record.dbString, this.ForeignID_WO_Estimate_ID);
+			int lngOldItem = Estimate.GetItemNumber(EBisGeneral_Record.dbString, this.loadedEstID);
+			int lngNewItem = Estimate.GetItemNumber(EBisGeneral_Record.dbString, this.ForeignID_WO_Estimate_ID);
 			if(lngOldItem != 0 && lngNewItem != 0)
 			{
 				SqlCommand cmdSel = new SqlCommand();
@@ -559,7 +559,7 @@ namespace LanraRel.Records.WO
 				cmdSel.Parameters["@new_est_id"].Value = this.ForeignID_WO_Estimate_ID; 
 				cmdSel.Parameters["@qty"].Value = this.QtyNeeded;
 		
-				AccessSP.NonQuery(GarnoDorGeneral_Record.dbString, "PO_Parts_Dest_UpdateItemForWOPart", cmdSel);
+				AccessSP.NonQuery(EBisGeneral_Record.dbString, "PO_Parts_Dest_UpdateItemForWOPart", cmdSel);
 
 				cmdSel.Dispose();
 				cmdSel = null;
@@ -592,8 +592,8 @@ namespace LanraRel.Records.WO
 			}
 
 			// Stored so the Deleted_Record event raised from SaveInfo receives this id.
-			GarnoDorGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
-			long lngTempPrim = GarnoDorGeneral_Record.NewPKeyVal;
+			EBisGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
+			long lngTempPrim = EBisGeneral_Record.NewPKeyVal;
 
 			// Everything the logs need is copied now. Once the row is deleted, reading its fields
 			// throws DeletedRowInaccessibleException.
@@ -677,12 +677,12 @@ namespace LanraRel.Records.WO
 			{
 				// A part unknown to master parts is first created from this row. The check is
 				// repeated because stock is touched only when the master part now exists.
-				if(!MasterParts.General.DoesPartNumberExist(GarnoDorGeneral_Record.dbString, this.PartNumber))
+				if(!MasterParts.General.DoesPartNumberExist(EBisGeneral_Record.dbString, this.PartNumber))
 				{
-					Parts.AddWOPartToMParts(GarnoDorGeneral_Record.dbString, this.lngUserID, this.PrimaryKey);
+					Parts.AddWOPartToMParts(EBisGeneral_Record.dbString, this.lngUserID, this.PrimaryKey);
 				}
 
-				if(MasterParts.General.DoesPartNumberExist(GarnoDorGeneral_Record.dbString, this.PartNumber) == true)
+				if(MasterParts.General.DoesPartNumberExist(EBisGeneral_Record.dbString, this.PartNumber) == true)
 				{
 					if(IsSerial)
 					{
@@ -1013,7 +1013,7 @@ namespace LanraRel.Records.WO
 							// currency, using the stock record's location and P/O.
 							if(inf.Currency_DefaultID != inf.Currency_ItemID)
 							{
-								dblConvert = Currency_RatePerDay.Convert_Rate(GarnoDorGeneral_Record.dbString, dblConvert, inf.Currency_DefaultID, inf.Currency_ItemID, sn.LocationID, sn.Inspect_PO);
+								dblConvert = Currency_RatePerDay.Convert_Rate(EBisGeneral_Record.dbString, dblConvert, inf.Currency_DefaultID, inf.Currency_ItemID, sn.LocationID, sn.Inspect_PO);
 							}
 
 							// For a serialized part, the stock cost replaces any cost given in
@@ -1111,7 +1111,7 @@ namespace LanraRel.Records.WO
 							}
 							if(inf.Currency_DefaultID != inf.Currency_ItemID)
 							{
-								dblConvert = Currency_RatePerDay.Convert_Rate(GarnoDorGeneral_Record.dbString, dblConvert, inf.Currency_DefaultID, inf.Currency_ItemID, ns.LocationID, ns.Inspect_PO);
+								dblConvert = Currency_RatePerDay.Convert_Rate(EBisGeneral_Record.dbString, dblConvert, inf.Currency_DefaultID, inf.Currency_ItemID, ns.LocationID, ns.Inspect_PO);
 							}
 
 							row["cost"] = dblConvert;
@@ -1322,8 +1322,8 @@ namespace LanraRel.Records.WO
 
 		public void UpdateIfItemLocked()
 		{
-			this.bItemIsLocked = Estimate.ShouldItemBeLocked(GarnoDorGeneral_Record.dbString, this.ForeignID_WO_Estimate_ID);
-			this.bWO_IsLocked = (Overview.ShouldWorkOrderBeLocked(GarnoDorGeneral_Record.dbString, Estimate.GetWorkOrderID(GarnoDorGeneral_Record.dbString, this.ForeignID_WO_Estimate_ID)));
+			this.bItemIsLocked = Estimate.ShouldItemBeLocked(EBisGeneral_Record.dbString, this.ForeignID_WO_Estimate_ID);
+			this.bWO_IsLocked = (Overview.ShouldWorkOrderBeLocked(EBisGeneral_Record.dbString, Estimate.GetWorkOrderID(EBisGeneral_Record.dbString, this.ForeignID_WO_Estimate_ID)));
 			// The item lock is lifted when the work order itself is unlocked and the user may edit
 			// inspected items. Example: the item is locked, the order is unlocked and the right is
 			// held, so the result is not locked. If the order is locked, the item lock stands as

@@ -12,7 +12,7 @@ namespace LanraRel.Records.WO
 	/// Business object for one repair-order record, held as row 0 of table 0 in ds. Every edit
 	/// checks the work-order lock, the record lock and the edit rights held by objSec.
 	/// </summary>
-	public class RO_Info : GarnoDorGeneral_Record
+	public class RO_Info : EBisGeneral_Record
 	{
 		private string tblName;
 		/// <summary>
@@ -46,7 +46,7 @@ namespace LanraRel.Records.WO
 			ds = new DataSet();
 			dbString = ConnectionString;
 
-			objSec = new Security_Base(ConnectionString,UserName,GarnoDor_Sections.RepairOrder_General);
+			objSec = new Security_Base(ConnectionString,UserName,EBis_Sections.RepairOrder_General);
 			// The table name is handed to the key lookup when a new row is inserted.
 			tblName = "WO_RO_Info";
 				
@@ -413,7 +413,7 @@ namespace LanraRel.Records.WO
 		/// </summary>
 		public void UpdateIfItemLocked()
 		{
-			if (LanraRel.Records.WO.Overview.ShouldWorkOrderBeLocked(GarnoDorGeneral_Record.dbString, ForeignID_WO_Overview_ID))
+			if (LanraRel.Records.WO.Overview.ShouldWorkOrderBeLocked(EBisGeneral_Record.dbString, ForeignID_WO_Overview_ID))
 			{
 				bWO_IsLocked = true;
 			}
@@ -486,7 +486,7 @@ namespace LanraRel.Records.WO
 			{
 				// The number is looked up from the overview on every read. It is never taken from
 				// this record.
-				return LanraRel.Records.WO.Overview.GetWorkOrderNumber(GarnoDorGeneral_Record.dbString, ForeignID_WO_Overview_ID);
+				return LanraRel.Records.WO.Overview.GetWorkOrderNumber(EBisGeneral_Record.dbString, ForeignID_WO_Overview_ID);
 			}
 		}
 

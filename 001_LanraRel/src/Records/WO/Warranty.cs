@@ -14,7 +14,7 @@ namespace LanraRel.Records.WO
 	/// false or 0 when no table or row is loaded. Setters need a loaded row, throw ui100 when
 	/// IsLocked and ui101 when the text is too long, store trimmed text and set IsDirty.
 	/// </summary>
-	public class Warranty : GarnoDorGeneral_Record
+	public class Warranty : EBisGeneral_Record
 	{
 		private string strLoadedName = "";
 		private string tblName;

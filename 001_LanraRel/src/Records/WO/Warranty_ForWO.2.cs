@@ -8,7 +8,7 @@ using CalvaTia.Data;
 
 namespace LanraRel.Records.WO
 {
-public partial class Warranty_ForWO : GarnoDorGeneral_Record
+public partial class Warranty_ForWO : EBisGeneral_Record
 {
     /// <summary>
     /// Table name the base is given on insert, alongside NewPKeyVal and the RowUpdated hook, to
@@ -27,13 +27,13 @@ public partial class Warranty_ForWO : GarnoDorGeneral_Record
     private string strPrevCurrency = "";
 
     /// <summary>
-    /// dbString is a static on GarnoDorGeneral_Record, so setting it here changes the connection
+    /// dbString is a static on EBisGeneral_Record, so setting it here changes the connection
     /// string for every record object that reads it.
     /// </summary>
     public Warranty_ForWO(string ConnectionString, string UserName)
     {
       ds = new DataSet();
-      GarnoDorGeneral_Record.dbString = ConnectionString;
+      EBisGeneral_Record.dbString = ConnectionString;
       Set_UserID(UserName);
       tblName = "WO_Warranty_ForWO";
       // The base calls these during ForceSave. The reload reads back by the current PrimaryKey, so
@@ -95,7 +95,7 @@ public partial class Warranty_ForWO : GarnoDorGeneral_Record
       // parameters from the previous select don't pile up.
       if (da == null)
       {
-         da = new SqlDataAdapter("",GarnoDorGeneral_Record.dbString);
+         da = new SqlDataAdapter("",EBisGeneral_Record.dbString);
       }
       else
       {
@@ -144,7 +144,7 @@ public partial class Warranty_ForWO : GarnoDorGeneral_Record
           {
             //try to get a default warranty and copy it
             Warranty WarrantySearch 
-                           = new Warranty(GarnoDorGeneral_Record.dbString,"");
+                           = new Warranty(EBisGeneral_Record.dbString,"");
             WarrantySearch.Load(warrantycompanyname);
             // Rows[0] is the new row, since the select returned nothing. With no default found,
             // the row is saved with blank values.
@@ -214,10 +214,10 @@ public partial class Warranty_ForWO : GarnoDorGeneral_Record
         {
           // On insert the base listens to RowUpdated to read the new key for tblName. The
           // connection is kept so it can be closed once the insert is done.
-          GarnoDorGeneral_Record.TableNameForPKeyGet = tblName;
+          EBisGeneral_Record.TableNameForPKeyGet = tblName;
           da.RowUpdated += 
                  new SqlRowUpdatedEventHandler(OnRowUpdated);
-          GarnoDorGeneral_Record.cn = cmdBuilder.GetUpdateCommand().Connection;
+          EBisGeneral_Record.cn = cmdBuilder.GetUpdateCommand().Connection;
         }
 
         // Only changed rows are sent. A null change set means nothing changed, and then no event
@@ -234,14 +234,14 @@ public partial class Warranty_ForWO : GarnoDorGeneral_Record
            {
              // The new key is written before AcceptChanges, so the row ends up unchanged and still
              // carries its real id.
-             ds.Tables[0].Rows[0]["id"] = GarnoDorGeneral_Record.NewPKeyVal;
+             ds.Tables[0].Rows[0]["id"] = EBisGeneral_Record.NewPKeyVal;
            }
            ds.AcceptChanges();
 
            //convert currency
            if(WillDelete == false && strPrevCurrency != Currency)
            {
-             ConvertCurrency_ForAllItems(GarnoDorGeneral_Record.dbString,CompanyName,
+             ConvertCurrency_ForAllItems(EBisGeneral_Record.dbString,CompanyName,
                    ForeignID_WO_Overview_ID,strPrevCurrency,Currency);
              strPrevCurrency = Currency;
            }
@@ -279,14 +279,14 @@ public partial class Warranty_ForWO : GarnoDorGeneral_Record
             // inserts.
             da.RowUpdated -= 
                      new SqlRowUpdatedEventHandler(OnRowUpdated);
-            GarnoDorGeneral_Record.cn.Close();
+            EBisGeneral_Record.cn.Close();
             WillInsert = false;
             base.DidInsert = true;
             try
             {
               // Having no subscriber surfaces as a NullReferenceException, which is caught here.
               // The same goes for the two events below.
-              Inserted_Record(GarnoDorGeneral_Record.NewPKeyVal);
+              Inserted_Record(EBisGeneral_Record.NewPKeyVal);
             }
             catch (NullReferenceException)
             {
@@ -298,7 +298,7 @@ public partial class Warranty_ForWO : GarnoDorGeneral_Record
             WillDelete = false;
             try
             {
-              Deleted_Record(GarnoDorGeneral_Record.NewPKeyVal);
+              Deleted_Record(EBisGeneral_Record.NewPKeyVal);
             }
             catch (NullReferenceException)
             {
@@ -353,8 +353,8 @@ public partial class Warranty_ForWO : GarnoDorGeneral_Record
     public void Delete()
     {
       // The key is read before Delete(). A deleted row's current values can no longer be read.
-      GarnoDorGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
-      long Old_PrimaryKey = GarnoDorGeneral_Record.NewPKeyVal;
+      EBisGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
+      long Old_PrimaryKey = EBisGeneral_Record.NewPKeyVal;
       base.DidInsert = false;
       WillInsert = false;
       WillDelete = true;
@@ -1787,7 +1787,7 @@ public partial class Warranty_ForWO : GarnoDorGeneral_Record
     public void ReloadInfoFromMainDB()
     {
       Warranty WarrantySearch 
-                     = new Warranty(GarnoDorGeneral_Record.dbString,"");
+                     = new Warranty(EBisGeneral_Record.dbString,"");
       WarrantySearch.Load(CompanyName);
       if(WarrantySearch.DidFindRecord == true)
       {

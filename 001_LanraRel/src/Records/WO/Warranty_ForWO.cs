@@ -4,7 +4,7 @@ using CalvaTia.Data;
 
 namespace LanraRel.Records.WO
 {
-public partial class Warranty_ForWO : GarnoDorGeneral_Record
+public partial class Warranty_ForWO : EBisGeneral_Record
 {
     /// <summary>
     /// Maps the enum to the text kept in part_price_scheme. RegularPricing and any other value not

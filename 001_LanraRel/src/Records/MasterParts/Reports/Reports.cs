@@ -699,7 +699,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseLocation == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Range_Standard,
+                                                                            CalvaTia.Data.AddFilterType.TextRange,
                                                                             "general_location",
                                                                             "",
                                                                             o.Location_From, o.Location_To, 0);
@@ -708,7 +708,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartNumber == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Range_Standard,
+                                                                            CalvaTia.Data.AddFilterType.TextRange,
                                                                             "part_number",
                                                                             "",
                                                                             o.PartNumber_From, o.PartNumber_To, 0);
@@ -717,7 +717,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartType == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Equals_Text,
+                                                                            CalvaTia.Data.AddFilterType.TextEqual,
                                                                             "type",
                                                                             o.PartType,
                                                                             "", "", 0);
@@ -726,7 +726,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseStockFilter == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Single_Number,
+                                                                            CalvaTia.Data.AddFilterType.NumberGreater,
                                                                             "qty",
                                                                             "",
                                                                             "", "", o.StockQty);
@@ -735,7 +735,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseSupplier == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Equals_Text,
+                                                                            CalvaTia.Data.AddFilterType.TextEqual,
                                                                             "supplier",
                                                                             o.Supplier,
                                                                             "", "", 0);
@@ -852,7 +852,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseLocation == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Range_Standard,
+                                                                            CalvaTia.Data.AddFilterType.TextRange,
                                                                             "location",
                                                                             "",
                                                                             o.Location_From, o.Location_To, 0);
@@ -861,7 +861,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartNumber == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Range_Standard,
+                                                                            CalvaTia.Data.AddFilterType.TextRange,
                                                                             "part_number",
                                                                             "",
                                                                             o.PartNumber_From, o.PartNumber_To, 0);
@@ -870,7 +870,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartType == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Equals_Text,
+                                                                            CalvaTia.Data.AddFilterType.TextEqual,
                                                                             "type",
                                                                             o.PartType,
                                                                             "", "", 0);
@@ -879,7 +879,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseStockFilter == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Single_Number,
+                                                                            CalvaTia.Data.AddFilterType.NumberGreater,
                                                                             "qty",
                                                                             "",
                                                                             "", "", o.StockQty);
@@ -888,7 +888,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseSupplier == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Equals_Text,
+                                                                            CalvaTia.Data.AddFilterType.TextEqual,
                                                                             "supplier",
                                                                             o.Supplier,
                                                                             "", "", 0);
@@ -1000,7 +1000,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartNumber == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Range_Standard,
+                                                                            CalvaTia.Data.AddFilterType.TextRange,
                                                                             "part_number",
                                                                             "",
                                                                             o.PartNumber_From, o.PartNumber_To, 0);
@@ -1009,7 +1009,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartType == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Equals_Text,
+                                                                            CalvaTia.Data.AddFilterType.TextEqual,
                                                                             "type",
                                                                             o.PartType,
                                                                             "", "", 0);
@@ -1018,7 +1018,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseStockFilter == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Single_Number,
+                                                                            CalvaTia.Data.AddFilterType.NumberGreater,
                                                                             "qty",
                                                                             "",
                                                                             "", "", o.StockQty);
@@ -1027,7 +1027,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseSupplier == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Equals_Text,
+                                                                            CalvaTia.Data.AddFilterType.TextEqual,
                                                                             "supplier",
                                                                             o.Supplier,
                                                                             "", "", 0);
@@ -1127,7 +1127,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartNumber == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Range_Standard,
+                                                                            CalvaTia.Data.AddFilterType.TextRange,
                                                                             "part_number",
                                                                             "",
                                                                             o.PartNumber_From, o.PartNumber_To, 0);
@@ -1136,7 +1136,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartType == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Equals_Text,
+                                                                            CalvaTia.Data.AddFilterType.TextEqual,
                                                                             "type",
                                                                             o.PartType,
                                                                             "", "", 0);
@@ -1145,7 +1145,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseStockFilter == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Single_Number,
+                                                                            CalvaTia.Data.AddFilterType.NumberGreater,
                                                                             "qty",
                                                                             "",
                                                                             "", "", o.StockQty);
@@ -1154,7 +1154,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseSupplier == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Equals_Text,
+                                                                            CalvaTia.Data.AddFilterType.TextEqual,
                                                                             "supplier",
                                                                             o.Supplier,
                                                                             "", "", 0);
@@ -1295,7 +1295,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseLocation == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Range_Standard,
+                                                                            CalvaTia.Data.AddFilterType.TextRange,
                                                                             "location",
                                                                             "",
                                                                             o.Location_From, o.Location_To, 0);
@@ -1304,7 +1304,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartNumber == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Range_Standard,
+                                                                            CalvaTia.Data.AddFilterType.TextRange,
                                                                             "part_number",
                                                                             "",
                                                                             o.PartNumber_From, o.PartNumber_To, 0);
@@ -1313,7 +1313,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartType == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Equals_Text,
+                                                                            CalvaTia.Data.AddFilterType.TextEqual,
                                                                             "type",
                                                                             o.PartType,
                                                                             "", "", 0);
@@ -1322,7 +1322,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseStockFilter == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Single_Number,
+                                                                            CalvaTia.Data.AddFilterType.NumberGreater,
                                                                             "qty",
                                                                             "",
                                                                             "", "", o.StockQty);
@@ -1331,7 +1331,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseSupplier == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref baseWhere,
-                                                                            CalvaTia.Data.AddFilterType.Equals_Text,
+                                                                            CalvaTia.Data.AddFilterType.TextEqual,
                                                                             "supplier",
                                                                             o.Supplier,
                                                                             "", "", 0);
@@ -1662,7 +1662,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartNumber == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref where,
-                    CalvaTia.Data.AddFilterType.Range_Standard,
+                    CalvaTia.Data.AddFilterType.TextRange,
                     "part_number",
                     "", o.PartNumber_From, o.PartNumber_To, 0);
             }
@@ -1670,28 +1670,28 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartType == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref where,
-                    CalvaTia.Data.AddFilterType.Equals_Text, "type",
+                    CalvaTia.Data.AddFilterType.TextEqual, "type",
                     o.PartType, "", "", 0);
             }
 
             if (o.UseStockFilter == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref where,
-                    CalvaTia.Data.AddFilterType.Single_Number, "qty",
+                    CalvaTia.Data.AddFilterType.NumberGreater, "qty",
                     "", "", "", o.StockQty);
             }
 
             if (o.UseUsageFilter == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref where,
-                    CalvaTia.Data.AddFilterType.Single_Number, "qty_used",
+                    CalvaTia.Data.AddFilterType.NumberGreater, "qty_used",
                     "", "", "", o.UsageQty);
             }
 
             if (o.UseSupplier == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref where,
-                    CalvaTia.Data.AddFilterType.Equals_Text,
+                    CalvaTia.Data.AddFilterType.TextEqual,
                     "supplier", o.Supplier, "", "", 0);
             }
 
@@ -1699,7 +1699,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseLocation == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref where,
-                    CalvaTia.Data.AddFilterType.Range_Standard,
+                    CalvaTia.Data.AddFilterType.TextRange,
                     "general_location", "", o.Location_From, o.Location_To, 0);
             }
 
@@ -1820,7 +1820,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartNumber == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref where,
-                    CalvaTia.Data.AddFilterType.Range_Standard,
+                    CalvaTia.Data.AddFilterType.TextRange,
                     "part_number",
                     "",
                     o.PartNumber_From, o.PartNumber_To, 0);
@@ -1829,7 +1829,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UsePartType == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref where,
-                    CalvaTia.Data.AddFilterType.Equals_Text,
+                    CalvaTia.Data.AddFilterType.TextEqual,
                     "type",
                     o.PartType, "", "", 0);
             }
@@ -1837,7 +1837,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseStockFilter == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref where,
-                    CalvaTia.Data.AddFilterType.Single_Number,
+                    CalvaTia.Data.AddFilterType.NumberGreater,
                     "qty",
                     "",
                     "", "", o.StockQty);
@@ -1846,7 +1846,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseUsageFilter == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref where,
-                                CalvaTia.Data.AddFilterType.Single_Number,
+                                CalvaTia.Data.AddFilterType.NumberGreater,
                                 "qty_used",
                                 "",
                                 "", "", o.UsageQty);
@@ -1855,7 +1855,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseSupplier == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref where,
-                                                                            CalvaTia.Data.AddFilterType.Equals_Text,
+                                                                            CalvaTia.Data.AddFilterType.TextEqual,
                                                                             "supplier",
                                                                             o.Supplier,
                                                                             "", "", 0);
@@ -1865,7 +1865,7 @@ namespace LanraRel.Records.MasterParts.Reports
             if (o.UseLocation == true)
             {
                 CalvaTia.Data.MakeWhere.AddToWhereStatement_AndMakeWhere(ref where,
-                                                            CalvaTia.Data.AddFilterType.Range_Standard,
+                                                            CalvaTia.Data.AddFilterType.TextRange,
                                                             "general_location",
                                                             "", o.Location_From, o.Location_To, 0);
             }

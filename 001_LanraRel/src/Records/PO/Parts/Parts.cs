@@ -13,7 +13,7 @@ namespace LanraRel.Records.PO.Parts {
     /// A single purchase order part line held in row 0 of ds. Getters return defaults when no row
     /// is loaded, and setters check lock, edit permission and length or number, in that order.
     /// </summary>
-    public class Parts: GarnoDorGeneral_Record {
+    public class Parts: EBisGeneral_Record {
         private InsertedRecord Inserted_Record_Event;
         public event InsertedRecord Inserted_Record {
             add {
@@ -64,10 +64,10 @@ namespace LanraRel.Records.PO.Parts {
             // dbString is static on the base record, so each new Parts overwrites the connection
             // string for every record and for the static members that read it, such as
             // ChangePartNumberFromEditScreen_OnDestinations.
-            GarnoDorGeneral_Record.dbString = ConnectionString;
+            EBisGeneral_Record.dbString = ConnectionString;
             Set_UserID(UserName);
 
-            this.objSec = new Security_Base(ConnectionString, UserName, GarnoDor_Sections.PurchaseOrders);
+            this.objSec = new Security_Base(ConnectionString, UserName, EBis_Sections.PurchaseOrders);
             this.tblName = "PO_Parts";
 
             // These delegates let the base ForceSave reload this record and save it again after an
@@ -856,7 +856,7 @@ namespace LanraRel.Records.PO.Parts {
         }
 
         public System.Data.DataTable GetAllDestinations() {
-            return LanraRel.Records.PO.Parts.Destinations.GetDestinationsForPart(GarnoDorGeneral_Record.dbString, this.PrimaryKey);
+            return LanraRel.Records.PO.Parts.Destinations.GetDestinationsForPart(EBisGeneral_Record.dbString, this.PrimaryKey);
         }
 
         /// <summary>
@@ -1414,7 +1414,7 @@ namespace LanraRel.Records.PO.Parts {
                         // constructor just set to ConnectionString. This property change is
                         // persisted only by the SaveInfo below, because AddNew has already saved
                         // once.
-                        thisPart.LineNumber = Numbers.GetNextLineNumber_OTCPO(GarnoDorGeneral_Record.dbString, PO_Overview_ID, 1);
+                        thisPart.LineNumber = Numbers.GetNextLineNumber_OTCPO(EBisGeneral_Record.dbString, PO_Overview_ID, 1);
 
                         // The four location fields are written only when at least one is
                         // non-empty, so blanks never overwrite defaults on a new line.
