@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
 using LanraRel.Records;
+using CalvaTia.Records;
 
 namespace LanraRel.Config
 {

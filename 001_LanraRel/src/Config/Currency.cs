@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using CalvaTia;
 using LanraRel.Records;
+using CalvaTia.Records;
 
 namespace LanraRel.Config
 {

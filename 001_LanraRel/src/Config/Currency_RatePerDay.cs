@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using CalvaTia.Web;
+using CalvaTia.Records;
 
 namespace LanraRel.Config
 {

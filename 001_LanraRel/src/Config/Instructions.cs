@@ -4,10 +4,9 @@ using System.Diagnostics;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using CSI.MySQL;
-using CSI.DataIntegrity;
 using CalvaTia.Data;
 using LanraRel.Records;
+using CalvaTia.Records;
 
 namespace LanraRel.Config
 {

@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using CalvaTia.Data;
 using CalvaTia.Formatting;
 using LanraRel.Records;
+using CalvaTia.Records;
 namespace LanraRel.Config
 {
 	public class Numbers : EBisGeneral_Record

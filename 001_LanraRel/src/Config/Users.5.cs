@@ -1,7 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using EBis.ADO;
-using EBis.Utility;
 using LanraRel.Records;
 using CalvaTia;
 using CalvaTia.Records;

@@ -3,7 +3,6 @@ using System.Data;
 
 using CalvaTia.Data;
 
-using LanraRel.Logic;
 using LanraRel.Records;
 using LanraRel.Security;
 

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Web;
 using LanraRel.Security;
+using CalvaTia.Records;
 
 namespace LanraRel.Config
 {

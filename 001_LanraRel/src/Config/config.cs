@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using LanraRel.Security;
-using LanraRel.DAL;
 
 namespace LanraRel.Config {
 	/// <summary>

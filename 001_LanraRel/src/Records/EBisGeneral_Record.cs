@@ -3,26 +3,10 @@ using System.Data;
 using System.Windows.Forms;
 using System.Threading;
 using System.Data.SqlClient;
+using CalvaTia.Records;
 
 namespace LanraRel.Records
 {
-	#region  Delegates
-	//'Next line is used with a "Dirty" object
-	public delegate void IsDirtyChanged(bool bValue);
-	//'Next line is used with a "Locked" object
-    public delegate void IsLockedChanged(bool bValue);
-	//'Next line is used with a "Record" type of object
-    public delegate void DidAddRecord(bool bValue);
-	//'Next line is used with a "Record" type of object
-    public delegate void DidSaveRecord(bool bValue);
-	//'Next line is used with a "Record" type of object
-    public delegate void DidDeleteRecord(bool bValue, long RecordDeletedID);
-	//'Next line is used with a "Record" type of object
-    public delegate void DidInsertRecord(bool bValue);
-	// Next line is used with a "Record" type of object
-	// Navigating to a different record
-	public delegate void NavigateToRecord(long pKeyValue);
-	#endregion
 	/// <summary>
 	/// Base for a record class whose data sits in ds.Tables[0], with the current record in Rows[0].
 	/// State flags raise events to listeners, and navigation and drop-down loading go through the
@@ -506,17 +490,17 @@ namespace LanraRel.Records
 				// Generating the SQL Statement
 				switch(n)
 				{
-					case NavigationDirection.Previous:
+					case NavigationDirection.MovePrevious:
 						ExecString = "SELECT TOP 1 id FROM " + nav_TableName + " WHERE "
 							+ nav_FieldName + " < " + FieldValue
 							+ " ORDER BY " + nav_FieldName + " DESC"; break;
 						
-					case NavigationDirection.Next:
+					case NavigationDirection.MoveNext:
 						ExecString = "SELECT TOP 1 id FROM " + nav_TableName + " WHERE "
 							+ nav_FieldName + " > " + FieldValue
 							+ " ORDER BY " + nav_FieldName + " ASC"; break ;
 						
-					case NavigationDirection.Last:
+					case NavigationDirection.MoveLast:
 						ExecString = "SELECT TOP 1 id FROM " + nav_TableName
 							+ " ORDER BY " + nav_FieldName + " DESC"; break ;
 

@@ -1,12 +1,5 @@
 namespace LanraRel.Records
 {
-    public delegate void LoadingDone(bool val);
-    public delegate void RefreshDone(bool val);
-
-    /// <summary>
-    /// Progress is given as floats, so 3 of 12 gives a ratio of 0.25 with no integer division.
-    /// </summary>
-    public delegate void LoadingOnItem(float currentRecord, float totalRecords);
 
     /// <summary>
     /// RecordDeletedID comes with the success flag.
@@ -24,7 +17,6 @@ namespace LanraRel.Records
     public delegate void DidAddRecord(bool val);
     public delegate void DidSaveRecord(bool val);
 
-    public delegate void StartedMultiThreadLoad(bool val);
 
     
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using LanraRel.UserMessages;
 using LanraRel.Records.WO;
 using System.Windows.Forms;
 using LanraRel.Config;
@@ -11,7 +10,7 @@ namespace LanraRel.Reports
     /// Settings passed to report printing: the database connection, page header style, and company
     /// and logo details.
     /// </summary>
-    public struct GarnoDorReportInfo
+    public struct EBisReportInfo
     {
         public string ConnectionString;
         public PageHeaderChoice myType;

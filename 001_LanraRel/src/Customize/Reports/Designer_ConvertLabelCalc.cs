@@ -84,7 +84,7 @@ namespace LanraRel.Customize.Reports
 			}
 			return "";
 		}
-		public static string CreateCalulation_Summary(Designer_Summary summary, string FullLabelCalculation)
+		public static string CreateCalulation_Summary(SummaryInfo summary, string FullLabelCalculation)
 		{
 			string Separators = "()+-/*0123456789 " + System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToString();
 			string mycalculation = FullLabelCalculation.Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator.ToString(), "");
@@ -124,7 +124,7 @@ namespace LanraRel.Customize.Reports
 			myresult = myresult.Trim();
 			return myresult;
 		}
-		private static string GetRealField_Summary(Designer_Summary summary, string FieldName)
+		private static string GetRealField_Summary(SummaryInfo summary, string FieldName)
 		{
 			DataSet ds = summary.ReturnDataSet();
 			FieldName = FieldName.ToLower();

@@ -176,6 +176,11 @@ namespace LanraRel.Customize.Reports
             return ds.Tables[0].Rows[row]["realfield"].ToString();
         }
 
+        public DataSet ReturnDataSet()
+        {
+            return ds;
+        }
+
 
         // Grouping of STD fields
         public int Count_Calc

@@ -269,13 +269,13 @@ namespace LanraRel.Records.Vendors
                 {
                     // log add because there was no record before
                     objSec.LogDatabaseTransaction("vendors", ds.Tables[0].Rows[0]["id"].ToString(),
-                        sval, "", "", "", "", GarnoDor_Table_Transaction.AddRecord, "");
+                        sval, "", "", "", "", EBis_Table_Transaction.AddRecord, "");
                 }
                 else
                 {
                     // just opening the record
                     objSec.LogDatabaseTransaction("vendors", ds.Tables[0].Rows[0]["id"].ToString(),
-                        "", "", "", "", "", GarnoDor_Table_Transaction.OpenRecord, "");
+                        "", "", "", "", "", EBis_Table_Transaction.OpenRecord, "");
                 }
 			}
 
@@ -322,7 +322,7 @@ namespace LanraRel.Records.Vendors
 					// deleted and its fields can no longer be written. They are also skipped when
 					// there is no row. These setters mark the record dirty, which it already is.
 					Last_Modified = System.DateTime.Now;
-					Last_Modified_Program = (int)GarnoDor_Program_Name.Name;
+					Last_Modified_Program = (int)EBis_Programs.EBis;
 					Last_Modified_User = lngUserID;
 				}
 
@@ -400,7 +400,7 @@ namespace LanraRel.Records.Vendors
                         if ((WillDelete == false) && (ds.Tables[0].Rows.Count > 0))
                         {
                             objSec.LogDatabaseTransaction("vendors", ds.Tables[0].Rows[0]["id"].ToString(),
-                                loadedName, this.VendorName, "", "", "", GarnoDor_Table_Transaction.UpdateRecord, "");
+                                loadedName, this.VendorName, "", "", "", EBis_Table_Transaction.UpdateRecord, "");
                         }
 
                     }
@@ -595,7 +595,7 @@ namespace LanraRel.Records.Vendors
             UpdatePreferredVendor(TempVendorName, "");
 
             objSec.LogDatabaseTransaction("vendors", TempPKey.ToString(),
-                TempVendorName, "", "", "", "", GarnoDor_Table_Transaction.DeleteRecord, "");
+                TempVendorName, "", "", "", "", EBis_Table_Transaction.DeleteRecord, "");
 
 			// A failure writing the delete log is ignored, so it cannot block a delete that has
 			// already been saved.

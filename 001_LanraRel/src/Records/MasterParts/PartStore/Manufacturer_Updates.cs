@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Threading;
 using System.IO;
 
-using LanraRel.Config.Field_Type;
 using LanraRel.Security;
  
 namespace LanraRel.Records.MasterParts.PartStore{
