@@ -302,11 +302,11 @@ namespace LanraRel.Config
 						{
 							if (WillInsert == true && Username != "")
 							{
-								LanraRel.Records.Item_Delete_Log.AddLog(dbString, userNameAccessingRecord, LanraRel.Records.Item_Delete_Type.Users, "Added User Account: " + this.Username + " (ID = " + PrimaryKey.ToString() + ")");
+								LanraRel.Records.Item_Delete_Log.AddLog(dbString, userNameAccessingRecord, LanraRel.Records.Item_Delete_Type.UserSetup, "Added User Account: " + this.Username + " (ID = " + PrimaryKey.ToString() + ")");
 							}
 							else
 							{
-								LanraRel.Records.Item_Delete_Log.AddLog(dbString, userNameAccessingRecord, LanraRel.Records.Item_Delete_Type.Users, "Updated User Account: " + this.Username + " (ID = " + PrimaryKey.ToString() + ")");
+								LanraRel.Records.Item_Delete_Log.AddLog(dbString, userNameAccessingRecord, LanraRel.Records.Item_Delete_Type.UserSetup, "Updated User Account: " + this.Username + " (ID = " + PrimaryKey.ToString() + ")");
 							}
 						}
 					}
@@ -364,7 +364,7 @@ namespace LanraRel.Config
 
             string tempUserName = this.Username;
 
-            LanraRel.Records.Item_Delete_Log.AddLog(dbString, userNameAccessingRecord, LanraRel.Records.Item_Delete_Type.Users, "Removed User  Account: " + tempUserName + " (ID = " + PrimaryKey.ToString() + ")");
+            LanraRel.Records.Item_Delete_Log.AddLog(dbString, userNameAccessingRecord, LanraRel.Records.Item_Delete_Type.UserSetup, "Removed User  Account: " + tempUserName + " (ID = " + PrimaryKey.ToString() + ")");
 
 			ds.Tables[0].Rows[0].Delete();
 			IsDirty = true;

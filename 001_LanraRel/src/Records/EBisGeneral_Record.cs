@@ -279,13 +279,13 @@ namespace LanraRel.Records
 		#region IsNumeric
 		protected bool IsNumeric(object value) 
 		{
-			return CalvaTia.ValidValues.IsValueNumeric.IsValNumeric(value);
+			return CalvaTia.Records.BaseRecord.IsValue_Numeric(value);
 		} 
 		#endregion
 		#region IsDate
 		protected bool IsDate(object value)
 		{
-			return CalvaTia.ValidValues.IsValueDate.IsValDate(value);
+			return CalvaTia.Records.BaseRecord.IsValue_Date(value);
 		}
 		#endregion
 		#region JustLoadedRecord

@@ -183,7 +183,7 @@ namespace LanraRel.Customize.Fields
 					try
 					{								
 						// Non-numeric text leaves the stored value unchanged instead of writing 0.
-						if (IsValueNumeric.IsValNumeric(NewVal))	
+						if (CalvaTia.Records.BaseRecord.IsValue_Numeric(NewVal))	
 							ds.Tables[0].Rows[0][sc] = Convert.ToDouble(NewVal);
 					}
 					catch (Exception)

@@ -300,12 +300,12 @@ namespace LanraRel.Records.Customers
                 if (DidAdd == true)
                 {
                     this.objSec.LogDatabaseTransaction("Aircraft_Maint", ds.Tables[0].Rows[0]["id"].ToString(), "", "",
-                        "", "", "", (int)EBis_Table_Transaction.AddRecord, "");
+                        "", "", "", (int)LanraRel.Security.ActionTaken.Add, "");
                 }
                 else //load
                 {
                     this.objSec.LogDatabaseTransaction("Aircraft_Maint", ds.Tables[0].Rows[0]["id"].ToString(), "", "",
-                        "", "", "", (int)EBis_Table_Transaction.OpenRecord, "");
+                        "", "", "", (int)LanraRel.Security.ActionTaken.View, "");
                 }
             }
             // Kept for CancelUpdate, which reloads by this registration number.
@@ -360,7 +360,7 @@ namespace LanraRel.Records.Customers
                     {
                         //save main info about record (date, which program, and user id)
                         this.Last_Modified = DateTime.Now;
-                        this.Last_Modified_Program = (int)EBis_Programs.EBis;
+                        this.Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
                         this.Last_Modified_User = lngUserID;
                     }
                 }//end if
@@ -415,7 +415,7 @@ namespace LanraRel.Records.Customers
                             // A deleted row is gone after AcceptChanges, so a delete logs nothing
                             // here. Delete() writes its own log entry before saving.
                             this.objSec.LogDatabaseTransaction("Aircraft_Maint", ds.Tables[0].Rows[0]["id"].ToString(), "", 
-                                "", "", "", "", (int)EBis_Table_Transaction.UpdateRecord, "");
+                                "", "", "", "", (int)LanraRel.Security.ActionTaken.Modify, "");
                         }
 					}//end try
 					catch (DBConcurrencyException x)
@@ -531,7 +531,7 @@ namespace LanraRel.Records.Customers
            
 			//Log to Database Transactions
 			this.objSec.LogDatabaseTransaction("Aircraft_Maint", id.ToString(), "", 
-                "", "", "", "", (int)EBis_Table_Transaction.DeleteRecord, "");
+                "", "", "", "", (int)LanraRel.Security.ActionTaken.Delete, "");
 
             IsDirty = true; //IMPORTANT: this is so the SaveInfo USED below for the saving of the record is the only function that 
             //will add the record to the database after being deleted
@@ -3866,7 +3866,7 @@ namespace LanraRel.Records.Customers
                     // Logged under the Customers section, and only after the update succeeded.
                     objSec.LogDatabaseTransaction("Aircraft_Maint", 
                         "do all", "", "", "", "", "", 
-                        (int)EBis_Table_Transaction.UpdateRecord, "");
+                        (int)LanraRel.Security.ActionTaken.Modify, "");
                     objSec.DisposeEverything();	
                     
                     cb.Dispose();

@@ -269,13 +269,13 @@ namespace LanraRel.Records.Vendors
                 {
                     // log add because there was no record before
                     objSec.LogDatabaseTransaction("vendors", ds.Tables[0].Rows[0]["id"].ToString(),
-                        sval, "", "", "", "", EBis_Table_Transaction.AddRecord, "");
+                        sval, "", "", "", "", (int)LanraRel.Security.ActionTaken.Add, "");
                 }
                 else
                 {
                     // just opening the record
                     objSec.LogDatabaseTransaction("vendors", ds.Tables[0].Rows[0]["id"].ToString(),
-                        "", "", "", "", "", EBis_Table_Transaction.OpenRecord, "");
+                        "", "", "", "", "", (int)LanraRel.Security.ActionTaken.View, "");
                 }
 			}
 
@@ -322,7 +322,7 @@ namespace LanraRel.Records.Vendors
 					// deleted and its fields can no longer be written. They are also skipped when
 					// there is no row. These setters mark the record dirty, which it already is.
 					Last_Modified = System.DateTime.Now;
-					Last_Modified_Program = (int)EBis_Programs.EBis;
+					Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
 					Last_Modified_User = lngUserID;
 				}
 
@@ -400,7 +400,7 @@ namespace LanraRel.Records.Vendors
                         if ((WillDelete == false) && (ds.Tables[0].Rows.Count > 0))
                         {
                             objSec.LogDatabaseTransaction("vendors", ds.Tables[0].Rows[0]["id"].ToString(),
-                                loadedName, this.VendorName, "", "", "", EBis_Table_Transaction.UpdateRecord, "");
+                                loadedName, this.VendorName, "", "", "", (int)LanraRel.Security.ActionTaken.Modify, "");
                         }
 
                     }
@@ -595,7 +595,7 @@ namespace LanraRel.Records.Vendors
             UpdatePreferredVendor(TempVendorName, "");
 
             objSec.LogDatabaseTransaction("vendors", TempPKey.ToString(),
-                TempVendorName, "", "", "", "", EBis_Table_Transaction.DeleteRecord, "");
+                TempVendorName, "", "", "", "", (int)LanraRel.Security.ActionTaken.Delete, "");
 
 			// A failure writing the delete log is ignored, so it cannot block a delete that has
 			// already been saved.

@@ -90,7 +90,7 @@ namespace LanraRel.Records.WO {
                 if(!WillDelete){
                     if(ds.Tables[0].Rows.Count > 0){
                         Last_Modified = System.DateTime.Now;
-                        Last_Modified_Program = EBis_Programs.EBis;
+                        Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
                         Last_Modified_User = lngUserID;
                     }
                 }

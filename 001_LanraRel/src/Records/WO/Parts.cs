@@ -333,7 +333,7 @@ namespace LanraRel.Records.WO
 				if(!WillDelete && ds.Tables[0].Rows.Count!=0)
 				{
 					Last_Modified = DateTime.Now;
-					Last_Modified_Program = (int)EBis_Programs.EBis;
+					Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
 					Last_Modified_User = lngUserID;
 				}
 
