@@ -65,7 +65,7 @@ namespace LanraRel.Records.ActionItems
 		{
 			// Every list type checks the same action-item edit right. Any type not matched below
 			// falls through to the RO remarks table.
-			if(enumType == ListTypes.OSR)
+			if(enumType == ListTypes.OutsideRepair)
 			{
 				strTable = "ActionItems_OSR";
 				bCanEdit = LanraRel.Config.Users.Access_EditActionItems(dbString, strUserName);
@@ -116,7 +116,7 @@ namespace LanraRel.Records.ActionItems
 			string sp;
 			// The procedure names do not always follow the table names; WO item notes load from
 			// "WOItem" while the table is "ActionItems_WONotes".
-			if(enumType == ListTypes.OSR)
+			if(enumType == ListTypes.OutsideRepair)
 				sp = "ActionItems_OSR_Select";
 			else if(enumType == ListTypes.Discrepancy)
 				sp = "ActionItems_Discrep_Select";

@@ -5,14 +5,14 @@ namespace LanraRel.Records.Deposits
 	/// <summary>
 	/// Deposit record for work orders and over-the-counter sales.
 	/// </summary>
-	public class Deposits : LanraRel.EBisGeneral_Record
+	public class Deposits : LanraRel.Records.EBisGeneral_Record
 	{
 		/// <summary>
 		/// Events used
 		/// </summary>
-		public event LanraRel.InsertedRecord Inserted_Record;
-		public event LanraRel.UpdatedRecord Updated_Record;
-		public event LanraRel.DeletedRecord Deleted_Record;
+		public event LanraRel.Records.InsertedRecord Inserted_Record;
+		public event LanraRel.Records.UpdatedRecord Updated_Record;
+		public event LanraRel.Records.DeletedRecord Deleted_Record;
 		
 		private string tblName;
 
@@ -49,8 +49,8 @@ namespace LanraRel.Records.Deposits
 			this.tblName = "Deposits";
 
 			// events
-			this.ReloadInfo_ForForceSave += new CalvaTia.Events.GeneralDelegate(this.ReloadInfoForForceSave);
-			this.SaveInfo_ForForceSave += new CalvaTia.Events.GeneralDelegate(this.SaveInfoForForceSave);
+			this.ReloadInfo_ForForceSave += new CalvaTia.Records.GeneralDelegate(this.ReloadInfoForForceSave);
+			this.SaveInfo_ForForceSave += new CalvaTia.Records.GeneralDelegate(this.SaveInfoForForceSave);
 		}
 
 		public void DisposeEverything()
@@ -99,7 +99,7 @@ namespace LanraRel.Records.Deposits
 
 			if (this.da == null)
 			{
-				this.da = new System.Data.SqlClient.SqlDataAdapter("", LanraRel.EBisGeneral_Record.dbString);
+				this.da = new System.Data.SqlClient.SqlDataAdapter("", LanraRel.Records.EBisGeneral_Record.dbString);
 			}
 			else
 			{
@@ -184,10 +184,10 @@ namespace LanraRel.Records.Deposits
 
 				if (this.WillInsert) // Insert requires these, script is automatically generated
 				{
-					LanraRel.EBisGeneral_Record.TableNameForPKeyGet = this.tblName;
-					this.da.RowUpdated += new System.Data.SqlClient.SqlRowUpdatedEventHandler(LanraRel.EBisGeneral_Record.OnRowUpdated);
+					LanraRel.Records.EBisGeneral_Record.TableNameForPKeyGet = this.tblName;
+					this.da.RowUpdated += new System.Data.SqlClient.SqlRowUpdatedEventHandler(LanraRel.Records.EBisGeneral_Record.OnRowUpdated);
 					// trick to get back connection string
-					LanraRel.EBisGeneral_Record.cn = cb.GetUpdateCommand().Connection;
+					LanraRel.Records.EBisGeneral_Record.cn = cb.GetUpdateCommand().Connection;
 				}
 
 				// Get Dataset that was changed
@@ -250,9 +250,9 @@ namespace LanraRel.Records.Deposits
 					
 					if (this.WillInsert)
 					{
-						this.da.RowUpdated -= new System.Data.SqlClient.SqlRowUpdatedEventHandler(LanraRel.EBisGeneral_Record.OnRowUpdated);
+						this.da.RowUpdated -= new System.Data.SqlClient.SqlRowUpdatedEventHandler(LanraRel.Records.EBisGeneral_Record.OnRowUpdated);
 						// finish trick to get back connection string
-						LanraRel.EBisGeneral_Record.cn.Close();
+						LanraRel.Records.EBisGeneral_Record.cn.Close();
 						
 
 						// Clear Will Insert Flag
@@ -262,7 +262,7 @@ namespace LanraRel.Records.Deposits
 						// Raise Inserted Event
 						try
 						{
-							this.Inserted_Record(LanraRel.EBisGeneral_Record.NewPKeyVal);
+							this.Inserted_Record(LanraRel.Records.EBisGeneral_Record.NewPKeyVal);
 						}
 						catch (NullReferenceException nfe)
 						{
@@ -278,7 +278,7 @@ namespace LanraRel.Records.Deposits
                             // Raise Deleted Event
                             try
                             {
-                                this.Deleted_Record(LanraRel.EBisGeneral_Record.NewPKeyVal);
+                                this.Deleted_Record(LanraRel.Records.EBisGeneral_Record.NewPKeyVal);
                             }
                             catch (NullReferenceException nfe)
                             {
@@ -342,8 +342,8 @@ namespace LanraRel.Records.Deposits
 				throw new System.ApplicationException("sec101");
 			}
 
-			LanraRel.EBisGeneral_Record.NewPKeyVal = System.Convert.ToInt64(this.ds.Tables[0].Rows[0]["id"]);
-			long testID = LanraRel.EBisGeneral_Record.NewPKeyVal;
+			LanraRel.Records.EBisGeneral_Record.NewPKeyVal = System.Convert.ToInt64(this.ds.Tables[0].Rows[0]["id"]);
+			long testID = LanraRel.Records.EBisGeneral_Record.NewPKeyVal;
 
 			int type = System.Convert.ToInt32(this.ds.Tables[0].Rows[0]["type"]);
 			long fk = this.ForeignID;
@@ -529,7 +529,7 @@ namespace LanraRel.Records.Deposits
 				}
 				else
 				{
-					return CalvaTia.Data.LoadSaveDate.GetDate(this.ds, 0, "c_date");
+					return LanraRel.Records.LoadSaveDate.GetDate(this.ds, 0, "c_date");
 				}
 			}
 			set
@@ -544,7 +544,7 @@ namespace LanraRel.Records.Deposits
 					throw new System.ApplicationException("sec100");
 				}
 
-				CalvaTia.Data.LoadSaveDate.SetDate(this.ds, 0, "c_date", value);
+				LanraRel.Records.LoadSaveDate.SetDate(this.ds, 0, "c_date", value);
 
 				this.IsDirty = true;
 			}
@@ -1214,7 +1214,7 @@ namespace LanraRel.Records.Deposits
 
 					rtn = "SELECT loc_id FROM WO_Overview WHERE id = @id";
 
-					return CalvaTia.Data.AccessSP.Manual_Query_String(LanraRel.EBisGeneral_Record.dbString, rtn, thisCommand);
+					return CalvaTia.Data.AccessSP.Manual_Query_String(LanraRel.Records.EBisGeneral_Record.dbString, rtn, thisCommand);
 				}
 				else
 				{
@@ -1222,7 +1222,7 @@ namespace LanraRel.Records.Deposits
 
 					rtn = "SELECT loc_id FROM OTC_Overview WHERE id = @id";
 
-					return CalvaTia.Data.AccessSP.Manual_Query_String(LanraRel.EBisGeneral_Record.dbString, rtn, thisCommand);
+					return CalvaTia.Data.AccessSP.Manual_Query_String(LanraRel.Records.EBisGeneral_Record.dbString, rtn, thisCommand);
 				}
 			}
 		}
@@ -1244,7 +1244,7 @@ namespace LanraRel.Records.Deposits
 
 					rtn = "SELECT company_name FROM WO_Overview WHERE id = @id";
 
-					return CalvaTia.Data.AccessSP.Manual_Query_String(LanraRel.EBisGeneral_Record.dbString, rtn, thisCommand);
+					return CalvaTia.Data.AccessSP.Manual_Query_String(LanraRel.Records.EBisGeneral_Record.dbString, rtn, thisCommand);
 				}
 				else
 				{
@@ -1252,7 +1252,7 @@ namespace LanraRel.Records.Deposits
 
 					rtn = "SELECT company_name FROM OTC_Overview WHERE id = @id";
 
-					return CalvaTia.Data.AccessSP.Manual_Query_String(LanraRel.EBisGeneral_Record.dbString, rtn, thisCommand);
+					return CalvaTia.Data.AccessSP.Manual_Query_String(LanraRel.Records.EBisGeneral_Record.dbString, rtn, thisCommand);
 				}
 			}
 		}

@@ -84,7 +84,7 @@ namespace LanraRel.Records.Fuel
 
 			// Navigation runs over Fuel_Items ordered by the name column. Event_Loaded_Record
 			// keeps nav_CurrentFieldValue1 in step with the loaded record's name.
-			Set_ForNavigation("Fuel_Items","name",NavigationFieldType.Type_String);
+			Set_ForNavigation("Fuel_Items","name",NavigationFieldType.String);
 			Navigate_ToRecord += new GeneralDelegate_Int(Event_Navigate_ToRecord);
 
 

@@ -25,7 +25,7 @@ namespace LanraRel.Records.Fuel
 			bSec_BatchUpdate = arr_sec[5];
 			// end of security
 
-			Set_ForNavigation("Fuel_Taxes", "name", NavigationFieldType.ntText);
+			Set_ForNavigation("Fuel_Taxes", "name", NavigationFieldType.String);
 			Navigate_ToRecord += new GeneralDelegate_Int(this.Event_Navigate_ToRecord);
 			Before_Insert += new GeneralDelegate(this.Taxes_Before_Insert);
 			Loaded_Record += new GeneralDelegate(this.Event_Loaded_Record);
@@ -265,7 +265,7 @@ namespace LanraRel.Records.Fuel
 			bSec_BatchUpdate = arr_sec[5];
 			// end of security
 
-			Set_ForNavigation("Fuel_Tank", "name", NavigationFieldType.ntText);
+			Set_ForNavigation("Fuel_Tank", "name", NavigationFieldType.String);
             Set_ForNavigation_ExtraWhere("loc_id = '" + strLocID.Replace("'", "''") + "'");
 			Navigate_ToRecord += new GeneralDelegate_Int(this.Event_Navigate_ToRecord);
 			Before_Insert += new GeneralDelegate(this.Tank_Before_Insert);

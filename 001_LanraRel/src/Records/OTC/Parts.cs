@@ -4,8 +4,8 @@ using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using CalvaTia.Text;
-using CalvaTia.Numbers;
 using CalvaTia.Data;
+using CalvaTia.Records;
 using LanraRel.Security;
 using LanraRel.Records.MasterParts;
 

@@ -1,5 +1,6 @@
 using System;
 using CalvaTia.Data;
+using CalvaTia.Records;
 using System.Data;
 using System.Data.SqlClient;
 using LanraRel.Config;

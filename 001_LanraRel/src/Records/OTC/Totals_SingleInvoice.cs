@@ -12,7 +12,6 @@ using LanraRel.Records.PO;
 using LanraRel.Records.Deposits;
 
 using LanraRel.Config;
-using LanraRel.Files;
 using CalvaTia.Data;
 using CalvaTia.Text;
 using CalvaTia.Formatting;
