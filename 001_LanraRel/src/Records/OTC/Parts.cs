@@ -779,7 +779,7 @@ namespace LanraRel.Records.OTC
         {
             // Until this or the overload below is called the flag stays true, so every
             // open-invoice check passes.
-            IsInvoiceOpen = OTC_Overview.IsInvoiceOpen(this.dbString, this.ForeignID);
+            IsInvoiceOpen = OTC_Overview.IsInvoiceOpen(dbString, this.ForeignID);
         }
         /// <summary>
         /// Update the IsInvoiceOpen flag manually.

@@ -1190,7 +1190,7 @@ namespace LanraRel.Records.OTC
             Vert_Usage_Tax_BreakdownLine_Rename = LanraRel.Config.Options.OTC__UsageTaxRename(ConnectionString, myOv.LocationID);
 
             OTC_UsageTax myUsetax = new OTC_UsageTax(ConnectionString);
-            myUsetax.Load(OTCMainID);
+            myUsetax.Load(myOv.LocationID);
             // Without a usage tax record, usage_tax stays 0 and tax_breakdown_final stays empty.
             if (myUsetax.Get_FoundRecord)
             {

@@ -433,7 +433,7 @@ namespace LanraRel.Records.Fuel.Invoice
             {
                 try
                 {
-                    String_Write("terms", TextFuncs.Left(value, 10), 10, true);
+                    String_Write("terms", TextFuncs.Left(value, 10), 10);
                 }
                 catch (Exception ex)
                 {
