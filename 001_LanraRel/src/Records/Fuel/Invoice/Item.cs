@@ -424,12 +424,12 @@ namespace LanraRel.Records.Fuel.Invoice
                 }
                 else if (Type == FuelItems_Types.Defuel)
                 {
-                    string Res = Config.Items.GetName_FromID(Get_ConnectionString, ID_Item);
+                    string Res = Items.GetName_FromID(Get_ConnectionString, ID_Item);
                     return "Defuel: " + Res;
                 }
                 else
                 {
-                    return Config.Items.GetName_FromID(Get_ConnectionString, ID_Item);
+                    return Items.GetName_FromID(Get_ConnectionString, ID_Item);
                 }
                 
             }
@@ -536,7 +536,7 @@ namespace LanraRel.Records.Fuel.Invoice
                 }
                 else
                 {
-                    return Config.Items.GetUnitMeasure_FromID(Get_ConnectionString, ID_Item);
+                    return Items.GetUnitMeasure_FromID(Get_ConnectionString, ID_Item);
                 }
             }
         }
