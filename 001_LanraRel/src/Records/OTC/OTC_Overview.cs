@@ -81,8 +81,8 @@ namespace LanraRel.Records.OTC
 		public bool IsInvoice { get { return Flag("is_invoice"); } }
 		public bool IsReturn { get { return Flag("is_return"); } }
 		public string OTC_Type { get { return Text("otc_type"); } }
-		public string DateProcessed { get { return dt.Rows.Count == 0 ? "" : LoadSaveDate.GetDate(dt, 0, "date_proc"); } }
-		public string ExportDate { get { return dt.Rows.Count == 0 ? "" : LoadSaveDate.GetDate(dt, 0, "export_date"); } }
+		public string DateProcessed { get { return dt.Rows.Count == 0 ? "" : CalvaTia.Date.LoadSaveDate.GetDate(dt.Rows[0], "date_proc"); } }
+		public string ExportDate { get { return dt.Rows.Count == 0 ? "" : CalvaTia.Date.LoadSaveDate.GetDate(dt.Rows[0], "export_date"); } }
 		public string SoldBy { get { return Text("sold_by"); } }
 		public string PONumber { get { return Text("customer_po"); } }
 		public string CurrencyOverride { get { return Text("currency_override"); } }
