@@ -52,5 +52,25 @@ namespace LanraRel.Properties {
                 return ((string)(this["LanraRel_lorvorio_CCUpdate"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/PartsExpress_Generic/Parts.asmx")]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        public string LanraRel_Parts_Generic_Parts {
+            get {
+                return ((string)(this["LanraRel_Parts_Generic_Parts"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost/PartsExpress/Parts.asmx")]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        public string LanraRel_PartStore_Parts {
+            get {
+                return ((string)(this["LanraRel_PartStore_Parts"]));
+            }
+        }
     }
 }
