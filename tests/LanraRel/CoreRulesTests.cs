@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using LanraRel.Config;
+using LanraRel.Messages;
+using LanraRel.Reports;
+using Xunit;
+
+namespace Tests.LanraRelCore
+{
+	public class CoreRulesTests
+	{
+		[Theory]
+		[InlineData(" SEC104 ", "You must have administrative access in order to use this feature.")]
+		[InlineData("no-such-code", "")]
+		public void ErrorMessages_MatchTrimmedLowerCase_UnknownGivesEmpty(string code, string expected)
+		{
+			Assert.Equal(expected, ErrorMessages.GetErrorMessage(code, true));
+		}
+
+		[Fact]
+		public void ErrorMessages_Detailed_UnknownFallsBackToGenericWithStack()
+		{
+			string m = ErrorMessages.GetErrorMessage_Detailed("boom", "at X");
+			Assert.StartsWith("A non-defined error has occurred in EBis.", m);
+			Assert.EndsWith("[Additional Info]\r\nat X", m);
+		}
+
+		[Theory]
+		[InlineData("W/O Customer Invoice Disclaimer", "wo_invoice")]
+		[InlineData("R/O Estimate & Quote Disclaimer", "ro_quote")]
+		[InlineData("w/o customer invoice disclaimer", "")]
+		public void Translate_DisclaimerField_ExactNamesOnly(string name, string field)
+		{
+			Assert.Equal(field, Translate.GetDisclaimerField(name));
+		}
+
+		[Fact]
+		public void ListFilesInDir_TextAndCsvOnly_CaseInsensitive()
+		{
+			string d = Path.Combine(Path.GetTempPath(), "ebis_list_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(d);
+			foreach (string f in new[] { "a.TXT", "b.csv", "c.jpg" })
+				File.WriteAllText(Path.Combine(d, f), "");
+
+			var dt = ListFilesInDir.List_TxtCsv_InDirectory(d);
+			var names = new System.Collections.Generic.List<string>();
+			foreach (System.Data.DataRow r in dt.Rows) names.Add(r["filename"].ToString());
+			names.Sort();
+			Assert.Equal(new[] { "a.TXT", "b.csv" }, names.ToArray());
+		}
+
+		[Fact]
+		public void ListFilesInDir_MissingFolder_TextListEmpty_LogoListThrows()
+		{
+			string d = Path.Combine(Path.GetTempPath(), "ebis_none_" + Guid.NewGuid().ToString("N"));
+			Assert.Equal(0, ListFilesInDir.List_TxtCsv_InDirectory(d).Rows.Count);
+			Assert.Throws<ApplicationException>(() => ListFilesInDir.List_Logos_InDirectory(d));
+		}
+	}
+}
