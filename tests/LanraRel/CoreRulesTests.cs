@@ -56,5 +56,23 @@ namespace Tests.LanraRelCore
 			Assert.Equal(0, ListFilesInDir.List_TxtCsv_InDirectory(d).Rows.Count);
 			Assert.Throws<ApplicationException>(() => ListFilesInDir.List_Logos_InDirectory(d));
 		}
+
+		// Rates are fractions; a tiered method adds Below up to the break and Above past it.
+		[Theory]
+		[InlineData(1000, "Standard", 0.07, 0.0225, 0.0275, 600, 70)]
+		[InlineData(1000, "Tiered", 0.07, 0.0225, 0.0275, 600, 94.5)]
+		[InlineData(400, "Tiered", 0.07, 0.0225, 0.0275, 600, 37)]
+		public void Tax_FigureOutActualTax_StandardAndTiered(double amount, string method, double rate, double below, double above, double brk, double expected)
+		{
+			Assert.Equal(expected, Tax.FigureOutActualTax(amount, method, rate, below, above, brk), 6);
+		}
+
+		[Theory]
+		[InlineData(0.0825, "8.25%")]
+		[InlineData(0.07, "7%")]
+		public void Tax_FormatTaxAsPercentage_OnlyNeededDecimals(double rate, string text)
+		{
+			Assert.Equal(text, Tax.FormatTaxAsPercentage(rate));
+		}
 	}
 }

@@ -13,5 +13,5 @@ namespace LanraRel.Config
     /// <summary>
     /// Members are numbered 0 to 5 in this order; add new ones at the end to keep existing values.
     /// </summary>
-    public enum enumValidateNextNum { WorkOrder, RepairOrder, POPart, POService, OTC, Fuel };
+    public enum enumValidateNextNum { WorkOrder, RepairOrder, PO_Parts, PO_Service, OTC, Fuel };
 }

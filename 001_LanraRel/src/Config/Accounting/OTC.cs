@@ -301,7 +301,7 @@ namespace LanraRel.Config.Accounting
 		/// <summary>
 		/// Convert.ToBoolean throws on DBNull, so these bit columns must hold a value when read.
 		/// </summary>
-		public bool QB_UseGarnoDorNumbers
+		public bool QB_UseEBisNumbers
 		{
 			get
 			{
