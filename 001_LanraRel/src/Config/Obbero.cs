@@ -213,6 +213,13 @@ namespace LanraRel.Config
 			// The value stays empty until Load has been called.
 			get {return strClosestCityCode;}
 		}
+
+		/// <summary>
+		/// Method CompanyName returns the name of the company the account belongs to.
+		/// </summary>
+		public string CompanyName {
+			get {return CompanyInfo.GetMainCompanyName_FromSP(this.Get_ConnectionString);}
+		}
 		#endregion
 
 		#region Support functions
