@@ -188,6 +188,13 @@ namespace CalvaTia.Data
 			}
 		}
 
+		//NonQuery with a command timeout in seconds (0 waits without limit), for long-running procedures
+		public static void NonQuery(string ConnectionString, string StoredProcedureName, SqlCommand cmd, int CommandTimeout)
+		{
+			cmd.CommandTimeout=CommandTimeout;
+			NonQuery(ConnectionString, StoredProcedureName, cmd);
+		}
+
 		//NonQuery_ReturnRowsAffected
 		//Returns the number of rows affected.
 		//Countsrows for UPDATE, INSERT, and DELETE statements returned by the query.
@@ -274,6 +281,49 @@ namespace CalvaTia.Data
 			return result;
 		}
 
+		//NonQuery & return the procedure's @result output (varchar 200)
+		public static string NonQuery_ReturnStringResult(string ConnectionString, string StoredProcedureName, SqlCommand cmd)
+		{
+			return NonQuery_ReturnStringOutput(ConnectionString, StoredProcedureName, cmd, 200);
+		}
+
+		//NonQuery & return the procedure's @result output (varchar 4000)
+		public static string NonQuery_ReturnString4000Result(string ConnectionString, string StoredProcedureName, SqlCommand cmd)
+		{
+			return NonQuery_ReturnStringOutput(ConnectionString, StoredProcedureName, cmd, 4000);
+		}
+
+		private static string NonQuery_ReturnStringOutput(string ConnectionString, string StoredProcedureName, SqlCommand cmd, int Size)
+		{
+			SqlConnection oSQlCon=new SqlConnection(ConnectionString);
+			oSQlCon.Open();
+			cmd.Connection=oSQlCon;
+			cmd.CommandType=CommandType.StoredProcedure;
+			cmd.CommandText=StoredProcedureName;
+
+			SqlParameter parResultOUTPUT=cmd.Parameters.Add("@result",SqlDbType.VarChar,Size);
+			parResultOUTPUT.Direction=ParameterDirection.Output;
+			string result="";
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			catch(Exception)
+			{}
+			try
+			{
+				result=cmd.Parameters["@result"].Value.ToString();
+			}
+			catch(Exception)
+			{
+				result="";
+			}
+			oSQlCon.Close();
+			oSQlCon.Dispose();
+			oSQlCon=null;
+			return result;
+		}
+
 		//manual query
 		public static void Manual_Query(string ConnectionString, string Query, SqlCommand all_params)
 		{
@@ -305,7 +355,7 @@ namespace CalvaTia.Data
 		}
 
 		//manual query
-		public static bool Manual_Query_Boolean(string ConnectionString, string Query, SqlCommand all_params)
+		public static bool Manual_Query_Boolean(string ConnectionString, string Query, SqlCommand all_params = null)
 		{
 			try
 			{
@@ -391,7 +441,7 @@ namespace CalvaTia.Data
 		}
 
 		//manual query
-		public static string Manual_Query_String(string ConnectionString, string Query, SqlCommand all_params)
+		public static string Manual_Query_String(string ConnectionString, string Query, SqlCommand all_params = null)
 		{
 			try
 			{
@@ -496,7 +546,7 @@ namespace CalvaTia.Data
 		}
 
 		//manual query
-		public static DataSet Manual_Query_DataSet(string ConnectionString, string Query, SqlCommand all_params)
+		public static DataSet Manual_Query_DataSet(string ConnectionString, string Query, SqlCommand all_params = null)
 		{
 			try
 			{

@@ -45,6 +45,21 @@ namespace CalvaTia.Formatting
             return FullAddressInfo;
         }
 
+        public static string MakeFullAddressInfo(string Name, string Address, string Address2, string Address3, string City, string State, string Zip, string Country, bool UseCountry)
+        {
+            string FullAddressInfo = "";
+            string ts = "";
+
+            FullAddressInfo = AddLineToString(FullAddressInfo, Name);
+            FullAddressInfo = AddLineToString(FullAddressInfo, Address);
+            FullAddressInfo = AddLineToString(FullAddressInfo, Address2);
+            FullAddressInfo = AddLineToString(FullAddressInfo, Address3);
+            ts = MakeCityStateZipLine(City, State, Zip, Country,  UseCountry);
+            FullAddressInfo = AddLineToString(FullAddressInfo, ts);
+
+            return FullAddressInfo;
+        }
+
         //-----------------------------------------------------------------------
         //
         // MakeCityStateZipLine

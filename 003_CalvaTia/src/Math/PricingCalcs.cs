@@ -79,6 +79,15 @@ namespace CalvaTia.Math
             }
         }
 
+        /// <summary>
+        /// Rounds an amount to cents with halves going up (away from zero), not to the even cent:
+        /// 2.345 gives 2.35. Goes through decimal so a double such as 2.345 is not read as 2.3449999.
+        /// </summary>
+        public static double RoundAvoidingBankersCrap(double Value)
+        {
+            return (double)System.Math.Round((decimal)Value, 2, MidpointRounding.AwayFromZero);
+        }
+
         public static double RetailAfterDiscountOff(double RetailPrice, bool UseDiscount, double DiscountPercent)
         {
 

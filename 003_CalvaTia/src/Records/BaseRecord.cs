@@ -914,6 +914,19 @@ namespace CalvaTia.Records
 			Set_IsDirty(true);
 		}
 
+		/// <summary>
+		/// With TruncateToLimit, a value longer than Limit is cut to Limit instead of being
+		/// rejected with "ui101".
+		/// </summary>
+		protected void String_Write(string FieldName, string Value, int Limit, bool TruncateToLimit)
+		{
+			if (TruncateToLimit && Value.Length > Limit)
+			{
+				Value = Value.Substring(0, Limit);
+			}
+			String_Write(FieldName, Value, Limit);
+		}
+
 		protected void String_Write(string FieldName, string Value)
 		{
 			if (bIsLocked)
@@ -1712,9 +1725,9 @@ namespace CalvaTia.Records
 
 			if (nav_FieldName3 != "")
 			{
-				// The direction's enum value indexes the symbol array, so it must map into 0..3 in
-				// the First, Previous, Next, Last order stored by Set_ForNavigation_ThirdVar.
-				string ind = nav_ThirdFieldSymbols[(int)n];
+				// The direction's enum value (1..4) less one indexes the symbol array, in the First,
+				// Previous, Next, Last order stored by Set_ForNavigation_ThirdVar.
+				string ind = nav_ThirdFieldSymbols[(int)n - 1];
 				if (nav_FieldType3 == NavigationFieldType.String)
 				{
 					AdditionalVar += " AND " + AdditionalVarTableName + nav_FieldName3 + " " + ind + " '" + nav_CurrentFieldValue3.Replace("'", "''") + "' ";
@@ -2351,7 +2364,7 @@ namespace CalvaTia.Records
 		/// it returns all false for the requested fields. Every column must convert to a boolean.
 		/// </summary>
 		public static bool[] Security_Get_Info(string ConnectionString, string TableName, 
-			string FieldName_ForWhere, string FieldValue_ForWhere, string[] Fields)
+			string FieldName_ForWhere, string FieldValue_ForWhere, params string[] Fields)
 		{
 			bool[] CollectionInfo;
 			string FieldC = "";

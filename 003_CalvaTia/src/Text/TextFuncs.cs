@@ -130,6 +130,20 @@ namespace CalvaTia.Text
 			}
 		}
 
+		/// <summary>Converts a string to a short date in the USA form (M/d/yyyy) whatever the computer's culture; empty string if not possible.</summary>
+		public static string Format_ShortDate_USAFormat(string val)
+		{
+			try
+			{
+				DateTime tempDate = DateTime.Parse(val.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+				return tempDate.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+			}
+			catch (Exception ex)
+			{
+				return "";
+			}
+		}
+
 		/// <summary>Converts a string to an int.</summary>
 		public static int ConvertToInteger(string Value)
 		{

@@ -41,6 +41,12 @@ namespace CalvaTia.Web
 		/// <summary>Downloads the file, you must specify where from with the FileURL variable and where to with the PathToDownloadTo variable.</summary>
 		public void Download()
 		{
+			Download("", "");
+		}
+
+		/// <summary>Downloads the file into the folder SubFolder under PathToDownloadTo (blank: PathToDownloadTo itself), saved as SaveAsFileName (blank: the file's name in FileURL).</summary>
+		public void Download(string SubFolder, string SaveAsFileName)
+		{
 			// Both fields must be set before calling; empty strings throw before any file is
 			// created.
 			if (FileURL == "" || PathToDownloadTo == "")
@@ -64,7 +70,7 @@ namespace CalvaTia.Web
 			int bytesLastRead = 0;
 
 			// Get the filename so we can create the file locally
-			string theFileName = PathToDownloadTo + "\\" + CalvaTia.Text.TextFuncs.FileName_FromFullWebAddress(FileURL);
+			string theFileName = PathToDownloadTo + "\\" + SubFolder + "\\" + (SaveAsFileName != "" ? SaveAsFileName : CalvaTia.Text.TextFuncs.FileName_FromFullWebAddress(FileURL));
 			// Longer runs are collapsed before shorter ones so slashes from the join and the path
 			// both shrink to one.
 			theFileName = theFileName.Replace(@"\\\\", @"\");
