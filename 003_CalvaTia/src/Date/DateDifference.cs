@@ -33,7 +33,7 @@ namespace CalvaTia.Date
 						diff=System.Convert.ToDouble((diffDate.TotalDays/365));
 						break;
 					case("q")://Approximate Quarters
-						diff=System.Convert.ToDouble(((diffDate.TotalDays/365)/4));
+						diff=System.Convert.ToDouble(((diffDate.TotalDays/365)*4));
 						break;
 					default://days
 						diff=System.Convert.ToDouble(diffDate.TotalDays);

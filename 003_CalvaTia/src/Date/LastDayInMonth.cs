@@ -24,7 +24,7 @@ namespace CalvaTia.Date
 				case 1:
 					return 31;
 				case 2:
-					if ((dtDate.Year % 4) == 0)
+					if (DateTime.IsLeapYear(dtDate.Year))
 					{
 						return 29;
 					}

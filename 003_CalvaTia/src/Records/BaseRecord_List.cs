@@ -146,7 +146,7 @@ namespace CalvaTia.Records
 			bool bFound		= false;
 			int ModVal			= 0;
 
-			for(int r = 0; r < this.dtList.Rows.Count; r++)
+			for(int r = 0; r < this.dtList.Rows.Count + ModVal; r++)
 			{
 				bFound		= false;
 
