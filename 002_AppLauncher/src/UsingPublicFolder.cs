@@ -48,7 +48,7 @@ namespace AppLauncher
 			this.label1.Location = new System.Drawing.Point(8, 8);
 			this.label1.Name = "label1";
 			this.label1.Size = new System.Drawing.Size(360, 16);
-			this.label1.Text = "Name of the server computer (the files are in its public EBis3 folder):";
+			this.label1.Text = "Name of the server computer:";
 			// 
 			// txtServerName
 			// 
