@@ -1,4 +1,3 @@
-using LanraRel.DataTables.MasterParts;
 
 namespace LanraRel.Records.MasterParts
 {

@@ -1,10 +1,10 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using CalvaTia.SpecialDataMethods;
 using CalvaTia.Data;
 using CalvaTia.Math;
 using CalvaTia.Text;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.MasterParts
 {

@@ -1,10 +1,6 @@
-using LanraRel.Produce;
-using LanraRel.Utils;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using CalvaTia.Data;
-using CalvaTia.Encoding;
-using CalvaTia.Validation;
 
 namespace LanraRel.Records.PartsLabels
 {

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using LanraRel.Security;
 using CalvaTia.Data;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.Tools
 { /// <summary>

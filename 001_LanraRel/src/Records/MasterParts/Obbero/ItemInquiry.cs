@@ -8,7 +8,7 @@ using CalvaTia.Data;
 using CalvaTia.FileIO;
 using CalvaTia.Formatting;
 using LanraRel.Config;
-using LanraRel.Encrypt;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.MasterParts.Obbero
 {

@@ -6,7 +6,6 @@ using CalvaTia.Data;
 using CalvaTia.FileIO;
 using CalvaTia.Formatting;
 using LanraRel.Config;
-using LanraRel.Encrypt;
 
 namespace LanraRel.Records.MasterParts.Obbero
 {

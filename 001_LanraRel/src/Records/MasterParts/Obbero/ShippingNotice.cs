@@ -5,11 +5,9 @@ using System.Data.SqlClient;
 using System.Xml;
 using System.Windows.Forms;
 using System.IO;
-using LanraRel.Processing.Order.Obbero;
 using LanraRel.Records.MasterParts.Obbero;
 using CalvaTia.Formatting;
 using CalvaTia.Data;
-using CalvaTia.Validation;
 using CalvaTia.FileIO;
 
 namespace LanraRel.Records.MasterParts.Obbero

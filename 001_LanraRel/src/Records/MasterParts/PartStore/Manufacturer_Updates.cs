@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Threading;
 using System.IO;
 
-using LanraRel.Config.Field_Type;
 using LanraRel.Security;
  
 namespace LanraRel.Records.MasterParts.PartStore{
@@ -53,7 +52,7 @@ namespace LanraRel.Records.MasterParts.PartStore{
 				bInspect_Items = LanraRel.Config.Options.IsIndividualInspection(dbstring, "");
 				
 				//Get Qty
-				qty = LanraRel.Records.MasterParts.PartStore.StockInfo.GetStockInfo(
+				qty = LanraRel.Records.MasterParts.StockInfo.GetStockInfo(
 							dbstring,
 							part_number,
 							"",

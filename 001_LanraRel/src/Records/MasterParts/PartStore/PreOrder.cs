@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using LanraRel.Config;
 using LanraRel.Records.PO;
 using LanraRel.Records.PO.Parts;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.MasterParts.PartStore
 {

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using CalvaTia.Data;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.MasterParts.Rotables
 {

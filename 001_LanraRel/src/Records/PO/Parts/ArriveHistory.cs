@@ -1,6 +1,5 @@
 using System;
 
-using CalvaTia.Objects;
 using CalvaTia.Data;
 using CalvaTia.Text;
 using System.Data.SqlClient;

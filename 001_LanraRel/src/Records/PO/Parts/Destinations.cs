@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.Data;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.PO.Parts
 {

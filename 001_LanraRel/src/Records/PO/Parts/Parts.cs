@@ -3,10 +3,9 @@ using System.Data;
 using System.Data.SqlClient;
 using CalvaTia.Data;
 using LanraRel.Security;
-using LanraRel.Common;
 using LanraRel.Config;
 using LanraRel.Records.MasterParts;
-using LanraRel.Common.CustomEvents;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.PO.Parts {
     /// <summary>

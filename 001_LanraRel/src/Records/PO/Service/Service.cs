@@ -4,6 +4,7 @@ using System.Data;
 using CalvaTia.Data;
 using LanraRel.Records.PO.Parts;
 using LanraRel.Records.MasterParts;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.PO.Service
 {

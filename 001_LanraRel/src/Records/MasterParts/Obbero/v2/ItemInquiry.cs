@@ -10,8 +10,8 @@ using System.Xml.Serialization;
 
 using LanraRel.Config;
 using CalvaTia.Text;
-using CalvaTia.Exceptions;
 using CalvaTia.FileIO;
+using CalvaTia.Records;
 
 
 namespace LanraRel.Records.MasterParts.Obbero.v2

@@ -3,6 +3,7 @@ using System.Xml;
 using System.IO;
 using System.Data;
 using System.Collections;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.MasterParts.Obbero.v2
 {

@@ -8,6 +8,7 @@ using System.IO;
 
 using CalvaTia.Data;
 using CalvaTia.Text;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.MasterParts.Obbero.v2 {
 	public class Order {

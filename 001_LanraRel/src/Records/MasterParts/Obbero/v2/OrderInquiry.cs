@@ -4,6 +4,7 @@ using System.Data;
 using System.Xml;
 
 using CalvaTia.FileIO;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.MasterParts.Obbero.v2
 {

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Xml;  // Used to parse Routing Guide
 using System.IO; // Used to work with StringReader
 using CalvaTia.FileIO;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.MasterParts.Obbero.v2
 {
