@@ -280,7 +280,7 @@ namespace LanraRel.Records.MasterParts
 				{
 					Last_Modified				= DateTime.Now;
 					Last_Modified_Program		= 1;
-					Last_Modified_User			= EBisGeneral_Record.lngUserID;
+					Last_Modified_User			= this.lngUserID;
 				}
 
 				// An owner of SHOP is always stored as STOCK.

@@ -115,7 +115,7 @@ namespace LanraRel.Records.PO
 
 				if(o.forWhat != POTotals_ForWhat.Both)
 				{
-					if(o.forWhat == POTotals_ForWhat.Products_OnlyDisplayTaxLine)
+					if(o.forWhat == POTotals_ForWhat.Parts)
 					{
 						sqlString = "is_service = 0";
 					}

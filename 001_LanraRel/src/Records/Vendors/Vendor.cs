@@ -439,7 +439,7 @@ namespace LanraRel.Records.Vendors
                 {
                     if (WillInsert)
                     {
-                        da.RowUpdated -= new SqlRowUpdatedEventHandler(this.OnRowUpdated);
+                        da.RowUpdated -= new SqlRowUpdatedEventHandler(OnRowUpdated);
 
 						cn.Close();
                         WillInsert = false;
@@ -453,7 +453,7 @@ namespace LanraRel.Records.Vendors
                             // which is caught here to mean nobody is listening. A
                             // NullReferenceException thrown inside a handler is swallowed the same
                             // way.
-                            Inserted_Record(this.NewPKeyVal);
+                            Inserted_Record(NewPKeyVal);
                         }
                         catch (NullReferenceException)
                         {}
@@ -467,7 +467,7 @@ namespace LanraRel.Records.Vendors
                         {
                             // NewPKeyVal was set by Delete before the row was removed, since a
                             // deleted row's id cannot be read any more.
-                            Deleted_Record(this.NewPKeyVal);
+                            Deleted_Record(NewPKeyVal);
                         }
                         catch (NullReferenceException)
                         {}

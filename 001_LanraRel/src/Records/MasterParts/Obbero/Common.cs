@@ -6,6 +6,24 @@ namespace LanraRel.Records.MasterParts.Obbero
 {
 	public class Common
     {
+        /// <summary>
+        /// The value LogIntegration stores in its vendor column; every Obbero log entry passes 1.
+        /// </summary>
+        public class Direction
+        {
+            public const int InBound = 1;
+        }
+
+        /// <summary>
+        /// The log type codes: a request and its reply go under the low number (0 item inquiry,
+        /// 1 order, 3 ship notice), the parsed result under that number plus 10.
+        /// </summary>
+        public class TransactionType
+        {
+            public const int OrderResponse = 2;
+            public const int OrderStatus = 12;
+        }
+
         public static DataTable List_ShippingMethods(string ConnectionString)
         {
             SqlCommand sp = new SqlCommand();

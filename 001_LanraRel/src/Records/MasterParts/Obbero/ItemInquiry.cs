@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using CalvaTia.Data;
 using CalvaTia.FileIO;
 using CalvaTia.Formatting;
+using Formatting = CalvaTia.Formatting.Formatting;
 using LanraRel.Config;
 using CalvaTia.Records;
 
@@ -143,14 +144,14 @@ namespace LanraRel.Records.MasterParts.Obbero
 
             // The service needs all three account values. A missing one is raised as an exception
             // only after the config object has been disposed.
-            if(info.AccountID == "" || info.CompanyCode == "" || info.CompanyName == "")
+            if(info.AccountID == "" || info.PartyID == "" || info.CompanyName == "")
             {
                 ErrorStuff = "Please enter valid account information and try again.";
             }
             else
             {
                 #region Create Main XML
-                string s = ItemQuery_Create_MainXML(PO_Number, info.AccountID, info.CompanyCode, info.CompanyName);
+                string s = ItemQuery_Create_MainXML(PO_Number, info.AccountID, info.PartyID, info.CompanyName);
                 #endregion
                 
                 #region Create Parts XML

@@ -5,6 +5,7 @@ using System.IO;
 using CalvaTia.Data;
 using CalvaTia.FileIO;
 using CalvaTia.Formatting;
+using Formatting = CalvaTia.Formatting.Formatting;
 using LanraRel.Config;
 
 namespace LanraRel.Records.MasterParts.Obbero
@@ -117,7 +118,7 @@ namespace LanraRel.Records.MasterParts.Obbero
             {
                 errorStuff = "Invalid address information so this order cannot be sent.";
             }
-            else if(info.AccountID == "" || info.CompanyCode == "" || info.CompanyName == "")
+            else if(info.AccountID == "" || info.PartyID == "" || info.CompanyName == "")
             {
                 errorStuff = "Please enter valid account information and try again.";
             }
@@ -129,7 +130,7 @@ namespace LanraRel.Records.MasterParts.Obbero
             else
             {
                 #region Create Main XML
-                string s = Order_Create_MainXML(info.AccountID, info.CompanyName, info.CompanyCode, PO_Number, Notes,
+                string s = Order_Create_MainXML(info.AccountID, info.CompanyName, info.PartyID, PO_Number, Notes,
                     FreightID, myName, myAddress, myCity, myState, myZip);
                 #endregion
 

@@ -4,6 +4,7 @@ using System.Xml;
 using LanraRel.Config;
 using CalvaTia.FileIO;
 using CalvaTia.Formatting;
+using Formatting = CalvaTia.Formatting.Formatting;
 
 namespace LanraRel.Records.MasterParts.Obbero
 {
@@ -41,14 +42,14 @@ namespace LanraRel.Records.MasterParts.Obbero
 			w.Load(LocationID);
 
 			// Check for errors
-			if((w.AccountID == "")||(w.CompanyCode == "")||(w.CompanyName == ""))
+			if((w.AccountID == "")||(w.PartyID == "")||(w.CompanyName == ""))
 			{
 				error = "Please enter valid account information and try again.";
 			}
 			else
 			{
 				// Create our XML
-				string xml = OrderInquiry_Create_MainXML(w.AccountID, w.CompanyCode, w.CompanyName, Obbero_OrderNumber, Order_Guid);
+				string xml = OrderInquiry_Create_MainXML(w.AccountID, w.PartyID, w.CompanyName, Obbero_OrderNumber, Order_Guid);
 
 				// Send
 				string results = "";

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.IO;
 using LanraRel.Records.MasterParts.Obbero;
 using CalvaTia.Formatting;
+using Formatting = CalvaTia.Formatting.Formatting;
 using CalvaTia.Data;
 using CalvaTia.FileIO;
 
@@ -62,14 +63,14 @@ namespace LanraRel.Records.MasterParts.Obbero
 			sh.Load(LocationID);
 
 			// If we are missing any of the non-optional fields..
-			if(sh.AccountID == "" || sh.CompanyCode == "" || sh.CompanyName == "")
+			if(sh.AccountID == "" || sh.PartyID == "" || sh.CompanyName == "")
 			{
 				Errors = "Please enter valid account information and try again.";
 			}
 			else
 			{
 				// Create the XML string to post here...
-				string XML_ToSend = Create_MainXML(sh.AccountID, sh.CompanyCode, sh.CompanyName,
+				string XML_ToSend = Create_MainXML(sh.AccountID, sh.PartyID, sh.CompanyName,
 					Obbero_OrderNumber, PONumber, Order_GUID,  StartDate, EndDate);
 
 				if(WriteRawXMLLogs)

@@ -892,7 +892,7 @@ namespace LanraRel.Records.PO.Parts
 		private void AddPartToMasterParts_IfPrefsWantsIt(DestinationInfo i)
 		{
 			//make sure we're suppose to add the part
-			Config.Options myOpt = new LanraRel.Config.Options(this.dbString, i.LocationID);
+			Config.Options myOpt = new LanraRel.Config.Options(dbString, i.LocationID);
 			myOpt.LoadInfo();
 			
 			// A master part is added only when the location's options require parts to be in
@@ -901,9 +901,9 @@ namespace LanraRel.Records.PO.Parts
 			{
 				//check to see if the part is in MasterParts
 
-				if (!MasterParts.General.DoesPartNumberExist(this.dbString, i.PartNumber))
+				if (!MasterParts.General.DoesPartNumberExist(dbString, i.PartNumber))
 				{
-					MasterParts.General myMaster = new LanraRel.Records.MasterParts.General(this.dbString, this.objSec.UserName, i.LocationID);
+					MasterParts.General myMaster = new LanraRel.Records.MasterParts.General(dbString, this.objSec.UserName, i.LocationID);
 					myMaster.AddNew(i.PartNumber);
 					myMaster.Description = i.PartDescription;
 					myMaster.SaveInfo();
@@ -994,7 +994,7 @@ namespace LanraRel.Records.PO.Parts
 							myPart.Retail = i.RetailPrice;
 							myPart.SerialNumber = i.SerialNumber;
 
-							MasterParts.Stock_SN.AddSerialNumber(this.dbString, i.LocationID, this.objSec.UserName, myPart, false, true);
+							MasterParts.Stock_SN.AddSerialNumber(dbString, i.LocationID, this.objSec.UserName, myPart, false, true);
 						}
 						else if (i.IsIndivInspection) 
 						{
@@ -1028,7 +1028,7 @@ namespace LanraRel.Records.PO.Parts
 							myPart.PartNumber = i.PartNumber;
 							myPart.Retail = i.RetailPrice;
 
-							MasterParts.Stock_NonSN.AddPartOwner_Record(this.dbString, i.LocationID, this.objSec.UserName, myPart , false, true);
+							MasterParts.Stock_NonSN.AddPartOwner_Record(dbString, i.LocationID, this.objSec.UserName, myPart , false, true);
 						}
 						else
 						{
@@ -1052,7 +1052,7 @@ namespace LanraRel.Records.PO.Parts
 
 							// This applies only to pooled, non-serialized stock. Serialized and
 							// owner records above do not touch the core quantity.
-							MasterParts.General_PerLocation.AddToCoreQuantity_IfNeeded(this.dbString, this.objSec.UserName, i.LocationID, i.PartNumber, QtyAdd);
+							MasterParts.General_PerLocation.AddToCoreQuantity_IfNeeded(dbString, this.objSec.UserName, i.LocationID, i.PartNumber, QtyAdd);
 						} 
 						
 						this.UpdateDestinationAfterAdd(i, QtyAdd);
@@ -1066,7 +1066,7 @@ namespace LanraRel.Records.PO.Parts
 						// The receipt fails with db600 if the invoice number does not exist for
 						// this company and location, and with db601 if no open invoice is found
 						// for it.
-						if (!LanraRel.Records.OTC.OTC_Overview.DoesExist_OTCInvoiceNumber(this.dbString, this.Destination_Number, i.CompanyName, i.LocationID, false))
+						if (!LanraRel.Records.OTC.OTC_Overview.DoesExist_OTCInvoiceNumber(dbString, this.Destination_Number, i.CompanyName, i.LocationID, false))
 						{
 							throw new ApplicationException("db600");
 						}
@@ -1098,7 +1098,7 @@ namespace LanraRel.Records.PO.Parts
 						
 
 						lngMainID = OTC.OTC_Overview.GetMainID_FromOTCNumber(
-							this.dbString, OTCNum, i.LocationID, i.CompanyName,  true, false);
+							dbString, OTCNum, i.LocationID, i.CompanyName,  true, false);
 						
 						if (lngMainID == 0)
 						{
@@ -1106,7 +1106,7 @@ namespace LanraRel.Records.PO.Parts
 						}
 
 						System.Data.DataTable dt = LanraRel.Records.OTC.Parts.List_IDandQty(
-							this.dbString, lngMainID, i.PartNumber).Copy();
+							dbString, lngMainID, i.PartNumber).Copy();
 
 						if (dt.Rows.Count == 0)
 						{
@@ -1245,7 +1245,7 @@ namespace LanraRel.Records.PO.Parts
 
 		private void AdjustExistingOTCRecord_Quantity(long id, double QtyAdd, double qtyNeed, double qtyShip)
 		{
-			OTC.Parts p = new OTC.Parts(this.dbString, this.objSec.UserName);
+			OTC.Parts p = new OTC.Parts(dbString, this.objSec.UserName);
 			p.Load(id);
 
 			if (p.DidFindRecord) {
@@ -1362,7 +1362,7 @@ namespace LanraRel.Records.PO.Parts
 			}
 
 			// ADD TO HISTORY
-			MasterParts.History.AddHistory(this.dbString, i.LocationID, this.objSec.UserName,i.PartNumber, "", QtyAdd, MasterParts.History_Sections.OTC, this.Destination_Number, 0, "Added to OTC Invoice" + this.Destination_Number + " from P/O: " + i.inspectInfo.PurchaseOrder, i.inspectInfo.Lot, i.SerialNumber);
+			MasterParts.History.AddHistory(dbString, i.LocationID, this.objSec.UserName,i.PartNumber, "", QtyAdd, MasterParts.History_Sections.OTC, this.Destination_Number, 0, "Added to OTC Invoice" + this.Destination_Number + " from P/O: " + i.inspectInfo.PurchaseOrder, i.inspectInfo.Lot, i.SerialNumber);
 			MasterParts.Usage.AddUsage(dbString, i.PartNumber, i.LocationID, "", LanraRel.Records.MasterParts.UsageType.OTC, aPart.PrimaryKey, "OTC Invoice #" + this.Destination_Number, 0, QtyAdd, objSec.UserName);
 		}
 
@@ -1416,7 +1416,7 @@ namespace LanraRel.Records.PO.Parts
 		/// <param name="QtyAdd"></param>
 		private void AddToArriveHistory(DestinationInfo i, double QtyAdd)
 		{ 
-			ArriveHistory.AddToArriveHistory(this.dbString, 
+			ArriveHistory.AddToArriveHistory(dbString, 
 				i.ID_PO_Overview, i.ID_PO_Parts, i.PartNumber, this.objSec.UserName, 
 				i.LocationID, i.CompanyName, i.SerialNumber,
 				i.inspectInfo.Lot, 
@@ -1558,27 +1558,27 @@ namespace LanraRel.Records.PO.Parts
 
 			//this is used to get to an item in R/O, Repair_Estimate only is keyed to the MAIN ID
 			long WO_Estimate_ID = LanraRel.Records.WO.Estimate.GotoItem_GetEstimate_ID(
-				this.dbString, WO_Overview_ID, this.Destination_ItemNumber);
+				dbString, WO_Overview_ID, this.Destination_ItemNumber);
 
 			// A locked order refuses the receipt with db700 before any part line is touched.
-			if (LanraRel.Records.WO.Overview.ShouldWorkOrderBeLocked(this.dbString, WO_Overview_ID) ==true)
+			if (LanraRel.Records.WO.Overview.ShouldWorkOrderBeLocked(dbString, WO_Overview_ID) ==true)
 			{
 				throw new ApplicationException("db700");
 			}
 			else
 			{
 				recID_ForAdd = LanraRel.Records.WO.Parts.GetID_QtyNeededRecord_ForAdd(
-					this.dbString, 
+					dbString, 
 					WO_Estimate_ID, 
 					i.PartNumber);
 
 				recIDForOrig = LanraRel.Records.WO.Parts.GetID_QtyNeededRecord_Original(
-					this.dbString, WO_Estimate_ID, 
+					dbString, WO_Estimate_ID, 
 					i.PartNumber);
 			}
 
-			Records.WO.Parts myPart_Orig = new LanraRel.Records.WO.Parts(this.dbString, this.objSec.UserName, i.LocationID, i.IsIndivInspection, IsRepairOrder);
-			Records.WO.Parts myPart = new LanraRel.Records.WO.Parts(this.dbString, this.objSec.UserName, i.LocationID, i.IsIndivInspection, IsRepairOrder);
+			Records.WO.Parts myPart_Orig = new LanraRel.Records.WO.Parts(dbString, this.objSec.UserName, i.LocationID, i.IsIndivInspection, IsRepairOrder);
+			Records.WO.Parts myPart = new LanraRel.Records.WO.Parts(dbString, this.objSec.UserName, i.LocationID, i.IsIndivInspection, IsRepairOrder);
 
 			if (recIDForOrig != 0)
 			{
@@ -1620,7 +1620,7 @@ namespace LanraRel.Records.PO.Parts
 
 			//get our currency information to do any converting necessary
 			string[] strInfo_For_Currency = LanraRel.Records.WO.Estimate.GetCurrencyInfoForItem(
-				this.dbString, WO_Estimate_ID);
+				dbString, WO_Estimate_ID);
 
 			// When the item's currency differs from the default, cost, retail and per-unit
 			// shipping are converted at that date's rate. Shipping_Ea is changed on i itself.
@@ -1628,15 +1628,15 @@ namespace LanraRel.Records.PO.Parts
 			if (strInfo_For_Currency[0] != i.Default_CurrencyName)
 			{
 				dOriginalCost = LanraRel.Config.Currency_RatePerDay.Convert_Rate(
-					this.dbString, i.Cost, i.Default_CurrencyName, 
+					dbString, i.Cost, i.Default_CurrencyName, 
 					strInfo_For_Currency[0], strInspectDate);
 
 				dOriginalRetailPrice = LanraRel.Config.Currency_RatePerDay.Convert_Rate(
-					this.dbString, i.RetailPrice, i.Default_CurrencyName, 
+					dbString, i.RetailPrice, i.Default_CurrencyName, 
 					strInfo_For_Currency[0], strInspectDate);
 
 				i.Shipping_Ea = LanraRel.Config.Currency_RatePerDay.Convert_Rate(
-					this.dbString, i.Shipping_Ea, i.Default_CurrencyName, 
+					dbString, i.Shipping_Ea, i.Default_CurrencyName, 
 					strInfo_For_Currency[0], strInspectDate);
 			}
 
@@ -1795,7 +1795,7 @@ namespace LanraRel.Records.PO.Parts
 			{
 				// ADD TO HISTORY
 				LanraRel.Records.MasterParts.History.AddHistory_WORO(
-					this.dbString, i.LocationID, this.objSec.UserName, Destination_Number,
+					dbString, i.LocationID, this.objSec.UserName, Destination_Number,
 					myPart.ForeignID_WO_Estimate_ID, IsRepairOrder, 
 					i.PartNumber, "Added to R/O " + this.Destination_Number + ", Item #"
 					+ this.Destination_ItemNumber + " from P/O: " + i.inspectInfo.PurchaseOrder,
@@ -1810,7 +1810,7 @@ namespace LanraRel.Records.PO.Parts
 			else
 			{
 				LanraRel.Records.MasterParts.History.AddHistory_WORO(
-					this.dbString, i.LocationID, this.objSec.UserName, Destination_Number,
+					dbString, i.LocationID, this.objSec.UserName, Destination_Number,
 					myPart.ForeignID_WO_Estimate_ID, IsRepairOrder, 
 					i.PartNumber, "Added to W/O " + this.Destination_Number + ", Item #"
 					+ this.Destination_ItemNumber + " from P/O: " + i.inspectInfo.PurchaseOrder,

@@ -1,0 +1,14 @@
+namespace LanraRel.Records.PO.Service
+{
+	/// <summary>
+	/// The event code Service passes to Security_Base.LogDatabaseTransaction: 1 after an add,
+	/// 2 on delete, 3 on save, 4 on a plain load.
+	/// </summary>
+	public enum Actions
+	{
+		Added = 1,
+		Deleted = 2,
+		Edited = 3,
+		Viewed = 4
+	}
+}
