@@ -3,6 +3,7 @@ using System.Data;
 using CalvaTia.Data;
 using System.Data.SqlClient;
 using LanraRel.Config;
+using CalvaTia.ValidValues;
 
 namespace LanraRel.Records.MasterParts
 {
