@@ -225,7 +225,8 @@ namespace LanraRel.Records.MasterParts
 		/// <summary>
 		/// Adds a stock row for one receipt of a part with its owner and inspection details (the
 		/// owner STOCK when none is given). With LogToAdjustmentLog the receipt also goes into the
-		/// stock adjustment log.
+		/// stock adjustment log. FromPOCheckIn gives the call the form of Stock_SN.AddSerialNumber;
+		/// owner records do not change the core quantity.
 		/// </summary>
 		public static void AddPartOwner_Record(string ConnectionString, string LocationID, string UserName, Part_IndividualOwner PartInfo, bool LogToAdjustmentLog, bool FromPOCheckIn)
 		{
@@ -234,7 +235,7 @@ namespace LanraRel.Records.MasterParts
 
 			stk.CustomerID = (PartInfo.CustomerID == null || PartInfo.CustomerID == "") ? "STOCK" : PartInfo.CustomerID;
 			stk.Quantity = PartInfo.Quantity;
-			stk.String_Write("condition", PartInfo.Condition);
+			stk.Condition = PartInfo.Condition;
 			stk.String_Write("location", PartInfo.Location);
 			stk.GetActualDataTable().Rows[0]["cost"] = PartInfo.Cost;
 			stk.GetActualDataTable().Rows[0]["retail"] = PartInfo.Retail;
@@ -245,7 +246,8 @@ namespace LanraRel.Records.MasterParts
 			stk.Inspect_Invoice = i.Invoice;
 			stk.Inspect_PO = i.PurchaseOrder;
 			stk.Lot = i.Lot;
-			stk.Date_Write("shelf_life", i.ShelfLife);
+			stk.ShelfLife = i.ShelfLife;
+			stk.Inspect_WarrantyExpires = i.WarrantyExpires;
 			stk.Inspect_Approved = i.ApprovedBy;
 			stk.Inspect_Initials = i.Initials;
 
@@ -261,6 +263,35 @@ namespace LanraRel.Records.MasterParts
 		}
 
 		/// <summary>
+		/// Adds QtyAdded to the part's pooled stock row at the location (started when missing), with
+		/// the cost it came in at; a condition or shelf location given replaces the stored one.
+		/// With LogToAdjustmentLog the change also goes into the stock adjustment log.
+		/// </summary>
+		public static void UpdateStock_NonIndivInspect(string ConnectionString, string LocationID, string UserName, string PartNumber, double QtyAdded,
+			double Cost, bool LogToAdjustmentLog, string Condition, string Location)
+		{
+			Stock_NonSN stk = new Stock_NonSN(ConnectionString, UserName, LocationID, false);
+			stk.Load(PartNumber, true);
+
+			double costBefore = stk.GetActualDataTable().Rows[0]["cost"] == DBNull.Value ? 0 : Convert.ToDouble(stk.GetActualDataTable().Rows[0]["cost"]);
+			stk.Quantity += QtyAdded;
+			stk.GetActualDataTable().Rows[0]["cost"] = Cost;
+			if (Condition != "") stk.Condition = Condition;
+			if (Location != "") stk.String_Write("location", Location);
+			double qtyNow = stk.Quantity;
+
+			stk.SaveInfo();
+			stk.DisposeEverything();
+
+			if (LogToAdjustmentLog)
+			{
+				AdjustLog.AddLog(ConnectionString, LocationID, PartNumber, QtyAdded, qtyNow, Cost, costBefore, "", UserName);
+			}
+
+			Update_Manufacturer_Inventory_RemoteServer(ConnectionString, PartNumber);
+		}
+
+		/// <summary>
 		/// The id of the first stock row of the part at the location whose inspection details
 		/// match and that holds at least Qty, or 0 when there is none.
 		/// </summary>
@@ -271,7 +302,7 @@ namespace LanraRel.Records.MasterParts
 			string sql = "SELECT TOP 1 id FROM MParts_Stock WHERE part_number = @part_number AND loc_id = @loc_id"
 				+ " AND ISNULL(inspect_invoice, '') = @inspect_invoice AND ISNULL(inspect_po, '') = @inspect_po"
 				+ " AND ISNULL(lot, '') = @lot AND ISNULL(inspect_initials, '') = @inspect_initials AND qty >= @qty";
-			if (CalvaTia.ValidValues.IsValueDate.IsValDate(Inspect_Date))
+			if (CalvaTia.Text.TextFuncs.IsDate(Inspect_Date))
 			{
 				sql += " AND inspect_date = @inspect_date";
 				cmd.Parameters.Add("@inspect_date", SqlDbType.DateTime).Value = DateTime.Parse(Inspect_Date);
@@ -346,7 +377,7 @@ namespace LanraRel.Records.MasterParts
 		private void Date_Write(string Field, string Value)
 		{
 			if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return;
-			if (CalvaTia.ValidValues.IsValueDate.IsValDate(Value))
+			if (CalvaTia.Text.TextFuncs.IsDate(Value))
 			{
 				ds.Tables[0].Rows[0][Field] = DateTime.Parse(Value);
 			}
@@ -426,6 +457,24 @@ namespace LanraRel.Records.MasterParts
 		{
 			get { return String_Read("inspect_initials"); }
 			set { String_Write("inspect_initials", value); }
+		}
+
+		public string Condition
+		{
+			get { return String_Read("condition"); }
+			set { String_Write("condition", value); }
+		}
+
+		public string ShelfLife
+		{
+			get { return Date_Read("shelf_life"); }
+			set { Date_Write("shelf_life", value); }
+		}
+
+		public string Inspect_WarrantyExpires
+		{
+			get { return Date_Read("inspect_warr"); }
+			set { Date_Write("inspect_warr", value); }
 		}
 
 		public string Inspect_PO

@@ -3,7 +3,6 @@ using System.Data;
 using CalvaTia.Data;
 using System.Data.SqlClient;
 using LanraRel.Config;
-using CalvaTia.ValidValues;
 
 namespace LanraRel.Records.MasterParts
 {
@@ -53,7 +52,7 @@ namespace LanraRel.Records.MasterParts
             // The range procedure is only chosen when the flag is set and both strings pass the
             // date check; if either date fails, the call quietly falls back to all-time usage
             // instead of raising an error.
-            if (UseDateRange && IsValueDate.IsValDate(StartDate) && IsValueDate.IsValDate(EndDate))
+            if (UseDateRange && CalvaTia.Text.TextFuncs.IsDate(StartDate) && CalvaTia.Text.TextFuncs.IsDate(EndDate))
             {
                 // These two parameters carry the date strings as given, without an explicit type,
                 // unlike the part and location parameters above.

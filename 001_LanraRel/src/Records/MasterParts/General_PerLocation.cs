@@ -1,0 +1,173 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using CalvaTia.Data;
+using CalvaTia.Records;
+
+namespace LanraRel.Records.MasterParts
+{
+	/// <summary>
+	/// What a part has at one location: its MParts_PerLoc row (general location, minimum and
+	/// maximum level, reorder vendor, core quantity). The static methods keep the core quantity,
+	/// each change of it logged with its reason.
+	/// </summary>
+	public class General_PerLocation : EBisGeneral_Record
+	{
+		private LanraRel.Security.Security_Base objSec;
+
+		public General_PerLocation(string ConnectionString, string UserName, string LocationNow)
+		{
+			ds = new DataSet();
+			EBisGeneral_Record.dbString = ConnectionString;
+			Set_UserID(UserName);
+			EBisGeneral_Record.glbLocNow = LocationNow;
+
+			objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, EBis_Sections.MasterParts);
+
+			this.ReloadInfo_ForForceSave += new GeneralDelegate(ReloadInfoForForceSave);
+			this.SaveInfo_ForForceSave += new GeneralDelegate(SaveInfoForForceSave);
+		}
+
+		/// <summary>
+		/// After this, objSec is null, so the object must not be used again.
+		/// </summary>
+		public void DisposeEverything()
+		{
+			objSec.DisposeEverything();
+			objSec = null;
+
+			base.Dispose_Everything();
+		}
+
+		private void ReloadInfoForForceSave()
+		{
+			this.Load(this.PartNumber);
+		}
+
+		private void SaveInfoForForceSave()
+		{
+			this.SaveInfo();
+		}
+
+		/// <summary>
+		/// Loads the part's row for the current location; with none, the table is left empty.
+		/// </summary>
+		public void Load(string PartNumber)
+		{
+			if (IsLoaded)
+			{
+				SaveInfo();
+				ds.Clear();
+			}
+
+			base.JustLoadedRecord();
+
+			SqlCommand cmd = new SqlCommand("SELECT * FROM MParts_PerLoc WHERE part_number = @part_number AND loc_id = @loc_id",
+				new SqlConnection(EBisGeneral_Record.dbString));
+			cmd.Parameters.Add("@part_number", SqlDbType.VarChar, 50).Value = PartNumber;
+			cmd.Parameters.Add("@loc_id", SqlDbType.VarChar, 50).Value = EBisGeneral_Record.glbLocNow;
+
+			if (da != null)
+			{
+				da.Dispose();
+			}
+			da = new SqlDataAdapter(cmd);
+			da.Fill(ds);
+
+			this.IsLoaded = true;
+			FoundRecord = ds.Tables[0].Rows.Count > 0;
+			this.IsDirty = false;
+		}
+
+		/// <summary>
+		/// Writes the row, or a row added to the table, when marked dirty. A new row gets the
+		/// current location.
+		/// </summary>
+		public void SaveInfo()
+		{
+			if (!this.IsDirty || ds.Tables.Count == 0)
+			{
+				return;
+			}
+			if (!objSec.CanEdit) throw new ApplicationException("sec100");
+
+			foreach (DataRow dr in ds.Tables[0].Rows)
+			{
+				if (dr.RowState == DataRowState.Added)
+				{
+					dr["loc_id"] = EBisGeneral_Record.glbLocNow;
+				}
+			}
+
+			SqlCommandBuilder cb = new SqlCommandBuilder(da);
+			da.Update(ds);
+			cb.Dispose();
+
+			FoundRecord = ds.Tables[0].Rows.Count > 0;
+			IsDirty = false;
+			DidSave = true;
+		}
+
+		public string PartNumber
+		{
+			get
+			{
+				if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return "";
+				return ds.Tables[0].Rows[0]["part_number"].ToString();
+			}
+		}
+
+		#region Static methods
+
+		/// <summary>
+		/// The part's general location (its shelf or bin) at the location, or "" without one.
+		/// </summary>
+		public static string GetGeneralLocation(string ConnectionString, string LocationID, string PartNumber)
+		{
+			SqlCommand cmd = new SqlCommand();
+			cmd.Parameters.Add("@part_number", SqlDbType.VarChar, 50).Value = PartNumber;
+			cmd.Parameters.Add("@loc_id", SqlDbType.VarChar, 50).Value = LocationID;
+
+			string loc = AccessSP.Manual_Query_String(ConnectionString,
+				"SELECT general_location FROM MParts_PerLoc WHERE part_number = @part_number AND loc_id = @loc_id", cmd);
+			cmd.Dispose();
+			return loc;
+		}
+
+		/// <summary>
+		/// Changes the part's core quantity at the location by Qty and logs the change with its
+		/// reason.
+		/// </summary>
+		public static void AddCoreQuantity(string ConnectionString, string UserName, string LocationID, string PartNumber, double Qty, string Descriptor)
+		{
+			SqlCommand cmd = new SqlCommand();
+			cmd.Parameters.Add("@part_number", SqlDbType.VarChar, 50).Value = PartNumber;
+			cmd.Parameters.Add("@loc_id", SqlDbType.VarChar, 50).Value = LocationID;
+			cmd.Parameters.Add("@qty", SqlDbType.Float).Value = Qty;
+			cmd.Parameters.Add("@descrip", SqlDbType.VarChar, 255).Value = Descriptor;
+			cmd.Parameters.Add("@username", SqlDbType.VarChar, 50).Value = UserName;
+
+			AccessSP.NonQuery(ConnectionString, "MParts_PerLoc_AddCoreQty", cmd);
+			cmd.Dispose();
+		}
+
+		/// <summary>
+		/// For stock coming in: when the location adjusts core quantities automatically and the
+		/// part carries a core charge, its core quantity goes up by Qty.
+		/// </summary>
+		public static void AddToCoreQuantity_IfNeeded(string ConnectionString, string UserName, string LocationID, string PartNumber, double Qty)
+		{
+			if (!LanraRel.Config.Options.AutoAdjustCoreInfo(ConnectionString, LocationID)[0])
+			{
+				return;
+			}
+			if (General.GetCoreCharge(ConnectionString, PartNumber) <= 0)
+			{
+				return;
+			}
+			AddCoreQuantity(ConnectionString, UserName, LocationID, PartNumber, Qty, "Received into stock");
+		}
+
+		#endregion
+	}
+}
