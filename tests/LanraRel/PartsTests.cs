@@ -1,0 +1,75 @@
+using System;
+using System.Data;
+using System.IO;
+using LanraRel.Records.Import;
+using LanraRel.Records.MasterParts;
+using LanraRel.Records.MasterParts.Obbero;
+using Xunit;
+
+namespace Tests.LanraRelRecords
+{
+	public class PartsTests
+	{
+		// The parts import takes the full 64 columns or any file of 59 and more; fewer is refused.
+		[Theory]
+		[InlineData(64, true)]
+		[InlineData(59, true)]
+		[InlineData(58, false)]
+		public void PartsImport_ChecksColumnCount(int columns, bool valid)
+		{
+			string path = Path.GetTempFileName();
+			string[] cells = new string[columns];
+			for (int i = 0; i < columns; i++) cells[i] = "c" + i;
+			File.WriteAllText(path, string.Join(",", cells) + "\r\nP1,desc\r\n");
+			try
+			{
+				Assert.Equal(valid, Import_MParts.FileLooksValid(path));
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		// Ampersands are escaped first, so the entities written for the other characters stay intact.
+		[Fact]
+		public void FixXML_EscapesEachCharacterOnce()
+		{
+			Assert.Equal("A&amp;B &lt;1&gt; &quot;x&quot; &apos;y&apos;", Common.FixXML("A&B <1> \"x\" 'y'"));
+		}
+
+		[Theory]
+		[InlineData("ABC=12=X", "ABC")]
+		[InlineData("ABC", "ABC")]
+		[InlineData("=12", "")]
+		public void BasePartNumber_CutsAtFirstEquals(string pn, string expected)
+		{
+			Assert.Equal(expected, Common.GetBasePartNumber(pn));
+		}
+
+		// Serial numbers offered for a condition are those owned by STOCK plus the ones the caller's
+		// clause allows; a condition with an apostrophe still filters.
+		[Fact]
+		public void SerialsForCondition_StockAndGivenOwnerOnly()
+		{
+			DataTable dt = new DataTable();
+			dt.Columns.Add("serial", typeof(string));
+			dt.Columns.Add("Condition", typeof(string));
+			dt.Columns.Add("cust_id", typeof(string));
+			dt.Rows.Add("S1", "New", "STOCK");
+			dt.Rows.Add("S2", "New", "SMITH");
+			dt.Rows.Add("S3", "New", "JONES");
+			dt.Rows.Add("S4", "O'haul", "STOCK");
+			dt.Rows.Add("S5", "Used", "STOCK");
+
+			DataView dv = StockInfo.ShowSerialsForCondition(dt, "New", "cust_id = 'SMITH'");
+			Assert.Equal(2, dv.Count);
+			Assert.Equal("S1", dv[0]["serial"]);
+			Assert.Equal("S2", dv[1]["serial"]);
+
+			dv = StockInfo.ShowSerialsForCondition(dt, "O'haul", "cust_id = 'NOBODY'");
+			Assert.Equal(1, dv.Count);
+			Assert.Equal("S4", dv[0]["serial"]);
+		}
+	}
+}
