@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using CalvaTia.Data;
-using LanraRel.Comparers;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.Customers
 {

@@ -4,6 +4,7 @@ using System.Data;
 using LanraRel;
 using CalvaTia;
 using CalvaTia.Data;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.Customers
 {

@@ -6,10 +6,9 @@ using LanraRel;
 using CalvaTia.Data;
 using CalvaTia.Formatting;
 using LanraRel.Security;
-using LanraRel.Controls;
 using LanraRel.Records.WO;
 using LanraRel.Customize.Fields;
-using LanraRel.PaymentProcessing;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.Customers
 {

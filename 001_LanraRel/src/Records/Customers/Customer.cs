@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using LanraRel;
 using LanraRel.Security;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.Customers
 {

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 using CalvaTia.Data;
+using CalvaTia.Records;
 
 // There is no concept of DeleteAll or UpdateAll since each customer will have a different number of additional shipping addresses
 namespace LanraRel.Records.Customers
@@ -336,7 +337,7 @@ namespace LanraRel.Records.Customers
 			{
 				if(CreateIfNotExist == true)
 				{
-					LanraRel.ClassMisc.SetFieldtoBlank SetField = new LanraRel.ClassMisc.SetFieldtoBlank();
+					LanraRel.Records.SetFieldtoBlank SetField = new LanraRel.Records.SetFieldtoBlank();
 					DataRow NewRow = ds.Tables[0].NewRow();
 
 					int i = 0;

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 
 using CalvaTia.Data;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.Customers {
 	public class OverTheCounter : EBisGeneral_Record {

@@ -9,6 +9,7 @@ using LanraRel.Records;
 
 
 using LanraRel.Records.WO;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.Kits
 {

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using CalvaTia.Data;
 using LanraRel.Config;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO
 {
@@ -524,7 +525,7 @@ namespace LanraRel.Records.WO
 		/// on the empty DataSet. An existing code of that name is overwritten with the estimate's
 		/// values.
 		/// </summary>
-		public static void CreateCode_FromWOItem(string ConnectionString, LanraRel.Estimate myEst, string ATACodeName, bool UseSpecialRate)
+		public static void CreateCode_FromWOItem(string ConnectionString, Estimate myEst, string ATACodeName, bool UseSpecialRate)
 		{
 			ATACodes myCode = new ATACodes(ConnectionString);
 			myCode.AddNew(ATACodeName);

@@ -3,8 +3,6 @@ using LanraRel.AvTrak;
 
 namespace LanraRel.Records.WO
 {
-	public delegate void dlgAvTrakImportStatus(string status,int onRecord,int totalRecords);
-
 	/// <summary>
 	/// Summary description for AvTrak_Integration.
 	/// </summary>

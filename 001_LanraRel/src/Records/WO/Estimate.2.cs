@@ -5,13 +5,9 @@ using System.Data.SqlTypes;
 
 using LanraRel;
 using LanraRel.Security;
-using LanraRel.DateTimeManipulation;
-using LanraRel.Records.Security;
 using LanraRel.Records.Customers;
-using LanraRel.Records.Global;
 using LanraRel.Config;
 
-using LanraRel.Events;
 
 
 namespace LanraRel.Records.WO

@@ -34,7 +34,7 @@ namespace LanraRel.Records.WO
 	///     char ATA_Code, varchar(50)             , db name = ata_code        
 	///     int32 Task_ID                          , db name = task_id_num     
 	/// </summary>
-	public partial class Estimate : LanraRel.EBisGeneral_Record
+	public partial class Estimate : LanraRel.Records.EBisGeneral_Record
 	{
 
 /// <summary>

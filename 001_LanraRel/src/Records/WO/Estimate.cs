@@ -6,12 +6,9 @@ using System.Data.SqlClient;
 using LanraRel;
 using LanraRel.Config;
 using LanraRel.Records.Customers;
-using LanraRel.Records.Personnel;
 using CalvaTia.Data;
 using LanraRel.Security;
 using CalvaTia.Text;
-using LanraRel.General;
-using LanraRel.General.Personnel;
 
 #endregion
 

@@ -5,6 +5,7 @@ using System.Data.SqlTypes;
 
 using LanraRel.Security;
 using LanraRel.Records.Kits;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO
 {

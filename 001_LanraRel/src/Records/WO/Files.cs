@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using CalvaTia.Text;
 using CalvaTia.Data;
 using CalvaTia.FileIO;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO
 {

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Runtime.CompilerServices;
 using LanraRel.Records;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO
 {

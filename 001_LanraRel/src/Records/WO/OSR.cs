@@ -1,3 +1,4 @@
+using CalvaTia.Records;
 namespace LanraRel.Records.WO
 {
     /// <summary>

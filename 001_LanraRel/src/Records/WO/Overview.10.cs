@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using CalvaTia;
-using CalvaTia.Types;
-using CalvaTia.Compare;
 using CalvaTia.Data;
 using CalvaTia.Formatting;
 using System.Data;
@@ -10,7 +8,6 @@ using System.Data.SqlClient;
 using System.Collections;
 using LanraRel.Config;
 using LanraRel.Records.Customers;
-using LanraRel.Records.Invoices;
 
 namespace LanraRel.Records.WO
 {

@@ -1,13 +1,9 @@
 using System;
 
-using LanraRel.Functions;
 using LanraRel.Security;
 
 using LanraRel.Records;
-using LanraRel.Records.PrintGroups;
 using LanraRel.Records.Customers;
-using LanraRel.Records.System;
-using LanraRel.WorkSpace;
 
 
 namespace LanraRel.Records.WO

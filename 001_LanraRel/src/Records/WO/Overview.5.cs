@@ -3,13 +3,10 @@ using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
 using CalvaTia.Data;
-using CalvaTia.DataProviders;
 
 using LanraRel;
 using LanraRel.Security;
 using LanraRel.Config;
-using LanraRel.Tools;
-using One2ExportSoftwareSystem;
 using LanraRel.Records.Customers;
 
 namespace LanraRel.Records.WO

@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 
 namespace LanraRel.Records.WO
 {
-    public partial class Overview : LanraRel.EBisGeneral_Record 
+    public partial class Overview : LanraRel.Records.EBisGeneral_Record 
     {
         /// <summary>
         /// Number Of Active Techs. Call prior to making the status change

@@ -7,28 +7,14 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LanraRel.Config;
 using CalvaTia.Data;
-using CalvaTia.Security;
 using System.Windows.Forms;
 using CalvaTia.Text;
 using LanraRel.Security;
-using LanraRel.Data;
-using LanraRel.Text;
 using LanraRel.Records.Vendors;
-using LanraRel.Records.Parts;
 using LanraRel.Records.Cores;
-using LanraRel.Records.Forklifts;
-using LanraRel.Records.Labor;
-using LanraRel.Records.Offsite;
-using LanraRel.WebInterface.WO;
 using System.Data.SqlClient;
-using CalvaTia.GeneralClasses;
 using LanraRel.Records;
-using CalvaTia.FileTransfer;
-using LanraRel.Records.Generic;
 using LanraRel.Records.WO;
-using LanraRel.Status.WO;
-using LanraRel.Records.Misc;
-using EBiswComps;
 
 namespace LanraRel.Records.WO
 {

@@ -3,7 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using CalvaTia.Data;
 using LanraRel.Security;
-using LanraRel.Functions.Data_Svcs;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO
 {

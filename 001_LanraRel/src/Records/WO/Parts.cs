@@ -9,6 +9,7 @@ using LanraRel.Records.MasterParts;
 using LanraRel.Security;
 using LanraRel.Config;
 using CalvaTia.Math;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO
 {

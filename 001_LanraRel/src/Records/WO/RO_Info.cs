@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections;
 using LanraRel.Security;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO
 {

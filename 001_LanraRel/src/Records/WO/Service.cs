@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Data;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO
 {

@@ -8,6 +8,7 @@ using LanraRel.Records;
 using LanraRel.Records.Tools;
 using CalvaTia;
 using CalvaTia.Data;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO
 {

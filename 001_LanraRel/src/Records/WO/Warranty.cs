@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 using CalvaTia;
 using CalvaTia.Data;
 using LanraRel.Security;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO
 {

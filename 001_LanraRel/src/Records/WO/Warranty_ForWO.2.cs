@@ -3,8 +3,8 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using LanraRel.Records;
-using CalvaTia.Info;
 using CalvaTia.Data;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO
 {

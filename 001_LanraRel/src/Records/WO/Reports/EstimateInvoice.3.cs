@@ -1,11 +1,7 @@
 using System;
 using System.Data;
-using LanraRel.App;
 using LanraRel.Config;
-using LanraRel.DBA;
 using CalvaTia.Formatting;
-using LanraRel.SystemLibrary;
-using LanraRel.Records.Company;
 
 namespace LanraRel.Records.WO.Reports
 {

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using LanraRel.Records.WO;
-using LanraRel.Converts;
-using LanraRel.GarnoDorData;
 using CalvaTia.Formatting;
 
 namespace LanraRel.Records.WO.Reports

@@ -2,23 +2,9 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using System.Data.OleDb;
-using LanraRel.BaseClasses;
-using CalvaTia.LargeNumbers;
-using LanraRel.Labor.LKit;
 using CalvaTia.Math;
-using CalvaTia.Email;
-using LanraRel.Labor.PartsKit;
-using CalvaTia.Strings;
-using CalvaTia.Misc;
-using CalvaTia.Time;
-using CalvaTia.Rates;
-using LanraRel.Records.Customer;
 using LanraRel.Records.WO;
-using LanraRel.Records.RMA;
-using LanraRel.Records.Freight;
 using LanraRel.Config;
-using LanraRel.Invoices;
-using CalvaTia.MsgBox;
 
 namespace LanraRel.Records.WO.Reports
 {

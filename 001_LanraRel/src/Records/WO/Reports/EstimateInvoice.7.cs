@@ -1,10 +1,8 @@
 using System;
-using CalvaTia.String;
 using CalvaTia.Date;
 using LanraRel.Config;
 using CalvaTia.Data;
 using System.Data;
-using LanraRel.Records.Tax;
 using System.Data.SqlClient;
 
 using CalvaTia.Formatting;

@@ -38,16 +38,16 @@ namespace LanraRel.Records.WO.Reports
         /// <summary>
         /// NEW... use this instead
         /// </summary>
-        public EstimateInvoice(string ConnectionString, string UserName, LanraRel.Config.VersionType v)
+        public EstimateInvoice(string ConnectionString, string UserName, VersionType v)
         {
             // Maps the version to the integer LocType: 1 for ProX, 2 for ProXL, and 0 for anything
             // else.
             int LocType = 0;
-            if (v == LanraRel.Config.VersionType.ProX)
+            if (v == VersionType.ProX)
             {
                 LocType = 1;
             }
-            else if (v == LanraRel.Config.VersionType.ProXL)
+            else if (v == VersionType.ProXL)
             {
                 LocType = 2;
             }

@@ -9,7 +9,6 @@ using CalvaTia.Text;
 
 using LanraRel.Config;
 using LanraRel.Records.Customers;
-using LanraRel.Encryption;
 using System.Windows.Forms;
 
 //Log Books - For Aircraft, Engines, Props, and APUs

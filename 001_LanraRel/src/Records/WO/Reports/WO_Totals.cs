@@ -2,11 +2,10 @@ using System;
 using System.Data;
 using System.Collections;
 using System.Data.SqlClient;
-using LanraRel.Tables;
 using LanraRel.Records.Customers;
-using LanraRel.Records.WorkOrders;
 using CalvaTia.Data;
 using CalvaTia.Text;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO.Reports
 {
