@@ -83,7 +83,7 @@ namespace LanraRel.Records.Kits
 			this.strCompName = CompanyName;
 
 			// The base class calls these hooks to reload and to save this record.
-			ReloadInfo_ForForceSave += new LanraRel.Records.GeneralDelegate(this.ReloadInfoForForceSave);
+			ReloadInfo_ForForceSave += new GeneralDelegate(this.ReloadInfoForForceSave);
 			SaveInfo_ForForceSave += new GeneralDelegate(this.SaveInfoForForceSave);
 
 		}

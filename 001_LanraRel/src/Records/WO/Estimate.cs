@@ -125,7 +125,7 @@ namespace LanraRel.Records.WO {
                         if(!WillDelete){
                             if(ds.Tables[0].Rows.Count > 0){
                                 if(!TurnOffIntegrationLogging){
-                                    objSec.LogDatabaseTransaction("wo_estimate", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", Program_LogTransact_FunctionTypes.Update, "");
+                                    objSec.LogDatabaseTransaction("wo_estimate", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Update, "");
                                 }
                             }
                             // The group-changed event runs only when Grouping differs from its
@@ -385,7 +385,7 @@ namespace LanraRel.Records.WO {
             IsDirty = false;
 
             if(!TurnOffIntegrationLogging){
-                objSec.LogDatabaseTransaction("wo_estimate", lngDeletedID.ToString(), "", "", "", "", "", Program_LogTransact_FunctionTypes.Delete, "");
+                objSec.LogDatabaseTransaction("wo_estimate", lngDeletedID.ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Delete, "");
             }
             Item_Delete_Log.AddLog(dbString, strUserName, Item_Delete_Type.WorkOrderItem, strDesc);
 

@@ -345,11 +345,11 @@ namespace LanraRel.Records.WO
 			{
 				if (ds.Tables.Count == 0) { return ""; }
 				if (ds.Tables[0].Rows.Count == 0) { return ""; }
-				return CalvaTia.Controls.LoadSaveDate.GetDate(ds,0,"due_date");
+				return LoadSaveDate.GetDate(ds,0,"due_date");
 			}
 			set
 			{
-				CalvaTia.Controls.LoadSaveDate.SetDate(ds,0,"due_date",value);
+				LoadSaveDate.SetDate(ds,0,"due_date",value);
 				IsDirty = true;
 			}
 		}
@@ -385,11 +385,11 @@ namespace LanraRel.Records.WO
 			{
 				if (ds.Tables.Count == 0) { return ""; }
 				if (ds.Tables[0].Rows.Count == 0) { return ""; }
-				return CalvaTia.Controls.LoadSaveDate.GetDate(ds,0,"earliest_due_date");
+				return LoadSaveDate.GetDate(ds,0,"earliest_due_date");
 			}
 			set
 			{
-				CalvaTia.Controls.LoadSaveDate.SetDate(ds,0,"earliest_due_date",value);
+				LoadSaveDate.SetDate(ds,0,"earliest_due_date",value);
 				IsDirty = true;
 			}
 		}

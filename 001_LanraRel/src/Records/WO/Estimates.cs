@@ -715,7 +715,7 @@ namespace LanraRel.Records.WO
 
         public static long GotoItem_GetEstimate_ID(string ConnectionString, string LocationID, string CompanyName, string WorkOrderNumber, bool IsRepairOrder, int ItemNumber)
         {
-            long WO_Overview_id = LanraRel.Records.Overview.GetID_FromNumber(ConnectionString, LocationID, CompanyName, WorkOrderNumber, IsRepairOrder);
+            long WO_Overview_id = Overview.GetID_FromNumber(ConnectionString, LocationID, CompanyName, WorkOrderNumber, IsRepairOrder);
             // An unknown work order number returns 0 without looking up the item.
             if (WO_Overview_id == 0) { return 0; }
             return GotoItem_GetEstimate_ID(ConnectionString, WO_Overview_id, ItemNumber);

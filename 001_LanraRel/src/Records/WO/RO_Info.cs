@@ -52,8 +52,8 @@ namespace LanraRel.Records.WO
 			tblName = "WO_RO_Info";
 				
 			// Hooks the force-save delegates of the base record to reload and save this record.
-			ReloadInfo_ForForceSave += new LanraRel.GeneralDelegate(ReloadInfoForForceSave);
-			SaveInfo_ForForceSave += new LanraRel.GeneralDelegate(SaveInfoForForceSave);
+			ReloadInfo_ForForceSave += new GeneralDelegate(ReloadInfoForForceSave);
+			SaveInfo_ForForceSave += new GeneralDelegate(SaveInfoForForceSave);
 		}
 
 
@@ -1002,7 +1002,7 @@ namespace LanraRel.Records.WO
                 if (ds.Tables[0].Rows.Count == 0)
                     return "";
 
-                return LanraRel.LoadSaveDate.GetDate(ds, 0, "final_approve_date");
+                return LoadSaveDate.GetDate(ds, 0, "final_approve_date");
             }
             set
             {
@@ -1019,7 +1019,7 @@ namespace LanraRel.Records.WO
                     throw new ApplicationException("sec100");
                 }
 
-                LanraRel.LoadSaveDate.SetDate(ds, 0, "final_approve_date", value);
+                LoadSaveDate.SetDate(ds, 0, "final_approve_date", value);
                 IsDirty = true;
             }
         }   
@@ -1106,7 +1106,7 @@ namespace LanraRel.Records.WO
                 if (ds.Tables[0].Rows.Count == 0)
                     return "";
 
-                return LanraRel.LoadSaveDate.GetDate(ds, 0, "date_start");
+                return LoadSaveDate.GetDate(ds, 0, "date_start");
             }
             set
             {
@@ -1123,7 +1123,7 @@ namespace LanraRel.Records.WO
                     throw new ApplicationException("sec100");
                 }
 
-                LanraRel.LoadSaveDate.SetDate(ds, 0, "date_start", value);
+                LoadSaveDate.SetDate(ds, 0, "date_start", value);
                 IsDirty = true;
             }
         }
@@ -1139,7 +1139,7 @@ namespace LanraRel.Records.WO
                 if (ds.Tables[0].Rows.Count == 0)
                     return "";
 
-                return LanraRel.LoadSaveDate.GetDate(ds, 0, "date_promise");
+                return LoadSaveDate.GetDate(ds, 0, "date_promise");
             }
             set
             {
@@ -1156,7 +1156,7 @@ namespace LanraRel.Records.WO
                     throw new ApplicationException("sec100");
                 }
 
-                LanraRel.LoadSaveDate.SetDate(ds, 0, "date_promise", value);
+                LoadSaveDate.SetDate(ds, 0, "date_promise", value);
                 IsDirty = true;
             }
         }
@@ -2680,7 +2680,7 @@ namespace LanraRel.Records.WO
                 if (ds.Tables[0].Rows.Count == 0)
                     return "";
 
-                return LanraRel.LoadSaveDate.GetDate(ds, 0, "warr_date");
+                return LoadSaveDate.GetDate(ds, 0, "warr_date");
             }
             set
             {
@@ -2697,7 +2697,7 @@ namespace LanraRel.Records.WO
                     throw new ApplicationException("sec100");
                 }
 
-                LanraRel.LoadSaveDate.SetDate(ds, 0, "warr_date", value);
+                LoadSaveDate.SetDate(ds, 0, "warr_date", value);
                 IsDirty = true;
             }
         }
@@ -3281,7 +3281,7 @@ namespace LanraRel.Records.WO
                 if (ds.Tables[0].Rows.Count == 0)
                     return "";
 
-                return LanraRel.LoadSaveDate.GetDate(ds, 0, "date_to_print");
+                return LoadSaveDate.GetDate(ds, 0, "date_to_print");
             }
             set
             {
@@ -3298,7 +3298,7 @@ namespace LanraRel.Records.WO
                     throw new ApplicationException("sec100");
                 }
 
-                LanraRel.LoadSaveDate.SetDate(ds, 0, "date_to_print", value);
+                LoadSaveDate.SetDate(ds, 0, "date_to_print", value);
                 IsDirty = true;
             }
         }

@@ -233,11 +233,11 @@ namespace LanraRel.Records.WO
 				{
 					if(DidAdd)
 					{
-						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", EBIS_Database_Transaction_Types.Add_Record, "");
+						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Insert, "");
 					}
 					else
 					{
-						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", EBIS_Database_Transaction_Types.Reload_Record, "");
+						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Load, "");
 					}
 				}
 			}
@@ -308,7 +308,7 @@ namespace LanraRel.Records.WO
 							{
 								if(!TurnOffIntegrationLogging)
 								{
-									objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", EBIS_Database_Transaction_Types.Update_Record, "");
+									objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Update, "");
 								}
 							}
 						}
@@ -563,11 +563,11 @@ namespace LanraRel.Records.WO
 				{
 					if(DidAdd)
 					{
-						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", EBIS_Database_Transaction_Types.Add_Record, "");
+						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Insert, "");
 					}
 					else
 					{
-						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", EBIS_Database_Transaction_Types.Reload_Record, "");
+						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Load, "");
 					}
 				}
 
@@ -627,7 +627,7 @@ namespace LanraRel.Records.WO
 			//Logging
 			if(!TurnOffIntegrationLogging)
 			{
-				objSec.LogDatabaseTransaction("wo_tools", lVal.ToString(), "", "", "", "", "", EBIS_Database_Transaction_Types.Delete_Record, "");
+				objSec.LogDatabaseTransaction("wo_tools", lVal.ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Delete, "");
 			}
 
 			IsDirty = false;
