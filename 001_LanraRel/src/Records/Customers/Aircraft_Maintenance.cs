@@ -9,6 +9,7 @@ using LanraRel.Security;
 using LanraRel.Records.WO;
 using LanraRel.Customize.Fields;
 using CalvaTia.Records;
+using CalvaTia.ValidValues;
 
 namespace LanraRel.Records.Customers
 {
@@ -517,7 +518,7 @@ namespace LanraRel.Records.Customers
             // in the static NewPKeyVal because the delete branch of SaveInfo passes that value to
             // Deleted_Record.
             EBisGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
-            long id = LanraRel.EBisGeneral_Record.NewPKeyVal;            
+            long id = EBisGeneral_Record.NewPKeyVal;            
 
             // WillInsert is cleared so SaveInfo neither hooks the insert-key handler nor writes an
             // id back into the deleted row. WillDelete makes SaveInfo skip the last-modified stamp

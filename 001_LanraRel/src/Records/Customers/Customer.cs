@@ -107,6 +107,18 @@ namespace LanraRel.Records.Customers
 			LoadInfo(val, "", CreateIfNotExist);
 		}
 
+		/// <summary>
+		/// Reads the loaded customer again from the database, so the address fields hold what is
+		/// stored now. Pending edits are saved first, as with every load.
+		/// </summary>
+		public void LoadLatestAddressInfo()
+		{
+			if (PrimaryKey > 0)
+			{
+				Load(PrimaryKey);
+			}
+		}
+
 		private void LoadInfo(long lval, string sval, bool CreateIfNotExist)
 		{
 			// Pending edits on the current record are saved before another record replaces it, so

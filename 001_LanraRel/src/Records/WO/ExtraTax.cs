@@ -230,14 +230,14 @@ namespace LanraRel.Records.WO
 				{
 					objSec.LogDatabaseTransaction("WO_ExtraTax",
 						ds.Tables[0].Rows[0]["id"].ToString(),
-						"", "", "", "", "", LogAction.Added, "");
+						"", "", "", "", "", (int)Database_Transaction_Methods.Insert, "");
 				}
 				else
 				{
 					objSec.LogDatabaseTransaction("WO_ExtraTax",
 						ds.Tables[0].Rows[0]["id"].ToString(),
 						"", "", "", "", "",
-						LogAction.Opened, "");
+						(int)Database_Transaction_Methods.Load, "");
 				}
 			}
 
@@ -314,7 +314,7 @@ namespace LanraRel.Records.WO
 							objSec.LogDatabaseTransaction("WO_ExtraTax",
 								ds.Tables[0].Rows[0]["id"].ToString(),
 								"", "", "", "", "",
-								LogAction.Save, "");
+								(int)Database_Transaction_Methods.Update, "");
 						}
 					}
 					catch (System.Data.DBConcurrencyException e)
@@ -505,7 +505,7 @@ namespace LanraRel.Records.WO
 				objSec.LogDatabaseTransaction("WO_ExtraTax",
 					DeletedID.ToString(),
 					"", "", "", "", "",
-					LogAction.Removed, "");
+					(int)Database_Transaction_Methods.Delete, "");
 			}
 
 			// Do the update to disk

@@ -110,8 +110,8 @@ namespace LanraRel.Records.WO {
 							bLoadedSpecialRateUse = SpecialRate_Use;
 							// The currency callback fires only when the override has actually
 							// changed and someone is subscribed.
-							if (this.Currency_Override != _loadedCurrencyOverride && pc != null) {
-								pc.Invoke();
+							if (this.Currency_Override != _loadedCurrencyOverride && Currency_Changed != null) {
+								Currency_Changed.Invoke();
 								_loadedCurrencyOverride = this.Currency_Override;
 							}
 						}
@@ -168,7 +168,7 @@ namespace LanraRel.Records.WO {
 							// The insert, delete and update events are invoked without a null
 							// check. A NullReferenceException therefore means nobody is subscribed
 							// and is ignored on purpose.
-							ou.Invoke(NewPKeyVal);
+							Inserted_Record.Invoke(NewPKeyVal);
 						} catch (System.NullReferenceException) {
 						}
 					}
@@ -177,7 +177,7 @@ namespace LanraRel.Records.WO {
 
 						// call the Object Deleted event
 						try {
-							ox.Invoke(NewPKeyVal);
+							Deleted_Record.Invoke(NewPKeyVal);
 						} catch (System.NullReferenceException) {
 						}
 					}
@@ -193,7 +193,7 @@ namespace LanraRel.Records.WO {
 
 						// call the Object Updated event
 						try {
-							ow.Invoke(System.Convert.ToInt64(ds.Tables[0].Rows[0]["id"]));
+							Updated_Record.Invoke(System.Convert.ToInt64(ds.Tables[0].Rows[0]["id"]));
 						} catch (System.NullReferenceException) {
 						}
 					}
@@ -427,7 +427,7 @@ namespace LanraRel.Records.WO {
 			drNewRow["date_complete_first"] = System.DBNull.Value;
 			// The creation time is taken for the location of the record the user started from,
 			// which may be a sub order rather than the parent.
-			drNewRow["date_created"] = CalvaTia.Service.GetCurrentDateTime(dbString, this.GetLocationID(dbString, lngRecordID));
+			drNewRow["date_created"] = Service.GetCurrentDateTime(dbString, GetLocationID(dbString, lngRecordID));
 			drNewRow["status"] = "Open";
 
 			// fire the correct events
@@ -436,7 +436,7 @@ namespace LanraRel.Records.WO {
 			this.SaveInfo();
 
 			try {
-				oy.Invoke(PrimaryKey); // LoadedNew_WORO
+				Loaded_NewWORO.Invoke(PrimaryKey); // LoadedNew_WORO
 			} catch (System.Exception) {
 				// ignore the error as it is probably just that no one is subscribed to the event
 			}
@@ -562,9 +562,9 @@ namespace LanraRel.Records.WO {
 							intTestNum = 5;
 
 							// fire the event
-							if (this.oz != null) {
+							if (this.Updated_WOROStatus != null) {
 								intTestNum = 6;
-								this.oz.Invoke(NewStatus);
+								this.Updated_WOROStatus.Invoke(NewStatus);
 							}
 						}
 						else
@@ -597,7 +597,7 @@ namespace LanraRel.Records.WO {
 									
 									// fire the event
 									try {
-										this.oz.Invoke(NewStatus);
+										this.Updated_WOROStatus.Invoke(NewStatus);
 									} catch (System.Exception) {
 										// no one is listening
 									}
@@ -617,7 +617,7 @@ namespace LanraRel.Records.WO {
 						// fire complete events
 						try {
 							intTestNum = 15;
-							this.ph.Invoke();	// (1) Repair Complete
+							this.Started_StatusChange.Invoke();	// (1) Repair Complete
 						} catch (System.Exception) {
 							// no one is listening
 						}
@@ -635,7 +635,7 @@ namespace LanraRel.Records.WO {
 							intTestNum = 19;
 							intTestNum = 22;
 							// save a completed date
-							this.Date_Completed = CalvaTia.Service.GetCurrentDateTime(dbString, this.LocationID).Date.ToShortDateString();
+							this.Date_Completed = Service.GetCurrentDateTime(dbString, this.LocationID).Date.ToShortDateString();
 							intTestNum = 23;
 							if (this.Date_Completed_First == "" && Date_Completed != "") {
 								this.Date_Completed_First = this.Date_Completed;
@@ -665,7 +665,7 @@ namespace LanraRel.Records.WO {
 						// fire the event
 						try {
 							intTestNum = 29;
-							this.pi.Invoke();	// (0) Refresh UI
+							this.Finished_StatusChange.Invoke();	// (0) Refresh UI
 						} catch (System.Exception) {
 							// no one is listening
 						}
@@ -1355,7 +1355,7 @@ namespace LanraRel.Records.WO {
 					// event - fire event only if it's changing an existing record
 					if (prevcustname != "" && this.PrimaryCustomer != "")
 					{
-						if (this.pb != null)	pb();
+						if (this.Updated_PrimaryCustomer != null)	Updated_PrimaryCustomer();
 					}
 
 					// we are dirty to the brim

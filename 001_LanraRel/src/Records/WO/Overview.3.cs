@@ -397,16 +397,16 @@ namespace LanraRel.Records.WO
 				if (!objSec.CanEdit)
 					throw new ApplicationException("sec100");
 
-				// The row is marked dirty before the pm callback runs. Any handler that
+				// The row is marked dirty before the Changed_SpecialRate callback runs. Any handler that
 				// recalculates totals then already sees the new value and a dirty record.
 				ds.Tables[0].Rows[0]["no_charge_shipping"] = value;
 
 				IsDirty = true;
 
-				// pm is optional. Only shipping and the special-rate settings notify it, so
+				// Changed_SpecialRate is optional. Only shipping and the special-rate settings notify it, so
 				// changes to discounts or tax flags do not trigger it.
-				if (this.pm != null)
-					this.pm();
+				if (this.Changed_SpecialRate != null)
+					this.Changed_SpecialRate();
 
 
 			}
@@ -451,10 +451,10 @@ namespace LanraRel.Records.WO
 
 				IsDirty = true;
 
-				// Switching the special rate on or off notifies pm, just like changing the rate
+				// Switching the special rate on or off notifies Changed_SpecialRate, just like changing the rate
 				// itself.
-				if (this.pm != null)
-					this.pm();
+				if (this.Changed_SpecialRate != null)
+					this.Changed_SpecialRate();
 
 			}
 		}
@@ -505,8 +505,8 @@ namespace LanraRel.Records.WO
 
 				IsDirty = true;
 
-				if (this.pm != null)
-					this.pm();
+				if (this.Changed_SpecialRate != null)
+					this.Changed_SpecialRate();
 
 			}
 		}

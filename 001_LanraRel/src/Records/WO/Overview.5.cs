@@ -133,7 +133,7 @@ namespace LanraRel.Records.WO
 
 		private void ResetDateCreated()
 		{
-			ds.Tables[0].Rows[0]["date_created"] = Tools.Service.GetCurrentDateTime(dbString, LocationID);
+			ds.Tables[0].Rows[0]["date_created"] = Service.GetCurrentDateTime(dbString, LocationID);
 		}
 
 		// This is the date/time the work order was created
@@ -1043,7 +1043,7 @@ namespace LanraRel.Records.WO
 				}
 				// The next number is checked once more before use, and the value returned replaces
 				// the one drawn above.
-				tmpNo = Numbers.ValidateNextNumberBeforeCreate(dbString, LocationID, CompanyName, tmpNo, false, (Is_RepairOrder ? enumValidateNextNum.ForRepairOrder : enumValidateNextNum.ForWorkOrder));
+				tmpNo = Numbers.ValidateNextNumberBeforeCreate(dbString, LocationID, CompanyName, tmpNo, false, (Is_RepairOrder ? enumValidateNextNum.RepairOrder : enumValidateNextNum.WorkOrder));
 
 				// The quote number is saved before WorkOrderNumber is overwritten, so the order
 				// keeps a link to the quote it came from. Swapping these two lines would lose the
@@ -1078,7 +1078,7 @@ namespace LanraRel.Records.WO
 					{
 						// A message is passed on only when a handler is attached. A failed copy
 						// does not undo the conversion, which has already been saved.
-						if (pk != null) { pk(strDo); }
+						if (ErrorKeepingQuote != null) { ErrorKeepingQuote(strDo); }
 					}
 				}
 				catch (Exception ex)
@@ -1087,7 +1087,7 @@ namespace LanraRel.Records.WO
 					{
 						// If no handler is attached, this call throws, and the catch below turns
 						// the original error into an ApplicationException.
-						pk("Error keeping copy of quote:\r\n" + ex.Message);
+						ErrorKeepingQuote("Error keeping copy of quote:\r\n" + ex.Message);
 					}
 					catch (Exception)
 					{

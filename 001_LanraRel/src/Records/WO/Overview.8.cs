@@ -225,7 +225,7 @@ namespace LanraRel.Records.WO
 
             // This loads a second security context for the Cores section under the same user name,
             // because core records are written below.
-            LanraRel.Security.Security_Base objSec2 = new LanraRel.Security.Security_Base(dbString, objSec.UserName, LanraRel.Security.EBis_Sections.Cores);
+            LanraRel.Security.Security_Base objSec2 = new LanraRel.Security.Security_Base(dbString, objSec.UserName, EBis_Sections.Cores);
             objSec2.Load();
             if (objSec2.CanCreate == false)
             {
@@ -246,7 +246,7 @@ namespace LanraRel.Records.WO
             {
                 try
                 {
-                    pd();
+                    Updating_Cores();
                 }
                 catch (NullReferenceException)
                 {
@@ -364,13 +364,13 @@ namespace LanraRel.Records.WO
                 tbl.Dispose();
                 tbl = null;
 
-                // pe runs only when at least one new core was inserted. Updates alone do not
+                // Created_CoreRecords runs only when at least one new core was inserted. Updates alone do not
                 // trigger it.
                 if ((SomethingChanged == true))
                 {
                     try
                     {
-                        pe();
+                        Created_CoreRecords();
                     }
                     catch (NullReferenceException)
                     {
@@ -379,7 +379,7 @@ namespace LanraRel.Records.WO
 
                 try
                 {
-                    pf();
+                    Done_ProcessingCores();
                 }
                 catch (Exception)
                 {

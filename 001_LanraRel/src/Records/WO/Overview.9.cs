@@ -13,6 +13,29 @@ namespace LanraRel.Records.WO
 	{
 		#region Totals
         #region Totals: Customer
+        /// <summary>
+        /// The department breakdowns logged with the totals, one string each for shop labor,
+        /// shop parts, OSR labor, OSR parts, shipping in and shipping out. Each holds a
+        /// "department: amount" line (amount as "n2") for every department whose amount is not 0.
+        /// </summary>
+        private string[] Get_DepartmentTotals(DataTable dt)
+        {
+            string[] columns = { "labor_justshop", "parts_justshop", "labor_justosr", "parts_justosr", "shipping_in", "shipping_out" };
+            string[] totals = new string[columns.Length];
+            for (int c = 0; c < columns.Length; c++)
+            {
+                string lines = "";
+                foreach (DataRow row in dt.Rows)
+                {
+                    double amount = row[columns[c]] == DBNull.Value ? 0 : Convert.ToDouble(row[columns[c]]);
+                    if (amount != 0)
+                        lines = CalvaTia.Formatting.Formatting.AddLineToString(lines, row["department"].ToString() + ": " + amount.ToString("n2"));
+                }
+                totals[c] = lines;
+            }
+            return totals;
+        }
+
         private void WriteTotals_Departments(long WOID, string Invoice_Customer, bool IsWarranty, DataTable dt)
         {
             RemoveNulls(dt);
@@ -273,9 +296,9 @@ namespace LanraRel.Records.WO
 		{
 			try
 			{
-				// Any exception from pg is swallowed, so a progress message can never stop totals
+				// Any exception from Updating_CustomerTotals is swallowed, so a progress message can never stop totals
 				// from being logged or calculated.
-				pg(val);
+				Updating_CustomerTotals(val);
 			}
 			catch(Exception)
 			{}

@@ -248,7 +248,7 @@ namespace LanraRel.Records.WO
 						// value it returns is what gets stored and later used to look up the new
 						// row's id.
 						number = LanraRel.Config.Numbers.ValidateNextNumberBeforeCreate(EBisGeneral_Record.dbString, locationid, companyname, number, isquote,
-							(isro ? LanraRel.Config.enumValidateNextNum.RO : LanraRel.Config.enumValidateNextNum.WO));
+							(isro ? LanraRel.Config.enumValidateNextNum.RepairOrder : LanraRel.Config.enumValidateNextNum.WorkOrder));
 						#endregion
 
 						newrow["work_order"] = number;
@@ -768,7 +768,7 @@ namespace LanraRel.Records.WO
 				try
 				{
 					bool nocharge = CalvaTia.Data.AccessSP.Manual_Query_Boolean(EBisGeneral_Record.dbString
-						, "SELECT TOP 1 woro_noshopsupp FROM Customers WHERE id = " + customerID.ToString());
+						, "SELECT TOP 1 woro_noshopsupp FROM Customers WHERE id = " + customerID.ToString(), null);
 					if (nocharge)
 						newrow["shop_supplies_use"] = false;
 				}

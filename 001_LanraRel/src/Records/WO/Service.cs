@@ -45,7 +45,7 @@ namespace LanraRel.Records.WO
 			this.tblName = "WO_Service";
 			this.Set_UserID(UserName);
 
-			this.objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, LanraRel.EBis_Sections.WorkOrder);
+			this.objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, EBis_Sections.WorkOrder);
 			this.objTechAccess = LanraRel.Config.Users.GetTechnicianAccessInfo(ConnectionString, UserName);
 			this.UseTechCodes = LanraRel.Config.Options.UsingTechnicianCodes(EBisGeneral_Record.dbString, LocationID);
 
@@ -423,11 +423,11 @@ namespace LanraRel.Records.WO
 			LanraRel.Security.Security_Base objSecurityLocal;
 			if (Service.IsServiceRecord_OnRepairOrder(EBisGeneral_Record.dbString, this.PrimaryKey))
 			{ // this is an RO
-				objSecurityLocal = new LanraRel.Security.Security_Base(EBisGeneral_Record.dbString, this.objSec.UserName, LanraRel.EBis_Sections.RepairOrder_General);
+				objSecurityLocal = new LanraRel.Security.Security_Base(EBisGeneral_Record.dbString, this.objSec.UserName, EBis_Sections.RepairOrder_General);
 			}
 			else
 			{ // this is a WO
-				objSecurityLocal = new LanraRel.Security.Security_Base(EBisGeneral_Record.dbString, this.objSec.UserName, LanraRel.EBis_Sections.WorkOrder_General);
+				objSecurityLocal = new LanraRel.Security.Security_Base(EBisGeneral_Record.dbString, this.objSec.UserName, EBis_Sections.WorkOrder_General);
 			}
 			objSecurityLocal.Load();
 			if (!objSecurityLocal.CanDelete)
@@ -516,7 +516,7 @@ namespace LanraRel.Records.WO
 				{
 					throw new System.ApplicationException("ui100");
 				}
-				if (!Service.IsNumeric(value))
+				if (!IsNumeric(value))
 				{
 					throw new System.ApplicationException("ui102");
 				}
@@ -651,7 +651,7 @@ namespace LanraRel.Records.WO
 				{
 					throw new System.ApplicationException("ui100");
 				}
-				if (!Service.IsNumeric(value))
+				if (!IsNumeric(value))
 				{
 					throw new System.ApplicationException("ui102");
 				}
@@ -823,7 +823,7 @@ namespace LanraRel.Records.WO
 				{
 					throw new System.ApplicationException("ui100");
 				}
-				if (!Service.IsNumeric(value))
+				if (!IsNumeric(value))
 				{
 					throw new System.ApplicationException("ui102");
 				}
@@ -888,7 +888,7 @@ namespace LanraRel.Records.WO
 				{
 					throw new System.ApplicationException("ui100");
 				}
-				if (!Service.IsNumeric(value))
+				if (!IsNumeric(value))
 				{
 					throw new System.ApplicationException("ui102");
 				}
@@ -932,7 +932,7 @@ namespace LanraRel.Records.WO
 				{
 					throw new System.ApplicationException("ui100");
 				}
-				if (!Service.IsNumeric(value))
+				if (!IsNumeric(value))
 				{
 					throw new System.ApplicationException("ui102");
 				}
@@ -1221,7 +1221,7 @@ namespace LanraRel.Records.WO
 			}
 			set
 			{
-				if (!Service.IsNumeric(value))
+				if (!IsNumeric(value))
 				{
 					throw new System.ApplicationException("ui102");
 				}
@@ -1257,7 +1257,7 @@ namespace LanraRel.Records.WO
 			}
 			set
 			{
-				if (!Service.IsNumeric(value))
+				if (!IsNumeric(value))
 				{
 					throw new System.ApplicationException("ui102");
 				}

@@ -29,7 +29,7 @@ namespace LanraRel.Records.Customers.Compliance
 			Set_UserName(UserName);
 
 			// The add, edit and delete rights all come from the user's edit_ac column.
-			bool[] access = Security_Get_Info(ConnectionString, "Users", "username", UserName, "edit_ac", "edit_ac", "edit_ac");
+			bool[] access = Security_Get_Info(ConnectionString, "Users", "username", UserName, new string[] { "edit_ac", "edit_ac", "edit_ac" });
             Security_Set_Vars(access[0], access[1], access[2]);
 
 			user_id = LanraRel.Config.Users.GetID(ConnectionString, UserName);

@@ -27,7 +27,7 @@ namespace LanraRel.Records.Customers.Compliance
             Set_UserName(UserName);
             // The same edit_ac column supplies all three security flags, so one setting controls
             // whether this user can add, edit and delete inspection items.
-            bool[] Results = Security_Get_Info(ConnectionString, "Users", "username", UserName, "edit_ac", "edit_ac", "edit_ac");
+            bool[] Results = Security_Get_Info(ConnectionString, "Users", "username", UserName, new string[] { "edit_ac", "edit_ac", "edit_ac" });
             Security_Set_Vars(Results[0], Results[1], Results[2]);
 
             user_id = Users.GetID(ConnectionString, UserName);

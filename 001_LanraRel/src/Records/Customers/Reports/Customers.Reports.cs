@@ -1,4 +1,5 @@
 using System;
+using CalvaTia.ValidValues;
 namespace LanraRel.Records.Customers.Reports
 {
 	/// <summary>

@@ -553,7 +553,7 @@ namespace LanraRel.Records.WO.Reports
             {
                 if (IsWarrantyInvoice == true)
                 {
-                    gp_customer_id = LanraRel.Records.Warranty.Get_ID_FromWarrantyName(this.dbString, WarrantyInvoice_Name);
+                    gp_customer_id = LanraRel.Records.WO.Warranty.Get_ID_FromWarrantyName(this.dbString, WarrantyInvoice_Name);
                 }
                 else
                 {
