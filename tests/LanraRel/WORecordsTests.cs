@@ -1,0 +1,30 @@
+using LanraRel.Records.Customers;
+using LanraRel.Records.WO;
+using Xunit;
+
+namespace Tests.LanraRel
+{
+	public class WORecordsTests
+	{
+		[Theory]
+		[InlineData("Open", 10)]
+		[InlineData("Insp. Required", 50)]
+		[InlineData("Finished", 100)]
+		[InlineData("Continued", 300)]
+		public void ItemStatusNumber_SortsBuiltInStatuses(string status, int expected)
+		{
+			Assert.Equal(expected, Estimate.GetItemStatusNumber(status));
+		}
+
+		[Theory]
+		[InlineData("TWIN", MaintenanceType.Twin)]
+		[InlineData(" jet ", MaintenanceType.Jet)]
+		[InlineData("Helicopter", MaintenanceType.Helicopter)]
+		[InlineData("", MaintenanceType.Single)]
+		[InlineData("Piston", MaintenanceType.Single)]
+		public void EngineType_IgnoresCaseAndDefaultsToSingle(string engine, MaintenanceType expected)
+		{
+			Assert.Equal(expected, Aircraft.GetEngineType(engine));
+		}
+	}
+}
