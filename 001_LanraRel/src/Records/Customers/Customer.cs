@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using LanraRel;
 using LanraRel.Security;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.Customers
 {
@@ -104,6 +105,18 @@ namespace LanraRel.Records.Customers
 		public void Load(long val, bool CreateIfNotExist)
 		{
 			LoadInfo(val, "", CreateIfNotExist);
+		}
+
+		/// <summary>
+		/// Reads the loaded customer again from the database, so the address fields hold what is
+		/// stored now. Pending edits are saved first, as with every load.
+		/// </summary>
+		public void LoadLatestAddressInfo()
+		{
+			if (PrimaryKey > 0)
+			{
+				Load(PrimaryKey);
+			}
 		}
 
 		private void LoadInfo(long lval, string sval, bool CreateIfNotExist)

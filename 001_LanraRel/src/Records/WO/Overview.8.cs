@@ -7,28 +7,14 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LanraRel.Config;
 using CalvaTia.Data;
-using CalvaTia.Security;
 using System.Windows.Forms;
 using CalvaTia.Text;
 using LanraRel.Security;
-using LanraRel.Data;
-using LanraRel.Text;
 using LanraRel.Records.Vendors;
-using LanraRel.Records.Parts;
 using LanraRel.Records.Cores;
-using LanraRel.Records.Forklifts;
-using LanraRel.Records.Labor;
-using LanraRel.Records.Offsite;
-using LanraRel.WebInterface.WO;
 using System.Data.SqlClient;
-using CalvaTia.GeneralClasses;
 using LanraRel.Records;
-using CalvaTia.FileTransfer;
-using LanraRel.Records.Generic;
 using LanraRel.Records.WO;
-using LanraRel.Status.WO;
-using LanraRel.Records.Misc;
-using EBiswComps;
 
 namespace LanraRel.Records.WO
 {
@@ -239,7 +225,7 @@ namespace LanraRel.Records.WO
 
             // This loads a second security context for the Cores section under the same user name,
             // because core records are written below.
-            LanraRel.Security.Security_Base objSec2 = new LanraRel.Security.Security_Base(dbString, objSec.UserName, LanraRel.Security.EBis_Sections.Cores);
+            LanraRel.Security.Security_Base objSec2 = new LanraRel.Security.Security_Base(dbString, objSec.UserName, EBis_Sections.Cores);
             objSec2.Load();
             if (objSec2.CanCreate == false)
             {
@@ -260,7 +246,7 @@ namespace LanraRel.Records.WO
             {
                 try
                 {
-                    pd();
+                    Updating_Cores();
                 }
                 catch (NullReferenceException)
                 {
@@ -378,13 +364,13 @@ namespace LanraRel.Records.WO
                 tbl.Dispose();
                 tbl = null;
 
-                // pe runs only when at least one new core was inserted. Updates alone do not
+                // Created_CoreRecords runs only when at least one new core was inserted. Updates alone do not
                 // trigger it.
                 if ((SomethingChanged == true))
                 {
                     try
                     {
-                        pe();
+                        Created_CoreRecords();
                     }
                     catch (NullReferenceException)
                     {
@@ -393,7 +379,7 @@ namespace LanraRel.Records.WO
 
                 try
                 {
-                    pf();
+                    Done_ProcessingCores();
                 }
                 catch (Exception)
                 {

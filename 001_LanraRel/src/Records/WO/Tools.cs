@@ -8,6 +8,7 @@ using LanraRel.Records;
 using LanraRel.Records.Tools;
 using CalvaTia;
 using CalvaTia.Data;
+using CalvaTia.Records;
 
 namespace LanraRel.Records.WO
 {
@@ -232,11 +233,11 @@ namespace LanraRel.Records.WO
 				{
 					if(DidAdd)
 					{
-						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", EBIS_Database_Transaction_Types.Add_Record, "");
+						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Insert, "");
 					}
 					else
 					{
-						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", EBIS_Database_Transaction_Types.Reload_Record, "");
+						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Load, "");
 					}
 				}
 			}
@@ -307,7 +308,7 @@ namespace LanraRel.Records.WO
 							{
 								if(!TurnOffIntegrationLogging)
 								{
-									objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", EBIS_Database_Transaction_Types.Update_Record, "");
+									objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Update, "");
 								}
 							}
 						}
@@ -562,11 +563,11 @@ namespace LanraRel.Records.WO
 				{
 					if(DidAdd)
 					{
-						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", EBIS_Database_Transaction_Types.Add_Record, "");
+						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Insert, "");
 					}
 					else
 					{
-						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", EBIS_Database_Transaction_Types.Reload_Record, "");
+						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Load, "");
 					}
 				}
 
@@ -626,7 +627,7 @@ namespace LanraRel.Records.WO
 			//Logging
 			if(!TurnOffIntegrationLogging)
 			{
-				objSec.LogDatabaseTransaction("wo_tools", lVal.ToString(), "", "", "", "", "", EBIS_Database_Transaction_Types.Delete_Record, "");
+				objSec.LogDatabaseTransaction("wo_tools", lVal.ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Delete, "");
 			}
 
 			IsDirty = false;
