@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
+using CalvaTia.ValidValues;
 
 namespace LanraRel.Records
 {

@@ -1,33 +1,27 @@
 using System;
-using System.Globalization;
+using CalvaTia.Text;
 
 namespace CalvaTia.ValidValues
 {
 	/// <summary>
-	/// True where Convert.ToDouble would take the value, so a caller can convert it after the check.
+	/// TextFuncs.IsNumeric for any value; null and DBNull are not numeric.
 	/// </summary>
 	public class IsValueNumeric
 	{
 		public static bool IsValNumeric(object value)
 		{
-			if(value == null || value == DBNull.Value)
-				return false;
-			double d;
-			return double.TryParse(Convert.ToString(value), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out d);
+			return value != null && value != DBNull.Value && TextFuncs.IsNumeric(Convert.ToString(value));
 		}
 	}
 
 	/// <summary>
-	/// True where Convert.ToDateTime would take the value.
+	/// TextFuncs.IsDate for any value; null and DBNull are not dates.
 	/// </summary>
 	public class IsValueDate
 	{
 		public static bool IsValDate(object value)
 		{
-			if(value == null || value == DBNull.Value)
-				return false;
-			DateTime d;
-			return DateTime.TryParse(Convert.ToString(value), CultureInfo.CurrentCulture, DateTimeStyles.None, out d);
+			return value != null && value != DBNull.Value && TextFuncs.IsDate(Convert.ToString(value));
 		}
 	}
 }
