@@ -52,7 +52,7 @@ namespace LanraRel.Records.MasterParts.PartStore{
 				bInspect_Items = LanraRel.Config.Options.IsIndividualInspection(dbstring, "");
 				
 				//Get Qty
-				qty = LanraRel.Records.MasterParts.PartStore.StockInfo.GetStockInfo(
+				qty = LanraRel.Records.MasterParts.StockInfo.GetStockInfo(
 							dbstring,
 							part_number,
 							"",
