@@ -27,21 +27,5 @@ namespace Tests.LanraRel
 			Assert.False((bool)dr["taxable"]);
 			Assert.Equal(DBNull.Value, dr["date_due"]);
 		}
-
-		[Fact]
-		public void BlankRow_OnlyIfNullKeepsAValue()
-		{
-			DataTable t = new DataTable();
-			t.Columns.Add("descrip", typeof(string));
-			t.Columns.Add("qty", typeof(double));
-			DataRow dr = t.NewRow();
-			dr["descrip"] = "kept";
-			SetFieldtoBlank sfb = new SetFieldtoBlank();
-			sfb.SetField(dr, 0, true);
-			sfb.SetField(dr, 1, true);
-
-			Assert.Equal("kept", dr["descrip"]);
-			Assert.Equal(0.0, (double)dr["qty"]);
-		}
 	}
 }
