@@ -382,7 +382,7 @@ namespace LanraRel.Records.Customers
 								Cmd.Parameters.Add("@old", loadedName);
 								Cmd.Parameters.Add("@new", Name);
 
-								CalvaTia.Data.AccessSP.NonQuery(this.dbString, "Customer_ChangedName", Cmd);
+								CalvaTia.Data.AccessSP.NonQuery(dbString, "Customer_ChangedName", Cmd);
 
 								try
 								{

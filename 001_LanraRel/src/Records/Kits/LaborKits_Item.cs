@@ -299,7 +299,7 @@ namespace LanraRel.Records.Kits
 						try
 						{
 							// NewPKeyVal holds the removed row's id, set by Delete.
-							this.Deleted_Record(this.NewPKeyVal);
+							this.Deleted_Record(NewPKeyVal);
 						}
 						catch(NullReferenceException){}
 					}
@@ -340,7 +340,7 @@ namespace LanraRel.Records.Kits
 		{
 		
 			NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
-			long pk = this.NewPKeyVal;
+			long pk = NewPKeyVal;
 		
 			DidInsert = false;
 			WillInsert = false;
@@ -1012,7 +1012,7 @@ namespace LanraRel.Records.Kits
 
             cmd.Parameters.Add("@kit_labor_indiv_id", PrimaryKey);
 
-            return AccessSP.Table_SP(this.dbString, "Kits_Labor_Parts_ListAllIds", cmd);
+            return AccessSP.Table_SP(dbString, "Kits_Labor_Parts_ListAllIds", cmd);
         }
 
         public DataTable ListIDsForOutsideRepair()
@@ -1021,7 +1021,7 @@ namespace LanraRel.Records.Kits
 
             cmd.Parameters.Add("@kit_labor_indiv_id", PrimaryKey);
             
-            return AccessSP.Table_SP(this.dbString, "Kits_Labor_OSR_ListAllIds", cmd);
+            return AccessSP.Table_SP(dbString, "Kits_Labor_OSR_ListAllIds", cmd);
         }
         /// <summary>
         /// Pending edits are saved first, because RefreshItem clears IsDirty and reloads, which
@@ -1037,7 +1037,7 @@ namespace LanraRel.Records.Kits
             cmd.Parameters.Add("@id1", Indiv_ID_1);
             cmd.Parameters.Add("@id2", Indiv_ID_2);
 
-             AccessSP.NonQuery(this.dbString, "Kits_Labor_Indiv_SwapItems", cmd);
+             AccessSP.NonQuery(dbString, "Kits_Labor_Indiv_SwapItems", cmd);
 
 
              RefreshItem();
@@ -1052,7 +1052,7 @@ namespace LanraRel.Records.Kits
         
         public DataTable ListItems()
         {
-            return ListAllItems(this.dbString, Kit_OV_ID);
+            return ListAllItems(dbString, Kit_OV_ID);
         }
 
         private static int GetNextItemNumber(string ConnectionString, long kit_OV_ID)
