@@ -144,13 +144,13 @@ namespace LanraRel.Records.Cores
 				{
 					this.objSec.LogDatabaseTransaction("cores",
                         ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "",
-                        DatabaseTransactionType.Add, "");
+                        (int)ActionTaken.Add, "");
 				}
 				else
 				{
 					this.objSec.LogDatabaseTransaction("cores",
                         ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "",
-                        DatabaseTransactionType.View, "");
+                        (int)ActionTaken.View, "");
 				}
 			}
 
@@ -202,7 +202,7 @@ namespace LanraRel.Records.Cores
 							if (ds.Tables[0].Rows.Count > 0)
 							{
 								this.objSec.LogDatabaseTransaction("cores", this.ds.Tables[0].Rows[0]["id"].ToString(),
-									"", "", "", "", "", DatabaseTransactionType.Edit, LocationID);
+									"", "", "", "", "", (int)ActionTaken.Modify, LocationID);
 							}
 
 							//raise event if Core record status was updated
@@ -474,7 +474,7 @@ namespace LanraRel.Records.Cores
 			this.IsDirty = true;
 			this.SaveInfo();
 			// The delete is logged after SaveInfo, so a save that throws leaves no delete entry.
-			this.objSec.LogDatabaseTransaction("cores", primaryKey.ToString(), "", "", "", "", "", DatabaseTransactionType.Del, "");
+			this.objSec.LogDatabaseTransaction("cores", primaryKey.ToString(), "", "", "", "", "", (int)ActionTaken.Delete, "");
 
 			//adjust masterparts inventory if we are auto-adjusting the quantity
 			if (bAutoAdjust_MPartCoreQty)

@@ -149,9 +149,9 @@ namespace LanraRel.Records.Tools
 			if (FoundRecord)
 			{
 				if (DidAdd)
-					objSec.LogDatabaseTransaction("tools",ds.Tables[0].Rows[0]["id"].ToString(), "","","","","",(int)Log_Code.Added,"");
+					objSec.LogDatabaseTransaction("tools",ds.Tables[0].Rows[0]["id"].ToString(), "","","","","",(int)ActionTaken.Add,"");
 				else
-					objSec.LogDatabaseTransaction("tools",ds.Tables[0].Rows[0]["id"].ToString(), "","","","","",(int)Log_Code.Viewed,"");
+					objSec.LogDatabaseTransaction("tools",ds.Tables[0].Rows[0]["id"].ToString(), "","","","","",(int)ActionTaken.View,"");
 			}
 
 			loadedValue=lval;
@@ -194,7 +194,7 @@ namespace LanraRel.Records.Tools
 						if (!WillDelete)
 						{
 							if (ds.Tables[0].Rows.Count > 0)
-								objSec.LogDatabaseTransaction("tools",ds.Tables[0].Rows[0]["id"].ToString(), "","","","","",(int)Log_Code.Edited,"");
+								objSec.LogDatabaseTransaction("tools",ds.Tables[0].Rows[0]["id"].ToString(), "","","","","",(int)ActionTaken.Modify,"");
 						}
 					}
 					catch (System.Data.DBConcurrencyException dbex)
@@ -295,7 +295,7 @@ namespace LanraRel.Records.Tools
 			IsDirty		= true;
 			SaveInfo();
 
-            objSec.LogDatabaseTransaction("tools",NewPKeyValForLog.ToString(), "","","","","",(int)Log_Code.Deleted,"");
+            objSec.LogDatabaseTransaction("tools",NewPKeyValForLog.ToString(), "","","","","",(int)ActionTaken.Delete,"");
 			// A failure to write the deletion log is ignored, so it cannot report a completed
 			// delete as failed.
 			try

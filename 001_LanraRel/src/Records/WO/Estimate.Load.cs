@@ -313,7 +313,7 @@ namespace LanraRel.Records.WO
 				if (!TurnOffIntegrationLogging)
 				{
 					objSec.LogDatabaseTransaction("wo_estimate", PrimaryKey.ToString(), "", "", "", "", "",
-						(int)(DidAdd ? Database_Transaction_Methods.Insert : Database_Transaction_Methods.Load), "");
+						(int)(DidAdd ? ActionTaken.Add : ActionTaken.View), "");
 				}
 			}
 			else

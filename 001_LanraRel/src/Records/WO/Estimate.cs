@@ -125,7 +125,7 @@ namespace LanraRel.Records.WO {
                         if(!WillDelete){
                             if(ds.Tables[0].Rows.Count > 0){
                                 if(!TurnOffIntegrationLogging){
-                                    objSec.LogDatabaseTransaction("wo_estimate", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Update, "");
+                                    objSec.LogDatabaseTransaction("wo_estimate", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Modify, "");
                                 }
                             }
                             // The group-changed event runs only when Grouping differs from its
@@ -385,7 +385,7 @@ namespace LanraRel.Records.WO {
             IsDirty = false;
 
             if(!TurnOffIntegrationLogging){
-                objSec.LogDatabaseTransaction("wo_estimate", lngDeletedID.ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Delete, "");
+                objSec.LogDatabaseTransaction("wo_estimate", lngDeletedID.ToString(), "", "", "", "", "", (int)ActionTaken.Delete, "");
             }
             Item_Delete_Log.AddLog(dbString, strUserName, Item_Delete_Type.WorkOrderItem, strDesc);
 

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using CalvaTia.Records;
+using LanraRel.Security;
 
 namespace LanraRel.Records.WO
 {
@@ -230,14 +231,14 @@ namespace LanraRel.Records.WO
 				{
 					objSec.LogDatabaseTransaction("WO_ExtraTax",
 						ds.Tables[0].Rows[0]["id"].ToString(),
-						"", "", "", "", "", (int)Database_Transaction_Methods.Insert, "");
+						"", "", "", "", "", (int)ActionTaken.Add, "");
 				}
 				else
 				{
 					objSec.LogDatabaseTransaction("WO_ExtraTax",
 						ds.Tables[0].Rows[0]["id"].ToString(),
 						"", "", "", "", "",
-						(int)Database_Transaction_Methods.Load, "");
+						(int)ActionTaken.View, "");
 				}
 			}
 
@@ -314,7 +315,7 @@ namespace LanraRel.Records.WO
 							objSec.LogDatabaseTransaction("WO_ExtraTax",
 								ds.Tables[0].Rows[0]["id"].ToString(),
 								"", "", "", "", "",
-								(int)Database_Transaction_Methods.Update, "");
+								(int)ActionTaken.Modify, "");
 						}
 					}
 					catch (System.Data.DBConcurrencyException e)
@@ -505,7 +506,7 @@ namespace LanraRel.Records.WO
 				objSec.LogDatabaseTransaction("WO_ExtraTax",
 					DeletedID.ToString(),
 					"", "", "", "", "",
-					(int)Database_Transaction_Methods.Delete, "");
+					(int)ActionTaken.Delete, "");
 			}
 
 			// Do the update to disk

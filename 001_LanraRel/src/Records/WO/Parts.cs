@@ -283,7 +283,7 @@ namespace LanraRel.Records.WO
 			{
 				if(!TurnOffIntegrationLogging && ds != null && ds.Tables.Count != 0 && ds.Tables[0].Rows.Count != 0)
 				{
-					objSec.LogDatabaseTransaction("wo_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "",(int)Database_Transaction_Methods.Load, "");
+					objSec.LogDatabaseTransaction("wo_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "",(int)ActionTaken.View, "");
 				}
 				// Kept so CancelUpdate can reload the same record. It is 0 when nothing was found.
 				loadedValue = PrimaryKey;
@@ -382,7 +382,7 @@ namespace LanraRel.Records.WO
 							{
 								if(!(this.TurnOffIntegrationLogging))
 								{
-									objSec.LogDatabaseTransaction("wo_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "",(int)Database_Transaction_Methods.Update, "");
+									objSec.LogDatabaseTransaction("wo_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "",(int)ActionTaken.Modify, "");
 								}
 							}
 
@@ -627,7 +627,7 @@ namespace LanraRel.Records.WO
 			IsDirty = true;
 			if(!(this.TurnOffIntegrationLogging))
 			{
-				objSec.LogDatabaseTransaction("wo_parts", lngTempPrim.ToString(), "", "", "", "", "",(int)Database_Transaction_Methods.Delete, "");
+				objSec.LogDatabaseTransaction("wo_parts", lngTempPrim.ToString(), "", "", "", "", "",(int)ActionTaken.Delete, "");
 			}
 			this.SaveInfo();
 
@@ -1231,11 +1231,11 @@ namespace LanraRel.Records.WO
 
 			if(DidAdd && !(this.TurnOffIntegrationLogging))
 			{
-				objSec.LogDatabaseTransaction("wo_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "",(int)Database_Transaction_Methods.Insert, "");
+				objSec.LogDatabaseTransaction("wo_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "",(int)ActionTaken.Add, "");
 			}
 			else
 			{
-				objSec.LogDatabaseTransaction("wo_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "",(int)Database_Transaction_Methods.Load, "");
+				objSec.LogDatabaseTransaction("wo_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "",(int)ActionTaken.View, "");
 			}
 			loadedValue = PrimaryKey;
 			// Runs after the reload so PrimaryKey is the new row's id. AddUsage records that id,

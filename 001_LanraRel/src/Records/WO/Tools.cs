@@ -233,11 +233,11 @@ namespace LanraRel.Records.WO
 				{
 					if(DidAdd)
 					{
-						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Insert, "");
+						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Add, "");
 					}
 					else
 					{
-						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Load, "");
+						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.View, "");
 					}
 				}
 			}
@@ -308,7 +308,7 @@ namespace LanraRel.Records.WO
 							{
 								if(!TurnOffIntegrationLogging)
 								{
-									objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Update, "");
+									objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Modify, "");
 								}
 							}
 						}
@@ -563,11 +563,11 @@ namespace LanraRel.Records.WO
 				{
 					if(DidAdd)
 					{
-						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Insert, "");
+						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Add, "");
 					}
 					else
 					{
-						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Load, "");
+						objSec.LogDatabaseTransaction("wo_tools", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.View, "");
 					}
 				}
 
@@ -627,7 +627,7 @@ namespace LanraRel.Records.WO
 			//Logging
 			if(!TurnOffIntegrationLogging)
 			{
-				objSec.LogDatabaseTransaction("wo_tools", lVal.ToString(), "", "", "", "", "", (int)Database_Transaction_Methods.Delete, "");
+				objSec.LogDatabaseTransaction("wo_tools", lVal.ToString(), "", "", "", "", "", (int)ActionTaken.Delete, "");
 			}
 
 			IsDirty = false;

@@ -5,6 +5,7 @@ using CalvaTia.Data;
 using LanraRel.Records.PO.Parts;
 using LanraRel.Records.MasterParts;
 using CalvaTia.Records;
+using LanraRel.Security;
 
 namespace LanraRel.Records.PO.Service
 {
@@ -226,11 +227,11 @@ namespace LanraRel.Records.PO.Service
 				{
 					// Every load is logged: as Added for a record just created here, as Viewed
 					// otherwise.
-					this.objSec.LogDatabaseTransaction("po_service",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",Convert.ToInt32(Actions.Added),"");
+					this.objSec.LogDatabaseTransaction("po_service",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",Convert.ToInt32(ActionTaken.Add),"");
 				}
 				else
 				{
-					this.objSec.LogDatabaseTransaction("po_service",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",Convert.ToInt32(Actions.Viewed),"");
+					this.objSec.LogDatabaseTransaction("po_service",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",Convert.ToInt32(ActionTaken.View),"");
 				}
 			}
 			// Snapshot of the destination as loaded, which SaveInfo compares against. It is taken
@@ -306,7 +307,7 @@ namespace LanraRel.Records.PO.Service
 						{
 							if(ds.Tables[0].Rows.Count > 0)
 							{
-								this.objSec.LogDatabaseTransaction("po_service",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",Convert.ToInt32(Actions.Edited),"");
+								this.objSec.LogDatabaseTransaction("po_service",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",Convert.ToInt32(ActionTaken.Modify),"");
 							}
 						}
 					}
@@ -446,7 +447,7 @@ namespace LanraRel.Records.PO.Service
 			IsDirty = true;
 			SaveInfo();
 			// Logged only after SaveInfo returns, so a delete that throws is not logged.
-			this.objSec.LogDatabaseTransaction("po_service",tempVal.ToString(),"","","","","",Convert.ToInt32(Actions.Deleted),"");
+			this.objSec.LogDatabaseTransaction("po_service",tempVal.ToString(),"","","","","",Convert.ToInt32(ActionTaken.Delete),"");
 			this.IsDirty = false;
 			this.DidDeleteRecord(tempVal);
 		}
