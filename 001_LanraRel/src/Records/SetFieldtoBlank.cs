@@ -15,17 +15,22 @@ namespace LanraRel.Records
 
 		public void SetField(DataSet ds, DataRow newrow, int i)
 		{
-			SetField(newrow, i, false);
+			SetField(ds, newrow, i, false);
 		}
 
 		public void SetField(DataSet ds, DataRow newrow, int i, bool MakeBooleansTrue)
 		{
-			SetField(newrow, i, MakeBooleansTrue);
+			newrow[i] = BlankValue(newrow.Table.Columns[i], MakeBooleansTrue, newrow[i]);
 		}
 
-		public void SetField(DataRow newrow, int i, bool MakeBooleansTrue)
+		/// <summary>
+		/// With OnlyIfNull a column that already holds a value keeps it.
+		/// </summary>
+		public void SetField(DataRow newrow, int i, bool OnlyIfNull)
 		{
-			newrow[i] = BlankValue(newrow.Table.Columns[i], MakeBooleansTrue, newrow[i]);
+			if (OnlyIfNull && newrow[i] != DBNull.Value)
+				return;
+			newrow[i] = BlankValue(newrow.Table.Columns[i], false, newrow[i]);
 		}
 
 		/// <summary>
