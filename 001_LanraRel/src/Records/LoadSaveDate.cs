@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
-using CalvaTia.ValidValues;
+using CalvaTia.Records;
 
 namespace LanraRel.Records
 {
@@ -29,9 +29,9 @@ namespace LanraRel.Records
         // SetDate- used for inserting or updating
         public static void SetDate(DataSet ds, int row, string colname, string datevalue)
         {
-            // Text that fails IsValDate is stored as null, so the column is always set on every
+            // Text that fails IsValue_Date is stored as null, so the column is always set on every
             // call.
-            if (IsValueDate.IsValDate(datevalue))
+            if (BaseRecord.IsValue_Date(datevalue))
             {
                 try
                 {

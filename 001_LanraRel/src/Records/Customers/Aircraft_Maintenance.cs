@@ -9,7 +9,6 @@ using LanraRel.Security;
 using LanraRel.Records.WO;
 using LanraRel.Customize.Fields;
 using CalvaTia.Records;
-using CalvaTia.ValidValues;
 
 namespace LanraRel.Records.Customers
 {
@@ -570,8 +569,8 @@ namespace LanraRel.Records.Customers
         /// </summary>
         public static double FigureOutAmountToAdd(string CurrentTach, string NewTach)
         {
-            if (IsValueNumeric.IsValNumeric(CurrentTach)
-                && IsValueNumeric.IsValNumeric(NewTach))
+            if (BaseRecord.IsValue_Numeric(CurrentTach)
+                && BaseRecord.IsValue_Numeric(NewTach))
             {
                 double dblValCurrent = Convert.ToDouble(CurrentTach);
                 double dblValNew = Convert.ToDouble(NewTach);
@@ -884,7 +883,7 @@ namespace LanraRel.Records.Customers
                 dblAmountCurrently = 0.0;
                 IsBlank = true;
             }
-            else if (IsValueNumeric.IsValNumeric(CurrentFieldValue))
+            else if (BaseRecord.IsValue_Numeric(CurrentFieldValue))
                 dblAmountCurrently = Convert.ToDouble(CurrentFieldValue);
             else
                 dblAmountCurrently = 0.0;

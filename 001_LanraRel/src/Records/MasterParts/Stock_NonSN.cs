@@ -334,9 +334,9 @@ namespace LanraRel.Records.MasterParts
 		public static void Update_Manufacturer_Inventory_RemoteServer(string ConnectionString, string PartNumber)
 		{
 			if (Config.CompanyInfo.GetMainCompanyName_FromSP(ConnectionString) != "Ixvavan Airplane Company, Inc.") return;
-			if (!Config.Options_All.Ixvavan_UpdatePartsOnline(ConnectionString)) return;
+			if (!Config.Options_All.Mooney_UpdatePartsOnline(ConnectionString)) return;
 
-			string[] sSettings = Config.Options.Get_Ixvavan_UserPass(ConnectionString, EBisGeneral_Record.glbLocNow);
+			string[] sSettings = Config.Options.Get_Mooney_UserPass(ConnectionString, EBisGeneral_Record.glbLocNow);
 			if (sSettings[0] == "" || sSettings[1] == "") return;
 
 			PartStore.Manufacturer_Updates.UpdatePartQuantity(ConnectionString, sSettings[0], sSettings[1], "Ixvavan", PartNumber);

@@ -46,13 +46,13 @@ namespace LanraRel.Records.MasterParts
 				if (bUpdateIxvavan)
 				{
 					// is auto update on?
-					if (!Config.Options_All.Ixvavan_UpdatePartsOnline(dbString))
+					if (!Config.Options_All.Mooney_UpdatePartsOnline(dbString))
 					{
 						bUpdateIxvavan							= false;
 					}
 					if (bUpdateIxvavan)
 					{
-						string[]								sSettings = Config.Options.Get_Ixvavan_UserPass(dbString, LocationNow);
+						string[]								sSettings = Config.Options.Get_Mooney_UserPass(dbString, LocationNow);
 						manuf_username							= sSettings[0];
 						manuf_password							= sSettings[1];
 						if (manuf_username == "" || manuf_password == "")

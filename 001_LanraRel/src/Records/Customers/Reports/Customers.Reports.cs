@@ -1,5 +1,5 @@
 using System;
-using CalvaTia.ValidValues;
+using CalvaTia.Records;
 namespace LanraRel.Records.Customers.Reports
 {
 	/// <summary>
@@ -369,7 +369,7 @@ namespace LanraRel.Records.Customers.Reports
 			double TotalLimit = TimeToAdd;
 			// When the stored total time is blank or not numeric, the limit is only TimeToAdd,
 			// which may list fewer items than are really due.
-			if (IsValueNumeric.IsValNumeric(sCurrentTT))
+			if (BaseRecord.IsValue_Numeric(sCurrentTT))
 			{
 				TotalLimit = TotalLimit + Convert.ToDouble(sCurrentTT);
 			}
@@ -388,7 +388,7 @@ namespace LanraRel.Records.Customers.Reports
 			// part in this limit.
 			string sCurrentTC = oAcMaint.Engine1_TC;
 			double TotalLimit = CyclesToAdd;
-			if (IsValueNumeric.IsValNumeric(sCurrentTC))
+			if (BaseRecord.IsValue_Numeric(sCurrentTC))
 			{
 				TotalLimit = TotalLimit + Convert.ToDouble(sCurrentTC);
 			}
@@ -406,7 +406,7 @@ namespace LanraRel.Records.Customers.Reports
 			// it is not numeric.
 			string sCurrentLandings = oAcMaint.Airframe_Landings;
 			double TotalLimit = LandingsToAdd;
-			if (IsValueNumeric.IsValNumeric(sCurrentLandings))
+			if (BaseRecord.IsValue_Numeric(sCurrentLandings))
 			{
 				TotalLimit = TotalLimit + Convert.ToDouble(sCurrentLandings);
 			}
@@ -442,7 +442,7 @@ namespace LanraRel.Records.Customers.Reports
 			// just TimeToAdd when total time is not numeric.
 			string sCurrentTT = oAcMaint.Aircraft_TT;
 			double TotalLimit = TimeToAdd;
-			if (IsValueNumeric.IsValNumeric(sCurrentTT))
+			if (BaseRecord.IsValue_Numeric(sCurrentTT))
 			{
 				TotalLimit = TotalLimit + Convert.ToDouble(sCurrentTT);
 			}
@@ -458,7 +458,7 @@ namespace LanraRel.Records.Customers.Reports
 			oAcMaint.Load(RegistrationNumber);
 			string sCurrentTC = oAcMaint.Engine1_TC;
 			double TotalLimit = CyclesToAdd;
-			if (IsValueNumeric.IsValNumeric(sCurrentTC))
+			if (BaseRecord.IsValue_Numeric(sCurrentTC))
 			{
 				TotalLimit = TotalLimit + Convert.ToDouble(sCurrentTC);
 			}
@@ -474,7 +474,7 @@ namespace LanraRel.Records.Customers.Reports
 			oAcMaint.Load(RegistrationNumber);
 			string sCurrentLandings = oAcMaint.Airframe_Landings;
 			double TotalLimit = LandingsToAdd;
-			if (IsValueNumeric.IsValNumeric(sCurrentLandings))
+			if (BaseRecord.IsValue_Numeric(sCurrentLandings))
 			{
 				TotalLimit = TotalLimit + Convert.ToDouble(sCurrentLandings);
 			}
