@@ -334,7 +334,7 @@ namespace LanraRel.Records.WO
 				if(!WillDelete && ds.Tables[0].Rows.Count!=0)
 				{
 					Last_Modified = DateTime.Now;
-					Last_Modified_Program = (int)ProgramNames.GarnoDorWin;
+					Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
 					Last_Modified_User = lngUserID;
 				}
 
