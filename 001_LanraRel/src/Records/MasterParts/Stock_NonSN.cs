@@ -16,6 +16,7 @@ namespace LanraRel.Records.MasterParts
 	{
 		private LanraRel.Security.Security_Base objSec;
 		private bool bUseIndivInfo;
+		private bool bOverrideSec;
 		private string strUserName;
 		private double loadedQty;
 
@@ -55,6 +56,14 @@ namespace LanraRel.Records.MasterParts
 			this.SaveInfo();
 		}
 
+		/// <summary>
+		/// With Override true, AddNew and Delete no longer ask the user's rights (as in Stock_SN).
+		/// </summary>
+		public void OverrideSecurity(bool Override)
+		{
+			bOverrideSec = Override;
+		}
+
 		#region Load / Save
 
 		/// <summary>
@@ -84,7 +93,7 @@ namespace LanraRel.Records.MasterParts
 		/// </summary>
 		public void AddNew(string PartNumber)
 		{
-			if (!objSec.CanCreate) throw new ApplicationException("sec102");
+			if (!objSec.CanCreate && !bOverrideSec) throw new ApplicationException("sec102");
 			SqlCommand cmd = new SqlCommand("SELECT * FROM MParts_Stock WHERE id = 0");
 			LoadInfo(cmd, PartNumber, true);
 			DidAdd = true;
@@ -188,7 +197,7 @@ namespace LanraRel.Records.MasterParts
 		public void Delete()
 		{
 			// As for serial records, deleting stock needs edit access.
-			if (!objSec.CanEdit) throw new ApplicationException("sec100");
+			if (!objSec.CanEdit && !bOverrideSec) throw new ApplicationException("sec100");
 			if (!FoundRecord) return;
 
 			long id = PrimaryKey;
@@ -363,6 +372,12 @@ namespace LanraRel.Records.MasterParts
 			}
 		}
 
+		private double Double_Read(string Field)
+		{
+			if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0 || ds.Tables[0].Rows[0][Field] == DBNull.Value) return 0;
+			return Convert.ToDouble(ds.Tables[0].Rows[0][Field]);
+		}
+
 		/// <summary>
 		/// Dates are kept as text in the short date form; a value that is no date empties the field.
 		/// </summary>
@@ -400,6 +415,29 @@ namespace LanraRel.Records.MasterParts
 		public string PartNumber
 		{
 			get { return String_Read("part_number"); }
+		}
+
+		public string LocationID
+		{
+			get { return String_Read("loc_id"); }
+		}
+
+		/// <summary>
+		/// The shelf location of the stock.
+		/// </summary>
+		public string Location
+		{
+			get { return String_Read("location"); }
+		}
+
+		public double Cost
+		{
+			get { return Double_Read("cost"); }
+		}
+
+		public double Retail
+		{
+			get { return Double_Read("retail"); }
 		}
 
 		public string CustomerID
