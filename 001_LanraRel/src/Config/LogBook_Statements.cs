@@ -10,10 +10,6 @@ namespace LanraRel.Config
 	/// </summary>
 	public class LogBook_Statements
 	{
-		public LogBook_Statements()
-		{
-		}
-
 		/// <summary>
 		/// The text of the statement called StatementName at the location; "" when there is none.
 		/// </summary>

@@ -10,10 +10,6 @@ namespace LanraRel.Config
 	/// </summary>
 	public class RO_Disclaimers
 	{
-		public RO_Disclaimers()
-		{
-		}
-
 		/// <summary>
 		/// The text of the statement called DisclaimerName at the location; "" when there is none.
 		/// </summary>

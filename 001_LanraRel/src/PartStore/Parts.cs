@@ -116,15 +116,6 @@ namespace LanraRel.PartStore
         {
             this.results = results;
         }
-
-        public string Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.4927")]
@@ -166,15 +157,6 @@ namespace LanraRel.PartStore
                 base(exception, cancelled, userState)
         {
             this.results = results;
-        }
-
-        public string Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
         }
     }
 

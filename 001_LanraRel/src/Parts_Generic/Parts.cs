@@ -124,15 +124,6 @@ namespace LanraRel.Parts_Generic
         {
             this.results = results;
         }
-
-        public string Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.4927")]
@@ -174,15 +165,6 @@ namespace LanraRel.Parts_Generic
                 base(exception, cancelled, userState)
         {
             this.results = results;
-        }
-
-        public string Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
         }
     }
 
@@ -253,15 +235,6 @@ namespace LanraRel.Parts_Generic
                 base(exception, cancelled, userState)
         {
             this.results = results;
-        }
-
-        public string Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
         }
     }
 }

@@ -63,9 +63,5 @@ namespace LanraRel.Records
 			}
 			return current;
 		}
-
-		public void Dispose()
-		{
-		}
 	}
 }

@@ -13,10 +13,6 @@ namespace LanraRel.Lists
 	/// </summary>
 	public class PreDefined
 	{
-		public PreDefined()
-		{
-		}
-
 		public static DataTable Vendors(string ConnectionString)
 		{
 			return Fields(ConnectionString, EBis_Sections.MasterVendors);

@@ -172,25 +172,6 @@ namespace LanraRel.Records.Kits
 		}
 
 		/// <summary>
-		/// Deletes the loaded row; needs a loaded row.
-		/// </summary>
-		public void Delete()
-		{
-			NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
-			long pk = NewPKeyVal;
-
-			DidInsert = false;
-			WillInsert = false;
-			WillDelete = true;
-			ds.Tables[0].Rows[0].Delete();
-			IsDirty = true;
-			this.SaveInfo();
-			IsDirty = false;
-
-			this.DidDeleteRecord(pk);
-		}
-
-		/// <summary>
 		/// Drops the pending edits and reloads the row last loaded.
 		/// </summary>
 		public void CancelUpdate()

@@ -6,6 +6,5 @@ namespace LanraRel.Records.WO
 	public enum WO_Mode
 	{
 		WorkOrder = 1,
-		RepairOrder = 2,
 	}
 }
