@@ -44,14 +44,46 @@ namespace LanraRel.Records.WO
 		public event GeneralDelegate Event_Categories_RatesResultFound;
 
 		private GeneralDelegate ah;
+		/// <summary>
+		/// The warranty of the item was set; the items after it may need updating.
+		/// </summary>
+		public event GeneralDelegate Changed_WarrantyInfo { add { ah += value; } remove { ah -= value; } }
+
 		private GeneralDelegate ai;
+		/// <summary>
+		/// Owner authorization was set to "No" and the item was marked rejected.
+		/// </summary>
+		public event GeneralDelegate Changed_OwnerAuthorizationToNo { add { ai += value; } remove { ai -= value; } }
+
 		private GeneralDelegate aj;
+		/// <summary>
+		/// The flat rate quantity was set to 1 when the billing method became "Flat".
+		/// </summary>
+		public event GeneralDelegate Changed_FlatRateQty { add { aj += value; } remove { aj -= value; } }
+
 		private GeneralDelegate ak;
+		/// <summary>
+		/// The sign-off rows of the item were added.
+		/// </summary>
+		public event GeneralDelegate Added_SignoffItems { add { ak += value; } remove { ak -= value; } }
+
 		private ADImport_Finished al;
+		public event ADImport_Finished AD_ImportFinished { add { al += value; } remove { al -= value; } }
+
 		private GeneralImportExport am;
+		public event GeneralImportExport AD_ImportStarted { add { am += value; } remove { am -= value; } }
+
 		private ADImport_Update an;
+		public event ADImport_Update AD_ImportUpdate { add { an += value; } remove { an -= value; } }
+
 		private UpdatedImportStatus ap;
+		/// <summary>
+		/// Progress text of the CAMP and AvConnect imports; "" when done.
+		/// </summary>
+		public event UpdatedImportStatus Import_StatusChanged { add { ap += value; } remove { ap -= value; } }
+
 		private UpdatedSpecialRateForItem aq;
+		public event UpdatedSpecialRateForItem Updated_SpecialRateForItem { add { aq += value; } remove { aq -= value; } }
 		#endregion
 
 		#region State
