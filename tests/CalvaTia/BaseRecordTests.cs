@@ -20,7 +20,6 @@ namespace Tests.CalvaTia
 				dt.AcceptChanges();
 			}
 			public string Name { get { return String_Read("name"); } set { String_Write("name", value, 5); } }
-			public string Terms { set { String_Write("name", value, 5, true); } }
 			public bool NameChanged { get { return String_Read_HasChanged("name"); } }
 			public string Due { get { return Date_Read("due"); } set { Date_Write("due", value); } }
 			public void Rights(bool add, bool edit, bool delete) { Security_Set_Vars(add, edit, delete); }
@@ -63,8 +62,6 @@ namespace Tests.CalvaTia
 		{
 			PartRecord r = new PartRecord();
 			Assert.Equal("ui101", Assert.Throws<ApplicationException>(() => r.Name = "washer").Message);
-			r.Terms = "washer";
-			Assert.Equal("washe", r.Name);
 			r.Fields_Lock();
 			Assert.Equal("ui100", Assert.Throws<ApplicationException>(() => r.Name = "nut").Message);
 			r.Fields_Unlock();

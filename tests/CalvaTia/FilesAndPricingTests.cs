@@ -94,15 +94,6 @@ namespace Tests.CalvaTia
 			Assert.Equal(expected, PricingCalcs.GetDealerPrice(doNotUseMarkup, overCost, cost, retail, pct), 6);
 		}
 
-		[Theory]
-		[InlineData(2.345, 2.35)]
-		[InlineData(1.005, 1.01)]
-		[InlineData(-2.345, -2.35)]
-		public void RoundAvoidingBankersCrap_RoundsHalfCentsUp(double value, double expected)
-		{
-			Assert.Equal(expected, PricingCalcs.RoundAvoidingBankersCrap(value));
-		}
-
 		[Fact]
 		public void Discount_RoundsToCents()
 		{

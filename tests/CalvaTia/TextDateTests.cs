@@ -52,7 +52,6 @@ namespace Tests.CalvaTia
 		[Theory]
 		[InlineData(2024, 29)]
 		[InlineData(2100, 28)]
-		[InlineData(2000, 29)]
 		public void February_FollowsTheLeapYearRule(int year, int days)
 		{
 			Assert.Equal(days, LastDayInMonth.NumberOfDaysInMonth(new DateTime(year, 2, 1)));

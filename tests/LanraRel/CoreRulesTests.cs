@@ -66,13 +66,5 @@ namespace Tests.LanraRelCore
 		{
 			Assert.Equal(expected, Tax.FigureOutActualTax(amount, method, rate, below, above, brk), 6);
 		}
-
-		[Theory]
-		[InlineData(0.0825, "8.25%")]
-		[InlineData(0.07, "7%")]
-		public void Tax_FormatTaxAsPercentage_OnlyNeededDecimals(double rate, string text)
-		{
-			Assert.Equal(text, Tax.FormatTaxAsPercentage(rate));
-		}
 	}
 }

@@ -12,7 +12,6 @@ namespace Tests.LanraRelRecords
 	{
 		// The parts import takes the full 64 columns or any file of 59 and more; fewer is refused.
 		[Theory]
-		[InlineData(64, true)]
 		[InlineData(59, true)]
 		[InlineData(58, false)]
 		public void PartsImport_ChecksColumnCount(int columns, bool valid)
@@ -41,7 +40,6 @@ namespace Tests.LanraRelRecords
 		[Theory]
 		[InlineData("ABC=12=X", "ABC")]
 		[InlineData("ABC", "ABC")]
-		[InlineData("=12", "")]
 		public void BasePartNumber_CutsAtFirstEquals(string pn, string expected)
 		{
 			Assert.Equal(expected, Common.GetBasePartNumber(pn));

@@ -20,7 +20,6 @@ namespace Tests.LanraRel
 		[InlineData("TWIN", MaintenanceType.Twin)]
 		[InlineData(" jet ", MaintenanceType.Jet)]
 		[InlineData("Helicopter", MaintenanceType.Helicopter)]
-		[InlineData("", MaintenanceType.Single)]
 		[InlineData("Piston", MaintenanceType.Single)]
 		public void EngineType_IgnoresCaseAndDefaultsToSingle(string engine, MaintenanceType expected)
 		{

@@ -355,7 +355,7 @@ namespace CalvaTia.Data
 		}
 
 		//manual query
-		public static bool Manual_Query_Boolean(string ConnectionString, string Query, SqlCommand all_params = null)
+		public static bool Manual_Query_Boolean(string ConnectionString, string Query, SqlCommand all_params)
 		{
 			try
 			{

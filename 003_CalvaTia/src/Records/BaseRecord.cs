@@ -914,19 +914,6 @@ namespace CalvaTia.Records
 			Set_IsDirty(true);
 		}
 
-		/// <summary>
-		/// With TruncateToLimit, a value longer than Limit is cut to Limit instead of being
-		/// rejected with "ui101".
-		/// </summary>
-		protected void String_Write(string FieldName, string Value, int Limit, bool TruncateToLimit)
-		{
-			if (TruncateToLimit && Value.Length > Limit)
-			{
-				Value = Value.Substring(0, Limit);
-			}
-			String_Write(FieldName, Value, Limit);
-		}
-
 		protected void String_Write(string FieldName, string Value)
 		{
 			if (bIsLocked)
