@@ -55,7 +55,6 @@ namespace LanraRel.Config
 			County c = new County(ConnectionString, LocationID);
 			c.Load(CountyName);
 			TaxedInfo t = new TaxedInfo();
-			t.Taxable = true;
 			t.TaxMethod = c.TaxMethod;
 			t.TaxRate = c.TaxRate_Standard;
 			t.TaxRate_Above = c.TaxRate_Above;

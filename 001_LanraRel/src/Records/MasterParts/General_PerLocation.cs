@@ -14,6 +14,7 @@ namespace LanraRel.Records.MasterParts
 	public class General_PerLocation : EBisGeneral_Record
 	{
 		private LanraRel.Security.Security_Base objSec;
+		private string strPartNumber;
 
 		public General_PerLocation(string ConnectionString, string UserName, string LocationNow)
 		{
@@ -23,9 +24,6 @@ namespace LanraRel.Records.MasterParts
 			EBisGeneral_Record.glbLocNow = LocationNow;
 
 			objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, EBis_Sections.MasterParts);
-
-			this.ReloadInfo_ForForceSave += new GeneralDelegate(ReloadInfoForForceSave);
-			this.SaveInfo_ForForceSave += new GeneralDelegate(SaveInfoForForceSave);
 		}
 
 		/// <summary>
@@ -37,16 +35,6 @@ namespace LanraRel.Records.MasterParts
 			objSec = null;
 
 			base.Dispose_Everything();
-		}
-
-		private void ReloadInfoForForceSave()
-		{
-			this.Load(this.PartNumber);
-		}
-
-		private void SaveInfoForForceSave()
-		{
-			this.SaveInfo();
 		}
 
 		/// <summary>
@@ -61,6 +49,7 @@ namespace LanraRel.Records.MasterParts
 			}
 
 			base.JustLoadedRecord();
+			strPartNumber = PartNumber;
 
 			SqlCommand cmd = new SqlCommand("SELECT * FROM MParts_PerLoc WHERE part_number = @part_number AND loc_id = @loc_id",
 				new SqlConnection(EBisGeneral_Record.dbString));
@@ -80,8 +69,8 @@ namespace LanraRel.Records.MasterParts
 		}
 
 		/// <summary>
-		/// Writes the row, or a row added to the table, when marked dirty. A new row gets the
-		/// current location.
+		/// Writes the row, or a row added to the table, when marked dirty, and logs it as added or
+		/// changed. A new row gets the part number it was loaded for and the current location.
 		/// </summary>
 		public void SaveInfo()
 		{
@@ -91,30 +80,50 @@ namespace LanraRel.Records.MasterParts
 			}
 			if (!objSec.CanEdit) throw new ApplicationException("sec100");
 
+			bool inserted = false;
 			foreach (DataRow dr in ds.Tables[0].Rows)
 			{
 				if (dr.RowState == DataRowState.Added)
 				{
+					dr["part_number"] = strPartNumber;
 					dr["loc_id"] = EBisGeneral_Record.glbLocNow;
+					inserted = true;
 				}
 			}
 
 			SqlCommandBuilder cb = new SqlCommandBuilder(da);
+			if (inserted)
+			{
+				EBisGeneral_Record.TableNameForPKeyGet = "MParts_PerLoc";
+				EBisGeneral_Record.cn = cb.GetInsertCommand().Connection;
+				if (EBisGeneral_Record.cn.State != ConnectionState.Open) EBisGeneral_Record.cn.Open();
+				da.RowUpdated += new SqlRowUpdatedEventHandler(OnRowUpdated);
+			}
 			da.Update(ds);
+			if (inserted)
+			{
+				da.RowUpdated -= new SqlRowUpdatedEventHandler(OnRowUpdated);
+				ds.Tables[0].Rows[0]["id"] = EBisGeneral_Record.NewPKeyVal;
+				ds.Tables[0].AcceptChanges();
+				EBisGeneral_Record.cn.Close();
+			}
 			cb.Dispose();
+
+			if (ds.Tables[0].Rows.Count > 0)
+			{
+				if (inserted)
+				{
+					objSec.LogDatabaseTransaction("mparts_perloc", ds.Tables[0].Rows[0]["id"].ToString(), strPartNumber, "", "", "", "", 1, EBisGeneral_Record.glbLocNow);
+				}
+				else
+				{
+					objSec.LogDatabaseTransaction("mparts_perloc", ds.Tables[0].Rows[0]["id"].ToString(), strPartNumber, "", "", "", "", 3, EBisGeneral_Record.glbLocNow);
+				}
+			}
 
 			FoundRecord = ds.Tables[0].Rows.Count > 0;
 			IsDirty = false;
 			DidSave = true;
-		}
-
-		public string PartNumber
-		{
-			get
-			{
-				if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return "";
-				return ds.Tables[0].Rows[0]["part_number"].ToString();
-			}
 		}
 
 		#region Static methods

@@ -19,6 +19,7 @@ namespace LanraRel.Records.MasterParts
 		private bool bOverrideSec;
 		private string strUserName;
 		private double loadedQty;
+		private double loadedCost;
 
 		public Stock_NonSN(string ConnectionString, string UserName, string LocationNow, bool UseIndivInfo)
 		{
@@ -30,9 +31,6 @@ namespace LanraRel.Records.MasterParts
 			bUseIndivInfo = UseIndivInfo;
 
 			objSec = new LanraRel.Security.Security_Base(ConnectionString, UserName, EBis_Sections.MasterParts);
-
-			this.ReloadInfo_ForForceSave += new GeneralDelegate(ReloadInfoForForceSave);
-			this.SaveInfo_ForForceSave += new GeneralDelegate(SaveInfoForForceSave);
 		}
 
 		/// <summary>
@@ -44,16 +42,6 @@ namespace LanraRel.Records.MasterParts
 			objSec = null;
 
 			base.Dispose_Everything();
-		}
-
-		private void ReloadInfoForForceSave()
-		{
-			this.Load(this.PrimaryKey);
-		}
-
-		private void SaveInfoForForceSave()
-		{
-			this.SaveInfo();
 		}
 
 		/// <summary>
@@ -139,10 +127,12 @@ namespace LanraRel.Records.MasterParts
 
 			FoundRecord = ds.Tables[0].Rows.Count > 0;
 			loadedQty = FoundRecord ? Quantity : 0;
+			loadedCost = Cost;
 		}
 
 		/// <summary>
-		/// Writes the row when it has changes. A row with individual info logs the quantity it was
+		/// Writes the row when it has changes, logs it as added or changed and updates the
+		/// manufacturer's online quantity. A row with individual info logs the quantity it was
 		/// added with, or by how much a save changed it.
 		/// </summary>
 		public void SaveInfo()
@@ -171,6 +161,15 @@ namespace LanraRel.Records.MasterParts
 			}
 			cb.Dispose();
 
+			if (inserted)
+			{
+				objSec.LogDatabaseTransaction("mparts_stock", ds.Tables[0].Rows[0]["id"].ToString(), PartNumber, Cost.ToString(), "", "", "", 1, EBisGeneral_Record.glbLocNow);
+			}
+			else
+			{
+				objSec.LogDatabaseTransaction("mparts_stock", ds.Tables[0].Rows[0]["id"].ToString(), PartNumber, loadedCost.ToString(), Cost.ToString(), "", "", 3, EBisGeneral_Record.glbLocNow);
+			}
+
 			if (bUseIndivInfo)
 			{
 				if (inserted)
@@ -185,7 +184,10 @@ namespace LanraRel.Records.MasterParts
 				}
 			}
 
+			Update_Manufacturer_Inventory_RemoteServer(EBisGeneral_Record.dbString, PartNumber);
+
 			loadedQty = Quantity;
+			loadedCost = Cost;
 			WillInsert = false;
 			IsDirty = false;
 			DidSave = true;
@@ -205,11 +207,15 @@ namespace LanraRel.Records.MasterParts
 			string owner = CustomerID;
 			string lot = Lot;
 			double qty = Quantity;
+			double cost = Cost;
 
 			ds.Tables[0].Rows[0].Delete();
 			SqlCommandBuilder cb = new SqlCommandBuilder(da);
 			da.Update(ds);
 			cb.Dispose();
+
+			Update_Manufacturer_Inventory_RemoteServer(EBisGeneral_Record.dbString, part);
+			objSec.LogDatabaseTransaction("mparts_stock", id.ToString(), part, cost.ToString(), "", "", "", 2, EBisGeneral_Record.glbLocNow);
 
 			if (bUseIndivInfo)
 			{
@@ -267,14 +273,13 @@ namespace LanraRel.Records.MasterParts
 			{
 				AdjustLog.AddLog(ConnectionString, LocationID, PartInfo.PartNumber, PartInfo.Quantity, PartInfo.Quantity, PartInfo.Cost, 0, "", UserName);
 			}
-
-			Update_Manufacturer_Inventory_RemoteServer(ConnectionString, PartInfo.PartNumber);
 		}
 
 		/// <summary>
 		/// Adds QtyAdded to the part's pooled stock row at the location (started when missing), with
 		/// the cost it came in at; a condition or shelf location given replaces the stored one.
-		/// With LogToAdjustmentLog the change also goes into the stock adjustment log.
+		/// The added quantity goes into the part history; with LogToAdjustmentLog also into the
+		/// stock adjustment log.
 		/// </summary>
 		public static void UpdateStock_NonIndivInspect(string ConnectionString, string LocationID, string UserName, string PartNumber, double QtyAdded,
 			double Cost, bool LogToAdjustmentLog, string Condition, string Location)
@@ -291,13 +296,12 @@ namespace LanraRel.Records.MasterParts
 
 			stk.SaveInfo();
 			stk.DisposeEverything();
+			History.AddHistory_Stock_NoSerial_NonIndiv(ConnectionString, LocationID, UserName, PartNumber, QtyAdded);
 
 			if (LogToAdjustmentLog)
 			{
 				AdjustLog.AddLog(ConnectionString, LocationID, PartNumber, QtyAdded, qtyNow, Cost, costBefore, "", UserName);
 			}
-
-			Update_Manufacturer_Inventory_RemoteServer(ConnectionString, PartNumber);
 		}
 
 		/// <summary>
