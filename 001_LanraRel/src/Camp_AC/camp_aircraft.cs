@@ -228,14 +228,6 @@ namespace LanraRel.Camp_AC {
 				base(exception, cancelled, userState) {
 			this.results = results;
 		}
-		
-		/// <remarks/>
-		public object Result {
-			get {
-				this.RaiseExceptionIfNecessary();
-				return ((object)(this.results[0]));
-			}
-		}
 	}
 
 	/// <remarks/>
@@ -249,14 +241,6 @@ namespace LanraRel.Camp_AC {
 		internal LogInCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
 				base(exception, cancelled, userState) {
 			this.results = results;
-		}
-		
-		/// <remarks/>
-		public string Result {
-			get {
-				this.RaiseExceptionIfNecessary();
-				return ((string)(this.results[0]));
-			}
 		}
 	}
 
@@ -299,14 +283,6 @@ namespace LanraRel.Camp_AC {
 		internal GetValidAircraftCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
 				base(exception, cancelled, userState) {
 			this.results = results;
-		}
-		
-		/// <remarks/>
-		public Aircraft[] Result {
-			get {
-				this.RaiseExceptionIfNecessary();
-				return ((Aircraft[])(this.results[0]));
-			}
 		}
 	}
 

@@ -302,14 +302,6 @@ namespace LanraRel.Camp_WO {
 				base(exception, cancelled, userState) {
 			this.results = results;
 		}
-		
-		/// <remarks/>
-		public Workorder Result {
-			get {
-				this.RaiseExceptionIfNecessary();
-				return ((Workorder)(this.results[0]));
-			}
-		}
 	}
 
 	/// <remarks/>
@@ -323,14 +315,6 @@ namespace LanraRel.Camp_WO {
 		internal GetWODetailsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
 				base(exception, cancelled, userState) {
 			this.results = results;
-		}
-		
-		/// <remarks/>
-		public Workorder Result {
-			get {
-				this.RaiseExceptionIfNecessary();
-				return ((Workorder)(this.results[0]));
-			}
 		}
 	}
 }

@@ -144,15 +144,6 @@ namespace LanraRel.lorvorio
         {
             this.results = results;
         }
-
-        public string Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
     }
 
     [GeneratedCode("System.Web.Services", "2.0.50727.5420")]
@@ -180,15 +171,6 @@ namespace LanraRel.lorvorio
                 base(exception, cancelled, userState)
         {
             this.results = results;
-        }
-
-        public System.Data.DataSet Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Data.DataSet)(this.results[0]));
-            }
         }
     }
 

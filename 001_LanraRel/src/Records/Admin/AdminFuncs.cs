@@ -310,7 +310,7 @@ namespace LanraRel.Records.Admin
 			try
 			{
 				SqlCommand comm=new SqlCommand();
-				AccessSP.NonQuery(ConnectionString, "KITS_CLEARDUPLICATELIMITS", comm);
+				AccessSP.NonQuery(ConnectionString, "KITS_CLEARDUPLICATELIMITS", comm, 0);
 				comm.Dispose();
 				comm=null;
 			}

@@ -13,14 +13,12 @@ namespace LanraRel.Records.OTC
 	public class OTC_Overview
 	{
 		private string dbString;
-		private string strUserName;
 		private DataTable dt = new DataTable();
 		private bool bNoMarkupFormula = false;
 
 		public OTC_Overview(string ConnectionString, string UserName)
 		{
 			dbString = ConnectionString;
-			strUserName = UserName;
 		}
 
 		public void DisposeEverything()
@@ -28,7 +26,6 @@ namespace LanraRel.Records.OTC
 			dt.Dispose();
 			dt = null;
 			dbString = null;
-			strUserName = null;
 		}
 
 		/// <summary>
@@ -42,10 +39,7 @@ namespace LanraRel.Records.OTC
 			cmd.Dispose();
 
 			// The markup choice is the location's parts option.
-			SqlCommand cmdOpt = new SqlCommand();
-			cmdOpt.Parameters.Add("@loc_id", SqlDbType.VarChar, 50).Value = LocationID;
-			bNoMarkupFormula = AccessSP.Manual_Query_Boolean(dbString, "SELECT parts_no_markup FROM Options WHERE loc_id = @loc_id", cmdOpt);
-			cmdOpt.Dispose();
+			bNoMarkupFormula = LanraRel.Config.Options.DoNotUseMarkup(dbString, LocationID);
 		}
 
 		public DataTable GetActualDataTable()

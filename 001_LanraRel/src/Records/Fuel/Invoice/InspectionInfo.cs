@@ -6,13 +6,12 @@ namespace LanraRel.Records.Shop
 {
 	/// <summary>
 	/// The receiving-inspection details of one fuel invoice line that sells an inventory part:
-	/// one row of Fuel_Invoice_Inspect, tied to the line by fid. Loading by the line's id makes the
-	/// row when the line has none yet; Save writes it back only when a field changed.
+	/// one row of Fuel_Invoice_Inspect, tied to the line by fid. Loading by the line's id readies a
+	/// blank row in memory when the line has none yet; Save writes it (inserting that row) only when a
+	/// field changed.
 	/// </summary>
 	public class InspectionInfo : CalvaTia.Records.BaseRecord
 	{
-		private int forItemID = 0;
-
 		public InspectionInfo(string ConnectionString, string UserName)
 		{
 			Set_ConnectionString(ConnectionString);
@@ -21,26 +20,27 @@ namespace LanraRel.Records.Shop
 			// The same single right as the invoice line it belongs to.
 			bool[] Secure = Security_Get_Info(ConnectionString, "Users", "username", UserName, new string[] { "fuel_invoice_edit" });
 			Security_Set_Vars(Secure[0], Secure[0], Secure[0]);
-
-			Before_Insert += new CalvaTia.Records.GeneralDelegate(Event_Before_Insert);
-		}
-
-		private void Event_Before_Insert()
-		{
-			dt.Rows[0]["fid"] = forItemID;
 		}
 
 		public void Load_ByItemID(int ItemID)
 		{
-			forItemID = ItemID;
 			SqlCommand cmd = new SqlCommand();
 			cmd.Parameters.Add("@fid", SqlDbType.Int).Value = ItemID;
-			Actual_LoadInfo(false, "SELECT * FROM Fuel_Invoice_Inspect WHERE fid = @fid", cmd, ItemID > 0);
+			Actual_LoadInfo(false, "SELECT * FROM Fuel_Invoice_Inspect WHERE fid = @fid", cmd, false);
+			if (dt.Rows.Count == 0 && ItemID > 0)
+			{
+				DataRow newrow = dt.NewRow();
+				for (int i = 1; i < dt.Columns.Count; i++)
+				{
+					SetField(newrow, i, false);
+				}
+				newrow["fid"] = ItemID;
+				dt.Rows.Add(newrow);
+			}
 		}
 
 		public void Load_ByPrimaryID(int ID)
 		{
-			forItemID = 0;
 			SqlCommand cmd = new SqlCommand();
 			cmd.Parameters.Add("@id", SqlDbType.Int).Value = ID;
 			Actual_LoadInfo(false, "SELECT * FROM Fuel_Invoice_Inspect WHERE id = @id", cmd, false);
