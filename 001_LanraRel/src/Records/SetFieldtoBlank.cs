@@ -9,10 +9,6 @@ namespace LanraRel.Records
 	/// </summary>
 	public class SetFieldtoBlank
 	{
-		public SetFieldtoBlank()
-		{
-		}
-
 		public void SetField(DataSet ds, DataRow newrow, int i)
 		{
 			SetField(ds, newrow, i, false);
@@ -23,14 +19,9 @@ namespace LanraRel.Records
 			newrow[i] = BlankValue(newrow.Table.Columns[i], MakeBooleansTrue, newrow[i]);
 		}
 
-		/// <summary>
-		/// With OnlyIfNull a column that already holds a value keeps it.
-		/// </summary>
-		public void SetField(DataRow newrow, int i, bool OnlyIfNull)
+		public void SetField(DataRow newrow, int i, bool MakeBooleansTrue)
 		{
-			if (OnlyIfNull && newrow[i] != DBNull.Value)
-				return;
-			newrow[i] = BlankValue(newrow.Table.Columns[i], false, newrow[i]);
+			newrow[i] = BlankValue(newrow.Table.Columns[i], MakeBooleansTrue, newrow[i]);
 		}
 
 		/// <summary>

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using CalvaTia.Data;
 using CalvaTia.Records;
-using LanraRel.Security;
 
 namespace LanraRel.Records.Customers
 {
@@ -15,7 +14,6 @@ namespace LanraRel.Records.Customers
 	public class Aircraft : EBisGeneral_Record
 	{
 		private string tblName;
-		private Security_Base objSec;
 
 		private void ReloadInfoForForceSave()
 		{
@@ -32,7 +30,6 @@ namespace LanraRel.Records.Customers
 			ds = new DataSet();
 			dbString = ConnectionString;
 			Set_UserID(UserName);
-			objSec = new Security_Base(ConnectionString, UserName, EBis_Sections.Aircraft);
 			tblName = "Aircraft";
 
 			this.ReloadInfo_ForForceSave += new GeneralDelegate(ReloadInfoForForceSave);
@@ -45,11 +42,6 @@ namespace LanraRel.Records.Customers
 		public void DisposeEverything()
 		{
 			tblName = null;
-			if (objSec != null)
-			{
-				objSec.DisposeEverything();
-				objSec = null;
-			}
 			this.Dispose_Everything();
 		}
 
@@ -195,7 +187,7 @@ namespace LanraRel.Records.Customers
 
 		#region Static lookups
 
-		private static SqlCommand RegNumberCommand(string RegNumber)
+		internal static SqlCommand RegNumberCommand(string RegNumber)
 		{
 			SqlCommand cmd = new SqlCommand();
 			cmd.Parameters.Add("@nnumber", SqlDbType.VarChar, 50).Value = RegNumber;

@@ -111,8 +111,8 @@ namespace LanraRel.Records.Kits
 		}
 
 		/// <summary>
-		/// Writes the changes in ds when IsDirty is set, then raises Inserted_Record,
-		/// Deleted_Record or Updated_Record.
+		/// Writes the changes in ds when IsDirty is set, then raises Inserted_Record or
+		/// Updated_Record.
 		/// </summary>
 		public void SaveInfo()
 		{
@@ -156,11 +156,6 @@ namespace LanraRel.Records.Kits
 					this.WillInsert = false;
 					this.DidInsert = true;
 					if (Inserted_Record != null) Inserted_Record(NewPKeyVal);
-				}
-				else if (WillDelete)
-				{
-					WillDelete = false;
-					if (Deleted_Record != null) Deleted_Record(NewPKeyVal);
 				}
 				else
 				{

@@ -146,7 +146,7 @@ namespace LanraRel.Records.WO
 
 		/// <summary>
 		/// The security section (work order or repair order) is set on the first load or add, from
-		/// the item's work order.
+		/// the item's work order; a load that finds nothing sets the work order section.
 		/// </summary>
 		public Estimate(string ConnectionString, string UserName)
 		{
@@ -229,12 +229,12 @@ namespace LanraRel.Records.WO
 		/// </summary>
 		public void Load(long WO_Overview_ID, int ItemNumber)
 		{
-			LoadInfo(0, WO_Overview_ID, ItemNumber, false);
+			LoadInfo(GetEstimateID_FromItemNumber(dbString, WO_Overview_ID, ItemNumber), 0, 0, false);
 		}
 
 		/// <summary>
-		/// Loads by id, or by work order and item number when WO_Overview_ID is given. With
-		/// CreateRecord a new item is added at the end of the work order and inserted at once.
+		/// Loads by id. With CreateRecord a new item is added at the end of work order
+		/// WO_Overview_ID and inserted at once (ItemNumber is not read; AddNewItem passes 0).
 		/// Pending edits of the item loaded before are saved first.
 		/// </summary>
 		private void LoadInfo(long WO_Estimate_ID, long WO_Overview_ID, int ItemNumber, bool CreateRecord)
@@ -250,17 +250,8 @@ namespace LanraRel.Records.WO
 				da = new SqlDataAdapter("", dbString);
 			da.SelectCommand.CommandType = CommandType.Text;
 			da.SelectCommand.Parameters.Clear();
-			if (!CreateRecord && WO_Overview_ID > 0)
-			{
-				da.SelectCommand.CommandText = "SELECT * FROM WO_Estimate WHERE fid = @fid AND item_num = @item_num";
-				da.SelectCommand.Parameters.Add("@fid", SqlDbType.BigInt).Value = WO_Overview_ID;
-				da.SelectCommand.Parameters.Add("@item_num", SqlDbType.Int).Value = ItemNumber;
-			}
-			else
-			{
-				da.SelectCommand.CommandText = "SELECT * FROM WO_Estimate WHERE id = @id";
-				da.SelectCommand.Parameters.Add("@id", SqlDbType.BigInt).Value = CreateRecord ? 0 : WO_Estimate_ID;
-			}
+			da.SelectCommand.CommandText = "SELECT * FROM WO_Estimate WHERE id = @id";
+			da.SelectCommand.Parameters.Add("@id", SqlDbType.BigInt).Value = CreateRecord ? 0 : WO_Estimate_ID;
 
 			da.Fill(ds);
 			IsLoaded = true;
@@ -277,13 +268,17 @@ namespace LanraRel.Records.WO
 				bool isRO = Overview.IsRepairOrder(dbString, WO_Overview_ID);
 
 				dr["fid"] = WO_Overview_ID;
-				dr["item_num"] = NextItemNumber(dbString, WO_Overview_ID);
+				dr["item_num"] = GetNextItemNumber(dbString, WO_Overview_ID);
 				dr["item_status"] = "Open";
 				dr["billing_method"] = "Hourly";
 				dr["depart"] = defDepartment;
 				dr["owner_auth"] = LanraRel.Config.Options.WO__ItemAuthorizationDefaultsToYes(dbString, locID, lngUserID, isRO) ? "Yes" : "Open";
 				ds.Tables[0].Rows.Add(dr);
 
+				lngLoadedWOID = WO_Overview_ID;
+				strPrevGrouping = strPrevWarranty = "";
+				strPrevWarrantyUse = false;
+				intPrevItem = 0;
 				IsDirty = true;
 				WillInsert = true;
 				bNoFireBeforeSave = true;
@@ -306,7 +301,8 @@ namespace LanraRel.Records.WO
 				strLocID = Overview.GetLocationID(dbString, lngLoadedWOID);
 				strLoadedRegNum = bIsRO ? "" : Overview.GetRegistrationNumber(dbString, lngLoadedWOID);
 				bUseDepartRates = LanraRel.Config.Options.WO_Departments_UseRateHr(dbString, strLocID);
-				bUseContractRates = strLoadedRegNum != "" && HasContractRates(dbString, strLoadedRegNum);
+				bUseContractRates = strLoadedRegNum != "" && Aircraft_Contracts.ListDepartments_ForAircraft(dbString, AccessSP.Manual_Query_Int64(dbString,
+					"SELECT id FROM Aircraft WHERE nnumber = @nnumber", Aircraft.RegNumberCommand(strLoadedRegNum))).Rows.Count != 0;
 
 				UpdateIfItemLocked();
 
@@ -319,6 +315,8 @@ namespace LanraRel.Records.WO
 			else
 			{
 				lngLoadedWOID = 0;
+				if (objSec == null)
+					SetSecurityObject(false);
 				strLoadedRegNum = "";
 				bItemIsLocked = false;
 				bWO_IsLocked = false;
@@ -336,28 +334,6 @@ namespace LanraRel.Records.WO
 			intPrevItem = ItemNumber;
 			IsDirty_ChangedStatusToFinished = false;
 			loadedValue = PrimaryKey;
-		}
-
-		/// <summary>
-		/// One past the highest item number on the work order, so 1 on an empty one.
-		/// </summary>
-		private static int NextItemNumber(string ConnectionString, long WO_Overview_ID)
-		{
-			SqlCommand cmd = new SqlCommand();
-			cmd.Parameters.Add("@fid", SqlDbType.BigInt).Value = WO_Overview_ID;
-			return AccessSP.Manual_Query_Int(ConnectionString,
-				"SELECT ISNULL(MAX(item_num), 0) + 1 FROM WO_Estimate WHERE fid = @fid", cmd);
-		}
-
-		/// <summary>
-		/// True when the aircraft has contract rates for any department (Aircraft_Contracts).
-		/// </summary>
-		private static bool HasContractRates(string ConnectionString, string RegNumber)
-		{
-			SqlCommand cmd = new SqlCommand();
-			cmd.Parameters.Add("@nnumber", SqlDbType.VarChar, 50).Value = RegNumber;
-			return AccessSP.Manual_Query_Boolean(ConnectionString,
-				"SELECT COUNT(*) FROM Aircraft_Contracts c INNER JOIN Aircraft a ON c.nnumber_id = a.id WHERE a.nnumber = @nnumber", cmd);
 		}
 	}
 }
