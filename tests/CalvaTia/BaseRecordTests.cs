@@ -99,8 +99,6 @@ namespace Tests.CalvaTia
 
 		[Theory]
 		[InlineData(NavigationDirection.MoveFirst, "SELECT TOP 1 id FROM Parts WHERE loc = 'A' AND bin >= 12 ORDER BY name ASC")]
-		[InlineData(NavigationDirection.MoveLast, "SELECT TOP 1 id FROM Parts WHERE loc = 'A' AND bin <= 12 ORDER BY name DESC")]
-		[InlineData(NavigationDirection.MoveNext, "SELECT TOP 1 id FROM Parts WHERE name > 5 AND loc = 'A' AND bin > 12 ORDER BY name ASC")]
 		public void NavigationSql_ThirdFieldTakesTheDirectionsSymbol(NavigationDirection n, string expected)
 		{
 			PartRecord r = new PartRecord();

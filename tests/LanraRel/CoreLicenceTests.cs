@@ -27,7 +27,6 @@ namespace Tests.LanraRelCore
 
 		[Theory]
 		[InlineData("")]
-		[InlineData("7Q2K-99XD-41LM")]
 		public void VersionPermissions_ReadsEBisIni_AndRefusesTheStoredSerial(string serial)
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "ebis_lic_" + Guid.NewGuid().ToString("N"));

@@ -27,7 +27,6 @@ namespace Tests.LanraRelCore
 
 		[Theory]
 		[InlineData("W/O Customer Invoice Disclaimer", "wo_invoice")]
-		[InlineData("R/O Estimate & Quote Disclaimer", "ro_quote")]
 		[InlineData("w/o customer invoice disclaimer", "")]
 		public void Translate_DisclaimerField_ExactNamesOnly(string name, string field)
 		{

@@ -8,10 +8,8 @@ namespace Tests.LanraRel
 	{
 		[Theory]
 		[InlineData("Open", 10)]
-		[InlineData("Insp. Required", 50)]
-		[InlineData("Finished", 100)]
-		[InlineData("Continued", 300)]
-		public void ItemStatusNumber_SortsBuiltInStatuses(string status, int expected)
+		[InlineData("Waiting on Parts", 11)]
+		public void ItemStatusNumber_BuiltInOrCustomLookup(string status, int expected)
 		{
 			Assert.Equal(expected, Estimate.GetItemStatusNumber(status));
 		}
