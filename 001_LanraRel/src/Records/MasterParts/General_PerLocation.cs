@@ -111,14 +111,7 @@ namespace LanraRel.Records.MasterParts
 
 			if (ds.Tables[0].Rows.Count > 0)
 			{
-				if (inserted)
-				{
-					objSec.LogDatabaseTransaction("mparts_perloc", ds.Tables[0].Rows[0]["id"].ToString(), strPartNumber, "", "", "", "", 1, EBisGeneral_Record.glbLocNow);
-				}
-				else
-				{
-					objSec.LogDatabaseTransaction("mparts_perloc", ds.Tables[0].Rows[0]["id"].ToString(), strPartNumber, "", "", "", "", 3, EBisGeneral_Record.glbLocNow);
-				}
+				objSec.LogDatabaseTransaction("mparts_perloc", ds.Tables[0].Rows[0]["id"].ToString(), strPartNumber, "", "", "", "", inserted ? 1 : 3, EBisGeneral_Record.glbLocNow);
 			}
 
 			FoundRecord = ds.Tables[0].Rows.Count > 0;
