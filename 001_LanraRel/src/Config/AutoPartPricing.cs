@@ -101,6 +101,11 @@ namespace LanraRel.Config
             {
                 for (int r = 0; r < dtList.Rows.Count; r++)
                 {
+                    if (dtList.Rows[r].RowState == DataRowState.Deleted)
+                    {
+                        continue;
+                    }
+
                     // Column 0 is skipped, which is presumably the key. Null loc_id gets this
                     // instance's location, and any other null column gets 0.
                     for (int c = 1; (c < dtList.Columns.Count); c++)

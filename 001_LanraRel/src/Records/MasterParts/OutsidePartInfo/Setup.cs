@@ -78,6 +78,11 @@ namespace LanraRel.Records.MasterParts.OutsidePartInfo
 			{
 				for(int i = 0; i<dtList.Rows.Count; i++)
 				{
+					if (dtList.Rows[i].RowState == DataRowState.Deleted)
+					{
+						continue;
+					}
+
 					// Column 0 is skipped. A null loc_id becomes this location, a null distance
 					// becomes 0, and any other null becomes "". An exception stops the pass
 					// silently.
