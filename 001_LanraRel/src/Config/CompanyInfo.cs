@@ -238,9 +238,9 @@ namespace LanraRel.Config
 				Update_LocID(cmd1,Old_LocationID,New_LocationID,"Options_LogBook_Statements");
 				Update_LocID(cmd1,Old_LocationID,New_LocationID,"Options_OTCUsageTax");
 				Update_LocID(cmd1,Old_LocationID,New_LocationID,"Options_RO_Statements");
-				Update_LocID(cmd1,Old_LocationID,New_LocationID,"Options_Accounting_PODeparts)");
-				Update_LocID(cmd1,Old_LocationID,New_LocationID,"Options_Accounting_OTC)");
-				Update_LocID(cmd1,Old_LocationID,New_LocationID,"Options_Accounting_WO)");
+				Update_LocID(cmd1,Old_LocationID,New_LocationID,"Options_Accounting_PODeparts");
+				Update_LocID(cmd1,Old_LocationID,New_LocationID,"Options_Accounting_OTC");
+				Update_LocID(cmd1,Old_LocationID,New_LocationID,"Options_Accounting_WO");
 				Update_LocID(cmd1,Old_LocationID,New_LocationID,"Options_AutoPartPricing");
 				Update_LocID(cmd1,Old_LocationID,New_LocationID,"Options_AutoPartPricing_Online");
 				Update_LocID(cmd1,Old_LocationID,New_LocationID,"Options_Departs_WORO");
