@@ -213,6 +213,7 @@ namespace LanraRel.Config
 					ds.Tables[0].Rows.Add( ar );
 					this.IsDirty = true;
 					this.WillInsert = true;
+					defCompanyName = "";
 					// The new row is written at once, so after loading it already exists in the
 					// database with its new id.
 					this.SaveInfo();
