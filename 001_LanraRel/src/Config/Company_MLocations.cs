@@ -248,6 +248,8 @@ namespace LanraRel.Config
             {
                 SaveInfo();
                 ds.Clear();
+                defCompanyMainCompany = "";
+                defLocationID = "";
             }
 
             //Needed for events.
