@@ -413,9 +413,9 @@ namespace LanraRel.Records
 			DataRow t;
 			try
 			{
-				// NewRow gives a detached row with the table's schema, so the values can be held
-				// outside the table while ReloadInfo_ForForceSave runs.
-				t = ds.Tables[0].NewRow();
+				// The row comes from a copy of the table's schema, so the reload's Clear does not
+				// wipe the values held while ReloadInfo_ForForceSave runs.
+				t = ds.Tables[0].Clone().NewRow();
 				// copy values from record source table to temp table
 				CalvaTia.Data.CopyDataTable_Row.CopyData(this.ds.Tables[0].Rows[0], t, "id", "", "");
 				try

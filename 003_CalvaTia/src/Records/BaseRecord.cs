@@ -733,7 +733,9 @@ namespace CalvaTia.Records
 				// conflicting row again through Actual_LoadInfo.
 				this.bIsDirty = false;
 
-				dr = this.dt.NewRow();
+				// The row comes from a copy of the table's schema, so the reload's Clear does not
+				// wipe the values held aside.
+				dr = this.dt.Clone().NewRow();
 				// The "id" column is excluded from the copy both ways, so the reloaded row keeps
 				// its own key.
 				CopyDataTable_Row.CopyData(this.dt.Rows[0], dr, "id", "", "");
