@@ -110,7 +110,7 @@ namespace LanraRel.Config
 							// Only the first row of Options_All is read. An empty value means the
 							// web service goes without a proxy.
 							string strProxyServer = AccessSP.Manual_Query_String(ConnectionString, "SELECT TOP 1 proxy_server FROM Options_All", cmd);
-							string[] strBypassList = {";*.*"};
+							string[] strBypassList = {};
 
 							if (strProxyServer != "") {
 								// The true argument makes local addresses skip the proxy.
