@@ -1498,7 +1498,7 @@ Date: [*Date*] INSPECTOR_________________";
 			// text without them needs no rate lookup.
 			if (val.IndexOf("[*Exchange Rate*]") != -1 || val.IndexOf("[*Currency Override*]") != -1)
 			{
-				double dblExchRate = Currency_RatePerDay.Get_Rate(dbString, CurrencyName, DateToUse);
+				double dblExchRate = Currency_RatePerDay.Get_Rate(ConnectionString, CurrencyName, DateToUse);
 				// Format "p" multiplies by 100 and adds the culture's percent sign. Under en-US, a
 				// rate of 1.25 prints as "125.00 %".
 				val = val.Replace("[*Exchange Rate*]", dblExchRate.ToString("p"));

@@ -917,7 +917,7 @@ namespace LanraRel.Records.MasterParts
 			// Stock coming in through a PO check-in also adds 1 to the core quantity when needed.
 			if (FromPOCheckIn)
 			{
-				General_PerLocation.AddToCoreQuantity_IfNeeded( EBisGeneral_Record.dbString, UserName, LocationID, partInfo.PartNumber, 1.0 );
+				General_PerLocation.AddToCoreQuantity_IfNeeded( ConnectionString, UserName, LocationID, partInfo.PartNumber, 1.0 );
 			}
 			if (LogToAdjustmentLog)
 			{

@@ -3029,7 +3029,7 @@ namespace LanraRel.Records.OTC
             int iPreviousLCID = 0;
             // One overview object is reused and reloaded for every line, so each row costs a
             // database load.
-            OTC_Overview objOTCOverview = new OTC_Overview(EBisGeneral_Record.dbString, "");
+            OTC_Overview objOTCOverview = new OTC_Overview(ConnectionString, "");
             for(int i=0; i<dt.Rows.Count; i++)
             {
                 DataRow dr = dt.Rows[i];
