@@ -457,8 +457,8 @@ namespace LanraRel.Config
                             dr["create_mp"] = false;
                             dr["delete_mp"] = false;
                             dr["edit_mp"] = false;
-                            // This case sets view_mv twice, and the later true is the one kept.
-                            dr["view_mv"] = true;
+                            // Parts records cannot be viewed by this role.
+                            dr["view_mp"] = false;
 
                             dr["create_tools"] = false;
                             dr["delete_tools"] = false;
@@ -551,7 +551,7 @@ namespace LanraRel.Config
                         dr["create_mp"] = false;
                         dr["delete_mp"] = false;
                         dr["edit_mp"] = false;
-                        dr["view_mv"] = true;
+                        dr["view_mp"] = false;
 
                         dr["create_otc"] = false;
                         dr["delete_otc"] = false;
