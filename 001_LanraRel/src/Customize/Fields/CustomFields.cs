@@ -248,6 +248,7 @@ namespace LanraRel.Customize.Fields
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 		public bool DoesDataSet_HaveChanges()
