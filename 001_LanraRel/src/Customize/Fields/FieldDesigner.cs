@@ -457,7 +457,7 @@ namespace LanraRel.Customize.Fields
 		public void AddNewField(string FieldName, int FieldType)
 		{
 			// Leaves all engine kinds off and passes AircraftMaintenanceType.None, which is stored
-			// as 1 for maintenance fields.
+			// as 0 for maintenance fields.
 			this.AddNewField(FieldName, FieldType, false, false, false, false, AircraftMaintenanceType.None);
 		}
 		public void AddNewField(string FieldName, int FieldType, bool IsSingle, bool IsTwin, bool IsTurbine,
@@ -572,9 +572,9 @@ namespace LanraRel.Customize.Fields
 				cmd3.Parameters["@is_jet"].Value = IsJet;
 				//
 				int intMaintType = 0;
-				// Here None is stored as 1, CycleAdd as 2, and every other value (TimeAdd
+				// Here TimeAdd is stored as 1, CycleAdd as 2, and every other value (None
 				// included) as 0.
-				if(type == AircraftMaintenanceType.None)
+				if(type == AircraftMaintenanceType.TimeAdd)
 				{
 					intMaintType = 1;
 				}
@@ -746,7 +746,7 @@ namespace LanraRel.Customize.Fields
 			chkJet.Checked = Convert.ToBoolean(ds1.Tables[0].Rows[0]["maint_jet"]);
 		}
 		/// <summary>
-		/// Reads stored values as 1 = TimeAdd, 2 = CycleAdd, anything else = None. This is not the
+		/// Reads stored values as 1 = TimeAdd, 2 = CycleAdd, anything else = None. This is the
 		/// same mapping AddNewField uses when writing.
 		/// </summary>
 		public static AircraftMaintenanceType Get_Maintenance_UpdateType
