@@ -29,8 +29,10 @@ namespace LanraRel.Customize.Reports
 					break;
 			}
 
-			string Separators = "()+-/*0123456789 " + System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToString();
-			string mycalculation = FullLabelCalculation.Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator.ToString(), "");
+			string DecimalSeparator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToString();
+			string GroupSeparator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator.ToString();
+			string Separators = "()+-/*0123456789 ." + DecimalSeparator;
+			string mycalculation = GroupSeparator == "." ? FullLabelCalculation : FullLabelCalculation.Replace(GroupSeparator, "");
 			mycalculation = mycalculation.Replace("  ", " ");
 			mycalculation = mycalculation.Replace("][", "]*[");
 			mycalculation = mycalculation.Replace("] [", "]*[");
@@ -45,7 +47,7 @@ namespace LanraRel.Customize.Reports
 				{
 					if (Separators.IndexOf(mycalculation.Substring(0,1)) >= 0)
 					{
-						myresult = myresult + mycalculation.Substring(0,1);
+						myresult = myresult + (mycalculation.Substring(0,1) == DecimalSeparator ? "." : mycalculation.Substring(0,1));
 						mycalculation = mycalculation.Substring(1);
 					}
 					else
@@ -86,8 +88,10 @@ namespace LanraRel.Customize.Reports
 		}
 		public static string CreateCalulation_Summary(SummaryInfo summary, string FullLabelCalculation)
 		{
-			string Separators = "()+-/*0123456789 " + System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToString();
-			string mycalculation = FullLabelCalculation.Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator.ToString(), "");
+			string DecimalSeparator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToString();
+			string GroupSeparator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator.ToString();
+			string Separators = "()+-/*0123456789 ." + DecimalSeparator;
+			string mycalculation = GroupSeparator == "." ? FullLabelCalculation : FullLabelCalculation.Replace(GroupSeparator, "");
 			mycalculation = mycalculation.Replace("  ", " ");
 			mycalculation = mycalculation.Replace("][", "]*[");
 			mycalculation = mycalculation.Replace("] [", "]*[");
@@ -102,7 +106,7 @@ namespace LanraRel.Customize.Reports
 				{
 					if (Separators.IndexOf(mycalculation.Substring(0,1)) >= 0)
 					{
-						myresult = myresult + mycalculation.Substring(0,1);
+						myresult = myresult + (mycalculation.Substring(0,1) == DecimalSeparator ? "." : mycalculation.Substring(0,1));
 						mycalculation = mycalculation.Substring(1);
 					}
 					else
