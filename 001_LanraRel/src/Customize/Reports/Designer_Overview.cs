@@ -56,6 +56,13 @@ namespace LanraRel.Customize.Reports
 		/// <param name="ReportName"></param>
 		public void LoadInfo(string ReportName, LanraRel.Records.EBis_Sections myType)
 		{
+			if (IsLoaded)
+			{
+				SaveInfo();
+				ds.Clear();
+				IsDirty = false;
+				IsLoaded = false;
+			}
 			strReportName = ReportName;
 			if (myType == LanraRel.Records.EBis_Sections.None)
 			{
@@ -454,7 +461,7 @@ namespace LanraRel.Customize.Reports
 							AcMaintCust += AcMaintCustTemp + ", ";
 						}
 					}
-					selFirstTemp = "SELECT c1.*, " + AcMaintCust + " FROM (" + selFirstTemp + ") as c1 LEFT JOIN Custom_Maintenance as c2 ON c1.MaintID = c2.fid";
+					selFirstTemp = "SELECT c1.*" + (AcMaintCust != "" ? ", " + AcMaintCust : "") + " FROM (" + selFirstTemp + ") as c1 LEFT JOIN Custom_Maintenance as c2 ON c1.MaintID = c2.fid";
 					selFirst = "(" + selFirstTemp + ")";
 					selSecondOne = "Custom_Customers";
 					selSecondTwo = "Customers";
