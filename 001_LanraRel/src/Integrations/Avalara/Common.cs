@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Net;
 using System.Text;
 using System.IO;
+using System.Globalization;
 using System.Web;
 using CalvaTia.Data;
 
@@ -91,9 +92,9 @@ namespace LanraRel.Integrations.Avalara {
         public void BuildLine(string section, double Qty, double Amount) {
             onLine++;
             String CRLF = ",\r\n";
-            // Qty and Amount are written with the current culture's ToString. Under a culture that
-            // uses a comma decimal separator, 10.5 becomes "10,5", which is not valid JSON.
-            string line_string = "{\"LineNo\": \"" + onLine.ToString() + "\"" + CRLF + "\"DestinationCode\": \"1\"" + CRLF + "\"OriginCode\": \"1\"" + CRLF + "\"Qty\": " + Qty.ToString() + CRLF + "\"Amount\": " + Amount.ToString() + "\r\n}";
+            // Qty and Amount are written with the invariant culture, so the decimal separator is
+            // always a period, as JSON requires.
+            string line_string = "{\"LineNo\": \"" + onLine.ToString() + "\"" + CRLF + "\"DestinationCode\": \"1\"" + CRLF + "\"OriginCode\": \"1\"" + CRLF + "\"Qty\": " + Qty.ToString(CultureInfo.InvariantCulture) + CRLF + "\"Amount\": " + Amount.ToString(CultureInfo.InvariantCulture) + "\r\n}";
             if (bodyLines == "") {
                 bodyLines = line_string;
             }
@@ -176,6 +177,8 @@ namespace LanraRel.Integrations.Avalara {
 
             //take response body as string
             String ret = readStream.ReadToEnd();
+            readStream.Close();
+            res.Close();
         }
     }
 }
