@@ -2175,9 +2175,9 @@ namespace LanraRel.Records.Cores
 			}
 			else
 			{
-				// Parsed dates are sent as MM/dd/yyyy text, so any time of day in the input is
+				// Parsed dates are sent as the date part only, so any time of day in the input is
 				// dropped.
-				cmd.Parameters["@start"].Value = System.DateTime.Parse(StartDate).ToString("MM/dd/yyyy");
+				cmd.Parameters["@start"].Value = System.DateTime.Parse(StartDate).Date;
 			}
 			if (EndDate == "" || !TextFuncs.IsDate(EndDate))
 			{
@@ -2185,7 +2185,7 @@ namespace LanraRel.Records.Cores
 			}
 			else
 			{
-				cmd.Parameters["@end"].Value = System.DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
+				cmd.Parameters["@end"].Value = System.DateTime.Parse(EndDate).Date;
 			}
 			// Only the exact text "Vendor" selects sort 2. Any other value, including different
 			// case, sorts by 1.
