@@ -127,6 +127,7 @@ namespace LanraRel.Records.Customers
 					IsDirty = true;		
 					WillInsert = true;
 					SaveInfo();
+					lval = PrimaryKey;
 					FoundRecord = true;
 					DidAdd = true;
 				}
