@@ -205,6 +205,7 @@ namespace LanraRel.Records.Customers
             {
                 // CREATE A NEW RECORD AND SET IT TO THE LOADED INFORMATION
                 LoadInfo(0, RegistrationNumber, true);
+                loadedValue = PrimaryKey;
             }
         }
 
