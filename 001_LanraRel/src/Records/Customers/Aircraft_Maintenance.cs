@@ -182,7 +182,7 @@ namespace LanraRel.Records.Customers
             if (primaryKey != 0)
             {
                 da.SelectCommand.CommandText = "Aircraft_Maint_Select_ByID";
-                da.SelectCommand.Parameters.Add("@id", PrimaryKey);
+                da.SelectCommand.Parameters.Add("@id", primaryKey);
             }
             else if (ID_WorkOrder == 0)
             {
@@ -541,13 +541,16 @@ namespace LanraRel.Records.Customers
 
         /// <summary>
         /// Discards pending edits. With IsDirty false, the SaveInfo inside LoadInfo does nothing,
-        /// and the record is read again by the last registration number. Load(string) creates a
-        /// record if it no longer exists.
+        /// and the record is read again by its primary key when one is held, otherwise by the last
+        /// registration number. Load(string) creates a record if it no longer exists.
         /// </summary>
         public void CancelUpdate()
         {
             IsDirty = false;
-            Load(loadedRegNumber);
+            if (PrimaryKey != 0)
+                LoadInfo(loadedRegNumber, false, 0, PrimaryKey);
+            else
+                Load(loadedRegNumber);
         }//end method
 		
 		#region Security_Properties
