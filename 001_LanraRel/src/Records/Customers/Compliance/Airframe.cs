@@ -238,7 +238,7 @@ namespace LanraRel.Records.Customers.Compliance
             SqlCommand cmd = new SqlCommand();
 
             cmd.Parameters.Add("@f_id", SqlDbType.BigInt, 8);
-            cmd.Parameters.Add("@name", SqlDbType.VarChar, 40);
+            cmd.Parameters.Add("@name", SqlDbType.VarChar, 50);
 
             cmd.Parameters["@f_id"].Value = AircraftID;
             cmd.Parameters["@name"].Value = Name;

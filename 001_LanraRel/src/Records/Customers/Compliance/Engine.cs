@@ -172,14 +172,13 @@ namespace LanraRel.Records.Customers.Compliance
         }
 
         /// <summary>
-        /// Looks an entry up by aircraft and name. The name parameter is varchar(40), while Save
-        /// and the Name setter allow 50 characters.
+        /// Looks an entry up by aircraft and name.
         /// </summary>
         public void Load(long AircraftID, string Name)
         {
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@f_id", SqlDbType.BigInt, 8);
-            cmd.Parameters.Add("@name", SqlDbType.VarChar, 40);
+            cmd.Parameters.Add("@name", SqlDbType.VarChar, 50);
             cmd.Parameters["@f_id"].Value = AircraftID;
             cmd.Parameters["@name"].Value = Name;
 
