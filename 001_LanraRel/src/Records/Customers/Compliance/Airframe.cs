@@ -707,9 +707,9 @@ namespace LanraRel.Records.Customers.Compliance
             cmd.Dispose();
             cmd = null;
 
-            // When this option is on, the second table is re-sorted by ata_code before it is
-            // returned.
-            if (Config.Options_All.Compliance__Reports_SortByCreationOrder(ConnectionString))
+            // Unless creation order is chosen, the second table is re-sorted by ata_code before
+            // it is returned.
+            if (!Config.Options_All.Compliance__Reports_SortByCreationOrder(ConnectionString))
             {
                 // The table is copied first so the view and its sort run over data that is
                 // independent of returnSet while the original table is removed.

@@ -616,7 +616,7 @@ namespace LanraRel.Records.Customers.Compliance
         }
 
         /// <summary>
-        /// The report returns a DataSet. When the sort-by-creation-order option is on, table 1 is
+        /// The report returns a DataSet. Unless the sort-by-creation-order option is on, table 1 is
         /// replaced by a copy sorted by sort_type and then ata_code. That copy moves to the end of
         /// the Tables collection, so code must not count on its index staying 1 if more tables are
         /// returned.
@@ -631,7 +631,7 @@ namespace LanraRel.Records.Customers.Compliance
 
             cmd.Dispose(); cmd = null;
 
-            if (LanraRel.Config.Options_All.Compliance__Reports_SortByCreationOrder(ConnectionString))
+            if (!LanraRel.Config.Options_All.Compliance__Reports_SortByCreationOrder(ConnectionString))
             {
                 DataTable dt = ds.Tables[1].Copy();
                 DataView dv = new DataView(dt);

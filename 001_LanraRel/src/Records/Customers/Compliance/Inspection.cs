@@ -740,9 +740,9 @@ namespace LanraRel.Records.Customers.Compliance
             cmd.Dispose();
             cmd = null;
 
-            // Table 1 of the report is swapped for a copy sorted by ATA code. Any code that reads
+            // Unless creation order is chosen, table 1 of the report is swapped for a copy sorted by ATA code. Any code that reads
             // Tables[1] depends on this position, so the order of tables must not change.
-            if (Config.Options_All.Compliance__Reports_SortByCreationOrder(ConnectionString))
+            if (!Config.Options_All.Compliance__Reports_SortByCreationOrder(ConnectionString))
             {
                 DataTable tblAll = localDataSet.Tables[1].Copy();
                 DataView dv = new DataView(tblAll);
