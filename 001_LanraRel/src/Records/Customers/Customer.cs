@@ -274,11 +274,11 @@ namespace LanraRel.Records.Customers
 
 			// loadedValue is what CancelUpdate reloads. loadedName is the name the next save
 			// compares against to detect a rename.
-			loadedValue = lval;
+			loadedValue = PrimaryKey;
 			loadedName = Name;
 
-			// After an add, the record was loaded by name, so loadedValue is still 0. Reloading by
-			// PrimaryKey with logging off records the real id without writing a second log entry.
+			// After an add, the record was loaded by name. Reloading by PrimaryKey with logging
+			// off records the real id without writing a second log entry.
 			if (DidAdd == true)
 			{
 				bool OldLog;
@@ -1152,7 +1152,7 @@ namespace LanraRel.Records.Customers
 			objTax.Load();
 
 			/* We are using the county tax information instead of the defau;t */
-			if ((objTax.UseIndividualTaxRate == true) || ((objCust.AlwaysUseCountyTaxRate == true) && (County != "")))
+			if ((objTax.UseIndividualTaxRate == true) || ((County != "") && (objCust.AlwaysUseCountyTaxRate == true)))
 			{
 				if (County == "")
 				{
@@ -3019,6 +3019,11 @@ namespace LanraRel.Records.Customers
 					throw new ApplicationException("ui100");
 				};
 
+				if (this.objSec.CanEdit == false)
+				{
+					throw new ApplicationException("sec100");
+				};
+
 				if (IsNumeric(value) != true)
 				{
 					throw new ApplicationException("ui102");
@@ -3113,8 +3118,8 @@ namespace LanraRel.Records.Customers
 					{
 						return false;
 					}
-					// This also needs a loaded record. GetTaxInfo_ForCustomer reads it when the
-					// location does not use individual rates.
+					// This also needs a loaded record. GetTaxInfo_ForCustomer reads it only when the
+					// customer has a county.
 					return Convert.ToBoolean(ds.Tables[0].Rows[0]["county_always_use"]);
 				}
 				catch (System.InvalidCastException)
@@ -3162,6 +3167,11 @@ namespace LanraRel.Records.Customers
 				if (IsLocked == true)
 				{
 					throw new ApplicationException("ui100");
+				};
+
+				if (this.objSec.CanEdit == false)
+				{
+					throw new ApplicationException("sec100");
 				};
 
 				if (IsNumeric(value) != true)
