@@ -30,7 +30,7 @@ namespace LanraRel.Records.Customers {
 
 		// --- Force Saving ----------------
 		private void ReloadInfoForForceSave () {
-			Load(PrimaryKey);
+			Load(ID_CustomerTable);
 		}
 		private void SaveInfoForForceSave () {
 			SaveInfo();
@@ -140,7 +140,7 @@ namespace LanraRel.Records.Customers {
 				customer_name = "";
 			}
 			
-			loadedValue = lval;
+			loadedValue = (lval == 0) ? ID_CustomerTable : lval;
 
 			loadedCustID = this.Customer_ID;
 		}
@@ -333,7 +333,7 @@ namespace LanraRel.Records.Customers {
 
 			OverTheCounter tr = new OverTheCounter (ConnectionString, "");
 
-			tr.Load (CustomerID);
+			tr.Load_FromOTCId (CustomerID);
 			if (tr.LimitAmountDue) {
 				l_Total = Totals.GetAmountDue_OTC (ConnectionString, CustomerID);
 				if (l_Total >= tr.MaximumAmountDue && tr.MaximumAmountDue > 0) {
