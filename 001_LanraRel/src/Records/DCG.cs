@@ -326,10 +326,9 @@ namespace LanraRel.Records
                 }
                 else
                 {
-                    // Removes by value, which is the first equal string in the list, not
-                    // necessarily the entry at onItem when values repeat.
-                    if (UseTextField) { arrField.Remove((string)arrField[onItem]); }
-                    if (UsePrimaryKey) { arrPKey.Remove((string)arrPKey[onItem]); }
+                    // Removes the entry at onItem from each list.
+                    if (UseTextField) { arrField.RemoveAt(onItem); }
+                    if (UsePrimaryKey) { arrPKey.RemoveAt(onItem); }
                     // Keeps the cursor in range after the list shrinks. An empty list leaves it at
                     // 0.
                     if (onItem >= Count) { onItem = Count - 1; }
@@ -346,19 +345,18 @@ namespace LanraRel.Records
                 bool FoundIt = false;
                 // The search starts five entries before the cursor and runs forward to the end. If
                 // nothing is found and the start was above 0, it then walks backward from the end
-                // toward index 1.
+                // toward index 0.
                 int counter = onItem - 5;
                 if (counter < 0) { counter = 0; }
                 int j = counter;
 
-                // Bounded by arrField.Count even though keys are compared. This only holds when
-                // both lists are tracked and the same length.
-                while (counter < arrField.Count && FoundIt == false)
+                // Bounded by the key list's count, since keys are compared.
+                while (counter < arrPKey.Count && FoundIt == false)
                 {
                     if (arrPKey[counter].ToString() == ID)
                     {
-                        if (UseTextField) { arrField.Remove((string)arrField[counter]); }
-                        if (UsePrimaryKey) { arrPKey.Remove((string)arrPKey[counter]); }
+                        if (UseTextField) { arrField.RemoveAt(counter); }
+                        if (UsePrimaryKey) { arrPKey.RemoveAt(counter); }
                         FoundIt = true;
                     }
                     ++counter;
@@ -367,12 +365,12 @@ namespace LanraRel.Records
                 if (j > 0 && FoundIt == false)
                 {
                     --counter;
-                    while (counter > 0 && FoundIt == false)
+                    while (counter >= 0 && FoundIt == false)
                     {
                         if (arrPKey[counter].ToString() == ID)
                         {
-                            if (UseTextField) { arrField.Remove((string)arrField[counter]); }
-                            if (UsePrimaryKey) { arrPKey.Remove((string)arrPKey[counter]); }
+                            if (UseTextField) { arrField.RemoveAt(counter); }
+                            if (UsePrimaryKey) { arrPKey.RemoveAt(counter); }
                             FoundIt = true;
                         }
                         --counter;
@@ -397,8 +395,8 @@ namespace LanraRel.Records
                 {
                     if (arrField[counter].ToString() == FieldValue)
                     {
-                        if (UseTextField) { arrField.Remove((string)arrField[counter]); }
-                        if (UsePrimaryKey) { arrPKey.Remove((string)arrPKey[counter]); }
+                        if (UseTextField) { arrField.RemoveAt(counter); }
+                        if (UsePrimaryKey) { arrPKey.RemoveAt(counter); }
                         FoundIt = true;
                     }
                     ++counter;
@@ -407,12 +405,12 @@ namespace LanraRel.Records
                 if (j > 0 && FoundIt == false)
                 {
                     --counter;
-                    while (counter > 0 && FoundIt == false)
+                    while (counter >= 0 && FoundIt == false)
                     {
                         if (arrField[counter].ToString() == FieldValue)
                         {
-                            if (UseTextField) { arrField.Remove((string)arrField[counter]); }
-                            if (UsePrimaryKey) { arrPKey.Remove((string)arrPKey[counter]); }
+                            if (UseTextField) { arrField.RemoveAt(counter); }
+                            if (UsePrimaryKey) { arrPKey.RemoveAt(counter); }
                             FoundIt = true;
                         }
                         --counter;
@@ -633,6 +631,7 @@ namespace LanraRel.Records
                 cn.Open();
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.CommandText = strStoredProcName;
+                if (UseExtraParam_Load) { cmd.Parameters.Add(strParamName_Load, strParamValue_Load); }
                 cmd.Connection = cn;
                 dr = cmd.ExecuteReader();
 
@@ -663,11 +662,14 @@ namespace LanraRel.Records
 
                 // now we want to transfer the records to our arraylist
                 int MaxRecords = arrField2.Count;
-                string TextFieldValue;
+                string TextFieldValue = "";
                 // The current key or text is captured before the lists are cleared, so the cursor
-                // can be restored afterwards. This needs a valid onItem.
-                if (UsePrimaryKey) { TextFieldValue = (string)arrPKey[onItem]; }
-                else { TextFieldValue = (string)arrField[onItem]; }
+                // can be restored afterwards. An empty list or out-of-range cursor leaves it empty.
+                if (onItem >= 0 && onItem < Count)
+                {
+                    if (UsePrimaryKey) { TextFieldValue = (string)arrPKey[onItem]; }
+                    else { TextFieldValue = (string)arrField[onItem]; }
+                }
 
                 // With key-only tracking arrField2 is empty, so the copy length comes from the key
                 // list.
@@ -779,6 +781,7 @@ namespace LanraRel.Records
                                 }
                                 else if (DirectionToMove == 2) { ++onItem; }
                                 else { --onItem; }
+                                if (onItem >= arrPKey.Count) { onItem = MTLastGoodItem; return; }
 
                                 // Setting i past Max ends this loop, so only the recursive call
                                 // goes on scanning.
@@ -826,10 +829,10 @@ namespace LanraRel.Records
             int counter = 0;
             long l;
             bool boolFound = false;
-            while (counter < arrField.Count && boolFound == false)
+            while (counter < arrPKey.Count && boolFound == false)
             {
                 // Every key has to parse as a 64-bit integer. A non-numeric key throws
-                // FormatException here. The loop is bounded by the text list's count.
+                // FormatException here. The loop is bounded by the key list's count.
                 l = Convert.ToInt64((string)arrPKey[counter]);
                 if (val == l)
                 {
