@@ -465,9 +465,9 @@ namespace LanraRel.Records.Files
 		public void MoveFileToNewItem(long New_RelatedID)
 		{
 			try{
-				// The return value is not checked, so a skipped copy still deletes the source and
-				// relinks the row.
-				CopyOverFile(Get_Directory(this.Related_ID) + this.FileName, New_RelatedID);
+				// A skipped copy stops the move, so the source is kept and the row is not relinked.
+				if(CopyOverFile(Get_Directory(this.Related_ID) + this.FileName, New_RelatedID) == false)
+					return;
 				File.Delete(Get_Directory(this.Related_ID) + this.FileName);
 				this.Related_ID = New_RelatedID;
 				Save();
