@@ -246,14 +246,14 @@ namespace LanraRel.Records.Fuel
 			}
 			catch(Exception E5)
 			{
-				string s=E5.Message;
+				sResult=E5.Message;
 			}
 
 			try
 			{
 				// Read only after execution. A DBNull output becomes "", the same text the caller
 				// reads as OK.
-				sResult=cmd.Parameters["@result"].Value.ToString();
+				if(sResult=="") sResult=cmd.Parameters["@result"].Value.ToString();
 			}
 			catch(Exception E1)
 			{
@@ -312,13 +312,13 @@ namespace LanraRel.Records.Fuel
 			}
 			catch(Exception E5)
 			{
-				string s=E5.Message;
+				sResult=E5.Message;
 			}
 
 			try
 			{
 				// A DBNull output becomes "", read by the caller as OK.
-				sResult=cmd.Parameters["@result"].Value.ToString();
+				if(sResult=="") sResult=cmd.Parameters["@result"].Value.ToString();
 			}
 			catch(Exception E1)
 			{
