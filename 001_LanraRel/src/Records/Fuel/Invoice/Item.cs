@@ -182,9 +182,13 @@ namespace LanraRel.Records.Fuel.Invoice
         {
             try
             {
-                // Nothing is sent when no field changed, so none of the save events fire and the
-                // inspection record is not saved on this path either.
-                if (!Get_IsDirty) return;
+                // Nothing is sent when no field changed, so none of the save events fire; the
+                // inspection record is still saved on this path.
+                if (!Get_IsDirty)
+                {
+                    myInspect.Save();
+                    return;
+                }
 
                 // Captured before the save, because AcceptChanges further down clears the change
                 // tracking this check reads.
