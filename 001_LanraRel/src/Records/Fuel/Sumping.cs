@@ -55,11 +55,15 @@ namespace LanraRel.Records.Fuel
 			cmd.CommandType = CommandType.StoredProcedure;
 			cmd.CommandText = "Fuel_Sump002";
 
-			// Errors from the procedure are swallowed, so callers learn the outcome only from the
-			// @result text.
+			// Errors from the procedure close the connection and are passed on to the caller.
 			try {
 				cmd.ExecuteNonQuery();
-			} catch (Exception) {} //Error...
+			} catch (Exception) {
+				cmd.Dispose();
+				conn.Close();
+				conn.Dispose();
+				throw;
+			} //Error...
 			// A DBNull output becomes an empty string and a null one throws here, so Result is
 			// always a string, empty when nothing came back.
 			try {
