@@ -438,6 +438,7 @@ namespace LanraRel.Records.Kits
 							this.ds.Tables[0].Rows[0]["id"] = EBisGeneral_Record.NewPKeyVal;
 						}
 						ds.AcceptChanges();
+						this.strLoadedKit = Name;
 					}
 					catch (DBConcurrencyException DBCExc)
 					{

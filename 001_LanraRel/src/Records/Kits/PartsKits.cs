@@ -169,6 +169,7 @@ namespace LanraRel.Records.Kits
 						// a successful Delete, the getters therefore return their empty or zero
 						// defaults.
 						ds.AcceptChanges(); //if the Update() method is used, accept the changes otherwise the GetChanges() method will contain the same values
+						strKitName = Name;
 					}
 					catch(System.Data.DBConcurrencyException ex) 
 					{
@@ -266,7 +267,7 @@ namespace LanraRel.Records.Kits
 
 		/// <summary>
 		/// IsDirty is cleared first so that the SaveInfo inside LoadInfo does not write the edits
-		/// being cancelled. The reload uses the name captured at load time, because Name may have
+		/// being cancelled. The reload uses the name captured at the last load or save, because Name may have
 		/// been edited.
 		/// </summary>
 		public void CancelUpdate()

@@ -264,6 +264,8 @@ namespace LanraRel.Records.MasterParts.Rotables
 						}
 
 						ds.AcceptChanges();
+						strLoadedPartNumber = this.PartNumber;
+						strLoadedSerialNumber = this.SerialNumber;
 
 						// After a delete, row 0 is gone, so the save audit entry is written only
 						// for inserts and updates.
