@@ -112,7 +112,7 @@ namespace LanraRel.Records.MasterParts
 				sq.Dispose(); 
 				sq = null;
 			}
-			catch (System.Exception) {}
+			catch (System.Exception) { throw; }
 		}
 
 		public static void RemovePart(string ConnectionString, string AlternatePartNumber)
@@ -126,7 +126,7 @@ namespace LanraRel.Records.MasterParts
 				sq.Dispose(); 
 				sq = null;
 			}
-			catch (System.Exception) {}
+			catch (System.Exception) { throw; }
 		}
 
 
@@ -142,7 +142,7 @@ namespace LanraRel.Records.MasterParts
 				sq.Dispose(); 
 				sq = null;
 			}
-			catch (System.Exception) {}
+			catch (System.Exception) { throw; }
 		}
 
 	}

@@ -441,8 +441,10 @@ namespace LanraRel.Records.MasterParts
 										// alternate numbers and kit lines.
 										if (this.WillInsert != true)
 										{
-											// Rename the alt part number table.
-											AlternateParts.RenameAlternatePartNumber(dbString , this.LoadedPart , this.PartNumber);
+											// Rename the alt part number table. A failure here
+											// still lets the kit and labor lines below move.
+											try { AlternateParts.RenameAlternatePartNumber(dbString , this.LoadedPart , this.PartNumber); }
+											catch (Exception) { }
 
 											// Update Kits and Labor Parts tables.
 											SqlCommand cmd = new SqlCommand();
