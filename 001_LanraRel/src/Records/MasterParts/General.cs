@@ -363,7 +363,7 @@ namespace LanraRel.Records.MasterParts
 					}
 				}
 
-				if (this.ChangedCurrencyType == true)
+				if (this.ChangedCurrencyType == true && this.WillDelete != true)
 				{
 					// The code is always recomputed from the currency name when the name changed.
 					// On the create path this replaces the LCID that was passed in with the one
@@ -1088,13 +1088,9 @@ namespace LanraRel.Records.MasterParts
             }
             else
             {
-                // Convert the string to a string that is definitely recognized as
-                // a date.
-                string dt_string;
-                // DateTime.Parse reads the text in the current culture. It is then rewritten as
-                // month/day/year text before being sent.
-                dt_string = System.DateTime.Parse(Not_okd_since).ToString ("MM/dd/yyyy");
-                cmd.Parameters["@not_okd_since_date"].Value = dt_string;
+                // DateTime.Parse reads the text in the current culture. Its date part is sent as
+                // a DateTime value.
+                cmd.Parameters["@not_okd_since_date"].Value = System.DateTime.Parse(Not_okd_since).Date;
             }
                             
 
