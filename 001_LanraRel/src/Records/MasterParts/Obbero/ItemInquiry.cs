@@ -128,14 +128,17 @@ namespace LanraRel.Records.MasterParts.Obbero
                 dsTmp = null;
             }
 
-            if (OriginalListOfParts != null)
+            if (OriginalListOfParts != null && InNonPrimaryPass == false)
             {
                 OriginalListOfParts = null;
             }
 
-            // Replaced on every pass, so after the recursion it holds only the tail of the
+            // Set only by the top-level call, so after the recursion it still holds the whole
             // original list.
-            OriginalListOfParts = PartNumbers;
+            if (InNonPrimaryPass == false)
+            {
+                OriginalListOfParts = PartNumbers;
+            }
             #endregion
 
             #region Get Account Info
@@ -265,7 +268,16 @@ namespace LanraRel.Records.MasterParts.Obbero
                             qtyNew[mypad] = Qtys[LimitToQuery+mypad];
                         }
 
-                        Get_StockInformation(ConnectionString, LocationID, PO_Number, numNew, qtyNew);
+                        try
+                        {
+                            Get_StockInformation(ConnectionString, LocationID, PO_Number, numNew, qtyNew);
+                        }
+                        catch
+                        {
+                            InNonPrimaryPass = false;
+                            temp_str = "";
+                            throw;
+                        }
                     }
                 }
                 #endregion
@@ -445,8 +457,8 @@ namespace LanraRel.Records.MasterParts.Obbero
         private DataSet ProcessResults(string XML_Results)
         {
             #region Vars
-            // Index into OriginalListOfParts. It moves forward each time a row is closed on a new
-            // part ID.
+            // Index into OriginalListOfParts. It moves forward each time a new part ID starts a
+            // row.
             int ctr = 0;
 
             // Overview Stuff
@@ -534,12 +546,6 @@ namespace LanraRel.Records.MasterParts.Obbero
 								case 4:
                                     if(r != null)
                                     {
-                                        // The detail rows that follow are tagged with the original
-                                        // part number at this position. ctr moves forward only on
-                                        // this path, so the name in lastStringPart can drift from
-                                        // the list.
-                                        lastStringPart = OriginalListOfParts[ctr];
-                                        ctr++;
                                         tblMain.Rows.Add(r);
 
                                         r = null;
@@ -547,6 +553,11 @@ namespace LanraRel.Records.MasterParts.Obbero
 
                                     r = tblMain.NewRow();
 									r[0] = reader.Value;
+                                    // The detail rows that follow are tagged with the original
+                                    // part number at this position. ctr moves forward only on
+                                    // this path, once for each new row.
+                                    lastStringPart = OriginalListOfParts[ctr];
+                                    ctr++;
 								break;
 							}
 
