@@ -84,8 +84,8 @@ namespace LanraRel.Records.MasterParts.Obbero
 			// Very important to include these parameters
 			myWebRequest.ContentType = "application/x-www-form-urlencoded";
 
-			// The XML goes into the "data" form field without URL encoding.
-			string postData = "data=" + XML_Info;
+			// The XML goes into the "data" form field, URL encoded.
+			string postData = "data=" + WebUtility.UrlEncode(XML_Info);
 			ASCIIEncoding encoding = new ASCIIEncoding();
 			byte[] byte1 = encoding.GetBytes(postData);
 
