@@ -244,7 +244,17 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                         Qtys2[j] = Qtys[this.LimitToQuery + j];
                     }
 
-                    Get_StockInformation(ConnectionString, LocationID, PO_Number, PartNumbers2, Descriptions2, Qtys2);
+                    try
+                    {
+                        Get_StockInformation(ConnectionString, LocationID, PO_Number, PartNumbers2, Descriptions2, Qtys2);
+                    }
+                    catch (Exception)
+                    {
+                        // Resets the batch state so that the next query on this instance starts fresh.
+                        InNonPrimaryPass = false;
+                        temp_str = "";
+                        throw;
+                    }
                 }
 
                 // Only the call with no batch still to follow parses the result. That is the
