@@ -194,8 +194,17 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
 						OOLineCodes[i] = LineCodes[LimitToQuery + i];
 					}
 
-					Get_StockInformation(ConnectionString, LocationID, PO_Number,
-						OOPartNumbers, OODescriptions, OOQtys, OOLineCodes);
+					try
+					{
+						Get_StockInformation(ConnectionString, LocationID, PO_Number,
+							OOPartNumbers, OODescriptions, OOQtys, OOLineCodes);
+					}
+					catch
+					{
+						this.InNonPrimaryPass = false;
+						temp_str = "";
+						throw;
+					}
 				}
 
 				// Only the last pass of a batched run, or a call with a single pass, reaches here.
