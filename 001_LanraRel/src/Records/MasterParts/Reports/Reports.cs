@@ -252,7 +252,7 @@ namespace LanraRel.Records.MasterParts.Reports
                 // The last three flags turn on blanks, alts and last qty OK. The legacy branch has
                 // no last qty OK procedure, so ShowLastQtyOK has an effect only under v2.
                 return MParts_Breakdown_v2(ConnectionString, LocationID, ShowAllCustIDs,
-                    "", false, true, true, true);
+                    "", false, true, true, ShowLastQtyOK);
             }
 
 
@@ -1571,6 +1571,12 @@ namespace LanraRel.Records.MasterParts.Reports
                     CalvaTia.Data.MakeWhere.AddToWhereStatement(ref filter,
                         "cust_id = '" + OnlyOwner_Name.Replace("'", "''") + "'");
                 }
+            }
+            // With neither all owners nor a single owner, only shop stock is kept.
+            if ((AllOwners == false) && (OnlyOwner == false))
+            {
+                CalvaTia.Data.MakeWhere.AddToWhereStatement(ref filter,
+                    "(cust_id = 'Stock' OR cust_id = '')");
             }
             // If the filter cannot be parsed, every row is shown instead of the call failing.
             try
