@@ -218,7 +218,7 @@ namespace LanraRel.Records.MasterParts.Rotables
 				}
 			}
 
-			loadedValue = lval;
+			loadedValue = FoundRecord ? PrimaryKey : lval;
 
 			// The make values are kept as loaded and exposed through the LastSaved_ properties.
 			strLoaded_Removed_ACMake = this.Removal_AC_Make;
