@@ -23,11 +23,9 @@ namespace LanraRel.Records.MasterParts
 			if (StartDate != "" && EndDate != "" && UseRange != false)
 			{
 				DateTime tmpDate = DateTime.Parse(StartDate); 
-				StartDate = tmpDate.ToString("MM/dd/yyyy"); 
-				EndDate = DateTime.Parse(EndDate).ToString("MM/dd/yyyy"); 
 
-				sq.Parameters["@start_date"].Value = StartDate;
-				sq.Parameters["@end_date"].Value = EndDate;
+				sq.Parameters["@start_date"].Value = tmpDate.Date;
+				sq.Parameters["@end_date"].Value = DateTime.Parse(EndDate).Date;
 			}
 			else
 			{

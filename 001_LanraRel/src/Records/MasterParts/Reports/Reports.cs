@@ -1438,13 +1438,11 @@ namespace LanraRel.Records.MasterParts.Reports
             cmd.Parameters.Add("@end_date", SqlDbType.DateTime, 8);
 
             // DateTime.Parse uses the current culture and throws on text it cannot read.
-            // Formatting to MM/dd/yyyy drops any time of day, so the range starts and ends on
+            // Taking the date part drops any time of day, so the range starts and ends on
             // whole days.
             DateTime dt = DateTime.Parse(StartDate);
-            StartDate = dt.ToString("MM/dd/yyyy");
-            EndDate = DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
-            cmd.Parameters["@start_date"].Value = StartDate;
-            cmd.Parameters["@end_date"].Value = EndDate;
+            cmd.Parameters["@start_date"].Value = dt.Date;
+            cmd.Parameters["@end_date"].Value = DateTime.Parse(EndDate).Date;
 
             return CalvaTia.Data.AccessSP.Table_SP(ConnectionString,
                                                                "MParts_Reports_LostSales_SimpleRange",
@@ -1467,10 +1465,8 @@ namespace LanraRel.Records.MasterParts.Reports
             cmd.Parameters.Add("@date_end", SqlDbType.DateTime, 8);
 
             DateTime dt = DateTime.Parse(StartDate);
-            StartDate = dt.ToString("MM/dd/yyyy");
-            EndDate = DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
-            cmd.Parameters["@date_start"].Value = StartDate;
-            cmd.Parameters["@date_end"].Value = EndDate;
+            cmd.Parameters["@date_start"].Value = dt.Date;
+            cmd.Parameters["@date_end"].Value = DateTime.Parse(EndDate).Date;
 
             DataTable tbl;
             tbl = CalvaTia.Data.AccessSP.Table_SP(ConnectionString,
@@ -1515,12 +1511,10 @@ namespace LanraRel.Records.MasterParts.Reports
             // Remove the time from the entries so the report
             // covers the whole day
             DateTime dt = DateTime.Parse(StartDate);
-            StartDate = dt.ToString("MM/dd/yyyy");
-            EndDate = DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
 
 
-            cmd.Parameters["@start_date"].Value = StartDate;
-            cmd.Parameters["@end_date"].Value = EndDate;
+            cmd.Parameters["@start_date"].Value = dt.Date;
+            cmd.Parameters["@end_date"].Value = DateTime.Parse(EndDate).Date;
 
             return CalvaTia.Data.AccessSP.Table_SP(ConnectionString,
                                                  "MParts_Reports_LostSales_DetailedRange",
@@ -1652,11 +1646,9 @@ namespace LanraRel.Records.MasterParts.Reports
 
             // Remove the time so the report covers the whole day
             DateTime dt = DateTime.Parse(StartDate);
-            StartDate = dt.ToString("MM/dd/yyyy");
-            EndDate = DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
 
-            cmd.Parameters["@start_date"].Value = StartDate;
-            cmd.Parameters["@end_date"].Value = EndDate;
+            cmd.Parameters["@start_date"].Value = dt.Date;
+            cmd.Parameters["@end_date"].Value = DateTime.Parse(EndDate).Date;
 
             DataTable tbl;
             tbl = CalvaTia.Data.AccessSP.Table_SP(ConnectionString,
@@ -1810,11 +1802,9 @@ namespace LanraRel.Records.MasterParts.Reports
 
             // Remove the time so the report covers the whole day
             DateTime dt = DateTime.Parse(StartDate);
-            StartDate = dt.ToString("MM/dd/yyyy");
-            EndDate = DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
 
-            cmd.Parameters["@start_date"].Value = StartDate;
-            cmd.Parameters["@end_date"].Value = EndDate;
+            cmd.Parameters["@start_date"].Value = dt.Date;
+            cmd.Parameters["@end_date"].Value = DateTime.Parse(EndDate).Date;
 
             DataTable tbl;
             tbl = CalvaTia.Data.AccessSP.Table_SP(ConnectionString,
@@ -1917,17 +1907,6 @@ namespace LanraRel.Records.MasterParts.Reports
                                                               string WOStatus,
                                                               string DueDate)
         {
-            // Get date variant
-            try
-            {
-                if (DueDate != "")
-                {
-                    DueDate = DateTime.Parse(DueDate).ToString("MM/dd/yyyy");
-                }
-            }
-            catch (Exception)
-            { }
-
             // Call the SP
             System.Data.SqlClient.SqlCommand cmd =
                 new System.Data.SqlClient.SqlCommand();
@@ -1946,7 +1925,7 @@ namespace LanraRel.Records.MasterParts.Reports
             }
             else
             {
-                cmd.Parameters["@due_date"].Value = DueDate;
+                cmd.Parameters["@due_date"].Value = DateTime.Parse(DueDate).Date;
             }
 
             DataTable tbl;
