@@ -723,15 +723,16 @@ namespace LanraRel.Records.OTC
 
                             n.Load(PartNumber, true);
 
+                            double AddQty = QtyUsed;
+
                             if (IsGoingOnReturn)
                             {
-                                // Setting QtyUsed through the property also marks this object
-                                // dirty. The positive value is written on the next SaveInfo, and
-                                // the history below logs it as a removal.
-                                QtyUsed = Math.Abs(QtyUsed);
+                                // A local positive value is used so the kit row keeps its
+                                // quantity and the history below logs the return.
+                                AddQty = Math.Abs(QtyUsed);
                             }
 
-                            n.Quantity = n.Quantity + QtyUsed;
+                            n.Quantity = n.Quantity + AddQty;
                             n.SaveInfo();
                         }
 
