@@ -957,9 +957,13 @@ namespace LanraRel.Records.OTC
                         }
                     }
 
-                    // The kit line's cost becomes its components' total. It is multiplied by the
-                    // kit's shipped quantity below.
+                    // The kit line's cost becomes its components' total taken per kit, so the
+                    // multiply by the kit's shipped quantity below gives back that total.
                     Part_HorizCost = KitPartsCost;
+                    if (Part_Qty_Ship != 0)
+                    {
+                        Part_HorizCost = KitPartsCost / Part_Qty_Ship;
+                    }
 
                     //end of find subparts or items portion-------------------------
                 }
