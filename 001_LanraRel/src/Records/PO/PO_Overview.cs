@@ -398,7 +398,7 @@ namespace LanraRel.Records.PO
 						// any other conflict is rethrown with the message and stack trace. The
 						// branch is chosen by matching the exception's message text.
 						IsDirty = false;
-						if(ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if(ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							ForceSave();
 						}
@@ -1588,7 +1588,7 @@ namespace LanraRel.Records.PO
 				else
 				{
 					try
-					{ return Convert.ToBoolean(ds.Tables[0].Rows[0]["date_paid"]); }
+					{ return !Convert.IsDBNull(ds.Tables[0].Rows[0]["date_paid"]); }
 					catch(InvalidCastException)
 					{
 						ds.Tables[0].Rows[0]["date_paid"] = false;
@@ -2334,12 +2334,12 @@ namespace LanraRel.Records.PO
 				// filter expression.
 				dv.RowFilter = "company_name = '" + CompanyName.Replace("'", "''") + "' AND loc_id = '"
 					+ LocationID.Replace("'", "''") + "'";
-				lni.NumberOfTotalRecordsWithNum = dv.Table.Rows.Count;
-				if(lni.NumberOfTotalRecordsWithNum >= 0)
+				lni.NumberOfTotalRecordsWithNum = dv.Count;
+				if(lni.NumberOfTotalRecordsWithNum > 0)
 				{
-					lni.CompanyName = dv.Table.Rows[0]["company_name"].ToString();
-					lni.ID = Convert.ToInt64(dv.Table.Rows[0]["id"].ToString());
-					lni.LocationID = dv.Table.Rows[0]["loc_id"].ToString();
+					lni.CompanyName = dv[0]["company_name"].ToString();
+					lni.ID = Convert.ToInt64(dv[0]["id"].ToString());
+					lni.LocationID = dv[0]["loc_id"].ToString();
 					lni.InvoiceNumber = PONumber;
 				}
 				else if(lni.NumberOfTotalRecordsWithNum == 0)
@@ -2666,9 +2666,10 @@ namespace LanraRel.Records.PO
 			// read. Both dates are then rewritten month-first.
 			dt = DateTime.Parse(StartDate);
 			StartDate = dt.ToString("MM/dd/yyyy");
-			EndDate = DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
-			cmd.Parameters["@start"].Value = StartDate;
-			cmd.Parameters["@end"].Value = EndDate;
+			cmd.Parameters["@start"].Value = dt.Date;
+			dt = DateTime.Parse(EndDate);
+			EndDate = dt.ToString("MM/dd/yyyy");
+			cmd.Parameters["@end"].Value = dt.Date;
 			System.Data.DataTable dtRet = CalvaTia.Data.AccessSP.Table_SP(ConnectionString, "PO_ApprovalList", cmd);
 			cmd.Dispose(); cmd = null;
 			return dtRet;
@@ -3269,6 +3270,8 @@ namespace LanraRel.Records.PO
 				{ dv.RowFilter = "[Part Number] = '" + sPartNum.Replace("'", "''") + "=" + sLineCode + "' AND line_code = '" + sLineCode.Replace("'", "''") + "'"; }
 				else if (sLineCode != "")
 				{ dv.RowFilter = "[Part Number] = '" + sPartNum.Replace("'", "''") + "' AND line_code = '" + sLineCode.Replace("'", "''") + "'"; }
+				else
+				{ dv.RowFilter = "[Part Number] = '" + sPartNum.Replace("'", "''") + "'"; }
                 // When the line-code match finds nothing, the lookup falls back to the part number
                 // alone. Only the first matching row is used.
                 if (dv.Count == 0)
