@@ -57,14 +57,15 @@ namespace LanraRel.Records.PO
 			//						just defaulting to the US mode for the format (since the server was here and thus
 			//						the driver was for the US mode).
 			DateTime dt_temp = DateTime.Parse(o.StartDate);
-			// Reformatting to month/day/year pins the order the server will read, so a date such
+			// The parsed DateTime values go to the parameters directly, so a date such
 			// as 1/10/2007 is never taken with its day and month swapped.
 			o.StartDate = dt_temp.ToString("MM/dd/yyyy");
 
-			o.EndDate = DateTime.Parse(o.EndDate).ToString("MM/dd/yyyy");
+			DateTime dt_end = DateTime.Parse(o.EndDate);
+			o.EndDate = dt_end.ToString("MM/dd/yyyy");
 
-			c.Parameters["@start_date"].Value = o.StartDate;
-			c.Parameters["@end_date"].Value = o.EndDate;
+			c.Parameters["@start_date"].Value = dt_temp.Date;
+			c.Parameters["@end_date"].Value = dt_end.Date;
             // Processed wins over created when both flags are set: 1 means processed, 2 created, 0
             // no date filter.
             if (o.UseDateRange_Processed)
