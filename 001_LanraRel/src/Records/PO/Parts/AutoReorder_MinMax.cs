@@ -272,6 +272,8 @@ namespace LanraRel.Records.PO.Parts
 							drr["result"] = "Failed - Invalid P/O Number";
 							break;
 						case SimpleAddDestination_Info.PONotOpen:
+							drr["result"] = "Failed - P/O Not Open";
+							break;
 						case SimpleAddDestination_Info.Success:
 						default:
 							drr["result"] = "Success";
