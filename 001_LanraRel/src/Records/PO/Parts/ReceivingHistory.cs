@@ -25,12 +25,12 @@ namespace LanraRel.Records.PO.Parts
 
 				DateTime tmpDate = DateTime.Parse(StartDate); 
 				StartDate = tmpDate.ToString("MM/dd/yyyy");
+				sq.Parameters["@start_date"].Value = tmpDate.Date;
 
 				tmpDate = DateTime.Parse(EndDate); 
 				EndDate = tmpDate.ToString("MM/dd/yyyy");
+				sq.Parameters["@end_date"].Value = tmpDate.Date;
 
-				sq.Parameters["@start_date"].Value = StartDate;
-				sq.Parameters["@end_date"].Value = EndDate;
 				sq.Parameters["@filter"].Value = FilterType;
 				sq.Parameters["@indiv"].Value = IndivFilter;
 				sq.Parameters["@vendor"].Value = Vendor;
