@@ -33,12 +33,12 @@ namespace LanraRel.Records.PO.Service
 				cmd.Parameters.Add("@indiv",	 SqlDbType.VarChar, 50);
 				cmd.Parameters.Add("@vendor",	 SqlDbType.VarChar, 50);
 
-				// Reformats the dates to month/day/year, dropping the time part.
-				StartDate = DateTime.Parse(StartDate).ToString("MM/dd/yyyy");
-				EndDate = DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
+				// Reads the dates, dropping the time part.
+				DateTime start = DateTime.Parse(StartDate).Date;
+				DateTime end = DateTime.Parse(EndDate).Date;
 
-				cmd.Parameters["@start_date"].Value = StartDate;
-				cmd.Parameters["@end_date"].Value = EndDate;
+				cmd.Parameters["@start_date"].Value = start;
+				cmd.Parameters["@end_date"].Value = end;
 				cmd.Parameters["@filter"].Value = FilterType;
 				cmd.Parameters["@indiv"].Value = IndivFilter;
 				cmd.Parameters["@vendor"].Value = Vendor;
