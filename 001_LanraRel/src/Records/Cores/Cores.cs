@@ -156,7 +156,7 @@ namespace LanraRel.Records.Cores
 
 			// The status and quantity read here are the baseline that SaveInfo compares against to
 			// raise Changed_CoreStatus and adjust stock.
-			this.loadedValue = id;
+			this.loadedValue = this.FoundRecord ? this.PrimaryKey : id;
 			strPreviousStatus = this.Status;
 			dblPreviousQty = Qty;
 		}

@@ -154,7 +154,7 @@ namespace LanraRel.Records.Tools
 					objSec.LogDatabaseTransaction("tools",ds.Tables[0].Rows[0]["id"].ToString(), "","","","","",(int)ActionTaken.View,"");
 			}
 
-			loadedValue=lval;
+			loadedValue = CreateRecord ? this.PrimaryKey : lval;
 
 		}
 

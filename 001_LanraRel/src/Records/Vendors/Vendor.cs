@@ -280,9 +280,9 @@ namespace LanraRel.Records.Vendors
                 }
 			}
 
-            // loadedValue keeps the id that was asked for and is what CancelUpdate reloads.
-            // loadedName is the name the rename check in SaveInfo compares against.
-            loadedValue = lval;
+            // loadedValue keeps the id of the loaded or created row and is what CancelUpdate
+            // reloads. loadedName is the name the rename check in SaveInfo compares against.
+            loadedValue = FoundRecord ? PrimaryKey : lval;
             loadedName = VendorName;
 
             // reopen the record if they just added because we make

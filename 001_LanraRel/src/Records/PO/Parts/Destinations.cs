@@ -591,7 +591,7 @@ namespace LanraRel.Records.PO.Parts
 			strPreviousItemNum = ItemNum;
 			strPreviousDestType= Destination_Type;
 
-			loadedValue = lval;
+			loadedValue = FoundRecord ? PrimaryKey : lval;
 		}
 
 		/// <summary>

@@ -157,8 +157,8 @@ namespace LanraRel.Records.PO.Parts {
                 }
             }
 
-            // This is the id that was passed in, and it is what CancelUpdate reloads.
-            loadedValue = lval;
+            // This is the id of the loaded or created row, and it is what CancelUpdate reloads.
+            loadedValue = FoundRecord ? PrimaryKey : lval;
         }
 
         public void SaveInfo() {
