@@ -61,7 +61,7 @@ namespace LanraRel.Records.Vendors.Reports
             mysql.Parameters["@tools"].Value = s.Tools;
             mysql.Parameters["@not_approved"].Value = s.NotApproved;
             // An empty expiry date becomes NULL. Otherwise the date is parsed with the current
-            // culture and re-sent as MM/dd/yyyy text. An unparseable value throws FormatException,
+            // culture and sent as a DateTime value. An unparseable value throws FormatException,
             // and the caller's struct copy is changed only locally.
             if (s.ApprovalExpires == "")
             {
@@ -69,9 +69,10 @@ namespace LanraRel.Records.Vendors.Reports
             }
             else
             {
-                //StoredProc is set up for Vb Dates, need to change to text.
-                s.ApprovalExpires = System.DateTime.Parse(s.ApprovalExpires).ToString("MM/dd/yyyy");
-                mysql.Parameters["@approval_expires"].Value = s.ApprovalExpires;
+                //StoredProc is set up for Vb Dates, so the parsed date is passed as a DateTime.
+                System.DateTime expires = System.DateTime.Parse(s.ApprovalExpires);
+                s.ApprovalExpires = expires.ToString("MM/dd/yyyy");
+                mysql.Parameters["@approval_expires"].Value = expires.Date;
             }
 
             DataTable dt = AccessSP.Table_SP(ConnectionString, "Vendors_ApprovedRpt", mysql);
