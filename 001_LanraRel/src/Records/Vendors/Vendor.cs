@@ -2560,7 +2560,8 @@ namespace LanraRel.Records.Vendors
 			SqlCommand cmd = new SqlCommand();
 			cmd.Parameters.Add("@id", SqlDbType.BigInt, 8);
 			cmd.Parameters["@id"].Value = ID;
-			string temp = CalvaTia.Data.AccessSP.String_SP(ConnectionString, "Vendors_GetID", cmd);
+			DataTable dt = CalvaTia.Data.AccessSP.Table_SP(ConnectionString, "Vendors_SELECT_ID", cmd);
+			string temp = (dt.Rows.Count > 0) ? dt.Rows[0]["vendor"].ToString() : "";
 			cmd.Dispose();
 			cmd = null;
 			return temp;
