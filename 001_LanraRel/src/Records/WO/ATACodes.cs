@@ -208,7 +208,7 @@ namespace LanraRel.Records.WO
 						// These checks match the text of the ADO.NET exception message. Only an
 						// update that touched no rows is force-saved; a failed delete or any other
 						// failure throws.
-						if (DBCE.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (DBCE.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							this.ForceSave();
 						}
@@ -564,12 +564,12 @@ namespace LanraRel.Records.WO
 		public static void AddUpdate_ATACode_FromCAMP(string ConnectionString, string ATA_Code, string RegNumber, string Discrepancy, string CorrectiveAction, double EstimatedHours)
 		{
 			SqlCommand cmd = new SqlCommand();
-			// The text parameters have a size of 50, so SqlClient sends at most 50 characters of
-			// each value.
+			// The code and registration parameters have a size of 50, so SqlClient sends at most
+			// 50 characters of each; the discrepancy and corrective action text is sent whole.
 			cmd.Parameters.Add("@ata_code", System.Data.SqlDbType.VarChar, 50);
 			cmd.Parameters.Add("@nnumber", System.Data.SqlDbType.VarChar, 50);
-			cmd.Parameters.Add("@discrep", System.Data.SqlDbType.VarChar, 50);
-			cmd.Parameters.Add("@caction", System.Data.SqlDbType.VarChar, 50);
+			cmd.Parameters.Add("@discrep", System.Data.SqlDbType.VarChar, -1);
+			cmd.Parameters.Add("@caction", System.Data.SqlDbType.VarChar, -1);
 			cmd.Parameters.Add("@est_hours", System.Data.SqlDbType.Float, 8);
 			cmd.Parameters["@ata_code"].Value = ATA_Code;
 			cmd.Parameters["@nnumber"].Value = RegNumber;
