@@ -280,10 +280,10 @@ namespace LanraRel.Records.WO
 				SqlCommand myCmd = new SqlCommand();
 
 				// A PrimaryKey of 0 means LoadCaptionInfo found no row, so the record is inserted.
-				// The returned identity is not kept in loadedPicID.
+				// The returned identity is kept in loadedPicID, so later saves update that row.
 				if(this.loadedPicID == 0)
 				{
-					this.AddNewRecord(this.WO_Estimate_ID, this.FileName, this.Caption);
+					this.loadedPicID = this.AddNewRecord(this.WO_Estimate_ID, this.FileName, this.Caption);
 				}
 				else
 				{
@@ -580,7 +580,8 @@ namespace LanraRel.Records.WO
 			{
 				// The file is moved before the record is repointed, so a failure while moving
 				// leaves the record under the old ID.
-				this.CopyOverFile(this.Get_Directory(Current_WO_Estimate_ID) + FileName, New_WO_Estimate_ID);
+				if(!this.CopyOverFile(this.Get_Directory(Current_WO_Estimate_ID) + FileName, New_WO_Estimate_ID))
+					return;
 				System.IO.File.Delete(this.Get_Directory(Current_WO_Estimate_ID) + FileName);
 
 				string query = "";
