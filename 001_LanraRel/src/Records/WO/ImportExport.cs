@@ -350,7 +350,7 @@ namespace LanraRel.Records.WO {
 						}
 					}
 				}
-				catch(Exception) { }
+				catch(Exception) { if (ds.Tables["WO_Parts"] != null) throw; }
 
 				// Go through the Service Order Records for this item.
 				try {
@@ -377,7 +377,7 @@ namespace LanraRel.Records.WO {
 						srv.SaveInfo();
 					}
 				}
-				catch(Exception) { }
+				catch(Exception) { if (ds.Tables["WO_Service"] != null) throw; }
 
 
 				// Go through the OSR Records for this item.
@@ -405,7 +405,7 @@ namespace LanraRel.Records.WO {
 						osr.SaveInfo();
 					}
 				}
-				catch(Exception) { }
+				catch(Exception) { if (ds.Tables["WO_OutsideRepair"] != null) throw; }
 
 
 				// Go through the Tool Records for this item.
@@ -433,7 +433,7 @@ namespace LanraRel.Records.WO {
 						too.SaveInfo();
 					}
 				}
-				catch(Exception) { }
+				catch(Exception) { if (ds.Tables["WO_Tools"] != null) throw; }
 
 
 				// Get the SignOffs for this Record.
@@ -644,7 +644,7 @@ namespace LanraRel.Records.WO {
 				}
 
 			}
-			catch(Exception) { }
+			catch(Exception) { if (ds.Tables["Customers"] != null) throw; }
 			#endregion
 
 			#region Import Aircraft Record
@@ -693,7 +693,7 @@ namespace LanraRel.Records.WO {
 					}
 				}
 			}
-			catch(Exception) { }
+			catch(Exception) { if (ds.Tables["Aircraft"] != null) throw; }
 			#endregion
 
 			#region Assign Aircraft Owner List
