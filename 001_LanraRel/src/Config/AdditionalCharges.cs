@@ -207,7 +207,7 @@ namespace LanraRel.Config
 					{
 						IsDirty=false;	// force the ForceSave to save because data is broke
 						// The kind of failure is told apart only by the message text.
-						if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records")>=0) 
+						if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0")>=0) 
 						{
 							ForceSave();
 						} 

@@ -77,7 +77,7 @@ namespace LanraRel.Config
                 //DataTable This.DtList has Rows Count > 0
                 //However, no rows were affected since no change was needed.
                 //Therefore, although nothing wrong, an error is thrown.
-                if (x.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+                if (x.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
                 {
                     //Error: "No changes were saved."
                     throw new ApplicationException("db668");

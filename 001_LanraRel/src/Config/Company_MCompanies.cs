@@ -279,7 +279,7 @@ namespace LanraRel.Config
 						this.IsDirty = false;
 						// An update that changed no rows means the stored row differs from the
 						// loaded copy; ForceSave handles that case instead of failing.
-						if ( e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0 )
+						if ( e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0 )
 						{
 							this.ForceSave();
 						}

@@ -215,7 +215,7 @@ namespace LanraRel.Config
 						IsDirty = false;							
 						// An update that matched no rows is retried through ForceSave. IsDirty is
 						// cleared first. The check depends on the exact message text.
-						if (dcex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (dcex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							ForceSave();
 						}

@@ -41,7 +41,7 @@ namespace LanraRel.Config
          {
             // Concurrency failures are mapped to message codes by matching the exception text,
             // which changes if the message wording or language differs.
-            if (dbEx.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+            if (dbEx.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
             {
                throw new ApplicationException("db668");
             }

@@ -48,7 +48,7 @@ namespace LanraRel.Config
 			{
 				// Concurrency failures are mapped to application error codes by matching text in
 				// the exception message, so the message wording matters.
-				if(e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records")>=0)
+				if(e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0")>=0)
 					throw new ApplicationException("db668");
 				else if(e.Message.IndexOf("DeleteCommand")>=0)
 					throw new ApplicationException("db669");

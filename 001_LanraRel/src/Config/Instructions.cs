@@ -215,7 +215,7 @@ Date: [*Date*] INSPECTOR_________________";
 						// This matches the exact English text of the ADO.NET exception message.
 						// noError was already set true, so after ForceSave returns, the updated
 						// callback below still fires.
-						if (conColl.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (conColl.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							ForceSave();
 						}

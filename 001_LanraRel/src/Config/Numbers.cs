@@ -166,7 +166,7 @@ namespace LanraRel.Config
 						// update that touched 0 rows goes to ForceSave, which reloads and saves
 						// through the delegates wired up in the constructor. IsDirty is already
 						// false here, so that reload does not save again first.
-						if(dbEx.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records")>=0)
+						if(dbEx.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0")>=0)
 						{
 							this.ForceSave();
 						}

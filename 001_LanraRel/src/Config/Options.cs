@@ -269,7 +269,7 @@ namespace LanraRel.Config
 					// The message text is matched to pick a short code. An update that touched no
 					// row becomes db668, a message that names DeleteCommand becomes db669, and any
 					// other concurrency error is rethrown with its message and stack trace.
-					if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+					if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 					{
 						throw new ApplicationException("db668");
 					}

@@ -200,7 +200,7 @@ namespace LanraRel.Config
                     // mentioning the delete command becomes "db669". Any other
                     // DBConcurrencyException is rethrown with its message and stack trace, while
                     // other exception types pass out of SaveInfo unchanged.
-                    if (dbcex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+                    if (dbcex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
                     {
                         throw new ApplicationException("db668");
                     }

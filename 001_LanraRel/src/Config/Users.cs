@@ -313,7 +313,7 @@ namespace LanraRel.Config
 					catch(DBConcurrencyException ex)
 					{
 						IsDirty = false;
-						if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							ForceSave();
 						}

@@ -653,7 +653,7 @@ namespace CalvaTia.Records
 							// recursing, so it is rethrown instead.
 							if (bAutoOverwrite_Concurrency && bIsOnConcurrencyFix == false)
 							{
-								if (dbce.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+								if (dbce.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 								{
 									ForceSave();
 								}

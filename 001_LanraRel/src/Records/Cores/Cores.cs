@@ -244,7 +244,7 @@ namespace LanraRel.Records.Cores
 						this.IsDirty = false;
 						// The branch is picked by matching the text of the ADO.NET message, so
 						// this only works while that wording is unchanged.
-						if (exc.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (exc.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							ForceSave();
 						}

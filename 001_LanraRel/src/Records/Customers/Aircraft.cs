@@ -106,7 +106,7 @@ namespace LanraRel.Records.Customers
 				catch (DBConcurrencyException SaveException)
 				{
 					IsDirty = false;
-					if (SaveException.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+					if (SaveException.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						this.ForceSave();
 					else
 						throw new ApplicationException("Error Saving Record" + "\r\n" + SaveException.Message + "\r\n" + SaveException.StackTrace);

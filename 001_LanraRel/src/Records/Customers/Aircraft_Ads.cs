@@ -192,7 +192,7 @@ namespace LanraRel.Records.Customers
 						IsDirty = false;
 						// These branches match the framework's exception text, so they depend on
 						// its exact English wording.
-						if(e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records")>=0)
+						if(e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0")>=0)
 						{
 							this.ForceSave();
 						}

@@ -148,7 +148,7 @@ namespace LanraRel.Records.Customers
                     catch (System.Data.DBConcurrencyException concurEx)
                     {
                         IsDirty = false;
-                        if (concurEx.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+                        if (concurEx.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
                         {
                             ForceSave();
                         }

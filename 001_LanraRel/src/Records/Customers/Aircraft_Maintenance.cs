@@ -428,7 +428,7 @@ namespace LanraRel.Records.Customers
                         // that hit no row, because the row changed or vanished since it was
                         // loaded, goes to ForceSave. A failed delete becomes "db669". Anything
                         // else is rethrown with its message and stack trace.
-                        if (x.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+                        if (x.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
                         {
                             // ForceSave belongs to the base record. The constructor wires this
                             // record's reload-by-primary-key and its SaveInfo to the base class
@@ -3879,7 +3879,7 @@ namespace LanraRel.Records.Customers
                     // There is no record object to reload here, so a row changed since the select
                     // becomes "db668" instead of being forced. Rows updated before the failing one
                     // stay written; the rows after it are not sent.
-                    if (x.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+                    if (x.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
                     {
                         throw new System.ApplicationException("db668");
                     }

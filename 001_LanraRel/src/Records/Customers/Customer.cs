@@ -426,7 +426,7 @@ namespace LanraRel.Records.Customers
 						// Matching is on the exception's message text. Any other wording falls
 						// through to the DeleteCommand check and then to the generic "Error Saving
 						// Customers" exception.
-						if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							// ForceSave runs with IsDirty already false. The constructor wires the
 							// force-save hooks to reload by PrimaryKey and to SaveInfo. Execution

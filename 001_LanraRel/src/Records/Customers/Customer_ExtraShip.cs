@@ -429,7 +429,7 @@ namespace LanraRel.Records.Customers
 
 						// This matches the framework's exception text, so other wording falls
 						// through to the last branch.
-						if(DBCox.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if(DBCox.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							// this means my own updates didn't catch all the changes made by others
 							ForceSave();

@@ -201,7 +201,7 @@ namespace LanraRel.Records.Customers {
 						}
 					} catch (DBConcurrencyException dbcEx) {
 						IsDirty = false;
-						if (dbcEx.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >=0) {
+						if (dbcEx.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >=0) {
 							ForceSave();
 						} else {
 							if (dbcEx.Message.IndexOf ("DeleteCommand") >= 0) {

@@ -225,7 +225,7 @@ namespace LanraRel.Records.Deposits
 					{
 						this.IsDirty = false;
 
-						if (dbe.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (dbe.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							ForceSave();
 						}

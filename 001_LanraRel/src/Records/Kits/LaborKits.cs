@@ -449,7 +449,7 @@ namespace LanraRel.Records.Kits
 
 						// An update that touched no rows is handed to ForceSave. Any other
 						// concurrency error is rethrown, with a failed delete reported as db669.
-						if (DBCExc.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (DBCExc.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							//this MIGHT have been due to concurrency violation!  Force a save
 							this.ForceSave();

@@ -141,7 +141,7 @@ namespace LanraRel.Records.Kits
 				catch (DBConcurrencyException SaveException)
 				{
 					IsDirty = false;
-					if (SaveException.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+					if (SaveException.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						this.ForceSave();
 					else if (SaveException.Message.IndexOf("DeleteCommand") >= 0)
 						throw new ApplicationException("db669");

@@ -258,7 +258,7 @@ namespace LanraRel.Records.Kits
 						// Only the "UpdateCommand affected 0 records" case goes to ForceSave;
 						// other concurrency errors are rethrown, and a failed delete becomes code
 						// db669. IsDirty is already false on every one of these paths.
-						if(SaveException.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if(SaveException.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							this.ForceSave();
 						}

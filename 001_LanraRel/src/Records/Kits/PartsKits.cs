@@ -176,7 +176,7 @@ namespace LanraRel.Records.Kits
 						// IsDirty is cleared before the retry or throw, so the next SaveInfo call
 						// does not send the same changes again.
 						IsDirty = false;
-						if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0) 
+						if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0) 
 						{
 							ForceSave();
 						}

@@ -567,7 +567,7 @@ namespace LanraRel.Records.MasterParts
 						// update.
 						this.IsDirty = false;		// to prevent from causing an infinite loop on what it calls Message Box.
 						// Update conflict.
-						if (objExcep.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (objExcep.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							// The database has changed since the last time we reloaded.
 							// Check with the user if they want to overwrite the changes made,

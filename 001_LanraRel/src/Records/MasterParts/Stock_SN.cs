@@ -412,7 +412,7 @@ namespace LanraRel.Records.MasterParts
 					catch (DBConcurrencyException del)
 					{
 						this.IsDirty					= false;
-						if (del.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (del.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							this.ForceSave();
 						}

@@ -121,7 +121,7 @@ namespace LanraRel.Records.MasterParts
 				catch (DBConcurrencyException eee)
 				{
 					IsDirty = false; 
-					if (eee.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+					if (eee.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 					{
 						throw new ApplicationException("db668");
 					}

@@ -356,7 +356,7 @@ namespace LanraRel.Records.OTC
 						// db669, and anything else is wrapped with its message and stack trace.
 						// IsDirty was cleared first so the reload that ForceSave triggers does not
 						// save again.
-						if(dbce.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if(dbce.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							ForceSave();
 						}

@@ -203,7 +203,7 @@ namespace LanraRel.Records.Tools
 						// reported as code db669, and any other conflict is rethrown with its
 						// message and stack trace.
 						IsDirty = false;
-						if (dbex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records")>=0)
+						if (dbex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0")>=0)
 							ForceSave();
 						else
 						{

@@ -413,7 +413,7 @@ namespace LanraRel.Records.Vendors
 
                         // The choice rests on the wording of the framework's exception message. A
                         // message worded differently falls through to the generic error below.
-                        if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+                        if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
                         {
                             // Two users are trying to save this balance
                             // flag force save and get latest data

@@ -218,7 +218,7 @@ namespace LanraRel.Records.WO {
                         // "affected 0 records" means the row changed or vanished since it was
                         // loaded, and it is handled by ForceSave. The dirty flags are cleared
                         // first on every path, so a failed save is not retried automatically.
-                        if(ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0){
+                        if(ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0){
                             ForceSave();
                         }
                         else{
@@ -233,7 +233,7 @@ namespace LanraRel.Records.WO {
                     catch(System.Exception ex){
                         IsDirty = false;
                         IsDirty_ChangedStatusToFinished = false;
-                        if(ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0){
+                        if(ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0){
                             ForceSave();
                         }
                         else{

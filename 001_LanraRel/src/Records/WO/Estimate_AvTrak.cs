@@ -141,7 +141,7 @@ namespace LanraRel.Records.WO
 				catch (DBConcurrencyException odHE)
 				{
 					IsDirty = false;
-					if (odHE.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+					if (odHE.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 					{
 						ForceSave();
 					} 

@@ -71,7 +71,7 @@ public class Estimate_ListForSignoff
 		{
 			// Concurrency failures become the short codes db668 for updates and db669 for deletes;
 			// anything else keeps the full message.
-			if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records")>=0)
+			if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0")>=0)
 				{ throw new System.ApplicationException("db668");  }
 			else if (ex.Message.IndexOf("DeleteCommand")>=0)
 				{ throw new System.ApplicationException("db669");  }

@@ -328,7 +328,7 @@ namespace LanraRel.Records.WO
 						// changes. An update that touched 0 rows goes to ForceSave. A failed
 						// delete reports code db669. Anything else is rethrown with the message
 						// and stack trace.
-						if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >=0)
+						if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >=0)
 						{
 							ForceSave();
 						}

@@ -250,7 +250,7 @@ namespace LanraRel.Records.WO
                     // The branches match on the framework's exception text, so they depend on its
                     // English wording. Any other concurrency message is rethrown with the stack
                     // trace in the text.
-                    if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+                    if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
                     {
                         ForceSave();
                     }

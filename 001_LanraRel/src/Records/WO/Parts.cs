@@ -436,7 +436,7 @@ namespace LanraRel.Records.WO
 						// ForceSave takes over from here. The reload and save handlers for
 						// ForceSave are wired in the constructor. The match is on the exception
 						// text, so any other wording falls through to the generic error.
-						if(e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records")>=0)
+						if(e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0")>=0)
 						{
 							ForceSave();
 						}

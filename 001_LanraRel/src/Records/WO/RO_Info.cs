@@ -254,7 +254,7 @@ namespace LanraRel.Records.WO
 						// Only the "UpdateCommand affected 0 records" case goes to ForceSave. The
 						// match is on the framework's exact message text, so a differently worded
 						// message takes the throw paths below.
-						if (err.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (err.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							ForceSave();
 						}

@@ -281,7 +281,7 @@ namespace LanraRel.Records.WO
 						// IsDirty is cleared first, so the reload and save that ForceSave drives
 						// through the constructor's handlers do not resend these same changes.
 						this.IsDirty = false;
-						if (exc.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (exc.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							// Someone else has already changed this record, meaning we have a VIOLATION and can't save!
 							this.ForceSave();

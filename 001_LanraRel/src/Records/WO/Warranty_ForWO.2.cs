@@ -252,7 +252,7 @@ public partial class Warranty_ForWO : EBisGeneral_Record
             base.IsDirty=false;
             //Some sort of concurrency error; record doesn't exist anymore, so 
             //   let the user know is necessary
-  	        if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+  	        if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
   	        {
               this.ForceSave();
   	        }

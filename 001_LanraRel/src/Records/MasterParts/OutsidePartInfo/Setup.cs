@@ -51,7 +51,7 @@ namespace LanraRel.Records.MasterParts.OutsidePartInfo
 			{
 				// Unlike the rotables record, a 0-row update here is never force-saved. It is
 				// always raised as an error.
-				if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >=0)
+				if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >=0)
 				{
 					// This should NOT happen on this option setup
 					throw new ApplicationException("db668");

@@ -280,7 +280,7 @@ namespace LanraRel.Records.MasterParts.Rotables
 						// goes to the base ForceSave, a failed delete becomes db669, and anything
 						// else is rethrown with its message and stack trace.
 						base.IsDirty = false;
-						if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							this.ForceSave();
 						}

@@ -287,7 +287,7 @@ namespace LanraRel.Records.MasterParts.Rotables
 						// ApplicationException.
 						IsDirty = false;
 
-						if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >=0)
+						if (e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >=0)
 						{
 							// Someone else changed the record before we could get to it
 							// The ForceSave function will remove your changes!

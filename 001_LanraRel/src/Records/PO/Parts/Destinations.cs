@@ -677,7 +677,7 @@ namespace LanraRel.Records.PO.Parts
 						// An update that touched no rows goes through ForceSave instead of
 						// failing. A failed delete surfaces as db669, and any other concurrency
 						// error surfaces with its message and stack trace.
-						if (Ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (Ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							ForceSave();
 						}

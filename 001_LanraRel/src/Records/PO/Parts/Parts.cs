@@ -208,7 +208,7 @@ namespace LanraRel.Records.PO.Parts {
                         // LoadInfo and calls SaveInfo whenever a record is loaded, finds nothing
                         // dirty and does not re-enter this save path.
                         IsDirty = false;
-                        if (concurrenceException.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0) {
+                        if (concurrenceException.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0) {
                             // An update that touched zero rows is handed to the base ForceSave,
                             // which uses the delegates wired in the constructor to reload this
                             // record by PrimaryKey and save it again. A delete conflict becomes

@@ -320,7 +320,7 @@ namespace LanraRel.Records.PO.Service
 						// An update that touched zero rows means the stored row changed or
 						// vanished since it was loaded, and ForceSave handles that case. Detection
 						// depends on the exact wording of the exception message.
-						if(e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records")>=0)
+						if(e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0")>=0)
 						{
 							ForceSave();
 						}
