@@ -51,21 +51,21 @@ namespace LanraRel.Records.WO {
 				// Completion bookkeeping runs only on a real change into a completed status, and
 				// is skipped for quotes and for records flagged not to be processed in accounting.
 				// Saving the same completed status again logs nothing.
-				if (IsStatusCompleted() && strOldStatus != this.Status && !Is_Quote && !DoNotProcess_GreatPlains) {
+				if (!WillDelete && IsStatusCompleted() && strOldStatus != this.Status && !Is_Quote && !DoNotProcess_GreatPlains) {
 					// user is completing the WO/RO
 					if (!HasBeenMarkedCompleted_Once) {
 						HasBeenMarkedCompleted_Once = true;
 					}
 					// log transaction action - 3 = Work Order Status Complete
 					objSec.LogDatabaseTransaction("wo_overview", ds.Tables[0].Rows[0]["id"].ToString(), "Completed", "", "", "", "", 3, this.LocationID, this.CompanyName);
-				} else if (strOldStatus != this.Status && !Is_Quote && LanraRel.Records.WO.Status.GetStatusType(dbString, strOldStatus) == "Completed" && LanraRel.Records.WO.Status.GetStatusType(dbString, this.Status) == "Open") {
+				} else if (!WillDelete && strOldStatus != this.Status && !Is_Quote && LanraRel.Records.WO.Status.GetStatusType(dbString, strOldStatus) == "Completed" && LanraRel.Records.WO.Status.GetStatusType(dbString, this.Status) == "Open") {
 					// REMOVE any existing unprocessed transactions (since user is reopening the WO/RO), and the costing stuff will have to get recreated
 					objSec.RemoveUnprocessedLogs("wo_overview", ds.Tables[0].Rows[0]["id"].ToString());
 				}
 
 				// update the number stuffs if they are empty
-				if (this.WorkOrderNumber == "" && strPrevWorkOrderNum != "") { this.WorkOrderNumber = strPrevWorkOrderNum; }
-				if (!this.Is_RepairOrder && this.RegNumber == "" && strPrevRegNumber != "") { this.RegNumber = strPrevRegNumber; }
+				if (!WillDelete && this.WorkOrderNumber == "" && strPrevWorkOrderNum != "") { this.WorkOrderNumber = strPrevWorkOrderNum; }
+				if (!WillDelete && !this.Is_RepairOrder && this.RegNumber == "" && strPrevRegNumber != "") { this.RegNumber = strPrevRegNumber; }
 
 				// now try and save
 				// first make sure there are changes
@@ -128,7 +128,7 @@ namespace LanraRel.Records.WO {
 						// The check matches the text of the ADO.NET exception message. Only an
 						// update that touched no rows is retried through ForceSave; every other
 						// concurrency failure is rethrown.
-						if (dbcEx.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0) {
+						if (dbcEx.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0) {
 							// the UpdateCommand affected no records so we lost concurrency (meaning, the information being saved was being saved over)
 							
 							// need to force save
