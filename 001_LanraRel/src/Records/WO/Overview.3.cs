@@ -32,6 +32,15 @@ namespace LanraRel.Records.WO
 			set
 			{
 
+				if (bWOIsLocked)
+					throw new ApplicationException("db700");
+
+				if (IsLocked)
+					throw new ApplicationException("ui100");
+
+				if (!objSec.CanEdit)
+					throw new ApplicationException("sec100");
+
 				// The length is tested before Trim. "ABCD" (4 characters) is accepted, but "ABCD "
 				// (5 characters) is rejected, even though it would be stored as 4.
 				if (value.Length >= 5)
