@@ -500,7 +500,7 @@ namespace LanraRel.Records.WO {
             Write.Parameters["@primary_customer"].Value = PrimaryCustomerOnly;
             Write.Parameters.Add("@print_view", SqlDbType.Int, 4);
             Write.Parameters["@print_view"].Value = PrintView;
-            Write.Parameters.Add("@user_id", SqlDbType.Bit, 1);
+            Write.Parameters.Add("@user_id", SqlDbType.BigInt, 8);
             Write.Parameters["@user_id"].Value = UserID;
             DataTable Read = AccessSP.Table_SP(ConnectionString, "WO_Overview_List_Open", Write);
             Write.Dispose();
@@ -533,7 +533,7 @@ namespace LanraRel.Records.WO {
             Write.Parameters.Add("@is_ro", IsRepairOrders);
             Write.Parameters.Add("@is_quote", IsQuotes);
             Write.Parameters.Add("@show_all", ShowAllLocations);
-            Write.Parameters.Add("@user_id", SqlDbType.Bit, 1);
+            Write.Parameters.Add("@user_id", SqlDbType.BigInt, 8);
             Write.Parameters["@user_id"].Value = UserID;
             Write.Parameters.Add("@status_only", SqlDbType.VarChar, 50);
             Write.Parameters["@status_only"].Value = WOStatusOnly;
@@ -552,7 +552,7 @@ namespace LanraRel.Records.WO {
             Write.Parameters.Add("@is_ro", IsRepairOrders);
             Write.Parameters.Add("@is_quote", IsQuotes);
             Write.Parameters.Add("@show_all", ShowAllLocations);
-            Write.Parameters.Add("@user_id", SqlDbType.Bit, 1);
+            Write.Parameters.Add("@user_id", SqlDbType.BigInt, 8);
             Write.Parameters["@user_id"].Value = UserID;
             DataTable Read = AccessSP.Table_SP(ConnectionString, "WO_Overview_List_WarrClaims_Open", Write);
             Write.Dispose(); Write = null;
@@ -567,7 +567,7 @@ namespace LanraRel.Records.WO {
             Write.Parameters.Add("@is_ro", IsRepairOrders);
             Write.Parameters.Add("@is_quote", IsQuotes);
             Write.Parameters.Add("@show_all", ShowAllLocations);
-            Write.Parameters.Add("@user_id", SqlDbType.Bit, 1);
+            Write.Parameters.Add("@user_id", SqlDbType.BigInt, 8);
             Write.Parameters["@user_id"].Value = UserID;
             DataTable Read = AccessSP.Table_SP(ConnectionString, "WO_Overview_List_WarrClaims_All", Write);
             Write.Dispose(); Write = null;
