@@ -311,16 +311,17 @@ namespace LanraRel.Records.WO
 
                         // A vendor value above zero overrides the configured number of days. A
                         // value of zero or below keeps the current xDays.
+                        int xPartDays = xDays;
                         int xVendorDaysAheadDue = LanraRel.Records.Vendors.Vendor.Cores_DueDate(dbString, Full.Vendor);
                         if ((xVendorDaysAheadDue > 0))
                         {
-                            xDays = xVendorDaysAheadDue;
+                            xPartDays = xVendorDaysAheadDue;
                         }
 
                         // The due date is stored as text in the current culture's short date
-                        // format, with no time part. For example, on day D with xDays = 30 it
+                        // format, with no time part. For example, on day D with xPartDays = 30 it
                         // becomes D + 30.
-                        Full.Due_Date = DateTime.Now.AddDays(xDays).ToShortDateString();
+                        Full.Due_Date = DateTime.Now.AddDays(xPartDays).ToShortDateString();
 
                         // PO and invoice are optional. If the columns are missing, the exception
                         // is swallowed and both fields keep their defaults, so the insert still
