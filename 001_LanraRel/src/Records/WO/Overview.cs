@@ -129,7 +129,7 @@ namespace LanraRel.Records.WO
 			else
 				sec = new Security_Base(EBisGeneral_Record.dbString, this.strUserName, EBis_Sections.WorkOrder_General);
 
-			sec = this.objSec;
+			sec.Load();
 			return sec;
 		}
 
@@ -394,7 +394,10 @@ namespace LanraRel.Records.WO
 					// post-load sequence, and it runs once more below.
 					long WO_Overview_ID2 = 0;
 					if (JustCreateBlankRecord)
+					{
 						WO_Overview_ID2 = this.PrimaryKey;
+						LoadSecurityObject(this.Is_RepairOrder);
+					}
 					else
 					{
 						WO_Overview_ID2 = Records.WO.Overview.GetID_FromNumber(dbString
@@ -404,8 +407,8 @@ namespace LanraRel.Records.WO
 					}
 
 					// Extra tax rows need the saved primary key, so this must come after the
-					// insert. It reads objSec, which the nested Load above sets through
-					// LoadSecurityObject.
+					// insert. It reads objSec, which LoadSecurityObject sets above, directly or
+					// through the nested Load.
 					this.SetExtraTaxInfo(this.PrimaryKey, locationid);
 
 					FoundRecord = true;
