@@ -426,7 +426,10 @@ namespace LanraRel.Records.WO.Reports
 
                 dblShopHrs = Convert.ToDouble(dr2["est_hours"]);
                 dblShopLabor += dblAddedLaborCost;
-                dblShopLabor_Taxable = dblShopLabor;
+                if (Convert.ToBoolean(dr2["item_taxable"]) == true)
+                {
+                    dblShopLabor_Taxable = dblShopLabor;
+                }
             }
             //End Bill Estimated if More than hours worked
 
