@@ -725,11 +725,14 @@ namespace LanraRel.Records.WO.Reports
                 TheInfo = TheInfo.Substring(2);
             }
 
-            // An empty line returns "" rather than the existing text, so callers then lose what
-            // they had accumulated.
+            // An empty line leaves the existing text as it is.
             if (TheInfo != "")
             {
                 TheInfo = Formatting.AddLineToString(ExistingOSRInfo, TheInfo);
+            }
+            else
+            {
+                TheInfo = ExistingOSRInfo;
             }
             return TheInfo;
         }
@@ -870,9 +873,8 @@ namespace LanraRel.Records.WO.Reports
                     }
                     else
                     {
-                        // Without a discount over cost, the inside parts' summed cost is added
-                        // here, and kpn_cost is added again after the loop.
-                        dblShopParts_Cost = dblShopParts_Cost + kitPricingInfo[0];
+                        // Without a discount over cost, the kit is priced from its own cost
+                        // column, and kpn_cost is added to the parts cost total after the loop.
                         kitPricingInfo = CalculatePartsPricing(drTemp, quantity_needed, Convert.ToDouble(dvKits[count]["cost"]),
                             Convert.ToDouble(dvKits[count]["retail_price"]), Convert.ToBoolean(dvKits[count]["taxable"]),
                             Convert.ToDouble(dvKits[count]["discount"]), Convert.ToBoolean(dvKits[count]["discount_use"]),
