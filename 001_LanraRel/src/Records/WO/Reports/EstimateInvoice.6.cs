@@ -200,7 +200,7 @@ namespace LanraRel.Records.WO.Reports
 
                 // Once a kit set price has been used, the before-discount total already includes
                 // it, so the parts are not added again.
-                if (PartSetOnKit == false)
+                if (PartSetOnKit == false && lkit_setparts_use == false)
                 {
                      dblShopParts_Retail_BeforeDiscount = dblShopParts_Retail_BeforeDiscount + AmountBeforeDiscount;
                 }
