@@ -614,7 +614,7 @@ namespace LanraRel.Records.WO.Reports
 						{
 							which_shipping_address = 3;
 							ship_to_address = ro_info.Print_Address_ShipTo;
-							bill_to_address = CalvaTia.Formatting.Formatting.AddLineToString(ae, CalvaTia.Formatting.Formatting.MakeFullAddressInfo("", customer_info.Address, customer_info.Address2, "", customer_info.City, customer_info.State, customer_info.Zip, customer_info.Country, customer_info.Use_country));
+							bill_to_address = CalvaTia.Formatting.Formatting.AddLineToString("", CalvaTia.Formatting.Formatting.MakeFullAddressInfo("", customer_info.Address, customer_info.Address2, "", customer_info.City, customer_info.State, customer_info.Zip, customer_info.Country, customer_info.Use_country));
 						}
 
 						if (customer_info.Show_name2 == true)
