@@ -346,14 +346,16 @@ namespace LanraRel.Records.WO.Reports
 
         private string[] GetROInfo_Engine()
         {
-            // This date parse has no try block, so an unparsable date that is not the placeholder
-            // would throw here.
+            // An unparsable date that is not the placeholder is left as given.
             string strD = strDateToPrint;
-            if (strDateToPrint != "____/____/____" && strDateToPrint != "" && Config.Options_All.UseMonthNameWhenPossible(dbString))
+            try
             {
-                DateTime ddt = DateTime.Parse(strDateToPrint);
-                strD = ddt.ToString("dd MMMM, yyyy");
-            }
+                if (strDateToPrint != "____/____/____" && strDateToPrint != "" && Config.Options_All.UseMonthNameWhenPossible(dbString))
+                {
+                    DateTime ddt = DateTime.Parse(strDateToPrint);
+                    strD = ddt.ToString("dd MMMM, yyyy");
+                }
+            } catch (Exception) {}
 
             string[] strHeaders = new string[3]; strHeaders[0] = ""; strHeaders[1] = ""; strHeaders[2] = "Engine Entries";
 
@@ -1444,7 +1446,9 @@ namespace LanraRel.Records.WO.Reports
                 {
                     if (Config.Options_All.UseMonthNameWhenPossible(dbString))
                     {
-                        dr["Display_Date"] = DateTime.Parse(strDateToPrint).ToString("dd MMMM, yyyy");
+                        DateTime ddt;
+                        if (DateTime.TryParse(strDateToPrint, out ddt)) { dr["Display_Date"] = ddt.ToString("dd MMMM, yyyy"); }
+                        else { dr["Display_Date"] = strDateToPrint; }
                     }
                     else { dr["Display_Date"] = strDateToPrint; }
                 }
@@ -1719,6 +1723,11 @@ namespace LanraRel.Records.WO.Reports
                 }
                 else if (ss != "")
                 {
+                    if (counter == 0)
+                    {
+                        dr["pg_brk_after"] = false;
+                        break;
+                    }
                     System.Data.DataRow dr2 = dt.NewRow();
                     dr2["AllItems"] = ss;
                     dr2["pg_brk_after"] = false;
