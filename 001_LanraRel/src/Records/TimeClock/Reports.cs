@@ -784,10 +784,10 @@ namespace LanraRel.Records.TimeClock
             sqlcmd.Parameters.Add("@start_date", System.Data.SqlDbType.DateTime, 8);
             sqlcmd.Parameters.Add("@end_date", System.Data.SqlDbType.DateTime, 8);
             sqlcmd.Parameters.Add("@grouping", System.Data.SqlDbType.VarChar, 50);
-            // The dates are sent as MM/dd/yyyy strings. An unparseable input throws before any
-            // database call.
-            sqlcmd.Parameters["@start_date"].Value = DateTime.Parse(StartDate).ToString("MM/dd/yyyy");
-            sqlcmd.Parameters["@end_date"].Value = DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
+            // The dates are sent as dates with the time part dropped. An unparseable input throws
+            // before any database call.
+            sqlcmd.Parameters["@start_date"].Value = DateTime.Parse(StartDate).Date;
+            sqlcmd.Parameters["@end_date"].Value = DateTime.Parse(EndDate).Date;
             sqlcmd.Parameters["@grouping"].Value = Group;
 
 			DataTable retVal = AccessSP.Table_SP(ConnectionString, "RPT_TIME_PRODUCTIVITY", sqlcmd);
@@ -802,8 +802,8 @@ namespace LanraRel.Records.TimeClock
 			sqlcmd.Parameters.Add("@date_start", System.Data.SqlDbType.DateTime, 8);
 			sqlcmd.Parameters.Add("@date_end", System.Data.SqlDbType.DateTime, 8);
 
-			sqlcmd.Parameters["@date_start"].Value = DateTime.Parse(StartDate).ToString("MM/dd/yyyy");
-			sqlcmd.Parameters["@date_end"].Value = DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
+			sqlcmd.Parameters["@date_start"].Value = DateTime.Parse(StartDate).Date;
+			sqlcmd.Parameters["@date_end"].Value = DateTime.Parse(EndDate).Date;
 
 			DataTable retVal = AccessSP.Table_SP(ConnectionString, "TimeClock_GetTimeWorkedForAllUsers", sqlcmd);
 			sqlcmd.Dispose();

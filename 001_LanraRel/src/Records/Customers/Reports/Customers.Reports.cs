@@ -74,16 +74,14 @@ namespace LanraRel.Records.Customers.Reports
 			oCmd.Parameters.Add("@show_parts", System.Data.SqlDbType.Bit, 1);
 			oCmd.Parameters.Add("@for_export", System.Data.SqlDbType.Bit, 1);
 			oCmd.Parameters["@name"].Value = CustomerName;
-			// The start date is parsed with the current culture and sent as an MM/dd/yyyy string,
-			// so a blank or unparsable StartDate or EndDate throws a FormatException here before
-			// any database call is made.
+			// The start date is parsed with the current culture and sent as a date without its
+			// time, so a blank or unparsable StartDate or EndDate throws a FormatException here
+			// before any database call is made.
 			oDate = System.DateTime.Parse(StartDate);
-			StartDate = oDate.ToString("MM/dd/yyyy");
-			// EndDate is reformatted the same way as StartDate, so both bounds reach the procedure
-			// in one format whatever culture the caller typed them in.
-			EndDate = System.DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
-			oCmd.Parameters["@start"].Value = StartDate;
-			oCmd.Parameters["@end"].Value = EndDate;
+			oCmd.Parameters["@start"].Value = oDate.Date;
+			// EndDate is read the same way as StartDate, so both bounds reach the procedure as
+			// dates whatever culture the caller typed them in.
+			oCmd.Parameters["@end"].Value = System.DateTime.Parse(EndDate).Date;
 			oCmd.Parameters["@wo"].Value = WO;
 			oCmd.Parameters["@ro"].Value = RO;
 			oCmd.Parameters["@otc"].Value = OTC;
@@ -324,10 +322,8 @@ namespace LanraRel.Records.Customers.Reports
 			string sDate = System.DateTime.Now.AddDays(DaysAhead).ToShortDateString();
 			System.Data.SqlClient.SqlCommand oCmd = new System.Data.SqlClient.SqlCommand();
 			oCmd.Parameters.Add("@next_annual", System.Data.SqlDbType.DateTime, 8);
-			// The date is reformatted to MM/dd/yyyy before being sent, so the DateTime parameter
-			// gets the same format BillingSummary uses.
-			sDate = System.DateTime.Parse(sDate).ToString("MM/dd/yyyy");
-			oCmd.Parameters["@next_annual"].Value = sDate;
+			// The date is read back as a date before being sent, as BillingSummary does.
+			oCmd.Parameters["@next_annual"].Value = System.DateTime.Parse(sDate).Date;
 			return CalvaTia.Data.AccessSP.Table_SP(ConnectionString, "Customers_Reports_UpcomingAnnuals_ByMonth", oCmd);
 		}
 		public static System.Data.DataView Ads(string ConnectionString, string RegistrationNumber)

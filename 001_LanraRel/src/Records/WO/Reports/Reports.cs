@@ -14,8 +14,8 @@ namespace LanraRel.Records.WO.Reports
 		}
 
 		/// <summary>
-		/// With the date range on, both dates must parse. They are normalised to MM/dd/yyyy before
-		/// being sent as DateTime parameters. With the range off, both are null.
+		/// With the date range on, both dates must parse. They are sent as DateTime parameters
+		/// without their time. With the range off, both are null.
 		/// </summary>
 		public static DataTable OnTheJobTraining(string ConnectionString, string TechnicianName, bool UseDateRange, string Start_Date, string End_Date)
 		{
@@ -28,13 +28,8 @@ namespace LanraRel.Records.WO.Reports
 
 			if (UseDateRange == true)
 			{
-				System.DateTime myDT = System.DateTime.Parse(Start_Date);
-				Start_Date = myDT.ToString("MM/dd/yyyy");
-
-				End_Date = System.DateTime.Parse(End_Date).ToString("MM/dd/yyyy");
-
-				myCMD.Parameters["@start_date"].Value = Start_Date;
-				myCMD.Parameters["@end_date"].Value = End_Date;
+				myCMD.Parameters["@start_date"].Value = System.DateTime.Parse(Start_Date).Date;
+				myCMD.Parameters["@end_date"].Value = System.DateTime.Parse(End_Date).Date;
 			}
 			else
 			{
@@ -67,13 +62,8 @@ namespace LanraRel.Records.WO.Reports
 
 			if (UseDateRange == true)
 			{
-				System.DateTime myDT = System.DateTime.Parse(Start_Date);
-				Start_Date = myDT.ToString("MM/dd/yyyy");
-
-				End_Date = System.DateTime.Parse(End_Date).ToString("MM/dd/yyyy");
-
-				myCMD.Parameters["@date_start"].Value = Start_Date;
-				myCMD.Parameters["@date_end"].Value = End_Date;
+				myCMD.Parameters["@date_start"].Value = System.DateTime.Parse(Start_Date).Date;
+				myCMD.Parameters["@date_end"].Value = System.DateTime.Parse(End_Date).Date;
 			}
 			else
 			{
@@ -328,13 +318,8 @@ namespace LanraRel.Records.WO.Reports
 
             if (UseDateRange == true)
             {
-                System.DateTime myDT = System.DateTime.Parse(StartDate);
-                StartDate = myDT.ToString("MM/dd/yyyy");
-
-                EndDate = System.DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
-
-                myCMD.Parameters["@start_date"].Value = StartDate;
-                myCMD.Parameters["@end_date"].Value = EndDate;
+                myCMD.Parameters["@start_date"].Value = System.DateTime.Parse(StartDate).Date;
+                myCMD.Parameters["@end_date"].Value = System.DateTime.Parse(EndDate).Date;
             }
             else
             {
@@ -564,8 +549,8 @@ namespace LanraRel.Records.WO.Reports
             System.DateTime mySecondDate = System.DateTime.Parse(EndDate);
             EndDate = mySecondDate.ToString("MM/dd/yyyy");
 
-            myCMD.Parameters["@date_from"].Value = StartDate;
-            myCMD.Parameters["@date_to"].Value = EndDate;
+            myCMD.Parameters["@date_from"].Value = myFirstDate.Date;
+            myCMD.Parameters["@date_to"].Value = mySecondDate.Date;
 
             myCMD.Parameters["@tech_name"].Value = Technician;
             myCMD.Parameters["@daterange_use"].Value = UseDateRange;
@@ -710,12 +695,8 @@ namespace LanraRel.Records.WO.Reports
             myCMD.Parameters["@loc_id"].Value = LocationID;
             myCMD.Parameters["@daterange_use"].Value = UseDateRange;
 
-            System.DateTime myFirstDate = System.DateTime.Parse(StartDate);
-            StartDate = myFirstDate.ToString("MM/dd/yyyy");
-            EndDate = System.DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
-
-            myCMD.Parameters["@date_from"].Value = StartDate;
-            myCMD.Parameters["@date_to"].Value = EndDate;
+            myCMD.Parameters["@date_from"].Value = System.DateTime.Parse(StartDate).Date;
+            myCMD.Parameters["@date_to"].Value = System.DateTime.Parse(EndDate).Date;
 
             myCMD.Parameters.Add("@overtime_only", System.Data.SqlDbType.Bit, 1);
             myCMD.Parameters["@overtime_only"].Value = OvertimeOnly;
@@ -1692,8 +1673,8 @@ namespace LanraRel.Records.WO.Reports
         }
 
         /// <summary>
-        /// e.Date_From and e.Date_To are rewritten to MM/dd/yyyy on the caller's object when both
-        /// are given. If either one is empty, both are sent as null.
+        /// e.Date_From and e.Date_To are sent as dates when both are given. If either one is
+        /// empty, both are sent as null.
         /// </summary>
         public static System.Data.DataTable Technician_Experience(string ConnectionString, TechnicianExperience e)
         {
@@ -1717,13 +1698,8 @@ namespace LanraRel.Records.WO.Reports
 
             if ((e.Date_From != "") && (e.Date_To != ""))
             {
-                System.DateTime myDT = System.DateTime.Parse(e.Date_From);
-                e.Date_From = myDT.ToString("MM/dd/yyyy");
-
-                e.Date_To = System.DateTime.Parse(e.Date_To).ToString("MM/dd/yyyy");
-
-                myCMD.Parameters["@start_date"].Value = e.Date_From;
-                myCMD.Parameters["@end_date"].Value = e.Date_To;
+                myCMD.Parameters["@start_date"].Value = System.DateTime.Parse(e.Date_From).Date;
+                myCMD.Parameters["@end_date"].Value = System.DateTime.Parse(e.Date_To).Date;
             }
             else
             {
@@ -1783,14 +1759,9 @@ namespace LanraRel.Records.WO.Reports
 
             System.Data.DataTable Result;
 
-            System.DateTime myDT = System.DateTime.Parse(StartDate);
-            StartDate = myDT.ToString("MM/dd/yyyy");
-
-            EndDate = System.DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
-
             myCMD.Parameters["@loc_id"].Value = LocationID;
-            myCMD.Parameters["@start_date"].Value = StartDate;
-            myCMD.Parameters["@end_date"].Value = EndDate;
+            myCMD.Parameters["@start_date"].Value = System.DateTime.Parse(StartDate).Date;
+            myCMD.Parameters["@end_date"].Value = System.DateTime.Parse(EndDate).Date;
 
             Result = AccessSP.Table_SP(ConnectionString, "WO_Parts_PullInfoByUser", myCMD);
 

@@ -200,14 +200,14 @@ namespace LanraRel.Records.WO.Reports
 				if (Date_From == "" || !TextFuncs.IsDate(Date_From)) { 
 					cmd.Parameters["@date_from"].Value = System.DBNull.Value;
 				} else {
-					// The parsed date is sent as MM/dd/yyyy text, which drops any time part. For
-					// example "3/5/2020 14:30" is sent as "03/05/2020".
-					cmd.Parameters["@date_from"].Value = DateTime.Parse(Date_From).ToString("MM/dd/yyyy");
+					// The parsed date is sent as a DateTime with any time part dropped. For
+					// example "3/5/2020 14:30" is sent as 3/5/2020 at midnight.
+					cmd.Parameters["@date_from"].Value = DateTime.Parse(Date_From).Date;
 				}
 				if (Date_To == "" || !TextFuncs.IsDate(Date_To)) { 
 					cmd.Parameters["@date_to"].Value = System.DBNull.Value;
 				} else {
-					cmd.Parameters["@date_to"].Value = DateTime.Parse(Date_To).ToString("MM/dd/yyyy");
+					cmd.Parameters["@date_to"].Value = DateTime.Parse(Date_To).Date;
 				}
 				// The filter values are passed through as they are, so empty strings go to the
 				// procedure as empty strings, not as null.
