@@ -242,7 +242,7 @@ namespace LanraRel.Records.WO
 				}
 			}
 
-			loadedValue = lval;
+			loadedValue = CreateRecord ? PrimaryKey : lval;
 
 			// Lock state is refreshed only when a row was found, and it needs objSec.
 			UpdateIfItemLocked();
@@ -320,7 +320,7 @@ namespace LanraRel.Records.WO
 						// matching depends on the wording ADO.NET produces; IsDirty is cleared
 						// first so the forced save starts from a clean state.
 						IsDirty = false;
-						if(e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records")>=0)
+						if(e.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0")>=0)
 						{	
 							ForceSave();
 						}
@@ -410,7 +410,7 @@ namespace LanraRel.Records.WO
 		{
 			if(objSec == null)
 			{
-				if(Overview.IsRepairOrder(dbString,  Estimate.GetWorkOrderID(dbString, ForeignID_WO_Estimate_ID)))
+				if(Overview.IsRepairOrder(dbString,  Estimate.GetWorkOrderID(dbString, WO_Estimate_ID)))
 				{
 					objSec = new Security_Base(dbString, strUserName, EBis_Sections.RepairOrder_Parts);
 				}
@@ -457,7 +457,7 @@ namespace LanraRel.Records.WO
 		{
 			if(objSec == null)
 			{
-				if(Overview.IsRepairOrder(dbString,  Estimate.GetWorkOrderID(dbString, ForeignID_WO_Estimate_ID)))
+				if(Overview.IsRepairOrder(dbString,  Estimate.GetWorkOrderID(dbString, WO_Estimate_ID)))
 				{
 					objSec = new Security_Base(dbString, strUserName, EBis_Sections.RepairOrder_Parts);
 				}
