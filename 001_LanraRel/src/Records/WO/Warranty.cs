@@ -209,6 +209,7 @@ namespace LanraRel.Records.WO
                         }
 
 						ds.AcceptChanges();
+                        string strPriorName = strLoadedName;
                         if (WillDelete == false)
                         {
                             // A rename is carried over to estimates that still use the old name.
@@ -231,7 +232,7 @@ namespace LanraRel.Records.WO
                         }
                         else if (WillDelete == false)
                         {
-                            Security_Base.LogToIntegrationTable(dbString, "wo_warranty", PrimaryKey.ToString(), strLoadedName, CompanyName, "", "", "", 3, "", "");
+                            Security_Base.LogToIntegrationTable(dbString, "wo_warranty", PrimaryKey.ToString(), strPriorName, CompanyName, "", "", "", 3, "", "");
                         }
 					}
                     catch (DBConcurrencyException dbcException)
@@ -242,7 +243,7 @@ namespace LanraRel.Records.WO
                         // The cases are told apart by message text only. An update that hit no row
                         // is forced through, a delete that hit no row is reported as db669, and
                         // anything else is rethrown with message and stack trace.
-                        if (dbcException.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+                        if (dbcException.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
                         {
                             ForceSave();
                         }
