@@ -61,7 +61,7 @@ namespace LanraRel.Reports
             // NVarChar.
             XC.Parameters.Add("@language", SqlDbType.VarChar, 50);
             XC.Parameters.Add("@from", SqlDbType.VarChar, 300);
-            XC.Parameters.Add("@to", SqlDbType.VarChar, 500);
+            XC.Parameters.Add("@to", SqlDbType.NVarChar, 500);
             XC.Parameters.Add("@in_text", SqlDbType.Bit, 1);
             XC.Parameters.Add("@type", SqlDbType.SmallInt, 2);
             XC.Parameters.Add("@id", SqlDbType.Int, 4);
