@@ -673,7 +673,7 @@ namespace LanraRel.Security
 		public static long LogToIntegrationTable(string ConnectionString, string type, string field1, string field2, string field3, string field4, string field5, string field6, int what_event, string loc_id, string company_name, bool Do_RealTimeUpdateChecking)
 		{
 			// this way types that we don't want to record do not go through
-			if (type == "wo_overview" || type == "po_overview" || type == "otc_overview" || type == "customers" || type == "vendors" || type == "deposits" || type == "wo_warranty")
+			if (type == "wo_overview" || type == "po_overview" || type == "otc_overview" || type == "customers" || type == "vendors" || type == "deposits" || type == "wo_warranty" || IsTypeInventory(type))
 			{
 				SqlCommand cmd = new SqlCommand();
 				cmd.Parameters.Add("@type", System.Data.SqlDbType.NVarChar, 50, "type");
