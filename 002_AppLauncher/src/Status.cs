@@ -195,9 +195,9 @@ namespace AppLauncher
 			try
 			{
 				SetStatus_Threadsafe("Starting Application");
-				// FileName is started relative to the current directory, where the sync copied the
+				// FileName is started from the application directory, where the sync copied the
 				// files.
-				System.Diagnostics.Process.Start(mySettings.FileName);
+				System.Diagnostics.Process.Start(System.Windows.Forms.Application.StartupPath + "\\" + mySettings.FileName);
 				try
 				{
 					SetStatus_Threadsafe("Closing This Application and Starting EBis 3, Please Wait...");

@@ -95,7 +95,7 @@ namespace AppLauncher.Classes
 
 			// The checks run in order and the first match wins. A missing main file, a forced copy
 			// or the marker file skip the version comparison entirely.
-			if (!File.Exists(mySettings.FileName))						 
+			if (!File.Exists(strAppDirectory + "\\" + mySettings.FileName))						 
 			{
 				NeedToSync = true;
 				AddToLog("Main file does not exist - will sync");
@@ -223,9 +223,9 @@ namespace AppLauncher.Classes
 				if ((finfo.Name.ToLower() == "app_launch.xml") || (finfo.Name.ToLower() == "applauncher.exe"))
 					continue;
 				FireUpdate_Syncing_Status(finfo.Name);
-				// The target is a bare name, so it resolves against the process working directory,
-				// not strAppDirectory. Any copy failure throws out of StartSync before launch.
-				finfo.CopyTo(finfo.Name, true);					
+				// The target is placed in strAppDirectory. Any copy failure throws out of StartSync
+				// before launch.
+				finfo.CopyTo(strAppDirectory + "\\" + finfo.Name, true);					
 			}		
 			
 			// The marker is removed only after every copy succeeded, so a failed sync is retried
