@@ -22,7 +22,19 @@ namespace AppLauncher.Classes
 		//3rd, overloaded, in case of VarFileInfo\Translation returns array of Int16 (lang-chraset) 
 		[DllImport("version.dll", EntryPoint = "VerQueryValue")] 
 		public static extern bool VerQueryValue(byte[] pBlock, 
-			string pSubBlock, out string pValue, out uint len); 
+			string pSubBlock, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(BufferStringMarshaler))] out string pValue, out uint len); 
+
+		// Reads a string that the API points to inside the caller's buffer, leaving that memory untouched.
+		private class BufferStringMarshaler : ICustomMarshaler
+		{
+			private static readonly BufferStringMarshaler instance = new BufferStringMarshaler();
+			public static ICustomMarshaler GetInstance(string cookie) { return instance; }
+			public object MarshalNativeToManaged(IntPtr pNativeData) { return pNativeData == IntPtr.Zero ? null : Marshal.PtrToStringAnsi(pNativeData); }
+			public IntPtr MarshalManagedToNative(object managedObj) { return IntPtr.Zero; }
+			public void CleanUpNativeData(IntPtr pNativeData) { }
+			public void CleanUpManagedData(object managedObj) { }
+			public int GetNativeDataSize() { return -1; }
+		}
 
 		//4th  
 		[DllImport( "version.dll" , EntryPoint = "VerQueryValue")] 
