@@ -102,9 +102,17 @@ namespace CalvaTia.Com
 						System.Net.Sockets.NetworkStream stream = client.GetStream();
 
 						int nBytes = 0;
-						while ((nBytes = stream.Read(data, 0, data.Length)) != 0)
+						try
 						{
-							recievedData = recievedData + System.Text.Encoding.ASCII.GetString(data, 0, nBytes);
+							while ((nBytes = stream.Read(data, 0, data.Length)) != 0)
+							{
+								recievedData = recievedData + System.Text.Encoding.ASCII.GetString(data, 0, nBytes);
+							}
+						}
+						catch(System.IO.IOException)
+						{
+							client.Close();
+							continue;
 						}
 						try
 						{
@@ -119,7 +127,10 @@ namespace CalvaTia.Com
 				}
 				catch(SocketException)
 				{
-// Do nothing.
+					// The listener has ended, so StartListen may start it again. One stopped and started
+					// again in the meantime runs on a new thread and stays marked as started.
+					if(thr1 == System.Threading.Thread.CurrentThread)
+						isStarted = false;
 				}
 
 			}
