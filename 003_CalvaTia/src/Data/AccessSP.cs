@@ -25,6 +25,12 @@ namespace CalvaTia.Data
 			{
 				result=Convert.ToInt32(cmd.ExecuteScalar());
 			}
+			catch(SqlException)
+			{
+				oSQlCon.Close();
+				oSQlCon.Dispose();
+				throw;
+			}
 			catch(Exception)
 			{
 			}
@@ -54,6 +60,12 @@ namespace CalvaTia.Data
 			{
 				result=Convert.ToInt64(cmd.ExecuteScalar());
 			}
+			catch(SqlException)
+			{
+				oSQlCon.Close();
+				oSQlCon.Dispose();
+				throw;
+			}
 			catch(Exception)
 			{}
 			oSQlCon.Close();
@@ -76,6 +88,12 @@ namespace CalvaTia.Data
 			{
 				result=Convert.ToInt32(cmd.ExecuteScalar());
 			}
+			catch(SqlException)
+			{
+				oSQlCon.Close();
+				oSQlCon.Dispose();
+				throw;
+			}
 			catch(Exception)
 			{}
 			oSQlCon.Close();
@@ -97,6 +115,12 @@ namespace CalvaTia.Data
 			{
 				result=cmd.ExecuteScalar().ToString();
 			}
+			catch(SqlException)
+			{
+				oSQlCon.Close();
+				oSQlCon.Dispose();
+				throw;
+			}
 			catch(Exception)
 			{}
 			oSQlCon.Close();
@@ -117,6 +141,12 @@ namespace CalvaTia.Data
 			try
 			{
 				result=Convert.ToDouble(cmd.ExecuteScalar());
+			}
+			catch(SqlException)
+			{
+				oSQlCon.Close();
+				oSQlCon.Dispose();
+				throw;
 			}
 			catch(Exception)
 			{}
@@ -177,7 +207,11 @@ namespace CalvaTia.Data
 					cmd.ExecuteNonQuery();
 				}
 				catch(Exception)
-				{}
+				{
+					oSQlCon.Close();
+					oSQlCon.Dispose();
+					throw;
+				}
 				oSQlCon.Close();
 				oSQlCon.Dispose();
 				oSQlCon=null;
@@ -216,6 +250,9 @@ namespace CalvaTia.Data
 			catch(Exception ex)
 			{
 				Console.WriteLine(ex.Message);
+				oSQlCon.Close();
+				oSQlCon.Dispose();
+				throw;
 			}
 			oSQlCon.Close();
 			oSQlCon.Dispose();
@@ -241,6 +278,9 @@ namespace CalvaTia.Data
 			}
 			catch(Exception)
 			{
+				oSQlCon.Close();
+				oSQlCon.Dispose();
+				throw;
 			}
 			result=Convert.ToInt32(cmd.Parameters["@Identity"].Value);
 			oSQlCon.Close();
@@ -266,7 +306,11 @@ namespace CalvaTia.Data
 				cmd.ExecuteNonQuery();
 			}
 			catch(Exception)
-			{}
+			{
+				oSQlCon.Close();
+				oSQlCon.Dispose();
+				throw;
+			}
 			try
 			{
 				result=Convert.ToInt32(cmd.Parameters["@Identity"].Value);
@@ -309,7 +353,11 @@ namespace CalvaTia.Data
 				cmd.ExecuteNonQuery();
 			}
 			catch(Exception)
-			{}
+			{
+				oSQlCon.Close();
+				oSQlCon.Dispose();
+				throw;
+			}
 			try
 			{
 				result=cmd.Parameters["@result"].Value.ToString();
@@ -342,7 +390,16 @@ namespace CalvaTia.Data
 						cmd.Parameters.Add(all_params.Parameters[a].ParameterName,all_params.Parameters[a].Value);
 					}
 				}
-				cmd.ExecuteNonQuery();
+				try
+				{
+					cmd.ExecuteNonQuery();
+				}
+				catch(Exception)
+				{
+					oSQlCon.Close();
+					oSQlCon.Dispose();
+					throw;
+				}
 			
 				oSQlCon.Close();
 				oSQlCon.Dispose();
@@ -376,6 +433,12 @@ namespace CalvaTia.Data
 				try
 				{
 					result=Convert.ToInt32(cmd.ExecuteScalar());
+				}
+				catch(SqlException)
+				{
+					oSQlCon.Close();
+					oSQlCon.Dispose();
+					throw;
 				}
 				catch(Exception ex)
 				{
@@ -422,6 +485,12 @@ namespace CalvaTia.Data
 				{
 					result=Convert.ToInt32(cmd.ExecuteScalar());
 				}
+				catch(SqlException)
+				{
+					oSQlCon.Close();
+					oSQlCon.Dispose();
+					throw;
+				}
 				catch(Exception)
 				{}
 				oSQlCon.Close();
@@ -463,6 +532,12 @@ namespace CalvaTia.Data
 				{
 					result=Convert.ToString(cmd.ExecuteScalar());
 				}
+				catch(SqlException)
+				{
+					oSQlCon.Close();
+					oSQlCon.Dispose();
+					throw;
+				}
 				catch(Exception)
 				{}
 				oSQlCon.Close();
@@ -498,6 +573,12 @@ namespace CalvaTia.Data
 				{
 					result=Convert.ToDouble(cmd.ExecuteScalar());
 				}
+				catch(SqlException)
+				{
+					oSQlCon.Close();
+					oSQlCon.Dispose();
+					throw;
+				}
 				catch(Exception)
 				{}
 				oSQlCon.Close();
@@ -532,6 +613,12 @@ namespace CalvaTia.Data
 				try
 				{
 					result=Convert.ToInt64(cmd.ExecuteScalar());
+				}
+				catch(SqlException)
+				{
+					oSQlCon.Close();
+					oSQlCon.Dispose();
+					throw;
 				}
 				catch(Exception)
 				{}
