@@ -99,7 +99,7 @@ namespace CalvaTia.FileIO
 			{
 				CurFile=FilesToCopy[i].ToString();
 
-				System.IO.File.Copy(CurFile,NewPath+CalvaTia.FileIO.FileInfo.ReturnJustFileName(FilesToCopy[i].ToString()),true);
+				System.IO.File.Copy(CurFile,System.IO.Path.Combine(NewPath,CalvaTia.FileIO.FileInfo.ReturnJustFileName(FilesToCopy[i].ToString())),true);
 
 				NumberCopied++;
 			}
