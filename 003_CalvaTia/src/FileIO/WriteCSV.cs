@@ -119,12 +119,12 @@ namespace CalvaTia.FileIO
                     for (i = 0; i < dt.Columns.Count - 1; i++)
 					{
                         // A null cell gives "" because DBNull turns into an empty string.
-                        line += "\"" + dt.Rows[j][i].ToString() + "\"" + ",";
+                        line += "\"" + dt.Rows[j][i].ToString().Replace("\"", "\"\"") + "\"" + ",";
 					} 
 					  
 					if (dt.Columns.Count >= 1)
 					{
-						line = line + "\"" + dt.Rows[j][dt.Columns.Count-1].ToString() + "\"";
+						line = line + "\"" + dt.Rows[j][dt.Columns.Count-1].ToString().Replace("\"", "\"\"") + "\"";
 					}
   
 					// write the line..
@@ -181,12 +181,12 @@ namespace CalvaTia.FileIO
                     for (i = 0; i < dv.Table.Columns.Count - 1; i++)
                     {
                         // dv[j] is the j-th visible row of the view, not row j of the table.
-                        line = line + "\"" + dv[j][i].ToString() + "\"" + ",";
+                        line = line + "\"" + dv[j][i].ToString().Replace("\"", "\"\"") + "\"" + ",";
                     }
 
                     if (dv.Table.Columns.Count >= 1)
                     {
-                        line = line + "\"" + dv[j][dv.Table.Columns.Count - 1].ToString() + "\"";
+                        line = line + "\"" + dv[j][dv.Table.Columns.Count - 1].ToString().Replace("\"", "\"\"") + "\"";
                     }
 
                     // write the line..
@@ -203,18 +203,18 @@ namespace CalvaTia.FileIO
         }
 
         /// <summary>
-        /// Renames the caller's table. Adding it to a new DataSet throws if the table already
-        /// belongs to another DataSet.
+        /// Renames the caller's table. A copy of it is added to a new DataSet, so the table may
+        /// already belong to another DataSet.
         /// </summary>
         public static void WriteXMLFile(System.Data.DataTable dt, string DataSet_Name, string DataTable_Name, string FullFileOutput)
         {
             dt.TableName = DataTable_Name;
             System.Data.DataSet ds = new DataSet(DataSet_Name);
-            ds.Tables.Add(dt);
+            ds.Tables.Add(dt.Copy());
             ds.WriteXml(FullFileOutput);
 
-            // Disposing the DataSet does not remove the table from it, so the caller's table stays
-            // attached to this DataSet afterwards.
+            // The DataSet holds only a copy, so the caller's table is not attached to this
+            // DataSet afterwards.
             ds.Dispose();
             ds = null;
         }
@@ -258,11 +258,11 @@ namespace CalvaTia.FileIO
 		{ 
 			if (ExistingString == "")
 			{
-				ExistingString = "\"" + StringToAdd + "\"";
+				ExistingString = "\"" + StringToAdd.Replace("\"", "\"\"") + "\"";
 			}
 			else
 			{
-				ExistingString = ExistingString + "," + "\"" + StringToAdd + "\"";			
+				ExistingString = ExistingString + "," + "\"" + StringToAdd.Replace("\"", "\"\"") + "\"";			
 			} 
 		}
 	}
