@@ -9,9 +9,8 @@ namespace CalvaTia.Formatting
         }
 
         /// <summary>
-        /// Builds a format string from the current culture's separators. For en-US this gives
-        /// "#,##0.00". In a culture where "," is the decimal separator it gives "#.##0,00", but
-        /// .NET custom formats always read "," as grouping and "." as the decimal point.
+        /// Returns the format string "#,##0.00". .NET custom formats always read "," as grouping
+        /// and "." as the decimal point, and print the current culture's separators in their place.
         /// </summary>
         public static string GetNumberFormat()
         {
@@ -20,7 +19,7 @@ namespace CalvaTia.Formatting
             string GroupSeparator = System.Globalization.NumberFormatInfo.CurrentInfo.NumberGroupSeparator.ToString();
             string NumberFormat;
 
-            NumberFormat = ("#" + GroupSeparator + "##0" + DecimalSeparator + "00"); 
+            NumberFormat = "#,##0.00"; 
 
             return NumberFormat;
         } 
