@@ -414,7 +414,8 @@ namespace CalvaTia.Records
 			try
 			{
 				// Copy over...
-				this.CopyOverFile(this.Get_Directory(this.Related_ID) + this.FileName, New_RelatedID);
+				if(this.CopyOverFile(this.Get_Directory(this.Related_ID) + this.FileName, New_RelatedID) == false)
+					return;
 
 				// Delete current.
 				System.IO.File.Delete(this.Get_Directory(this.Related_ID) + this.FileName);
