@@ -166,21 +166,31 @@ namespace CalvaTia.Records
 				// Words longer than 50 characters are cut to the parameter size when sent.
 				command.Parameters.Add("@word", SqlDbType.VarChar, 50);
 
-				// The loop ends when ReadLine returns null at end of file; a blank line gives an
-				// empty string, which is still sent as a word.
-				while (originalContents != null)
+				try
 				{
-					originalContents = SR.ReadLine();
-					if (originalContents != null)
+					// The loop ends when ReadLine returns null at end of file; a blank line gives an
+					// empty string, which is still sent as a word.
+					while (originalContents != null)
 					{
-						appendedContents = CalvaTia.Formatting.Formatting.AddLineToString(appendedContents, originalContents, false);
-						command.Parameters["@word"].Value = originalContents;
-						// Each word is saved with its own call; a duplicate or failing word throws
-						// out of Save and leaves the new-words file in place.
-						CalvaTia.Data.AccessSP.NonQuery(dbString, "Dictionary002", command);
+						originalContents = SR.ReadLine();
+						if (originalContents != null)
+						{
+							appendedContents = CalvaTia.Formatting.Formatting.AddLineToString(appendedContents, originalContents, false);
+							command.Parameters["@word"].Value = originalContents;
+							// Each word is saved with its own call; a word already in the database is
+							// skipped, and a failing word throws out of Save and leaves the new-words file in place.
+							if (!DoesWordExist(dbString, originalContents))
+							{
+								CalvaTia.Data.AccessSP.NonQuery(dbString, "Dictionary002", command);
+							}
+						}
 					}
 				}
-				SR.Close();
+				finally
+				{
+					SR.Close();
+					command.Dispose();
+				}
 
 				StreamWriter SW = new StreamWriter(appPath_All, true);
 				// The collected words are appended to the full word file so the spell checker sees

@@ -65,9 +65,10 @@ namespace LanraRel.Records.Dictionary
 					if(strTemp != null)
 					{
 						cmd.Parameters["@word"].Value = strTemp;
-						// Blank lines are sent as words too; how duplicates are handled is left to
-						// the procedure.
-						CalvaTia.Data.AccessSP.NonQuery(dbString, "CustomDictionary_InsertWord", cmd);
+						// Blank lines are sent as words too; a word already in the database is
+						// skipped.
+						if(!DoesWordExist(dbString, strTemp))
+							CalvaTia.Data.AccessSP.NonQuery(dbString, "CustomDictionary_InsertWord", cmd);
 					}
 				} //end while
 			
