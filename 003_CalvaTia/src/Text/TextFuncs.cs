@@ -254,9 +254,9 @@ namespace CalvaTia.Text
 
 			if (num1 > StartPosition)
 			{
-				// A closing bracket ends the word when it comes before the next line break or
-				// before the next space.
-				if (num1 < num2 || num1 < num3)
+				// A closing bracket ends the word when it comes before the next line break, if
+				// any, and before the next space.
+				if ((num1 < num2 || num2 == -1) && num1 < num3)
 				{
 					return TextString.Substring(StartPosition, num1 - StartPosition);
 				}
