@@ -86,8 +86,8 @@ namespace CalvaTia.Web
 				byte[] returnByteArray = client.UploadValues(url,"POST",nv);
 
 				string returnData = "";
-				// The response is read as ASCII, so bytes above 127 become question marks.
-				returnData = System.Text.Encoding.ASCII.GetString(returnByteArray);
+				// The response is read as UTF-8.
+				returnData = System.Text.Encoding.UTF8.GetString(returnByteArray);
 
 				return returnData;
 			}
