@@ -76,6 +76,11 @@ namespace CalvaTia.Web
 			theFileName = theFileName.Replace(@"\\\\", @"\");
 			theFileName = theFileName.Replace(@"\\\", @"\");
 			theFileName = theFileName.Replace(@"\\", @"\");
+			// A network share path keeps its leading double backslash.
+			if (PathToDownloadTo.StartsWith(@"\\"))
+			{
+				theFileName = @"\" + theFileName;
+			}
 
 			bool flipped = false;
 
@@ -138,7 +143,11 @@ namespace CalvaTia.Web
 				fileWriter = null;
 
 				// Change the modified date on the new file back the way it was on the server
-				File.SetLastWriteTime(theFileName, Convert.ToDateTime(webRequest.GetResponse().Headers["Last-Modified"]));
+				string lastModified = webRequest.GetResponse().Headers["Last-Modified"];
+				if (!String.IsNullOrEmpty(lastModified))
+				{
+					File.SetLastWriteTime(theFileName, Convert.ToDateTime(lastModified));
+				}
 
 				// Fire the finish event
 				try
