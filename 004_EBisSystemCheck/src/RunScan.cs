@@ -186,16 +186,25 @@ namespace EBisSystemCheck
 
 			// Make sure that the app_launch.xml file is configured properly
 			DataSet ds = new DataSet("App_Launcher");
-			ds.ReadXml(path);
-			// Only the first row of the first table is read. A file missing the "filename" or
-			// "server_path" column throws an exception here that this method does not catch.
-			if (ds.Tables[0].Rows[0]["filename"].ToString() != "EBis3.exe")
+			try
 			{
-				ret = Formatting.AddLineToString(ret, "ERROR: The AppLauncher is not configured for EBis3.exe.");
-			}
+				ds.ReadXml(path);
+				// Only the first row of the first table is read. A file that cannot be read, or that
+				// lacks the "filename" or "server_path" column, is reported as an error below.
+				if (ds.Tables[0].Rows[0]["filename"].ToString() != "EBis3.exe")
+				{
+					ret = Formatting.AddLineToString(ret, "ERROR: The AppLauncher is not configured for EBis3.exe.");
+				}
 
-			// Make sure the values in the app_launch.xml are valid
-			server_path = ds.Tables[0].Rows[0]["server_path"].ToString();
+				// Make sure the values in the app_launch.xml are valid
+				server_path = ds.Tables[0].Rows[0]["server_path"].ToString();
+			}
+			catch (Exception exi)
+			{
+				ds.Dispose();
+				ret = Formatting.AddLineToString(ret, "ERROR: The app_launch.xml file is not configured properly: " + exi.Message);
+				return ret;
+			}
 			ds.Dispose();
 			ds = null;
 
