@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using LanraRel.Config;
 using LanraRel.Messages;
+using LanraRel.Records;
 using LanraRel.Reports;
 using Xunit;
 
@@ -64,6 +65,35 @@ namespace Tests.LanraRelCore
 		public void Tax_FigureOutActualTax_StandardAndTiered(double amount, string method, double rate, double below, double above, double brk, double expected)
 		{
 			Assert.Equal(expected, Tax.FigureOutActualTax(amount, method, rate, below, above, brk), 6);
+		}
+
+		// A record held in memory whose reload clears and refills its table, as LoadInfo does.
+		class ForceSavedRecord : EBisGeneral_Record
+		{
+			public object Saved;
+			public ForceSavedRecord()
+			{
+				ds = new System.Data.DataSet();
+				ds.Tables.Add().Columns.Add("id", typeof(long));
+				ds.Tables[0].Columns.Add("rate", typeof(double));
+				ds.Tables[0].Rows.Add(1L, 1.0);
+				ds.AcceptChanges();
+				ReloadInfo_ForForceSave += () => { ds.Clear(); ds.Tables[0].Rows.Add(1L, 1.0); ds.AcceptChanges(); };
+				SaveInfo_ForForceSave += () => Saved = ds.Tables[0].Rows[0]["rate"];
+			}
+			public void EditAndForceSave(double rate)
+			{
+				ds.Tables[0].Rows[0]["rate"] = rate;
+				ForceSave();
+			}
+		}
+
+		[Fact]
+		public void ForceSave_SavesThePendingEditOverTheReloadedRow()
+		{
+			var r = new ForceSavedRecord();
+			r.EditAndForceSave(2.5);
+			Assert.Equal(2.5, r.Saved);
 		}
 	}
 }
