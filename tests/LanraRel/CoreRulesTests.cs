@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using LanraRel.Config;
+using LanraRel.Customize.Reports;
 using LanraRel.Messages;
 using LanraRel.Records;
 using LanraRel.Reports;
@@ -94,6 +95,20 @@ namespace Tests.LanraRelCore
 			var r = new ForceSavedRecord();
 			r.EditAndForceSave(2.5);
 			Assert.Equal(2.5, r.Saved);
+		}
+
+		static T InGerman<T>(Func<T> f)
+		{
+			var old = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try { return f(); }
+			finally { System.Threading.Thread.CurrentThread.CurrentCulture = old; }
+		}
+
+		[Fact]
+		public void LabelCalculation_CommaDecimalCulture_GivesAPointInTheSql()
+		{
+			Assert.Equal("ISNULL(1.5*2,0) as [x]", InGerman(() => Designer_ConvertLabelCalc.CreateCalulation(EBis_Sections.None, "", "1,5*2", "x")));
 		}
 	}
 }
