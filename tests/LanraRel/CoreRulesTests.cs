@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using LanraRel.Config;
 using LanraRel.Customize.Reports;
+using LanraRel.Integrations.Avalara;
 using LanraRel.Messages;
 using LanraRel.Records;
 using LanraRel.Reports;
@@ -109,6 +110,19 @@ namespace Tests.LanraRelCore
 		public void LabelCalculation_CommaDecimalCulture_GivesAPointInTheSql()
 		{
 			Assert.Equal("ISNULL(1.5*2,0) as [x]", InGerman(() => Designer_ConvertLabelCalc.CreateCalulation(EBis_Sections.None, "", "1,5*2", "x")));
+		}
+
+		[Fact]
+		public void Avalara_Line_CommaDecimalCulture_WritesJsonNumbers()
+		{
+			string body = InGerman(() =>
+			{
+				var c = new Common("");
+				c.BuildLine("", 10.5, 2.25);
+				return c.GetPostString();
+			});
+			Assert.Contains("\"Qty\": 10.5,", body);
+			Assert.Contains("\"Amount\": 2.25\r\n}", body);
 		}
 	}
 }
