@@ -69,5 +69,14 @@ namespace Tests.LanraRelRecords
 			Assert.Equal(1, dv.Count);
 			Assert.Equal("S4", dv[0]["serial"]);
 		}
+
+		// A delete that fails in the database (here: no server answers) reaches the caller.
+		[Fact]
+		public void AlternatePartRemove_DatabaseFailureIsReported()
+		{
+			Assert.ThrowsAny<Exception>(() => AlternateParts.RemovePart(
+				"Data Source=127.0.0.1,1;Initial Catalog=EBis3;User ID=sa;Password=;Connect Timeout=1;", "ALT-1"));
+		}
+
 	}
 }
