@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Reflection;
 using LanraRel.Records.Import;
 using LanraRel.Records.MasterParts;
 using LanraRel.Records.MasterParts.Obbero;
@@ -78,5 +79,27 @@ namespace Tests.LanraRelRecords
 				"Data Source=127.0.0.1,1;Initial Catalog=EBis3;User ID=sa;Password=;Connect Timeout=1;", "ALT-1"));
 		}
 
+		// Location details in an inquiry reply are tagged with the part whose ID they follow.
+		[Fact]
+		public void ItemInquiryReply_DetailsTaggedWithTheirOwnPart()
+		{
+			string part = "<Line><Item><Id><cac:ID>{0}</cac:ID></Id></Item>"
+				+ "<Loc><cbc:Quantity>{1}</cbc:Quantity><cbc:Location>{2}</cbc:Location></Loc></Line>";
+			string xml = "<PricingAndAvailabilityResponse xmlns:cac=\"urn:cac\" xmlns:cbc=\"urn:cbc\">"
+				+ string.Format(part, "P1", 2, "EAST") + string.Format(part, "P2", 3, "WEST")
+				+ "</PricingAndAvailabilityResponse>";
+			ItemInquiry inquiry = new ItemInquiry();
+			typeof(ItemInquiry).GetField("OriginalListOfParts", BindingFlags.NonPublic | BindingFlags.Instance)
+				.SetValue(inquiry, new string[] { "P1", "P2" });
+			DataSet ds = (DataSet)typeof(ItemInquiry).GetMethod("ProcessResults", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(inquiry, new object[] { xml });
+
+			DataTable details = ds.Tables["Individual"];
+			Assert.Equal(2, details.Rows.Count);
+			Assert.Equal("P1", details.Rows[0]["part_number"]);
+			Assert.Equal("EAST", details.Rows[0]["location"]);
+			Assert.Equal("P2", details.Rows[1]["part_number"]);
+			Assert.Equal("WEST", details.Rows[1]["location"]);
+		}
 	}
 }
