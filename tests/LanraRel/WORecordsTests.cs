@@ -1,5 +1,7 @@
+using System.Data;
 using LanraRel.Records.Customers;
 using LanraRel.Records.WO;
+using LanraRel.Records.WO.Reports;
 using Xunit;
 
 namespace Tests.LanraRel
@@ -22,6 +24,20 @@ namespace Tests.LanraRel
 		public void EngineType_IgnoresCaseAndDefaultsToSingle(string engine, MaintenanceType expected)
 		{
 			Assert.Equal(expected, Aircraft.GetEngineType(engine));
+		}
+
+		// Item text without a page-break marker stays one page, printed once.
+		[Fact]
+		public void LogBookItems_WithoutPageBreak_StayOneRow()
+		{
+			DataTable dt = new DataTable();
+			dt.Columns.Add("AllItems", typeof(string));
+			dt.Columns.Add("pg_brk_after", typeof(bool));
+			dt.Rows.Add("Replaced tire", null);
+			LogBooks.SeparateDataIfPageBreaks(dt);
+			Assert.Equal(1, dt.Rows.Count);
+			Assert.Equal("Replaced tire", dt.Rows[0]["AllItems"]);
+			Assert.Equal(false, dt.Rows[0]["pg_brk_after"]);
 		}
 	}
 }
