@@ -7,9 +7,10 @@ using Xunit;
 namespace Tests.AppLauncher
 {
 	/// <summary>
-	/// The launcher works in the process's current directory (app_launch.xml, the copied files),
-	/// so each test runs in a fresh client folder beside a server folder holding the EBis3.exe
-	/// stand-in, LanraRel.dll and EBis.ini. Needs MONO_IOMAP=all for the code's backslash paths.
+	/// The launcher reads app_launch.xml from the process's current directory and copies into its
+	/// application folder, so each test runs in a fresh client folder, both of these, beside a server
+	/// folder holding the EBis3.exe stand-in, LanraRel.dll and EBis.ini. Needs MONO_IOMAP=all for
+	/// the code's backslash paths.
 	/// </summary>
 	public class SyncFilesTests : IDisposable
 	{
@@ -66,6 +67,21 @@ namespace Tests.AppLauncher
 			sync.StartSync("");
 			Assert.Contains("EBis.ini", copied);
 			Assert.Equal(3, launched);
+		}
+
+		[Fact]
+		public void Start_FromAnotherWorkingFolder_CopiesIntoTheAppFolderOnce()
+		{
+			SyncFiles sync = NewSync(server);
+			Environment.CurrentDirectory = root;
+			sync.StartSync("");
+			Assert.Equal("3.0.3573.0", GetFileVersion.GetProductVersion(Path.Combine(client, "EBis3.exe")));
+			Assert.False(File.Exists(Path.Combine(root, "EBis3.exe")));
+
+			copied.Clear();
+			sync.StartSync("");
+			Assert.Empty(copied);
+			Assert.Equal(2, launched);
 		}
 
 		[Fact]
