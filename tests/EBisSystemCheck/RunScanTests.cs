@@ -77,6 +77,17 @@ namespace Tests.EBisSystemCheck
 			Assert.Contains(expected, new RunScan().EBis3_Setup());
 		}
 
+		[Theory]
+		[InlineData("<App_Launcher><Settings>")]
+		[InlineData("<App_Launcher><Settings><filename>EBis3.exe</filename></Settings></App_Launcher>")]
+		public void Setup_UnreadableLauncherConfig_IsReportedAsAnError(string xml)
+		{
+			Directory.CreateDirectory(Client);
+			Put(Client + @"\AppLauncher.exe", "");
+			Put(Client + @"\app_launch.xml", xml);
+			Assert.Contains("ERROR: The app_launch.xml file is not configured properly: ", new RunScan().EBis3_Setup());
+		}
+
 		[Fact]
 		public void Setup_RemovesLauncherFilesFromTheServerAndTestsAccess()
 		{
