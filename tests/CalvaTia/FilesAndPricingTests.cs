@@ -1,6 +1,11 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using CalvaTia.Com;
 using CalvaTia.FileIO;
 using CalvaTia.Math;
 using Xunit;
@@ -63,6 +68,60 @@ namespace Tests.CalvaTia
 			string file = Path.Combine(dir, "empty.csv");
 			Assert.Throws<ApplicationException>(() => WriteCSV.WriteCSVFile(new DataTable(), true, file));
 			Assert.False(File.Exists(file));
+		}
+
+		[Fact]
+		public void Csv_QuoteInAValueIsDoubled()
+		{
+			DataTable dt = new DataTable();
+			dt.Columns.Add("part");
+			dt.Columns.Add("desc");
+			dt.Rows.Add("A-1", "3/8\" bolt");
+			string file = Path.Combine(dir, "quote.csv");
+
+			WriteCSV.WriteCSVFile(dt, false, file);
+
+			Assert.Equal("\"A-1\",\"3/8\"\" bolt\"", File.ReadAllText(file).TrimEnd());
+		}
+
+		[Fact]
+		public void Xml_SameTableCanBeWrittenTwice()
+		{
+			DataTable dt = new DataTable();
+			dt.Columns.Add("part");
+			dt.Rows.Add("A-1");
+			WriteCSV.WriteXMLFile(dt, "EBis3", "Parts", Path.Combine(dir, "1.xml"));
+			WriteCSV.WriteXMLFile(dt, "EBis3", "Parts", Path.Combine(dir, "2.xml"));
+			Assert.Contains("<part>A-1</part>", File.ReadAllText(Path.Combine(dir, "2.xml")));
+		}
+
+		[Fact]
+		public void CopyAllFiles_IntoAFolderWrittenWithoutTrailingBackslash()
+		{
+			File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
+			Assert.Equal(1, new FilesInDirectory().CopyAllFiles(new ArrayList { dir + "\\a.txt" }, dir + "\\copies"));
+			Assert.Equal("a", File.ReadAllText(Path.Combine(dir, "copies", "a.txt")));
+		}
+
+		[Fact]
+		public void Listen_PortInUse_StartsAgainOnceTheNextStartFindsItFree()
+		{
+			TcpListener blocker = new TcpListener(IPAddress.Loopback, 0);
+			blocker.Start();
+			int port = ((IPEndPoint)blocker.LocalEndpoint).Port;
+			Listen listen = new Listen("127.0.0.1", port);
+			string got = null;
+			ManualResetEvent received = new ManualResetEvent(false);
+			listen.Received_Item += delegate(string text) { got = text; received.Set(); };
+			listen.StartListen();
+			Thread.Sleep(500);		// the listener thread fails to bind and ends
+			blocker.Stop();
+
+			listen.StartListen();
+			for (int i = 0; i < 50 && !received.WaitOne(100); i++)
+				new Send("127.0.0.1", port).SendString("hello");
+			listen.StopListen();
+			Assert.Equal("hello", got);
 		}
 
 		[Theory]
