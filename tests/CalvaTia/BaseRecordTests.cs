@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using CalvaTia.Records;
 using Xunit;
 
@@ -38,6 +39,45 @@ namespace Tests.CalvaTia
 			}
 			public void NavExtra(string where) { Set_ForNavigation_ExtraWhere(where); }
 			public event GeneralDelegate_Int BeforeMove { add { Before_Move += value; } remove { Before_Move -= value; } }
+		}
+
+		/// <summary>A file row for related ID 5 on drive D, over an in-memory row.</summary>
+		private class FileRecord : BaseRecord_Files
+		{
+			public FileRecord() : base("", "D:\\", "Logos", Enum_Files_Types.Files, "Files", "caption", "fid", "filename", "")
+			{
+				dt.Columns.Add("id", typeof(int));
+				dt.Columns.Add("fid", typeof(int));
+				dt.Columns.Add("filename", typeof(string));
+				dt.Columns.Add("caption", typeof(string));
+				dt.Rows.Add(1, 5, "a.txt", "");
+				dt.AcceptChanges();
+			}
+		}
+
+		[Fact]
+		public void MoveFileToNewItem_WhenTheCopyIsSkipped_KeepsTheFile()
+		{
+			// Under Mono the file's full path, drive letter and backslashes too, is one name in the
+			// working folder (a move keeps the name as given).
+			string oldDir = Environment.CurrentDirectory;
+			string dir = Path.Combine(Path.GetTempPath(), "files_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			Environment.CurrentDirectory = dir;
+			try
+			{
+				FileRecord r = new FileRecord();
+				File.WriteAllText("put.tmp", "a");
+				File.Move("put.tmp", r.FileName_FullPath);
+				r.MoveFileToNewItem(0);
+				Assert.True(File.Exists(r.FileName_FullPath));
+				Assert.Equal(5, r.Related_ID);
+			}
+			finally
+			{
+				Environment.CurrentDirectory = oldDir;
+				System.Diagnostics.Process.Start("rm", "-rf " + dir).WaitForExit();
+			}
 		}
 
 		[Fact]
