@@ -39,6 +39,13 @@ namespace Tests.CalvaTia
 			Assert.Equal("00042", Formatting.FormatAsNumber_WithMinLength(42, 5));
 		}
 
+		[Fact]
+		public void NumberFormat_PrintsTheCulturesSeparators()
+		{
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			Assert.Equal("1.234,50", 1234.5.ToString(Formatting.GetNumberFormat()));
+		}
+
 		[Theory]
 		[InlineData("d", 1.5)]
 		[InlineData("m", 2160)]
