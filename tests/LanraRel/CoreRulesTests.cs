@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using LanraRel.Config;
+using LanraRel.Customize.Reports;
+using LanraRel.Integrations.Avalara;
 using LanraRel.Messages;
+using LanraRel.Records;
 using LanraRel.Reports;
 using Xunit;
 
@@ -64,6 +67,62 @@ namespace Tests.LanraRelCore
 		public void Tax_FigureOutActualTax_StandardAndTiered(double amount, string method, double rate, double below, double above, double brk, double expected)
 		{
 			Assert.Equal(expected, Tax.FigureOutActualTax(amount, method, rate, below, above, brk), 6);
+		}
+
+		// A record held in memory whose reload clears and refills its table, as LoadInfo does.
+		class ForceSavedRecord : EBisGeneral_Record
+		{
+			public object Saved;
+			public ForceSavedRecord()
+			{
+				ds = new System.Data.DataSet();
+				ds.Tables.Add().Columns.Add("id", typeof(long));
+				ds.Tables[0].Columns.Add("rate", typeof(double));
+				ds.Tables[0].Rows.Add(1L, 1.0);
+				ds.AcceptChanges();
+				ReloadInfo_ForForceSave += () => { ds.Clear(); ds.Tables[0].Rows.Add(1L, 1.0); ds.AcceptChanges(); };
+				SaveInfo_ForForceSave += () => Saved = ds.Tables[0].Rows[0]["rate"];
+			}
+			public void EditAndForceSave(double rate)
+			{
+				ds.Tables[0].Rows[0]["rate"] = rate;
+				ForceSave();
+			}
+		}
+
+		[Fact]
+		public void ForceSave_SavesThePendingEditOverTheReloadedRow()
+		{
+			var r = new ForceSavedRecord();
+			r.EditAndForceSave(2.5);
+			Assert.Equal(2.5, r.Saved);
+		}
+
+		static T InGerman<T>(Func<T> f)
+		{
+			var old = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try { return f(); }
+			finally { System.Threading.Thread.CurrentThread.CurrentCulture = old; }
+		}
+
+		[Fact]
+		public void LabelCalculation_CommaDecimalCulture_GivesAPointInTheSql()
+		{
+			Assert.Equal("ISNULL(1.5*2,0) as [x]", InGerman(() => Designer_ConvertLabelCalc.CreateCalulation(EBis_Sections.None, "", "1,5*2", "x")));
+		}
+
+		[Fact]
+		public void Avalara_Line_CommaDecimalCulture_WritesJsonNumbers()
+		{
+			string body = InGerman(() =>
+			{
+				var c = new Common("");
+				c.BuildLine("", 10.5, 2.25);
+				return c.GetPostString();
+			});
+			Assert.Contains("\"Qty\": 10.5,", body);
+			Assert.Contains("\"Amount\": 2.25\r\n}", body);
 		}
 	}
 }

@@ -77,7 +77,7 @@ namespace LanraRel.Config
                 //DataTable This.DtList has Rows Count > 0
                 //However, no rows were affected since no change was needed.
                 //Therefore, although nothing wrong, an error is thrown.
-                if (x.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+                if (x.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
                 {
                     //Error: "No changes were saved."
                     throw new ApplicationException("db668");
@@ -101,6 +101,11 @@ namespace LanraRel.Config
             {
                 for (int r = 0; r < dtList.Rows.Count; r++)
                 {
+                    if (dtList.Rows[r].RowState == DataRowState.Deleted)
+                    {
+                        continue;
+                    }
+
                     // Column 0 is skipped, which is presumably the key. Null loc_id gets this
                     // instance's location, and any other null column gets 0.
                     for (int c = 1; (c < dtList.Columns.Count); c++)

@@ -215,7 +215,7 @@ Date: [*Date*] INSPECTOR_________________";
 						// This matches the exact English text of the ADO.NET exception message.
 						// noError was already set true, so after ForceSave returns, the updated
 						// callback below still fires.
-						if (conColl.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (conColl.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							ForceSave();
 						}
@@ -1498,7 +1498,7 @@ Date: [*Date*] INSPECTOR_________________";
 			// text without them needs no rate lookup.
 			if (val.IndexOf("[*Exchange Rate*]") != -1 || val.IndexOf("[*Currency Override*]") != -1)
 			{
-				double dblExchRate = Currency_RatePerDay.Get_Rate(dbString, CurrencyName, DateToUse);
+				double dblExchRate = Currency_RatePerDay.Get_Rate(ConnectionString, CurrencyName, DateToUse);
 				// Format "p" multiplies by 100 and adds the culture's percent sign. Under en-US, a
 				// rate of 1.25 prints as "125.00 %".
 				val = val.Replace("[*Exchange Rate*]", dblExchRate.ToString("p"));

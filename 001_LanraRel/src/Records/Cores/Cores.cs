@@ -156,7 +156,7 @@ namespace LanraRel.Records.Cores
 
 			// The status and quantity read here are the baseline that SaveInfo compares against to
 			// raise Changed_CoreStatus and adjust stock.
-			this.loadedValue = id;
+			this.loadedValue = this.FoundRecord ? this.PrimaryKey : id;
 			strPreviousStatus = this.Status;
 			dblPreviousQty = Qty;
 		}
@@ -244,7 +244,7 @@ namespace LanraRel.Records.Cores
 						this.IsDirty = false;
 						// The branch is picked by matching the text of the ADO.NET message, so
 						// this only works while that wording is unchanged.
-						if (exc.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (exc.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							ForceSave();
 						}
@@ -2175,9 +2175,9 @@ namespace LanraRel.Records.Cores
 			}
 			else
 			{
-				// Parsed dates are sent as MM/dd/yyyy text, so any time of day in the input is
+				// Parsed dates are sent as the date part only, so any time of day in the input is
 				// dropped.
-				cmd.Parameters["@start"].Value = System.DateTime.Parse(StartDate).ToString("MM/dd/yyyy");
+				cmd.Parameters["@start"].Value = System.DateTime.Parse(StartDate).Date;
 			}
 			if (EndDate == "" || !TextFuncs.IsDate(EndDate))
 			{
@@ -2185,7 +2185,7 @@ namespace LanraRel.Records.Cores
 			}
 			else
 			{
-				cmd.Parameters["@end"].Value = System.DateTime.Parse(EndDate).ToString("MM/dd/yyyy");
+				cmd.Parameters["@end"].Value = System.DateTime.Parse(EndDate).Date;
 			}
 			// Only the exact text "Vendor" selects sort 2. Any other value, including different
 			// case, sorts by 1.

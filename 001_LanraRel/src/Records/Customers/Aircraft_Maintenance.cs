@@ -182,7 +182,7 @@ namespace LanraRel.Records.Customers
             if (primaryKey != 0)
             {
                 da.SelectCommand.CommandText = "Aircraft_Maint_Select_ByID";
-                da.SelectCommand.Parameters.Add("@id", PrimaryKey);
+                da.SelectCommand.Parameters.Add("@id", primaryKey);
             }
             else if (ID_WorkOrder == 0)
             {
@@ -428,7 +428,7 @@ namespace LanraRel.Records.Customers
                         // that hit no row, because the row changed or vanished since it was
                         // loaded, goes to ForceSave. A failed delete becomes "db669". Anything
                         // else is rethrown with its message and stack trace.
-                        if (x.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+                        if (x.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
                         {
                             // ForceSave belongs to the base record. The constructor wires this
                             // record's reload-by-primary-key and its SaveInfo to the base class
@@ -541,13 +541,16 @@ namespace LanraRel.Records.Customers
 
         /// <summary>
         /// Discards pending edits. With IsDirty false, the SaveInfo inside LoadInfo does nothing,
-        /// and the record is read again by the last registration number. Load(string) creates a
-        /// record if it no longer exists.
+        /// and the record is read again by its primary key when one is held, otherwise by the last
+        /// registration number. Load(string) creates a record if it no longer exists.
         /// </summary>
         public void CancelUpdate()
         {
             IsDirty = false;
-            Load(loadedRegNumber);
+            if (PrimaryKey != 0)
+                LoadInfo(loadedRegNumber, false, 0, PrimaryKey);
+            else
+                Load(loadedRegNumber);
         }//end method
 		
 		#region Security_Properties
@@ -3876,7 +3879,7 @@ namespace LanraRel.Records.Customers
                     // There is no record object to reload here, so a row changed since the select
                     // becomes "db668" instead of being forced. Rows updated before the failing one
                     // stay written; the rows after it are not sent.
-                    if (x.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+                    if (x.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
                     {
                         throw new System.ApplicationException("db668");
                     }

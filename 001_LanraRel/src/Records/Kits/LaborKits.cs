@@ -438,6 +438,7 @@ namespace LanraRel.Records.Kits
 							this.ds.Tables[0].Rows[0]["id"] = EBisGeneral_Record.NewPKeyVal;
 						}
 						ds.AcceptChanges();
+						this.strLoadedKit = Name;
 					}
 					catch (DBConcurrencyException DBCExc)
 					{
@@ -448,7 +449,7 @@ namespace LanraRel.Records.Kits
 
 						// An update that touched no rows is handed to ForceSave. Any other
 						// concurrency error is rethrown, with a failed delete reported as db669.
-						if (DBCExc.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (DBCExc.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							//this MIGHT have been due to concurrency violation!  Force a save
 							this.ForceSave();

@@ -363,7 +363,7 @@ namespace LanraRel.Records.MasterParts
 					}
 				}
 
-				if (this.ChangedCurrencyType == true)
+				if (this.ChangedCurrencyType == true && this.WillDelete != true)
 				{
 					// The code is always recomputed from the currency name when the name changed.
 					// On the create path this replaces the LCID that was passed in with the one
@@ -441,8 +441,10 @@ namespace LanraRel.Records.MasterParts
 										// alternate numbers and kit lines.
 										if (this.WillInsert != true)
 										{
-											// Rename the alt part number table.
-											AlternateParts.RenameAlternatePartNumber(dbString , this.LoadedPart , this.PartNumber);
+											// Rename the alt part number table. A failure here
+											// still lets the kit and labor lines below move.
+											try { AlternateParts.RenameAlternatePartNumber(dbString , this.LoadedPart , this.PartNumber); }
+											catch (Exception) { }
 
 											// Update Kits and Labor Parts tables.
 											SqlCommand cmd = new SqlCommand();
@@ -565,7 +567,7 @@ namespace LanraRel.Records.MasterParts
 						// update.
 						this.IsDirty = false;		// to prevent from causing an infinite loop on what it calls Message Box.
 						// Update conflict.
-						if (objExcep.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if (objExcep.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							// The database has changed since the last time we reloaded.
 							// Check with the user if they want to overwrite the changes made,
@@ -1086,13 +1088,9 @@ namespace LanraRel.Records.MasterParts
             }
             else
             {
-                // Convert the string to a string that is definitely recognized as
-                // a date.
-                string dt_string;
-                // DateTime.Parse reads the text in the current culture. It is then rewritten as
-                // month/day/year text before being sent.
-                dt_string = System.DateTime.Parse(Not_okd_since).ToString ("MM/dd/yyyy");
-                cmd.Parameters["@not_okd_since_date"].Value = dt_string;
+                // DateTime.Parse reads the text in the current culture. Its date part is sent as
+                // a DateTime value.
+                cmd.Parameters["@not_okd_since_date"].Value = System.DateTime.Parse(Not_okd_since).Date;
             }
                             
 

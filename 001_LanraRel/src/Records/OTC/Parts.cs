@@ -356,7 +356,7 @@ namespace LanraRel.Records.OTC
 						// db669, and anything else is wrapped with its message and stack trace.
 						// IsDirty was cleared first so the reload that ForceSave triggers does not
 						// save again.
-						if(dbce.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+						if(dbce.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
 						{
 							ForceSave();
 						}
@@ -3029,7 +3029,7 @@ namespace LanraRel.Records.OTC
             int iPreviousLCID = 0;
             // One overview object is reused and reloaded for every line, so each row costs a
             // database load.
-            OTC_Overview objOTCOverview = new OTC_Overview(EBisGeneral_Record.dbString, "");
+            OTC_Overview objOTCOverview = new OTC_Overview(ConnectionString, "");
             for(int i=0; i<dt.Rows.Count; i++)
             {
                 DataRow dr = dt.Rows[i];

@@ -280,9 +280,9 @@ namespace LanraRel.Records.Vendors
                 }
 			}
 
-            // loadedValue keeps the id that was asked for and is what CancelUpdate reloads.
-            // loadedName is the name the rename check in SaveInfo compares against.
-            loadedValue = lval;
+            // loadedValue keeps the id of the loaded or created row and is what CancelUpdate
+            // reloads. loadedName is the name the rename check in SaveInfo compares against.
+            loadedValue = FoundRecord ? PrimaryKey : lval;
             loadedName = VendorName;
 
             // reopen the record if they just added because we make
@@ -413,7 +413,7 @@ namespace LanraRel.Records.Vendors
 
                         // The choice rests on the wording of the framework's exception message. A
                         // message worded differently falls through to the generic error below.
-                        if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0 records") >= 0)
+                        if (ex.Message.IndexOf("Concurrency violation: the UpdateCommand affected 0") >= 0)
                         {
                             // Two users are trying to save this balance
                             // flag force save and get latest data
@@ -2560,7 +2560,8 @@ namespace LanraRel.Records.Vendors
 			SqlCommand cmd = new SqlCommand();
 			cmd.Parameters.Add("@id", SqlDbType.BigInt, 8);
 			cmd.Parameters["@id"].Value = ID;
-			string temp = CalvaTia.Data.AccessSP.String_SP(ConnectionString, "Vendors_GetID", cmd);
+			DataTable dt = CalvaTia.Data.AccessSP.Table_SP(ConnectionString, "Vendors_SELECT_ID", cmd);
+			string temp = (dt.Rows.Count > 0) ? dt.Rows[0]["vendor"].ToString() : "";
 			cmd.Dispose();
 			cmd = null;
 			return temp;

@@ -172,14 +172,13 @@ namespace LanraRel.Records.Customers.Compliance
         }
 
         /// <summary>
-        /// Looks an entry up by aircraft and name. The name parameter is varchar(40), while Save
-        /// and the Name setter allow 50 characters.
+        /// Looks an entry up by aircraft and name.
         /// </summary>
         public void Load(long AircraftID, string Name)
         {
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@f_id", SqlDbType.BigInt, 8);
-            cmd.Parameters.Add("@name", SqlDbType.VarChar, 40);
+            cmd.Parameters.Add("@name", SqlDbType.VarChar, 50);
             cmd.Parameters["@f_id"].Value = AircraftID;
             cmd.Parameters["@name"].Value = Name;
 
@@ -617,7 +616,7 @@ namespace LanraRel.Records.Customers.Compliance
         }
 
         /// <summary>
-        /// The report returns a DataSet. When the sort-by-creation-order option is on, table 1 is
+        /// The report returns a DataSet. Unless the sort-by-creation-order option is on, table 1 is
         /// replaced by a copy sorted by sort_type and then ata_code. That copy moves to the end of
         /// the Tables collection, so code must not count on its index staying 1 if more tables are
         /// returned.
@@ -632,7 +631,7 @@ namespace LanraRel.Records.Customers.Compliance
 
             cmd.Dispose(); cmd = null;
 
-            if (LanraRel.Config.Options_All.Compliance__Reports_SortByCreationOrder(ConnectionString))
+            if (!LanraRel.Config.Options_All.Compliance__Reports_SortByCreationOrder(ConnectionString))
             {
                 DataTable dt = ds.Tables[1].Copy();
                 DataView dv = new DataView(dt);
