@@ -174,22 +174,22 @@ namespace LanraRel.Config
                 dr["log_stock_chgs"] = false;
 
                 // For new users
-                dr["upgrade_only_notify"] = (bool)true;
-                dr["default_manuf_number"] = (bool)false;
-                dr["allow_login_no_tclock"] = (bool)false;
-                dr["no_login_only"] = (bool)false;
-                dr["wo_no_billing_info"] = (bool)false;
-                dr["ro_no_billing_info"] = (bool)false;
-                dr["receive_parts_request_msgs"] = (bool)false;
-                dr["wo_login_yes_only"] = (bool)false;
-                dr["default_customer_review_mode"] = (bool)false;
-                dr["warn_no_backup"] = (bool)false;
-                dr["limit_wo_signoffs"] = (bool)false;
-                dr["view_totals_wo"] = (bool)false;
-                dr["woro_chg_nnum_or_cust"] = (bool)false;
+                dr["upgrade_only_notify"] = true;
+                dr["default_manuf_number"] = false;
+                dr["allow_login_no_tclock"] = false;
+                dr["no_login_only"] = false;
+                dr["wo_no_billing_info"] = false;
+                dr["ro_no_billing_info"] = false;
+                dr["receive_parts_request_msgs"] = false;
+                dr["wo_login_yes_only"] = false;
+                dr["default_customer_review_mode"] = false;
+                dr["warn_no_backup"] = false;
+                dr["limit_wo_signoffs"] = false;
+                dr["view_totals_wo"] = false;
+                dr["woro_chg_nnum_or_cust"] = false;
                 dr["override_billinginfoedit_quotes"] = false;
-                dr["view_totals_otc"] = (bool)false;
-                dr["view_totals_po"] = (bool)false;
+                dr["view_totals_otc"] = false;
+                dr["view_totals_po"] = false;
                 dr["tclock_adjust"] = false;
 
                 dr["notify_tools_expiring"] = false;
@@ -407,7 +407,7 @@ namespace LanraRel.Config
                             dr["log_stock_chgs"] = true;
 
                             dr["receive_parts_request_msgs"] = true;
-                            dr["upgrade_only_notify"] = (bool)true;
+                            dr["upgrade_only_notify"] = true;
                             dr["wo_hideallrates_rpts"] = false;
                             dr["wo_no_view_timereport_cost"] = false;
 
@@ -490,7 +490,7 @@ namespace LanraRel.Config
                             dr["view_prefs"] = false;
 
 
-                            dr["upgrade_only_notify"] = (bool)true;
+                            dr["upgrade_only_notify"] = true;
                             dr["wo_hideallrates_rpts"] = false;
                             dr["wo_no_view_timereport_cost"] = false;
 
@@ -507,7 +507,7 @@ namespace LanraRel.Config
                     // This case has no braces, unlike the others, but it still ends at its own
                     // break.
                     case AccessType.Technician_Inspector:
-                        dr["ro_canreceive"] = (bool)true;
+                        dr["ro_canreceive"] = true;
                         dr["notify_vendor_approval"] = true;
 
                         dr["otc_allowpartsdeduction_onadd"] = false;
@@ -522,10 +522,10 @@ namespace LanraRel.Config
                         // is the one saved.
                         dr["view_prefs"] = false;
 
-                        dr["notify_tools_expiring"] = (bool)true;
-                        dr["notify_tools_expired"] = (bool)true;
-                        dr["notify_tools_expiring"] = (bool)true;
-                        dr["wo_login_yes_only"] = (bool)true;
+                        dr["notify_tools_expiring"] = true;
+                        dr["notify_tools_expired"] = true;
+                        dr["notify_tools_expiring"] = true;
+                        dr["wo_login_yes_only"] = true;
 
 
                         dr["acc_AC_DuplicateComplianceHeli"] = true;
@@ -575,7 +575,7 @@ namespace LanraRel.Config
                         // This overrides the false set earlier in this same case.
                         dr["view_prefs"] = true;
 
-                        dr["upgrade_only_notify"] = (bool)true;
+                        dr["upgrade_only_notify"] = true;
                         dr["wo_hideallrates_rpts"] = false;
                         dr["wo_no_view_timereport_cost"] = false;
                         dr["wo_general_editwheninspect_nonvit"] = true;
@@ -729,7 +729,7 @@ namespace LanraRel.Config
 
                 cmd.Parameters["@username"].Value = UserName;
                 cmd.Parameters["@type"].Value = (int)t;
-                cmd.Parameters["@is_set"].Value = (bool)true;
+                cmd.Parameters["@is_set"].Value = true;
                 // Col goes into a SmallInt parameter, so values outside that range will not fit.
                 cmd.Parameters["@col"].Value = Col;
                 cmd.Parameters["@desc"].Value = IsDescending;
