@@ -24,9 +24,7 @@ namespace LanraRel.Config
             SqlCommand scmd = new SqlCommand();
             scmd.Parameters.Add("@username", SqlDbType.VarChar, 50);
             scmd.Parameters["@username"].Value = UserName;
-            // The procedure's result is cast to long. This throws if the helper returns something
-            // other than a boxed long.
-            long rval = (long)AccessSP.Long_SP(ConnectionString, "Users_GetID", scmd);
+            long rval = AccessSP.Long_SP(ConnectionString, "Users_GetID", scmd);
             scmd.Dispose();
             scmd = null;
             return rval;
