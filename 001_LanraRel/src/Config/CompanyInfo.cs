@@ -1035,8 +1035,7 @@ namespace LanraRel.Config
 				Address3=myinfo.Address3;
 				Zip=myinfo.Zip;
 			}
-			string FullAddress=Formatting.MakeFullAddressInfo(CompanyName,Address1,Address2,Address3,myinfo.City,myinfo.State,Zip,myinfo.Country,true);
-			return FullAddress;
+			return Formatting.MakeFullAddressInfo(CompanyName,Address1,Address2,Address3,myinfo.City,myinfo.State,Zip,myinfo.Country,true);
 		}
 		public static string GetAddressInfo(string ConnectionString,string CompanyName,string LocationName,bool UseShippingAddress,string RepairStation_Label)
 		{

@@ -1395,8 +1395,7 @@ namespace LanraRel.Config
 			cmd.Parameters.Add("@using_company", UsingCompanyName);
 			cmd.Parameters.Add("@loc_id", LocationID);
 
-			string s = AccessSP.String_SP(ConnectionString, "Options_Numbers_GetMainCompany", cmd);
-			return s;
+			return AccessSP.String_SP(ConnectionString, "Options_Numbers_GetMainCompany", cmd);
 		}
 
 		public static bool UseCustomNumbers(string ConnectionString, string CompanyName, string LocationID)
@@ -1405,8 +1404,7 @@ namespace LanraRel.Config
 			cmd.Parameters.Add("@company_name", CompanyName);
 			cmd.Parameters.Add("@loc_id", LocationID);
 
-			bool bUse = AccessSP.Boolean_SP(ConnectionString, "Options_Numbers_IsCustomNumbers", cmd);
-			return bUse;
+			return AccessSP.Boolean_SP(ConnectionString, "Options_Numbers_IsCustomNumbers", cmd);
 		}
 
 		public static bool UseSeparateNumbersForRO(string ConnectionString, string CompanyName, string LocationID)
@@ -1415,8 +1413,7 @@ namespace LanraRel.Config
 			cmd.Parameters.Add("@company_name", CompanyName);
 			cmd.Parameters.Add("@loc_id", LocationID);
 
-			bool bUse = AccessSP.Boolean_SP(ConnectionString, "Options_Numbers_UseSepForRO", cmd);
-			return bUse;
+			return AccessSP.Boolean_SP(ConnectionString, "Options_Numbers_UseSepForRO", cmd);
 		}
 		
 		/// <summary>

@@ -257,24 +257,21 @@ namespace LanraRel.Config
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = UserName;
-            bool retv = AccessSP.Boolean_SP(ConnectionString, "Users_POStatus_MoveDown", cmd);
-            return retv;
+            return AccessSP.Boolean_SP(ConnectionString, "Users_POStatus_MoveDown", cmd);
         }
         public static bool Create__Customer(string ConnectionString, string UserName)
         {
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = UserName;
-            bool retv = AccessSP.Boolean_SP(ConnectionString, "Users_CreateCustomer", cmd);
-            return retv;
+            return AccessSP.Boolean_SP(ConnectionString, "Users_CreateCustomer", cmd);
         }
         public static bool Create__Aircraft(string ConnectionString, string UserName)
         {
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = UserName;
-            bool retv = AccessSP.Boolean_SP(ConnectionString, "Users_CreateAC", cmd);
-            return retv;
+            return AccessSP.Boolean_SP(ConnectionString, "Users_CreateAC", cmd);
         }
         
         public static bool LogStockChanges_Default(string ConnectionString, string UserName)
@@ -304,8 +301,7 @@ namespace LanraRel.Config
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = UserName;
-            bool retv = AccessSP.Boolean_SP(ConnectionString, "Users_CheckForUpgrade", cmd);
-            return retv;
+            return AccessSP.Boolean_SP(ConnectionString, "Users_CheckForUpgrade", cmd);
         }
 
         public static bool Upgrades_OnlyNotifyNewVersionAvailable(string ConnectionString, string UserName)
@@ -313,8 +309,7 @@ namespace LanraRel.Config
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = UserName;
-            bool retv = AccessSP.Boolean_SP(ConnectionString, "Users_OnlyNotifyUpgrade", cmd);
-            return retv;
+            return AccessSP.Boolean_SP(ConnectionString, "Users_OnlyNotifyUpgrade", cmd);
         }
 
         public static bool CanMParts_BatchPriceUpdate(string ConnectionString, string UserName)
@@ -322,8 +317,7 @@ namespace LanraRel.Config
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = UserName;
-            bool retv = AccessSP.Boolean_SP(ConnectionString, "Users_MPartsBatchUpdate", cmd);
-            return retv;
+            return AccessSP.Boolean_SP(ConnectionString, "Users_MPartsBatchUpdate", cmd);
         }
 
         public static bool Has_DataAdminAccess(string ConnectionString, string UserName)
@@ -331,8 +325,7 @@ namespace LanraRel.Config
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = UserName;
-            bool retv = AccessSP.Boolean_SP(ConnectionString, "Users_HasDataAdminAccess", cmd);
-            return retv;
+            return AccessSP.Boolean_SP(ConnectionString, "Users_HasDataAdminAccess", cmd);
         }
 
         public static bool Has_AdminAccess(string ConnectionString, string UserName)
@@ -340,8 +333,7 @@ namespace LanraRel.Config
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = UserName;
-            bool retv = AccessSP.Boolean_SP(ConnectionString, "Users_HasAdminAccess", cmd);
-            return retv;
+            return AccessSP.Boolean_SP(ConnectionString, "Users_HasAdminAccess", cmd);
         }
 
         #region is "GENERAL" account...
@@ -444,8 +436,7 @@ namespace LanraRel.Config
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = UserName;
             string get_query = "SELECT TOP 1 timeclock_code FROM Users WHERE username = @username";
-            string retv = AccessSP.Manual_Query_String(ConnectionString, get_query, cmd);
-            return retv;
+            return AccessSP.Manual_Query_String(ConnectionString, get_query, cmd);
         }
 
         public static string GetTimeClockName_FromUsername(string ConnectionString, string UserName)
@@ -453,8 +444,7 @@ namespace LanraRel.Config
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = UserName;
-            string retv = AccessSP.String_SP(ConnectionString, "GetTimeClockNameFromUserName", cmd);            
-            return retv;
+            return AccessSP.String_SP(ConnectionString, "GetTimeClockNameFromUserName", cmd);            
         }
 
         public static string GetTimeClockCode_FromUserID(string ConnectionString, long UserID)
@@ -463,8 +453,7 @@ namespace LanraRel.Config
             cmd.Parameters.Add("@id", System.Data.SqlDbType.BigInt, 8);
             cmd.Parameters["@id"].Value = UserID;
             string get_query = "SELECT TOP 1 timeclock_code FROM Users WHERE id = @id";
-            string retv = AccessSP.Manual_Query_String(ConnectionString, get_query, cmd);
-            return retv;
+            return AccessSP.Manual_Query_String(ConnectionString, get_query, cmd);
         }
 
         public static string GetTechnicianCode_FromUserID(string ConnectionString, long UserID)
@@ -475,8 +464,7 @@ namespace LanraRel.Config
             // Returns the inspect_password column as stored. When encrypted passwords are on, the
             // value comes back encrypted and is not decrypted here.
             string get_query = "SELECT TOP 1 inspect_password FROM Users WHERE id = @id";
-            string retv = AccessSP.Manual_Query_String(ConnectionString, get_query, cmd);
-            return retv;
+            return AccessSP.Manual_Query_String(ConnectionString, get_query, cmd);
         }
 
         public static string GetEmailAddress(string ConnectionString, string UserName)
@@ -484,8 +472,7 @@ namespace LanraRel.Config
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = UserName;
-            string retv = AccessSP.String_SP(ConnectionString, "Users_GetEmailAddress", cmd);
-            return retv;
+            return AccessSP.String_SP(ConnectionString, "Users_GetEmailAddress", cmd);
         }
 
         /// <summary>
@@ -537,8 +524,7 @@ namespace LanraRel.Config
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = UserName;
-            string retv = AccessSP.String_SP(ConnectionString, "Users_GetInitials", cmd);
-            return retv;
+            return AccessSP.String_SP(ConnectionString, "Users_GetInitials", cmd);
         }
 
         public static double GetTechnicianRate(string ConnectionString, string TechnicianName)
@@ -546,8 +532,7 @@ namespace LanraRel.Config
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = TechnicianName;
-            double rate = AccessSP.Double_SP(ConnectionString, "Users_GetTechnicianRate", cmd);
-            return rate;
+            return AccessSP.Double_SP(ConnectionString, "Users_GetTechnicianRate", cmd);
         }
 
         public static bool IsInTraining(string ConnectionString, string TechnicianName)
@@ -555,8 +540,7 @@ namespace LanraRel.Config
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = TechnicianName;
-            bool rate = AccessSP.Boolean_SP(ConnectionString, "Users_GetIsTraining", cmd);
-            return rate;
+            return AccessSP.Boolean_SP(ConnectionString, "Users_GetIsTraining", cmd);
         }
 
         public static string GetIAorAMPNumber(string ConnectionString, string TechnicianName)
@@ -564,8 +548,7 @@ namespace LanraRel.Config
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@username", System.Data.SqlDbType.VarChar, 50);
             cmd.Parameters["@username"].Value = TechnicianName;
-            string number = AccessSP.String_SP(ConnectionString, "Users_GetIANum", cmd);
-            return number;
+            return AccessSP.String_SP(ConnectionString, "Users_GetIANum", cmd);
         }
 
         /// <summary>

@@ -120,8 +120,7 @@ namespace LanraRel.Integrations.Avalara {
         /// returns the test message that Avalara provided.
         /// </summary>
         private string GetTestString() {
-            string return_string = "{\"DocDate\": \"2013-01-16\",\"CustomerCode\": \"CUST1\",\"DocCode\": \"DOC0001\",\"DocType\": \"SalesInvoice\",\"Addresses\":[{\"AddressCode\": \"1\",\"Line1\": \"100 Ravine Lane NE\",\"City\": \"Bainbridge Island\",\"Region\": \"WA\",\"PostalCode\": \"98110\"}],\"Lines\":[{\"LineNo\": \"1\",\"DestinationCode\": \"1\",\"OriginCode\": \"1\",\"Qty\": 1,\"Amount\": 10}]}";
-            return return_string;
+            return "{\"DocDate\": \"2013-01-16\",\"CustomerCode\": \"CUST1\",\"DocCode\": \"DOC0001\",\"DocType\": \"SalesInvoice\",\"Addresses\":[{\"AddressCode\": \"1\",\"Line1\": \"100 Ravine Lane NE\",\"City\": \"Bainbridge Island\",\"Region\": \"WA\",\"PostalCode\": \"98110\"}],\"Lines\":[{\"LineNo\": \"1\",\"DestinationCode\": \"1\",\"OriginCode\": \"1\",\"Qty\": 1,\"Amount\": 10}]}";
         }
 
         /// <summary>
