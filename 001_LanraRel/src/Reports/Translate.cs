@@ -260,8 +260,7 @@ namespace LanraRel.Reports
             // Text is placed into the XML without escaping, so a label holding &, < or > would
             // make the fragment invalid; every default label here is free of < and >, but "W/O &
             // R/O" style text would need escaping if added.
-            string s = @"<D><from_text>" + Text + @"</from_text><in_text>" + InText.ToString() + @"</in_text></D>";
-            return (s);
+            return @"<D><from_text>" + Text + @"</from_text><in_text>" + InText.ToString() + @"</in_text></D>";
         }
 
         /// <summary>
