@@ -27,12 +27,12 @@ namespace LanraRel.Config {
                 table = null;
                 return str;
             }
-            SqlCommand oleDbCommand = new SqlCommand();
-            oleDbCommand.Parameters.Add("@password", SqlDbType.VarChar, 50);
-            oleDbCommand.Parameters["@password"].Value = password;
-            string retVal = AccessSP.String_SP(ConnectionString, "Users_GetUsername_FromLoginPassword", oleDbCommand);
-            oleDbCommand.Dispose();
-            oleDbCommand = null;
+            SqlCommand cmd = new SqlCommand();
+            cmd.Parameters.Add("@password", SqlDbType.VarChar, 50);
+            cmd.Parameters["@password"].Value = password;
+            string retVal = AccessSP.String_SP(ConnectionString, "Users_GetUsername_FromLoginPassword", cmd);
+            cmd.Dispose();
+            cmd = null;
             return retVal;
         }
         
@@ -58,22 +58,22 @@ namespace LanraRel.Config {
         }
         
         public static bool WO__OnlyLogInToYesItems(string ConnectionString, string Username) {
-            SqlCommand oleDbCommand = new SqlCommand();
-            oleDbCommand.Parameters.Add("@username", SqlDbType.VarChar, 50);
-            oleDbCommand.Parameters["@username"].Value = Username;
-            bool retVal = AccessSP.Boolean_SP(ConnectionString, "Users_WO_OnlyLogInYesItems", oleDbCommand);
-            oleDbCommand.Dispose();
-            oleDbCommand = null;
+            SqlCommand cmd = new SqlCommand();
+            cmd.Parameters.Add("@username", SqlDbType.VarChar, 50);
+            cmd.Parameters["@username"].Value = Username;
+            bool retVal = AccessSP.Boolean_SP(ConnectionString, "Users_WO_OnlyLogInYesItems", cmd);
+            cmd.Dispose();
+            cmd = null;
             return retVal;
         }
         
         private static void UpdateTables_ChangedUserName(string ConnectionString, string OldName, string NewName) {
-            SqlCommand oleDbCommand = new SqlCommand();
-            oleDbCommand.Parameters.Add("@oldname", SqlDbType.VarChar, 50);
-            oleDbCommand.Parameters["@oldname"].Value = OldName;
-            oleDbCommand.Parameters.Add("@newname", SqlDbType.VarChar, 50);
-            oleDbCommand.Parameters["@newname"].Value = NewName;
-            AccessSP.NonQuery(ConnectionString, "UserNameChanged_UpdateTables", oleDbCommand);
+            SqlCommand cmd = new SqlCommand();
+            cmd.Parameters.Add("@oldname", SqlDbType.VarChar, 50);
+            cmd.Parameters["@oldname"].Value = OldName;
+            cmd.Parameters.Add("@newname", SqlDbType.VarChar, 50);
+            cmd.Parameters["@newname"].Value = NewName;
+            AccessSP.NonQuery(ConnectionString, "UserNameChanged_UpdateTables", cmd);
         }
         
         public int UserCount(string LocationID) {
