@@ -11,21 +11,21 @@ namespace LanraRel.Config {
         
         public static string Get_Username_FromLoginPassword(string ConnectionString, string password) {
             if (Options_All.EncryptedPasswords(ConnectionString)) {
-                string str = "";
+                string userName = "";
                 SqlCommand command = new SqlCommand();
                 DataTable table = AccessSP.Table_SP(ConnectionString, "Users_GetUsername_FromLoginPassword_Encrypt", command);
                 command.Dispose();
                 command = null;
                 for (int i = 0; (i < table.Rows.Count); i = (i + 1)) {
-                    string str2 = EBisEncryption.DoActualWork(false, table.Rows[i]["password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
-                    if ((str2 == password)) {
-                        str = table.Rows[i]["username"].ToString();
+                    string decrypted = EBisEncryption.DoActualWork(false, table.Rows[i]["password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
+                    if ((decrypted == password)) {
+                        userName = table.Rows[i]["username"].ToString();
                         break;
                     }
                 }
                 table.Dispose();
                 table = null;
-                return str;
+                return userName;
             }
             SqlCommand cmd = new SqlCommand();
             cmd.Parameters.Add("@password", SqlDbType.VarChar, 50);
