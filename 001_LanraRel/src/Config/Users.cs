@@ -686,18 +686,18 @@ namespace LanraRel.Config
         {
             bool RetVal = false;
 
-            Users twp1 = new Users(ConnectionString, UserName);
-            twp1.Load(UserName);
+            Users user = new Users(ConnectionString, UserName);
+            user.Load(UserName);
 
-            if (twp1.Inspector_Technician == true && twp1.InspectorPassword == Password && twp1.AccountIsDisabled == false)
+            if (user.Inspector_Technician == true && user.InspectorPassword == Password && user.AccountIsDisabled == false)
             {
                 RetVal = true;
             }
             else
                 RetVal = false;
 
-            twp1.DisposeEverything();
-            twp1 = null;
+            user.DisposeEverything();
+            user = null;
 
             return RetVal;
         }
@@ -706,18 +706,18 @@ namespace LanraRel.Config
         {
             bool RetVal = false;
 
-            Users twp1 = new Users(ConnectionString, UserName);
-            twp1.Load(UserName);
+            Users user = new Users(ConnectionString, UserName);
+            user.Load(UserName);
 
-            if (twp1.Inspector_Technician == true && twp1.AccountIsDisabled == false)
+            if (user.Inspector_Technician == true && user.AccountIsDisabled == false)
             {
                 RetVal = true;
             }
             else
                 RetVal = false;
 
-            twp1.DisposeEverything();
-            twp1 = null;
+            user.DisposeEverything();
+            user = null;
 
             return RetVal;
         }
@@ -767,12 +767,12 @@ namespace LanraRel.Config
 	                return "";
 	            }
 
-	            Users twp1 = new Users(ConnectionString,"");
-	            twp1.Load(ds1.Tables[0].Rows[0][0].ToString());
+	            Users user = new Users(ConnectionString,"");
+	            user.Load(ds1.Tables[0].Rows[0][0].ToString());
 
-	            if (twp1.Inspector_Technician == true)
+	            if (user.Inspector_Technician == true)
 	            {
-	                return twp1.Username;
+	                return user.Username;
 	            }
 	            else
 	                return "";
@@ -907,18 +907,18 @@ namespace LanraRel.Config
         {
             bool RetVal = false;
 
-            Users twp1 = new Users(ConnectionString,"");
-            twp1.Load(UserName);
+            Users user = new Users(ConnectionString,"");
+            user.Load(UserName);
 
-            if (twp1.InspectParts == true && twp1.InspectorPassword == Password && twp1.AccountIsDisabled == false)
+            if (user.InspectParts == true && user.InspectorPassword == Password && user.AccountIsDisabled == false)
             {
                 RetVal = true;
             }
             else
                 RetVal = false;
 
-            twp1.DisposeEverything();
-            twp1 = null;
+            user.DisposeEverything();
+            user = null;
 
             return RetVal;
         }
@@ -927,18 +927,18 @@ namespace LanraRel.Config
         {
             bool RetVal = false;
 
-            Users twp1 = new Users(ConnectionString, "");
-            twp1.Load(UserName);
+            Users user = new Users(ConnectionString, "");
+            user.Load(UserName);
 
-            if (twp1.AlwaysInspectParts == true && twp1.InspectorPassword == Password && twp1.AccountIsDisabled == false)
+            if (user.AlwaysInspectParts == true && user.InspectorPassword == Password && user.AccountIsDisabled == false)
             {
                 RetVal = true;
             }
             else
                 RetVal = false;
 
-            twp1.DisposeEverything();
-            twp1 = null;
+            user.DisposeEverything();
+            user = null;
 
             return RetVal;
         }
