@@ -19,7 +19,7 @@ namespace LanraRel.Config
         private string tblName;
 
         //Event!!
-        private ChangedMultipleLocationCompanyName gg;
+        private ChangedMultipleLocationCompanyName changedMultipleLocationCompanyName;
         private bool loadedAlwaysUseForPOs;
 
         public event ChangedMultipleLocationCompanyName Changed_MultipleLocationCompanyName
@@ -27,13 +27,13 @@ namespace LanraRel.Config
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                gg += value;
+                changedMultipleLocationCompanyName += value;
             }
 
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                gg -= value;
+                changedMultipleLocationCompanyName -= value;
             }
         }
 
@@ -418,7 +418,7 @@ namespace LanraRel.Config
                                 // Calling the delegate with no subscribers throws
                                 // NullReferenceException, which is caught below. An exception of
                                 // that type thrown inside a handler is swallowed the same way.
-                                gg(defCompanyMainCompany, Name, defLocationID, Loc_name);
+                                changedMultipleLocationCompanyName(defCompanyMainCompany, Name, defLocationID, Loc_name);
                             }
                             catch (NullReferenceException)
                             {
