@@ -59,7 +59,7 @@ namespace LanraRel.Security
 			
 				if (type == "mparts")
 				{
-					if (what_event == 3)
+					if (what_event == (int)ActionTaken.Modify)
 					{
                         // not supported for now
 					}

@@ -345,12 +345,12 @@ namespace LanraRel.Security
 			}
 
 			// delete, edit, create, view, print
-			if (what_event < 4 && logIntegration)
+			if (what_event < (int)ActionTaken.View && logIntegration)
 			{
 				LogToIntegrationTable(dbString, type, field1, field2, field3, field4, field5, field6, what_event, loc_id, company_name);
 			}
 
-			if (what_event < 4 && onlyLogParts && IsTypeInventory(LowerType))
+			if (what_event < (int)ActionTaken.View && onlyLogParts && IsTypeInventory(LowerType))
 			{
 				// In real-time mode no integration row is written for the part event unless
 				// integration logging already wrote one above.
