@@ -403,8 +403,8 @@ namespace LanraRel.Security
 		/// </summary>
 		private static void DoRealTimeUpdate(string ConnectionString, string type, string PartNumber, string LocationID, int what_event)
 		{
-			RealTimeLogging obj_1 = new RealTimeLogging(ConnectionString);
-			obj_1.Update(type, PartNumber, LocationID, what_event);
+			RealTimeLogging realTimeLogging = new RealTimeLogging(ConnectionString);
+			realTimeLogging.Update(type, PartNumber, LocationID, what_event);
 		}
 
 		/// <summary>
