@@ -27,8 +27,8 @@ namespace LanraRel.Config
             SqlConnection sqlCon = new SqlConnection(dbString);
             sqlCon.Open();
             // The record with the highest id is taken as the latest upgrade.
-            SqlCommand dad = new SqlCommand("SELECT top 1 build_num, build_date, date_log FROM UpgradeInfo ORDER BY id DESC", sqlCon);
-            SqlDataReader dr = dad.ExecuteReader();
+            SqlCommand cmd = new SqlCommand("SELECT top 1 build_num, build_date, date_log FROM UpgradeInfo ORDER BY id DESC", sqlCon);
+            SqlDataReader dr = cmd.ExecuteReader();
             // The result of Read is not checked. With no rows, reading dr[0] throws
             // InvalidOperationException, which the catch below turns into three empty strings.
             dr.Read();
@@ -57,7 +57,7 @@ namespace LanraRel.Config
             sqlCon.Close();
             
             sqlCon.Dispose();
-            dad.Dispose();
+            cmd.Dispose();
             
             return versionInfo;
         }
