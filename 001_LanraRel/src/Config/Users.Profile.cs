@@ -11,28 +11,28 @@ namespace LanraRel.Config {
         
         public static string Get_Username_FromLoginPassword(string ConnectionString, string password) {
             if (Options_All.EncryptedPasswords(ConnectionString)) {
-                string str = "";
+                string userName = "";
                 SqlCommand command = new SqlCommand();
                 DataTable table = AccessSP.Table_SP(ConnectionString, "Users_GetUsername_FromLoginPassword_Encrypt", command);
                 command.Dispose();
                 command = null;
                 for (int i = 0; (i < table.Rows.Count); i = (i + 1)) {
-                    string str2 = EBisEncryption.DoActualWork(false, table.Rows[i]["password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
-                    if ((str2 == password)) {
-                        str = table.Rows[i]["username"].ToString();
+                    string decrypted = EBisEncryption.DoActualWork(false, table.Rows[i]["password"].ToString(), "ENCRYPTION_KEY_PLACEHOLDER");
+                    if ((decrypted == password)) {
+                        userName = table.Rows[i]["username"].ToString();
                         break;
                     }
                 }
                 table.Dispose();
                 table = null;
-                return str;
+                return userName;
             }
-            SqlCommand oleDbCommand = new SqlCommand();
-            oleDbCommand.Parameters.Add("@password", SqlDbType.VarChar, 50);
-            oleDbCommand.Parameters["@password"].Value = password;
-            string retVal = AccessSP.String_SP(ConnectionString, "Users_GetUsername_FromLoginPassword", oleDbCommand);
-            oleDbCommand.Dispose();
-            oleDbCommand = null;
+            SqlCommand cmd = new SqlCommand();
+            cmd.Parameters.Add("@password", SqlDbType.VarChar, 50);
+            cmd.Parameters["@password"].Value = password;
+            string retVal = AccessSP.String_SP(ConnectionString, "Users_GetUsername_FromLoginPassword", cmd);
+            cmd.Dispose();
+            cmd = null;
             return retVal;
         }
         
@@ -58,22 +58,22 @@ namespace LanraRel.Config {
         }
         
         public static bool WO__OnlyLogInToYesItems(string ConnectionString, string Username) {
-            SqlCommand oleDbCommand = new SqlCommand();
-            oleDbCommand.Parameters.Add("@username", SqlDbType.VarChar, 50);
-            oleDbCommand.Parameters["@username"].Value = Username;
-            bool retVal = AccessSP.Boolean_SP(ConnectionString, "Users_WO_OnlyLogInYesItems", oleDbCommand);
-            oleDbCommand.Dispose();
-            oleDbCommand = null;
+            SqlCommand cmd = new SqlCommand();
+            cmd.Parameters.Add("@username", SqlDbType.VarChar, 50);
+            cmd.Parameters["@username"].Value = Username;
+            bool retVal = AccessSP.Boolean_SP(ConnectionString, "Users_WO_OnlyLogInYesItems", cmd);
+            cmd.Dispose();
+            cmd = null;
             return retVal;
         }
         
         private static void UpdateTables_ChangedUserName(string ConnectionString, string OldName, string NewName) {
-            SqlCommand oleDbCommand = new SqlCommand();
-            oleDbCommand.Parameters.Add("@oldname", SqlDbType.VarChar, 50);
-            oleDbCommand.Parameters["@oldname"].Value = OldName;
-            oleDbCommand.Parameters.Add("@newname", SqlDbType.VarChar, 50);
-            oleDbCommand.Parameters["@newname"].Value = NewName;
-            AccessSP.NonQuery(ConnectionString, "UserNameChanged_UpdateTables", oleDbCommand);
+            SqlCommand cmd = new SqlCommand();
+            cmd.Parameters.Add("@oldname", SqlDbType.VarChar, 50);
+            cmd.Parameters["@oldname"].Value = OldName;
+            cmd.Parameters.Add("@newname", SqlDbType.VarChar, 50);
+            cmd.Parameters["@newname"].Value = NewName;
+            AccessSP.NonQuery(ConnectionString, "UserNameChanged_UpdateTables", cmd);
         }
         
         public int UserCount(string LocationID) {
