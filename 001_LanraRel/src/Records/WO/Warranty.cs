@@ -190,7 +190,7 @@ namespace LanraRel.Records.WO
 				}
 
 				//Update DataSet
-				ds2 = (DataSet)ds.GetChanges();
+				ds2 = ds.GetChanges();
 				// GetChanges returns null when the row has no pending change. In that case nothing
 				// is written and no event is raised, even though IsDirty was set.
 				if (ds2 != null)
@@ -795,7 +795,7 @@ namespace LanraRel.Records.WO
 					// A null column makes Convert.ToBoolean throw InvalidCastException. The catch
 					// writes false into the row without setting IsDirty. Any other exception
 					// passes through.
-					return (bool) Convert.ToBoolean(ds.Tables[0].Rows[0]["country_show"]);
+					return Convert.ToBoolean(ds.Tables[0].Rows[0]["country_show"]);
 				}
 				catch(InvalidCastException err1) 
 				{
@@ -1037,7 +1037,7 @@ namespace LanraRel.Records.WO
 						return false;
 					}
 					
-					return (bool) Convert.ToBoolean(ds.Tables[0].Rows[0]["taxable"]);
+					return Convert.ToBoolean(ds.Tables[0].Rows[0]["taxable"]);
 				}
 				catch(InvalidCastException err1) 
 				{
@@ -1075,7 +1075,7 @@ namespace LanraRel.Records.WO
 						return false;
 					}
 					
-					return (bool) Convert.ToBoolean(ds.Tables[0].Rows[0]["tax_bill_customer"]);
+					return Convert.ToBoolean(ds.Tables[0].Rows[0]["tax_bill_customer"]);
 				}
 				catch(InvalidCastException err1) 
 				{
@@ -1161,7 +1161,7 @@ namespace LanraRel.Records.WO
 					
 					// A null column is turned into 0 in the row the same way; only
 					// InvalidCastException is caught.
-					return (double) Convert.ToDouble(ds.Tables[0].Rows[0]["tax_rate"]);
+					return Convert.ToDouble(ds.Tables[0].Rows[0]["tax_rate"]);
 				}
 				catch(InvalidCastException err1) 
 				{
@@ -1204,7 +1204,7 @@ namespace LanraRel.Records.WO
 						return 0;
 					}
 					
-					return (double) Convert.ToDouble(ds.Tables[0].Rows[0]["tax_above"]);
+					return Convert.ToDouble(ds.Tables[0].Rows[0]["tax_above"]);
 				}
 				catch(InvalidCastException err1) 
 				{
@@ -1247,7 +1247,7 @@ namespace LanraRel.Records.WO
 						return 0;
 					}
 					
-					return (double) Convert.ToDouble(ds.Tables[0].Rows[0]["tax_below"]);
+					return Convert.ToDouble(ds.Tables[0].Rows[0]["tax_below"]);
 				}
 				catch(InvalidCastException err1) 
 				{
@@ -1290,7 +1290,7 @@ namespace LanraRel.Records.WO
 						return 0;
 					}
 					
-					return (double) Convert.ToDouble(ds.Tables[0].Rows[0]["tax_break"]);
+					return Convert.ToDouble(ds.Tables[0].Rows[0]["tax_break"]);
 				}
 				catch(InvalidCastException err1) 
 				{
@@ -1333,7 +1333,7 @@ namespace LanraRel.Records.WO
 						return false;
 					}
 					
-					return (bool) Convert.ToBoolean(ds.Tables[0].Rows[0]["pays_labor"]);
+					return Convert.ToBoolean(ds.Tables[0].Rows[0]["pays_labor"]);
 				}
 				catch(InvalidCastException err1) 
 				{
@@ -1371,7 +1371,7 @@ namespace LanraRel.Records.WO
 						return false;
 					}
 					
-					return (bool) Convert.ToBoolean(ds.Tables[0].Rows[0]["pays_parts"]);
+					return Convert.ToBoolean(ds.Tables[0].Rows[0]["pays_parts"]);
 				}
 				catch(InvalidCastException err1) 
 				{
@@ -1409,7 +1409,7 @@ namespace LanraRel.Records.WO
 						return false;
 					}
 					
-					return (bool) Convert.ToBoolean(ds.Tables[0].Rows[0]["pays_ship"]);
+					return Convert.ToBoolean(ds.Tables[0].Rows[0]["pays_ship"]);
 				}
 				catch(InvalidCastException err1) 
 				{
@@ -1524,7 +1524,7 @@ namespace LanraRel.Records.WO
 						return 0;
 					}
 					
-					return (double) Convert.ToDouble(ds.Tables[0].Rows[0]["part_overcost"]);
+					return Convert.ToDouble(ds.Tables[0].Rows[0]["part_overcost"]);
 				}
 				catch(InvalidCastException err1) 
 				{
@@ -1567,7 +1567,7 @@ namespace LanraRel.Records.WO
 						return false;
 					}
 					
-					return (bool) Convert.ToBoolean(ds.Tables[0].Rows[0]["labor_use_spec_rate"]);
+					return Convert.ToBoolean(ds.Tables[0].Rows[0]["labor_use_spec_rate"]);
 				}
 				catch(InvalidCastException err1) 
 				{
@@ -1605,7 +1605,7 @@ namespace LanraRel.Records.WO
 						return 0;
 					}
 					
-					return (double) Convert.ToDouble(ds.Tables[0].Rows[0]["labor_rate"]);
+					return Convert.ToDouble(ds.Tables[0].Rows[0]["labor_rate"]);
 				}
 				catch(InvalidCastException err1) 
 				{
