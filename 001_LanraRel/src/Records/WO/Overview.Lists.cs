@@ -231,9 +231,9 @@ namespace LanraRel.Records.WO {
             if (Read_DataSet.Tables[3].Rows.Count == 0 || Read_Opt.WO_Invoice_Check_NoPriceParts == false) {
                 Read.ZeroDollarParts = false;
                 Read.ZeroDollarParts_EstID = new long[1];
-                Read.ZeroDollarParts_EstID[0] = (long)0;
+                Read.ZeroDollarParts_EstID[0] = 0;
                 Read.ZeroDollarParts_PartID = new long[1];
-                Read.ZeroDollarParts_PartID[0] = (long)0;
+                Read.ZeroDollarParts_PartID[0] = 0;
             }
             else {
                 Read.ZeroDollarParts = true;
