@@ -190,7 +190,7 @@ namespace LanraRel.Records.WO.Reports
 
                 // Part_Cost now holds the total cost for the quantity returned by
                 // CalculatePartsPricing, not the unit cost read from the row.
-                dblShopParts_Cost = dblShopParts_Cost + (double)Part_Cost;
+                dblShopParts_Cost = dblShopParts_Cost + Part_Cost;
                 dblShopParts_Retail = dblShopParts_Retail + newRetail;
                 if (PartIsTaxable == true)
                 {
