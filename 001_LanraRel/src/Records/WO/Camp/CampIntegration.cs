@@ -309,7 +309,7 @@ namespace LanraRel.Records.WO.Camp
 								DataRow dr = dt.NewRow();
 								// Item numbers are assigned 1, 2, 3 in service order, not taken
 								// from the service.
-								dr["item_number"] = ((int)(i+1)).ToString();
+								dr["item_number"] = (i+1).ToString();
 								try
 								{
 									// Hours that cannot be converted become 0 instead of failing
