@@ -80,8 +80,8 @@ public void AddContinuedItems(string From_WorkOrderNumber, string To_WorkOrderNu
 			// the new item, not the previously loaded one.
 			this.AddNewItem(To_ForeignID);
 			
-			DataRow destDR = (DataRow)this.GetActualDataTable().Rows[0];
-			DataRow sourceDR = (DataRow)old_est.GetActualDataTable().Rows[0];
+			DataRow destDR = this.GetActualDataTable().Rows[0];
+			DataRow sourceDR = old_est.GetActualDataTable().Rows[0];
 			
 			//Fire Update
 			if (ap != null) { ap("Importing Items, On Item #" + sourceDR["item_num"].ToString()); }
