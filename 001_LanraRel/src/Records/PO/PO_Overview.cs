@@ -352,11 +352,11 @@ namespace LanraRel.Records.PO
 								#region status_comp
 								else if(Status == "Completed")
 								{
-                                    string NewTruth = (IsServicePO) ? "service" : "parts";
+                                    string strPOType = (IsServicePO) ? "service" : "parts";
                                     // The id is logged as text, together with "service" or "parts"
                                     // depending on the PO type.
                                     objSec.LogDatabaseTransaction("po_overview", ds.Tables[0].Rows[0]["id"].ToString(), "Completed",
-                                        NewTruth, "", "", "", 3, LocationID, CompanyName);
+                                        strPOType, "", "", "", 3, LocationID, CompanyName);
 									UpdateTotalsRecord();
 									CreateCoreRecordsOnComplete(dbString, PrimaryKey, lngUserID, false);
 								}
