@@ -1172,13 +1172,13 @@ namespace LanraRel.Records.OTC
                 Part_Charges_Num++;
             
             //here we find the tax info of the entire invoice
-            OTCTaxInfo myTaxects;
-            myTaxects = new OTCTaxInfo();
+            OTCTaxInfo myTaxInfo;
+            myTaxInfo = new OTCTaxInfo();
             // The charges passed here already carry return signs. The restock fee is passed as a
             // positive value.
-            myTaxects = CalcTax.FigureOutTax(myOv, Vert_Total_Parts_Taxable, Vert_Charges_ShipIn, Vert_Charges_ShipOut, Vert_Charges_AOG, Vert_Charges_Hazard, Vert_Charges_DropShip, Vert_Charges_Misc, 0, 0, Restock_Fee);
+            myTaxInfo = CalcTax.FigureOutTax(myOv, Vert_Total_Parts_Taxable, Vert_Charges_ShipIn, Vert_Charges_ShipOut, Vert_Charges_AOG, Vert_Charges_Hazard, Vert_Charges_DropShip, Vert_Charges_Misc, 0, 0, Restock_Fee);
             
-            FinalTotalAmount = myTaxects.TotalTax;
+            FinalTotalAmount = myTaxInfo.TotalTax;
 
             if (myOv.IsReturn)
             {
@@ -1198,11 +1198,11 @@ namespace LanraRel.Records.OTC
             // Without a usage tax record, usage_tax stays 0 and tax_breakdown_final stays empty.
             if (myUsetax.Get_FoundRecord)
             {
-                OTCTaxInfo OTC_Part_Taxects_Info = new OTCTaxInfo();                
+                OTCTaxInfo OTC_Part_TaxInfo = new OTCTaxInfo();                
                 // Usage tax is worked on all parts, not only the taxable subtotal.
-                OTC_Part_Taxects_Info = CalcTax.FigureOutTax_Usage(myUsetax, Vert_Total_Parts, Vert_Charges_ShipIn, Vert_Charges_ShipOut, Vert_Charges_AOG, Vert_Charges_Hazard, Vert_Charges_DropShip, Vert_Charges_Misc);
+                OTC_Part_TaxInfo = CalcTax.FigureOutTax_Usage(myUsetax, Vert_Total_Parts, Vert_Charges_ShipIn, Vert_Charges_ShipOut, Vert_Charges_AOG, Vert_Charges_Hazard, Vert_Charges_DropShip, Vert_Charges_Misc);
 
-                Vert_Usage_Tax = OTC_Part_Taxects_Info.TotalTax;
+                Vert_Usage_Tax = OTC_Part_TaxInfo.TotalTax;
                 if (myOv.IsReturn)
                 {
                     Vert_Usage_Tax = -1 * Math.Abs(Vert_Usage_Tax);
@@ -1211,13 +1211,13 @@ namespace LanraRel.Records.OTC
                 // The raw usage tax result is added to total tax, not the sign-forced
                 // Vert_Usage_Tax. For a return, total_tax and usage_tax can therefore differ in
                 // sign.
-                FinalTotalAmount = FinalTotalAmount + OTC_Part_Taxects_Info.TotalTax;
+                FinalTotalAmount = FinalTotalAmount + OTC_Part_TaxInfo.TotalTax;
                 Vert_row["usage_tax"] = Vert_Usage_Tax;
                 if (myUsetax.Tax_Percentage != 0)
                 {
                     // The first breakdown line shows the sales tax figure from FigureOutTax before
                     // the return sign flip, at the invoice tax rate.
-                    Vert_Usage_Tax_BreakdownLine = (myOpts.Rename_Tax != "" ? myOpts.Rename_Tax : "Tax") + (myOpts.Invoices_ShowTaxPercentage ? " (" + Convert.ToDouble(myOv.TaxRate).ToString("p2") + ")" : "") + ": " + myTaxects.TotalTax.ToString("n2");
+                    Vert_Usage_Tax_BreakdownLine = (myOpts.Rename_Tax != "" ? myOpts.Rename_Tax : "Tax") + (myOpts.Invoices_ShowTaxPercentage ? " (" + Convert.ToDouble(myOv.TaxRate).ToString("p2") + ")" : "") + ": " + myTaxInfo.TotalTax.ToString("n2");
                     Vert_Usage_Tax_BreakdownLine = Vert_Usage_Tax_BreakdownLine + "\r\n" + (Vert_Usage_Tax_BreakdownLine_Rename != "" ? Vert_Usage_Tax_BreakdownLine_Rename : "Usage Tax") + (myOpts.Invoices_ShowTaxPercentage ? " (" + Convert.ToDouble(myUsetax.Tax_Percentage).ToString("p2") + ")" : "") + ": " + Vert_Usage_Tax.ToString("n2");
                     Vert_row["tax_breakdown_final"] = Vert_Usage_Tax_BreakdownLine;
                 }
@@ -1292,8 +1292,8 @@ namespace LanraRel.Records.OTC
                 }
             }
 
-            Vert_row["tax_items"] = myTaxects.ItemsTaxed;
-            Vert_row["tax_breakdown"] = myTaxects.TaxableAmountBreakdown;
+            Vert_row["tax_items"] = myTaxInfo.ItemsTaxed;
+            Vert_row["tax_breakdown"] = myTaxInfo.TaxableAmountBreakdown;
 
             // The usage tax line is added to the breakdown only when positive, so return credits
             // never add it.
