@@ -584,17 +584,17 @@ namespace LanraRel.Records.WO.Reports
                     // and refills all instance fields and would otherwise overwrite this invoice's
                     // state midway.
                     EstimateInvoice these = new EstimateInvoice(dbString, strUserName, this.locType);
-                    DataTable pitball_warr = Warranty_ForWO.ListWarranties_WithCustomerPaysTax(dbString, WO_Overview_ID);
-                    if (pitball_warr.Rows.Count > 0)
+                    DataTable warr_customer_pays_tax = Warranty_ForWO.ListWarranties_WithCustomerPaysTax(dbString, WO_Overview_ID);
+                    if (warr_customer_pays_tax.Rows.Count > 0)
                     {
                         FireUpdate_PrintingStatus("Calculating Warranty Labor & Tax Totals");
                     }
                     double taxable_together = 0;
-                    for (int i = 0; i < pitball_warr.Rows.Count; i++)
+                    for (int i = 0; i < warr_customer_pays_tax.Rows.Count; i++)
                     {
                         taxable_together = 0;
-                        string warr_name = pitball_warr.Rows[i]["name"].ToString();
-                        bool include_tax_total = System.Convert.ToBoolean(pitball_warr.Rows[i]["tax_bill_customer"]);
+                        string warr_name = warr_customer_pays_tax.Rows[i]["name"].ToString();
+                        bool include_tax_total = System.Convert.ToBoolean(warr_customer_pays_tax.Rows[i]["tax_bill_customer"]);
 
                         // The nested call passes a warranty name, so it never comes back into this
                         // primary-customer branch. That is what stops the recursion from looping.
