@@ -384,9 +384,9 @@ namespace LanraRel.Records.WO
 						
 						// Send an event to update the items after this one
 						try{
-							// Exceptions from the ai handler are swallowed so that a failing
+							// Exceptions from the Changed_OwnerAuthorizationToNo_Event handler are swallowed so that a failing
 							// listener cannot undo the rejection already written to the row.
-							if(this.ai!=null){this.ai();}
+							if(this.Changed_OwnerAuthorizationToNo_Event!=null){this.Changed_OwnerAuthorizationToNo_Event();}
 						}
 						catch(Exception){
 						}
@@ -513,10 +513,10 @@ namespace LanraRel.Records.WO
 				ds.Tables[0].Rows[0]["billing_method"] = value.Trim();
 				// Switching to "Flat" with a quantity of 0 forces the quantity to 1 so a flat rate
 				// is not billed at zero. The write bypasses the FlatRate_Qty setter and its
-				// checks, and aj is raised so listeners can refresh.
+				// checks, and Changed_FlatRateQty_Event is raised so listeners can refresh.
 				if (value=="Flat" && this.FlatRate_Qty ==0){
 					ds.Tables[0].Rows[0]["flat_rate_qty"] =1 ;
-					if (this.aj !=null){this.aj();}
+					if (this.Changed_FlatRateQty_Event !=null){this.Changed_FlatRateQty_Event();}
 				}
 				IsDirty=true;
 			}
@@ -923,9 +923,9 @@ namespace LanraRel.Records.WO
 				
 				// Send an event to update the items after this one
 				try{
-					// ah is raised on every set, even when the value is unchanged. Handler
+					// Changed_WarrantyInfo_Event is raised on every set, even when the value is unchanged. Handler
 					// exceptions are swallowed so the row stays updated.
-					if(this.ah!=null){this.ah();}
+					if(this.Changed_WarrantyInfo_Event!=null){this.Changed_WarrantyInfo_Event();}
 				}
 				catch(Exception){
 				}
@@ -1370,8 +1370,8 @@ namespace LanraRel.Records.WO
 						// Finally, update the new rate
 						this.SpecialHourRate = tempSpecialRate;
 						this.SpecialHourRate_Use = true;
-						if (this.aq !=null){
-							this.aq();
+						if (this.Updated_SpecialRateForItem_Event !=null){
+							this.Updated_SpecialRateForItem_Event();
 						}
 
 					}

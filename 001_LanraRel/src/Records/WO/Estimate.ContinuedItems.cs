@@ -84,7 +84,7 @@ public void AddContinuedItems(string From_WorkOrderNumber, string To_WorkOrderNu
 			DataRow sourceDR = old_est.GetActualDataTable().Rows[0];
 			
 			//Fire Update
-			if (ap != null) { ap("Importing Items, On Item #" + sourceDR["item_num"].ToString()); }
+			if (Import_StatusChanged_Event != null) { Import_StatusChanged_Event("Importing Items, On Item #" + sourceDR["item_num"].ToString()); }
 			
 			//Copy Values
 			CalvaTia.Data.CopyDataTable_Row.CopyData(sourceDR, destDR, "id", "fid", "item_num");

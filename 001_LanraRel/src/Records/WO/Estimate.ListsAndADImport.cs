@@ -896,12 +896,12 @@ namespace LanraRel.Records.WO
             {
                 // Any exception thrown here is swallowed, so it never stops the import that
                 // follows.
-                am();
+                AD_ImportStarted_Event();
             }
             catch (Exception) { }
             string s = "";
             // This is reset on every import so that NewItem_FromADInfo records the item number of
-            // the first item this import fills or creates. That number is then passed to al once
+            // the first item this import fills or creates. That number is then passed to AD_ImportFinished_Event once
             // all lines are done.
             intADFirstCreatedItem = 0;
             if (f == EnumADImportFormat.Avantext)
@@ -931,7 +931,7 @@ namespace LanraRel.Records.WO
             {
                 // Any exception thrown here is swallowed too. The items are already saved by this
                 // point, so a failure here does not undo them.
-                al(intADFirstCreatedItem);
+                AD_ImportFinished_Event(intADFirstCreatedItem);
             }
             catch (Exception) { }
         }
@@ -963,11 +963,11 @@ namespace LanraRel.Records.WO
                 LogBook_Category = "(need to set)";
                 Category = a.Category;
             }
-            // The item is saved before an is called, so an sees the stored category and item
-            // number. Exceptions from an are swallowed and do not undo the save.
+            // The item is saved before AD_ImportUpdate_Event is called, so AD_ImportUpdate_Event sees the stored category and item
+            // number. Exceptions from AD_ImportUpdate_Event are swallowed and do not undo the save.
             SaveInfo();
             try {
-                an(Category, ItemNumber);
+                AD_ImportUpdate_Event(Category, ItemNumber);
             } catch (Exception) { }
         }
 

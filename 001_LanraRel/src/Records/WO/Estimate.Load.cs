@@ -43,47 +43,47 @@ namespace LanraRel.Records.WO
 		public event GeneralDelegate Event_CurrencyForItemChangedFinished;
 		public event GeneralDelegate Event_Categories_RatesResultFound;
 
-		private GeneralDelegate ah;
+		private GeneralDelegate Changed_WarrantyInfo_Event;
 		/// <summary>
 		/// The warranty of the item was set; the items after it may need updating.
 		/// </summary>
-		public event GeneralDelegate Changed_WarrantyInfo { add { ah += value; } remove { ah -= value; } }
+		public event GeneralDelegate Changed_WarrantyInfo { add { Changed_WarrantyInfo_Event += value; } remove { Changed_WarrantyInfo_Event -= value; } }
 
-		private GeneralDelegate ai;
+		private GeneralDelegate Changed_OwnerAuthorizationToNo_Event;
 		/// <summary>
 		/// Owner authorization was set to "No" and the item was marked rejected.
 		/// </summary>
-		public event GeneralDelegate Changed_OwnerAuthorizationToNo { add { ai += value; } remove { ai -= value; } }
+		public event GeneralDelegate Changed_OwnerAuthorizationToNo { add { Changed_OwnerAuthorizationToNo_Event += value; } remove { Changed_OwnerAuthorizationToNo_Event -= value; } }
 
-		private GeneralDelegate aj;
+		private GeneralDelegate Changed_FlatRateQty_Event;
 		/// <summary>
 		/// The flat rate quantity was set to 1 when the billing method became "Flat".
 		/// </summary>
-		public event GeneralDelegate Changed_FlatRateQty { add { aj += value; } remove { aj -= value; } }
+		public event GeneralDelegate Changed_FlatRateQty { add { Changed_FlatRateQty_Event += value; } remove { Changed_FlatRateQty_Event -= value; } }
 
-		private GeneralDelegate ak;
+		private GeneralDelegate Added_SignoffItems_Event;
 		/// <summary>
 		/// The sign-off rows of the item were added.
 		/// </summary>
-		public event GeneralDelegate Added_SignoffItems { add { ak += value; } remove { ak -= value; } }
+		public event GeneralDelegate Added_SignoffItems { add { Added_SignoffItems_Event += value; } remove { Added_SignoffItems_Event -= value; } }
 
-		private ADImport_Finished al;
-		public event ADImport_Finished AD_ImportFinished { add { al += value; } remove { al -= value; } }
+		private ADImport_Finished AD_ImportFinished_Event;
+		public event ADImport_Finished AD_ImportFinished { add { AD_ImportFinished_Event += value; } remove { AD_ImportFinished_Event -= value; } }
 
-		private GeneralImportExport am;
-		public event GeneralImportExport AD_ImportStarted { add { am += value; } remove { am -= value; } }
+		private GeneralImportExport AD_ImportStarted_Event;
+		public event GeneralImportExport AD_ImportStarted { add { AD_ImportStarted_Event += value; } remove { AD_ImportStarted_Event -= value; } }
 
-		private ADImport_Update an;
-		public event ADImport_Update AD_ImportUpdate { add { an += value; } remove { an -= value; } }
+		private ADImport_Update AD_ImportUpdate_Event;
+		public event ADImport_Update AD_ImportUpdate { add { AD_ImportUpdate_Event += value; } remove { AD_ImportUpdate_Event -= value; } }
 
-		private UpdatedImportStatus ap;
+		private UpdatedImportStatus Import_StatusChanged_Event;
 		/// <summary>
 		/// Progress text of the CAMP and AvConnect imports; "" when done.
 		/// </summary>
-		public event UpdatedImportStatus Import_StatusChanged { add { ap += value; } remove { ap -= value; } }
+		public event UpdatedImportStatus Import_StatusChanged { add { Import_StatusChanged_Event += value; } remove { Import_StatusChanged_Event -= value; } }
 
-		private UpdatedSpecialRateForItem aq;
-		public event UpdatedSpecialRateForItem Updated_SpecialRateForItem { add { aq += value; } remove { aq -= value; } }
+		private UpdatedSpecialRateForItem Updated_SpecialRateForItem_Event;
+		public event UpdatedSpecialRateForItem Updated_SpecialRateForItem { add { Updated_SpecialRateForItem_Event += value; } remove { Updated_SpecialRateForItem_Event -= value; } }
 		#endregion
 
 		#region State

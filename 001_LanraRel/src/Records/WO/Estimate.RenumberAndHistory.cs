@@ -984,8 +984,8 @@ namespace LanraRel.Records.WO
 			for (int i=0; i<dv.Count; i++)
 			{
 				cur_i = i+1;
-				if (ap != null)
-					ap("Importing AvConnect Item: " + cur_i + " of " + dv.Count.ToString());
+				if (Import_StatusChanged_Event != null)
+					Import_StatusChanged_Event("Importing AvConnect Item: " + cur_i + " of " + dv.Count.ToString());
 
 				// add the new item
 				// don't add the first item to the db b/c one already exists
@@ -1006,8 +1006,8 @@ namespace LanraRel.Records.WO
 				}
 
 			}
-			if (ap != null)
-				ap("");
+			if (Import_StatusChanged_Event != null)
+				Import_StatusChanged_Event("");
 
 			// Returns 0 when the view is empty. After the loop this object holds the last row's
 			// item, not the first.

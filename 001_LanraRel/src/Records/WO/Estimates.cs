@@ -44,9 +44,9 @@ namespace LanraRel.Records.WO
                 j = i + 1;
 
                 // CALLBACK
-                if (ap != null) 
+                if (Import_StatusChanged_Event != null) 
                 {
-                    ap("Importing CAMP Item: " + j + " of " + dt.Rows.Count.ToString()); 
+                    Import_StatusChanged_Event("Importing CAMP Item: " + j + " of " + dt.Rows.Count.ToString()); 
                 }
 
                 // The columns ata_code, est_hours, discrep and caction must exist in the table. A
@@ -74,11 +74,11 @@ namespace LanraRel.Records.WO
             }
 
             // CALLBACK
-            if (ap != null) 
+            if (Import_StatusChanged_Event != null) 
             {
                 // This clears the progress text once all rows are done. It is not reached if a row
                 // throws.
-                ap(""); 
+                Import_StatusChanged_Event(""); 
             }
 
             return FirstItemID;
@@ -545,10 +545,10 @@ namespace LanraRel.Records.WO
                     // CALLBACK
                     try
                     {
-                        // ak is called without a null check. Any exception, including the one from
+                        // Added_SignoffItems_Event is called without a null check. Any exception, including the one from
                         // a null delegate, is swallowed, so a failing callback never undoes the
                         // save and the sign-off rows already written.
-                        ak();
+                        Added_SignoffItems_Event();
                     }
                     catch (Exception) { }
                 }
