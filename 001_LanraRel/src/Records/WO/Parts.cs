@@ -21,40 +21,40 @@ namespace LanraRel.Records.WO
 	public class Parts : EBisGeneral_Record
 	{
 		//***EVENTS
-		private InsertedRecord oo;
+		private InsertedRecord Inserted_Record_Event;
 		/// <summary>
 		/// Each event is backed by a private delegate so the class can invoke it. The delegate
 		/// stays null until something subscribes.
 		/// </summary>
 		public event InsertedRecord Inserted_Record
 		{
-			add {oo += value;}
-			remove {oo -= value;}
+			add {Inserted_Record_Event += value;}
+			remove {Inserted_Record_Event -= value;}
 		}
-		private UpdatedRecord op;
+		private UpdatedRecord Updated_Record_Event;
 		public event UpdatedRecord Updated_Record
 		{
-			add {op += value;}
-			remove {op -= value;}
+			add {Updated_Record_Event += value;}
+			remove {Updated_Record_Event -= value;}
 		}
-		private DeletedRecord oq;
+		private DeletedRecord Deleted_Record_Event;
 		public event DeletedRecord Deleted_Record
 		{
-			add {oq += value;}
-			remove {oq -= value;}
+			add {Deleted_Record_Event += value;}
+			remove {Deleted_Record_Event -= value;}
 		}
 
-		private GeneralDelegate os;
+		private GeneralDelegate Updated_PartKitOverviewRecord_Event;
 		public event GeneralDelegate Updated_PartKitOverviewRecord
 		{
-			add {os += value;}
-			remove {os -= value;}
+			add {Updated_PartKitOverviewRecord_Event += value;}
+			remove {Updated_PartKitOverviewRecord_Event -= value;}
 		}
-		private GeneralDelegate ot;
+		private GeneralDelegate Updated_KitOverviewPricingMethod_Event;
 		public event GeneralDelegate Updated_KitOverviewPricingMethod
 		{
-			add {ot += value;}
-			remove {ot -= value;}
+			add {Updated_KitOverviewPricingMethod_Event += value;}
+			remove {Updated_KitOverviewPricingMethod_Event -= value;}
 		}
 		//***
 
@@ -468,7 +468,7 @@ namespace LanraRel.Records.WO
 						{
 							// Invoking an event with no subscribers throws NullReferenceException,
 							// and the catch turns that into a no-op.
-							oo(EBisGeneral_Record.NewPKeyVal);
+							Inserted_Record_Event(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch(NullReferenceException){}
 					}
@@ -479,7 +479,7 @@ namespace LanraRel.Records.WO
 						{
 							// NewPKeyVal still holds the id that Delete stored before removing the
 							// row.
-							oq(EBisGeneral_Record.NewPKeyVal);
+							Deleted_Record_Event(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch(NullReferenceException){}
 					}
@@ -489,7 +489,7 @@ namespace LanraRel.Records.WO
 						{
 							// After an update the row is still present, so its id is read straight
 							// from it.
-							op(System.Convert.ToInt64(ds.Tables[0].Rows[0]["id"]));
+							Updated_Record_Event(System.Convert.ToInt64(ds.Tables[0].Rows[0]["id"]));
 						}
 						catch(NullReferenceException){}
 					}
@@ -532,7 +532,7 @@ namespace LanraRel.Records.WO
 
 			try
 			{
-				os();
+				Updated_PartKitOverviewRecord_Event();
 			}
 			catch(Exception){}
 		}
@@ -1772,7 +1772,7 @@ namespace LanraRel.Records.WO
 					ds.Tables[0].Rows[0]["retail_price_afterdiscount"] = this.RetailPrice;
 					try
 					{
-						this.ot();
+						this.Updated_KitOverviewPricingMethod_Event();
 					}
 					catch(Exception){}
 				}
