@@ -15,12 +15,12 @@ namespace LanraRel.Records.WO.Reports
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                je += value;
+                Update_PrintingStatus_Event += value;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                je -= value;
+                Update_PrintingStatus_Event -= value;
             }
         }
 
@@ -133,7 +133,7 @@ namespace LanraRel.Records.WO.Reports
 
         private string currency_Name = "";
         private int currency_ID = 0;
-        private UpdatePrintingStatus je;
+        private UpdatePrintingStatus Update_PrintingStatus_Event;
 
         public bool NEVER_GROUP_KITS = false;
 
@@ -240,7 +240,7 @@ namespace LanraRel.Records.WO.Reports
         {
             try
             {
-                je(Description);
+                Update_PrintingStatus_Event(Description);
             }
             catch (Exception)
             {
