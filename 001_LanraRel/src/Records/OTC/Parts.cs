@@ -22,10 +22,10 @@ namespace LanraRel.Records.OTC
 		/// Backing delegates for the four events below. They are invoked directly, and a missing
 		/// subscriber is caught as NullReferenceException where each one is raised.
 		/// </summary>
-		private InsertedRecord jj;
-		private UpdatedRecord jk;
-		private DeletedRecord jl;
-		private DidChangePartNumber jm;
+		private InsertedRecord Inserted_Record_Event;
+		private UpdatedRecord Updated_Record_Event;
+		private DeletedRecord Deleted_Record_Event;
+		private DidChangePartNumber Did_ChangePartNumber_Event;
         private string tblName;
         /// <summary>
         /// Qty_Shipped as of the last load or save; AdjustedQuantity is measured from it.
@@ -56,12 +56,12 @@ namespace LanraRel.Records.OTC
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                jj += value;
+                Inserted_Record_Event += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                jj -= value;
+                Inserted_Record_Event -= value;
             }
         }
         public event UpdatedRecord Updated_Record
@@ -69,12 +69,12 @@ namespace LanraRel.Records.OTC
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                jk += value;
+                Updated_Record_Event += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                jk -= value;
+                Updated_Record_Event -= value;
             }
         }
         public event DeletedRecord Deleted_Record
@@ -82,12 +82,12 @@ namespace LanraRel.Records.OTC
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                jl += value;
+                Deleted_Record_Event += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                jl -= value;
+                Deleted_Record_Event -= value;
             }
         }
         public event DidChangePartNumber Did_ChangePartNumber
@@ -95,12 +95,12 @@ namespace LanraRel.Records.OTC
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                jm += value;
+                Did_ChangePartNumber_Event += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                jm -= value;
+                Did_ChangePartNumber_Event -= value;
             }
         }
         
@@ -391,7 +391,7 @@ namespace LanraRel.Records.OTC
 						// a subscriber is caught the same way.
 						try
 						{
-                            jj(EBisGeneral_Record.NewPKeyVal);
+                            Inserted_Record_Event(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch(System.NullReferenceException)
 						{
@@ -406,7 +406,7 @@ namespace LanraRel.Records.OTC
 						{
                             // The deleted row is no longer in ds, so the id comes from NewPKeyVal,
                             // which Delete set to this line's id before saving.
-                            jl(EBisGeneral_Record.NewPKeyVal);
+                            Deleted_Record_Event(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch(System.NullReferenceException)
 						{
@@ -419,7 +419,7 @@ namespace LanraRel.Records.OTC
 						{
 							// Updates report the id read from the row, which is still present
 							// after AcceptChanges.
-							jk(Convert.ToInt64(ds.Tables[0].Rows[0]["id"]));
+							Updated_Record_Event(Convert.ToInt64(ds.Tables[0].Rows[0]["id"]));
 						}
 						catch(System.NullReferenceException)
 						{
@@ -891,7 +891,7 @@ namespace LanraRel.Records.OTC
                 {
                     // Subscribers are told after the new number is in the row and the record is
                     // marked dirty.
-                    jm();
+                    Did_ChangePartNumber_Event();
                 }
                 catch (NullReferenceException)
                 {
