@@ -14,7 +14,7 @@ namespace LanraRel.Records.OTC
     /// </summary>
     public class Totals_MultipleInvoices
     {
-        private GeneralDelegate_UpdateProgress pu;
+        private GeneralDelegate_UpdateProgress UpdateProgress_Event;
 
         /// <summary>
         /// User Interface for displaying the progress of batch retrieval
@@ -23,16 +23,16 @@ namespace LanraRel.Records.OTC
         {
             // The add and remove accessors are synchronized so concurrent subscribers do not lose
             // each other's handlers. This matters because the delegate combine is a read, modify
-            // and write on pu.
+            // and write on UpdateProgress_Event.
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                pu += value;
+                UpdateProgress_Event += value;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                pu -= value;
+                UpdateProgress_Event -= value;
             }
         }
 
@@ -356,11 +356,11 @@ namespace LanraRel.Records.OTC
             DataTable dtIDList = GetListOfOTCsOpenOrWaiting(ConnectionString, LocationID, CompanyName);
             for (int i = 0; i < dtIDList.Rows.Count; i++)
             {
-                // pu is checked before each call because it is null when nothing has subscribed.
+                // UpdateProgress_Event is checked before each call because it is null when nothing has subscribed.
                 // Progress is reported as the current index, the total count and the invoice
                 // number being fetched.
-                if (pu != null)
-                    pu(i, dtIDList.Rows.Count, "Retrieving Totals for: " + dtIDList.Rows[i]["num"].ToString());
+                if (UpdateProgress_Event != null)
+                    UpdateProgress_Event(i, dtIDList.Rows.Count, "Retrieving Totals for: " + dtIDList.Rows[i]["num"].ToString());
                 DataRow drNew = dtResult.NewRow();
 
                 // The first column of the ID list is taken as the invoice ID. GetOTCTotals is
@@ -405,8 +405,8 @@ namespace LanraRel.Records.OTC
             }
             // A final call with -1, -1 and an empty message tells the subscriber that retrieval
             // has finished.
-            if (pu != null)
-                pu(-1, -1, "");
+            if (UpdateProgress_Event != null)
+                UpdateProgress_Event(-1, -1, "");
             return dtResult;
         }
     }
