@@ -18,18 +18,18 @@ namespace LanraRel.Records.WO
 		private string strLocID;
 		private long lFirstCreatedID;
 
-		private GeneralDelegate_String pt;
+		private GeneralDelegate_String UpdateStatus_Event;
 		public event GeneralDelegate_String UpdateStatus
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				pt += value;
+				UpdateStatus_Event += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				pt -= value;
+				UpdateStatus_Event -= value;
 			}
 		}
 
@@ -42,9 +42,9 @@ namespace LanraRel.Records.WO
 
 		private void FireUpdateStatus(string val)
 		{
-			if ( pt != null )
+			if ( UpdateStatus_Event != null )
 			{
-				pt(val);
+				UpdateStatus_Event(val);
 			}
 		}
 		
