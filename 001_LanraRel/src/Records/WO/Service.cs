@@ -201,11 +201,11 @@ namespace LanraRel.Records.WO
 			{
 				if (this.DidAdd)
 				{
-					this.objSec.LogDatabaseTransaction("wo_service", this.ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 1, "");
+					this.objSec.LogDatabaseTransaction("wo_service", this.ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Add, "");
 				}
 				else
 				{
-					this.objSec.LogDatabaseTransaction("wo_service", this.ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 4, "");
+					this.objSec.LogDatabaseTransaction("wo_service", this.ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.View, "");
 				}
 			}
 
@@ -273,7 +273,7 @@ namespace LanraRel.Records.WO
 						this.ds.AcceptChanges();
 						if ((!this.WillDelete && (this.ds.Tables[0].Rows.Count > 0)) && !this.TurnOffIntegrationLogging)
 						{
-							this.objSec.LogDatabaseTransaction("wo_service", this.ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 3, "");
+							this.objSec.LogDatabaseTransaction("wo_service", this.ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Modify, "");
 						}
 					}
 					catch (DBConcurrencyException exc)
@@ -460,7 +460,7 @@ namespace LanraRel.Records.WO
 			if (!this.TurnOffIntegrationLogging)
 			{
 				// Logged after SaveInfo, using the key kept above.
-				this.objSec.LogDatabaseTransaction("wo_service", DeletedRecord_ID.ToString(), "", "", "", "", "", 2, "");
+				this.objSec.LogDatabaseTransaction("wo_service", DeletedRecord_ID.ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Delete, "");
 			}
 			this.IsDirty = false;
 			this.DidDeleteRecord(DeletedRecord_ID);
