@@ -176,9 +176,9 @@ namespace LanraRel.Records.WO
 			if (FoundRecord == true && TurnOffIntegrationLogging == false)
 			{
 				if (DidAdd == true)
-					this.objSec.LogDatabaseTransaction ("wo_ro_info",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",1, "");
+					this.objSec.LogDatabaseTransaction ("wo_ro_info",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",(int)ActionTaken.Add, "");
 				else
-					this.objSec.LogDatabaseTransaction ("wo_ro_info",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",4, "");	
+					this.objSec.LogDatabaseTransaction ("wo_ro_info",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",(int)ActionTaken.View, "");	
 			}
 			// loadedValue is what CancelUpdate reloads from.
 			loadedValue = PrimaryKey;
@@ -241,7 +241,7 @@ namespace LanraRel.Records.WO
 						{
 							if (TurnOffIntegrationLogging == false)
 							{
-								objSec.LogDatabaseTransaction ("wo_ro_info",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",3, "");
+								objSec.LogDatabaseTransaction ("wo_ro_info",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",(int)ActionTaken.Modify, "");
 							}
 						}
 					}
@@ -358,7 +358,7 @@ namespace LanraRel.Records.WO
 				// SaveInfo then throws.
 				if (TurnOffIntegrationLogging == false)
 				{
-					this.objSec.LogDatabaseTransaction ("wo_ro_info",DeletedPKeyVal.ToString(),"","","","","",2, "");
+					this.objSec.LogDatabaseTransaction ("wo_ro_info",DeletedPKeyVal.ToString(),"","","","","",(int)ActionTaken.Delete, "");
 				}
 
 				// Row.Delete does not go through a setter, so IsDirty has to be set by hand or
