@@ -183,11 +183,11 @@ namespace LanraRel.Records.WO
                 string recordID = ds.Tables[0].Rows[0]["id"].ToString();
                 if (DidAdd)
                 {
-                    objSec.LogDatabaseTransaction("wo_outsiderepair", recordID, "", "", "", "", "", 1, "");
+                    objSec.LogDatabaseTransaction("wo_outsiderepair", recordID, "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Add, "");
                 }
                 else
                 {
-                    objSec.LogDatabaseTransaction("wo_outsiderepair", recordID, "", "", "", "", "", 4, "");
+                    objSec.LogDatabaseTransaction("wo_outsiderepair", recordID, "", "", "", "", "", (int)LanraRel.Security.ActionTaken.View, "");
                 }
             }
             loadedValue = PrimaryKey;
@@ -239,7 +239,7 @@ namespace LanraRel.Records.WO
                     ds.AcceptChanges();
                     if (!WillDelete && ds.Tables[0].Rows.Count > 0 && !TurnOffIntegrationLogging)
                     {
-                        objSec.LogDatabaseTransaction("wo_outsiderepair", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 3, "");
+                        objSec.LogDatabaseTransaction("wo_outsiderepair", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Modify, "");
                     }
                 }
                 catch (System.Data.DBConcurrencyException ex)
@@ -371,7 +371,7 @@ namespace LanraRel.Records.WO
             IsDirty = true;
             if (!TurnOffIntegrationLogging)
             {
-                objSec.LogDatabaseTransaction("wo_outsiderepair", deletedID.ToString(), "", "", "", "", "", 2, "");
+                objSec.LogDatabaseTransaction("wo_outsiderepair", deletedID.ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Delete, "");
             }
             SaveInfo();
             IsDirty = false;
