@@ -242,11 +242,11 @@ namespace LanraRel.Records.OTC
                 {
                     // Log code 1 is used when this load created the row and 4 for a plain load.
                     // SaveInfo logs 3 and Delete logs 2.
-                    objSec.LogDatabaseTransaction("otc_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 1, "");
+                    objSec.LogDatabaseTransaction("otc_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Add, "");
                 }
                 else
                 {
-                    objSec.LogDatabaseTransaction("otc_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 4, "");
+                    objSec.LogDatabaseTransaction("otc_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.View, "");
                 }
             }
             // These baselines drive CancelUpdate, the serial-change history in SaveInfo and
@@ -324,7 +324,7 @@ namespace LanraRel.Records.OTC
 						{
                             if (ds.Tables[0].Rows.Count > 0)
                             {
-                                objSec.LogDatabaseTransaction("otc_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 3, "");
+                                objSec.LogDatabaseTransaction("otc_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Modify, "");
                             }
                             if (forSerialTrack_CanNowCompare == true)
                             {
@@ -707,7 +707,7 @@ namespace LanraRel.Records.OTC
             ds.Tables[0].Rows[0].Delete();
             IsDirty = true;
             SaveInfo();
-            objSec.LogDatabaseTransaction("otc_parts", lngID.ToString(), "", "", "", "", "", 2, "");
+            objSec.LogDatabaseTransaction("otc_parts", lngID.ToString(), "", "", "", "", "", (int)ActionTaken.Delete, "");
             // A failure to write the deletion log is ignored, since the row is already gone by
             // this point.
             try
