@@ -128,7 +128,7 @@ namespace LanraRel.Records.PO.Parts {
 
                     this.Load(idInserted);
 
-                    this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 1, "");
+                    this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Add, "");
 
                     this.FoundRecord = true;
 
@@ -151,9 +151,9 @@ namespace LanraRel.Records.PO.Parts {
 
             if (this.FoundRecord == true) {
                 if (this.DidAdd == true) {
-                    this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 1, "");
+                    this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Add, "");
                 } else {
-                    this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 4, "");
+                    this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.View, "");
                 }
             }
 
@@ -201,7 +201,7 @@ namespace LanraRel.Records.PO.Parts {
                         ds.AcceptChanges();
 
                         if (WillDelete == false && ds.Tables[0].Rows.Count > 0) {
-                            this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 3, "");
+                            this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Modify, "");
                         }
                     } catch (DBConcurrencyException concurrenceException) {
                         // Cleared before ForceSave so the reload it triggers, which goes through
@@ -269,7 +269,7 @@ namespace LanraRel.Records.PO.Parts {
             ds.Tables[0].Rows[0].Delete();
             IsDirty = true;
             SaveInfo();
-            this.objSec.LogDatabaseTransaction("po_parts", lngTemp.ToString(), "", "", "", "", "", 2, "");
+            this.objSec.LogDatabaseTransaction("po_parts", lngTemp.ToString(), "", "", "", "", "", (int)ActionTaken.Delete, "");
             IsDirty = false;
 
             DidDeleteRecord(lngTemp);
