@@ -64,7 +64,7 @@ namespace LanraRel.Records.PO.Parts
                 Security_Base esb = new Security_Base(ConnectionString, Username, EBis_Sections.PurchaseOrders);
                 esb.Load();
                 esb.LogDatabaseTransaction("po_parts_arrivehistory", NewAuditTrailID.ToString(), "", "", "",
-                    "", "", 1, LocationID);
+                    "", "", (int)ActionTaken.Add, LocationID);
             }
 
             //00055 added other print labels for non-stock options

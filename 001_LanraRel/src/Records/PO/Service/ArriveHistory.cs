@@ -44,7 +44,7 @@ namespace LanraRel.Records.PO.Service
 			{
 				LanraRel.Security.Security_Base sc = new LanraRel.Security.Security_Base (ConnectionString, Username, EBis_Sections.PurchaseOrders);
 				sc.Load();
-				sc.LogDatabaseTransaction("po_service_arrivehistory", ID_PO_Service_ArriveHistory.ToString(), "", "", "", "", "", 1, LocationID);
+				sc.LogDatabaseTransaction("po_service_arrivehistory", ID_PO_Service_ArriveHistory.ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Add, LocationID);
 			}
 
 			// Add it to PartsLabels_POs if and only if the destination is to the stock bin
