@@ -228,11 +228,11 @@ namespace LanraRel.Records.WO
                             // Integration log codes: 1 for insert with the current name, 3 for
                             // update with the loaded and current name, 2 for delete (written by
                             // Delete itself).
-                            Security_Base.LogToIntegrationTable(dbString, "wo_warranty", PrimaryKey.ToString(), CompanyName, "", "", "", "", 1, "", "");
+                            Security_Base.LogToIntegrationTable(dbString, "wo_warranty", PrimaryKey.ToString(), CompanyName, "", "", "", "", (int)ActionTaken.Add, "", "");
                         }
                         else if (WillDelete == false)
                         {
-                            Security_Base.LogToIntegrationTable(dbString, "wo_warranty", PrimaryKey.ToString(), strPriorName, CompanyName, "", "", "", 3, "", "");
+                            Security_Base.LogToIntegrationTable(dbString, "wo_warranty", PrimaryKey.ToString(), strPriorName, CompanyName, "", "", "", (int)ActionTaken.Modify, "", "");
                         }
 					}
                     catch (DBConcurrencyException dbcException)
@@ -352,7 +352,7 @@ namespace LanraRel.Records.WO
 
             // Logged after SaveInfo with the values captured above, because the row is gone by
             // now.
-            Security_Base.LogToIntegrationTable(dbString, "wo_warranty", intID.ToString(), strCompany, "", "", "", "", 2, "", "");
+            Security_Base.LogToIntegrationTable(dbString, "wo_warranty", intID.ToString(), strCompany, "", "", "", "", (int)ActionTaken.Delete, "", "");
             IsDirty = false;
             this.DidDeleteRecord(intID);
         }
