@@ -274,7 +274,7 @@ namespace LanraRel.Records.OTC
 				{
 					//Update the last modified information
                     Last_Modified = DateTime.Now;
-                    Last_Modified_Program = 1;
+                    Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
                     Last_Modified_User = lngUserID;
 				}
 				bool HasDataInDataset = false;

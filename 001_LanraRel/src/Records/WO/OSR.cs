@@ -205,7 +205,7 @@ namespace LanraRel.Records.WO
             if (!WillDelete && ds.Tables[0].Rows.Count != 0)
             {
                 Last_Modified = System.DateTime.Now;
-                Last_Modified_Program = 1;
+                Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
                 Last_Modified_User = lngUserID;
             }
             bool hadChanges = false;

@@ -25,7 +25,7 @@ namespace LanraRel.Records.WO {
 					if (ds.Tables[0].Rows.Count != 0) {
 						// update modified info
 						Last_Modified = System.DateTime.Now;
-						Last_Modified_Program = 1; // always 1 for the EBis programs
+						Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis; // always 1 for the EBis programs
 						Last_Modified_User = lngUserID;
 					}
 				}

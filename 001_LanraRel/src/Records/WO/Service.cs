@@ -233,7 +233,7 @@ namespace LanraRel.Records.WO
 				if (this.WillDelete != true && this.ds.Tables[0].Rows.Count != 0)
 				{
 					this.Last_Modified = DateTime.Now;
-					this.Last_Modified_Program = 1;
+					this.Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
 					this.Last_Modified_User = this.lngUserID;
 				}
 

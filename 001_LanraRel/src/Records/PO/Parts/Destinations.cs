@@ -606,7 +606,7 @@ namespace LanraRel.Records.PO.Parts
 					Last_Modified = DateTime.Now;
 					// Every save stamps program 1 and the current user, overriding anything set
 					// through these properties.
-					Last_Modified_Program = 1;
+					Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
 					Last_Modified_User = lngUserID;
 				}
 				if (!WillDelete)

@@ -167,7 +167,7 @@ namespace LanraRel.Records.PO.Parts {
                 // because writing to a row marked Deleted throws in ADO.NET.
                 if (this.WillDelete == false && ds.Tables[0].Rows.Count != 0) {
                     Last_Modified = System.DateTime.Now;
-                    Last_Modified_Program = 1;
+                    Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
                     // Last_Modified_User and Last_Modified_Program have no lock or permission
                     // checks, so this stamping works for every user who may save.
                     Last_Modified_User = lngUserID;
