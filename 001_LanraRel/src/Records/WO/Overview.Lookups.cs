@@ -355,9 +355,7 @@ namespace LanraRel.Records.WO
             cmd.Parameters.Add("@is_ro", System.Data.SqlDbType.Bit, 1);
             cmd.Parameters["@is_ro"].Value = IsRepairOrder;
 
-            DataTable info = CalvaTia.Data.AccessSP.Table_SP(ConnectionString, "WO_Overview_FindMatch_AcctNum", cmd);
-
-            return info;
+            return CalvaTia.Data.AccessSP.Table_SP(ConnectionString, "WO_Overview_FindMatch_AcctNum", cmd);
         }
 
         /// <summary>

@@ -211,8 +211,7 @@ namespace LanraRel.Records.WO.Reports
             // Clear the filter so ToTable returns every row of the table, not just the matched
             // order.
             dv.RowFilter = "";
-            DataTable dt = dv.ToTable();
-            return dt;
+            return dv.ToTable();
         }
 
         private void AddTotalsToDataRowView(DataRowView v, DataRow r, bool IsNewRow)

@@ -450,9 +450,7 @@ namespace LanraRel.Records.WO.Reports
             myCMD.Parameters.AddWithValue("@wo_overview_id", WO_Overview_ID);
             myCMD.Parameters.AddWithValue("@item_num", ItemNumber);
 
-            DataTable Result = AccessSP.Table_SP(ConnectionString, "WO_Reports_AllPartsNeeded_v2", myCMD);
-
-            return Result; 
+            return AccessSP.Table_SP(ConnectionString, "WO_Reports_AllPartsNeeded_v2", myCMD);
         }
 
         public static DataTable PartsList(string ConnectionString, long WO_Overview_ID)
@@ -673,9 +671,7 @@ namespace LanraRel.Records.WO.Reports
             myCMD.Parameters["@nnumber"].Value = NNumberOnly;
             myCMD.Parameters["@overtime_only"].Value = OvertimeOnly;
 
-            DataTable myDT = AccessSP.Table_SP(ConnectionString, "WO_Reports_TechLogSummary", myCMD);
-
-            return myDT;
+            return AccessSP.Table_SP(ConnectionString, "WO_Reports_TechLogSummary", myCMD);
         }
         /// <summary>
         /// Both dates are always parsed and sent, even when UseDateRange is false, so callers must
@@ -1735,9 +1731,7 @@ namespace LanraRel.Records.WO.Reports
                 // the original rows are the fetched data.
                 System.Data.DataView myDV = new System.Data.DataView(Result, myRowFilter, "date_complete DESC, work_order DESC, item_num ASC", System.Data.DataViewRowState.OriginalRows);
 
-                System.Data.DataTable myDT = CalvaTia.Data.MakeTableFromDataView.MakeTable(myDV);
-
-                return myDT;
+                return CalvaTia.Data.MakeTableFromDataView.MakeTable(myDV);
             }
             else
             {
