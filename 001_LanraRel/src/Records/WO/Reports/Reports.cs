@@ -542,10 +542,8 @@ namespace LanraRel.Records.WO.Reports
             System.Data.DataView myDV;
 
             System.DateTime myFirstDate = System.DateTime.Parse(StartDate);
-            StartDate = myFirstDate.ToString("MM/dd/yyyy");
 
             System.DateTime mySecondDate = System.DateTime.Parse(EndDate);
-            EndDate = mySecondDate.ToString("MM/dd/yyyy");
 
             myCMD.Parameters["@date_from"].Value = myFirstDate.Date;
             myCMD.Parameters["@date_to"].Value = mySecondDate.Date;
