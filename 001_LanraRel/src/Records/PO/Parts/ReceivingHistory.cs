@@ -24,11 +24,9 @@ namespace LanraRel.Records.PO.Parts
 				sq.Parameters.Add("@vendor", SqlDbType.VarChar, 50);
 
 				DateTime tmpDate = DateTime.Parse(StartDate); 
-				StartDate = tmpDate.ToString("MM/dd/yyyy");
 				sq.Parameters["@start_date"].Value = tmpDate.Date;
 
 				tmpDate = DateTime.Parse(EndDate); 
-				EndDate = tmpDate.ToString("MM/dd/yyyy");
 				sq.Parameters["@end_date"].Value = tmpDate.Date;
 
 				sq.Parameters["@filter"].Value = FilterType;
