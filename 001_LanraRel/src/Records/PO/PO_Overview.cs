@@ -2663,12 +2663,10 @@ namespace LanraRel.Records.PO
 			// Convert the dates to the way the database would want them than the way the person entered them.
 			DateTime dt;
 			// DateTime.Parse uses the current culture and throws FormatException on text it cannot
-			// read. Both dates are then rewritten month-first.
+			// read.
 			dt = DateTime.Parse(StartDate);
-			StartDate = dt.ToString("MM/dd/yyyy");
 			cmd.Parameters["@start"].Value = dt.Date;
 			dt = DateTime.Parse(EndDate);
-			EndDate = dt.ToString("MM/dd/yyyy");
 			cmd.Parameters["@end"].Value = dt.Date;
 			System.Data.DataTable dtRet = CalvaTia.Data.AccessSP.Table_SP(ConnectionString, "PO_ApprovalList", cmd);
 			cmd.Dispose(); cmd = null;
