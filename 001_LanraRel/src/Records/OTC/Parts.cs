@@ -22,10 +22,10 @@ namespace LanraRel.Records.OTC
 		/// Backing delegates for the four events below. They are invoked directly, and a missing
 		/// subscriber is caught as NullReferenceException where each one is raised.
 		/// </summary>
-		private InsertedRecord jj;
-		private UpdatedRecord jk;
-		private DeletedRecord jl;
-		private DidChangePartNumber jm;
+		private InsertedRecord Inserted_Record_Event;
+		private UpdatedRecord Updated_Record_Event;
+		private DeletedRecord Deleted_Record_Event;
+		private DidChangePartNumber Did_ChangePartNumber_Event;
         private string tblName;
         /// <summary>
         /// Qty_Shipped as of the last load or save; AdjustedQuantity is measured from it.
@@ -56,12 +56,12 @@ namespace LanraRel.Records.OTC
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                jj += value;
+                Inserted_Record_Event += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                jj -= value;
+                Inserted_Record_Event -= value;
             }
         }
         public event UpdatedRecord Updated_Record
@@ -69,12 +69,12 @@ namespace LanraRel.Records.OTC
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                jk += value;
+                Updated_Record_Event += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                jk -= value;
+                Updated_Record_Event -= value;
             }
         }
         public event DeletedRecord Deleted_Record
@@ -82,12 +82,12 @@ namespace LanraRel.Records.OTC
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                jl += value;
+                Deleted_Record_Event += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                jl -= value;
+                Deleted_Record_Event -= value;
             }
         }
         public event DidChangePartNumber Did_ChangePartNumber
@@ -95,12 +95,12 @@ namespace LanraRel.Records.OTC
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                jm += value;
+                Did_ChangePartNumber_Event += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                jm -= value;
+                Did_ChangePartNumber_Event -= value;
             }
         }
         
@@ -242,11 +242,11 @@ namespace LanraRel.Records.OTC
                 {
                     // Log code 1 is used when this load created the row and 4 for a plain load.
                     // SaveInfo logs 3 and Delete logs 2.
-                    objSec.LogDatabaseTransaction("otc_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 1, "");
+                    objSec.LogDatabaseTransaction("otc_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Add, "");
                 }
                 else
                 {
-                    objSec.LogDatabaseTransaction("otc_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 4, "");
+                    objSec.LogDatabaseTransaction("otc_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.View, "");
                 }
             }
             // These baselines drive CancelUpdate, the serial-change history in SaveInfo and
@@ -274,7 +274,7 @@ namespace LanraRel.Records.OTC
 				{
 					//Update the last modified information
                     Last_Modified = DateTime.Now;
-                    Last_Modified_Program = 1;
+                    Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
                     Last_Modified_User = lngUserID;
 				}
 				bool HasDataInDataset = false;
@@ -324,7 +324,7 @@ namespace LanraRel.Records.OTC
 						{
                             if (ds.Tables[0].Rows.Count > 0)
                             {
-                                objSec.LogDatabaseTransaction("otc_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 3, "");
+                                objSec.LogDatabaseTransaction("otc_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Modify, "");
                             }
                             if (forSerialTrack_CanNowCompare == true)
                             {
@@ -391,7 +391,7 @@ namespace LanraRel.Records.OTC
 						// a subscriber is caught the same way.
 						try
 						{
-                            jj(EBisGeneral_Record.NewPKeyVal);
+                            Inserted_Record_Event(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch(System.NullReferenceException)
 						{
@@ -406,7 +406,7 @@ namespace LanraRel.Records.OTC
 						{
                             // The deleted row is no longer in ds, so the id comes from NewPKeyVal,
                             // which Delete set to this line's id before saving.
-                            jl(EBisGeneral_Record.NewPKeyVal);
+                            Deleted_Record_Event(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch(System.NullReferenceException)
 						{
@@ -419,7 +419,7 @@ namespace LanraRel.Records.OTC
 						{
 							// Updates report the id read from the row, which is still present
 							// after AcceptChanges.
-							jk(Convert.ToInt64(ds.Tables[0].Rows[0]["id"]));
+							Updated_Record_Event(Convert.ToInt64(ds.Tables[0].Rows[0]["id"]));
 						}
 						catch(System.NullReferenceException)
 						{
@@ -707,7 +707,7 @@ namespace LanraRel.Records.OTC
             ds.Tables[0].Rows[0].Delete();
             IsDirty = true;
             SaveInfo();
-            objSec.LogDatabaseTransaction("otc_parts", lngID.ToString(), "", "", "", "", "", 2, "");
+            objSec.LogDatabaseTransaction("otc_parts", lngID.ToString(), "", "", "", "", "", (int)ActionTaken.Delete, "");
             // A failure to write the deletion log is ignored, since the row is already gone by
             // this point.
             try
@@ -891,7 +891,7 @@ namespace LanraRel.Records.OTC
                 {
                     // Subscribers are told after the new number is in the row and the record is
                     // marked dirty.
-                    jm();
+                    Did_ChangePartNumber_Event();
                 }
                 catch (NullReferenceException)
                 {

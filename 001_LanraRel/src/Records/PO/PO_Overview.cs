@@ -262,7 +262,7 @@ namespace LanraRel.Records.PO
 				if(!WillDelete && ds.Tables[0].Rows.Count != 0)
 				{
 					Last_Modified = DateTime.Now;
-					Last_Modified_Program = 1;
+					Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
 					Last_Modified_User = lngUserID;
 				}
 				#endregion
@@ -352,11 +352,11 @@ namespace LanraRel.Records.PO
 								#region status_comp
 								else if(Status == "Completed")
 								{
-                                    string NewTruth = (IsServicePO) ? "service" : "parts";
+                                    string strPOType = (IsServicePO) ? "service" : "parts";
                                     // The id is logged as text, together with "service" or "parts"
                                     // depending on the PO type.
                                     objSec.LogDatabaseTransaction("po_overview", ds.Tables[0].Rows[0]["id"].ToString(), "Completed",
-                                        NewTruth, "", "", "", 3, LocationID, CompanyName);
+                                        strPOType, "", "", "", 3, LocationID, CompanyName);
 									UpdateTotalsRecord();
 									CreateCoreRecordsOnComplete(dbString, PrimaryKey, lngUserID, false);
 								}
@@ -2663,12 +2663,10 @@ namespace LanraRel.Records.PO
 			// Convert the dates to the way the database would want them than the way the person entered them.
 			DateTime dt;
 			// DateTime.Parse uses the current culture and throws FormatException on text it cannot
-			// read. Both dates are then rewritten month-first.
+			// read.
 			dt = DateTime.Parse(StartDate);
-			StartDate = dt.ToString("MM/dd/yyyy");
 			cmd.Parameters["@start"].Value = dt.Date;
 			dt = DateTime.Parse(EndDate);
-			EndDate = dt.ToString("MM/dd/yyyy");
 			cmd.Parameters["@end"].Value = dt.Date;
 			System.Data.DataTable dtRet = CalvaTia.Data.AccessSP.Table_SP(ConnectionString, "PO_ApprovalList", cmd);
 			cmd.Dispose(); cmd = null;

@@ -128,7 +128,7 @@ namespace LanraRel.Records.PO.Parts {
 
                     this.Load(idInserted);
 
-                    this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 1, "");
+                    this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Add, "");
 
                     this.FoundRecord = true;
 
@@ -151,9 +151,9 @@ namespace LanraRel.Records.PO.Parts {
 
             if (this.FoundRecord == true) {
                 if (this.DidAdd == true) {
-                    this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 1, "");
+                    this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Add, "");
                 } else {
-                    this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 4, "");
+                    this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.View, "");
                 }
             }
 
@@ -167,7 +167,7 @@ namespace LanraRel.Records.PO.Parts {
                 // because writing to a row marked Deleted throws in ADO.NET.
                 if (this.WillDelete == false && ds.Tables[0].Rows.Count != 0) {
                     Last_Modified = System.DateTime.Now;
-                    Last_Modified_Program = 1;
+                    Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
                     // Last_Modified_User and Last_Modified_Program have no lock or permission
                     // checks, so this stamping works for every user who may save.
                     Last_Modified_User = lngUserID;
@@ -201,7 +201,7 @@ namespace LanraRel.Records.PO.Parts {
                         ds.AcceptChanges();
 
                         if (WillDelete == false && ds.Tables[0].Rows.Count > 0) {
-                            this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 3, "");
+                            this.objSec.LogDatabaseTransaction("po_parts", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.Modify, "");
                         }
                     } catch (DBConcurrencyException concurrenceException) {
                         // Cleared before ForceSave so the reload it triggers, which goes through
@@ -269,7 +269,7 @@ namespace LanraRel.Records.PO.Parts {
             ds.Tables[0].Rows[0].Delete();
             IsDirty = true;
             SaveInfo();
-            this.objSec.LogDatabaseTransaction("po_parts", lngTemp.ToString(), "", "", "", "", "", 2, "");
+            this.objSec.LogDatabaseTransaction("po_parts", lngTemp.ToString(), "", "", "", "", "", (int)ActionTaken.Delete, "");
             IsDirty = false;
 
             DidDeleteRecord(lngTemp);
