@@ -24,21 +24,21 @@ namespace LanraRel.Records.MasterParts.Obbero
         /// Backing field for Processing_Results. Add and remove lock the instance so handlers can
         /// be attached from other threads while a query is running.
         /// </summary>
-        private GeneralDelegate ho;
+        private GeneralDelegate Processing_Results_Event;
         public event GeneralDelegate Processing_Results
         {
             add
             {
                 lock(this)
                 {
-                    ho += value;
+                    Processing_Results_Event += value;
                 }
             }
             remove
             {
                 lock(this)
                 {
-                    ho -= value;
+                    Processing_Results_Event -= value;
                 }
             }
         }
@@ -289,9 +289,9 @@ namespace LanraRel.Records.MasterParts.Obbero
                 if(InNonPrimaryPass == false || (InNonPrimaryPass == true && PartNumbers.Length <=LimitToQuery))
                 {
                     // Raised before the joined reply is parsed.
-                    if(ho != null)
+                    if(Processing_Results_Event != null)
                     {
-                        ho();
+                        Processing_Results_Event();
                     }
 
                     // Closes the root element that was left open by the multi-batch path.

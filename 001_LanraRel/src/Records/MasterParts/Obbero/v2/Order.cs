@@ -15,8 +15,8 @@ namespace LanraRel.Records.MasterParts.Obbero.v2 {
 		public int RoundDigits = 2;
 		public string OverrideFile_Result = "";
 
-		private GeneralDelegate mx;
-		private GeneralDelegate_String my;
+		private GeneralDelegate IsTestServer_Event;
+		private GeneralDelegate_String ErrorMessage_Event;
 		private string dbString;
 		private string strLocID;
 		private bool wasSoapError;
@@ -31,22 +31,22 @@ namespace LanraRel.Records.MasterParts.Obbero.v2 {
 		public event GeneralDelegate IsTestServer {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add {
-				mx += value;
+				IsTestServer_Event += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove {
-				mx -= value;
+				IsTestServer_Event -= value;
 			}
 		}
 
 		public event GeneralDelegate_String ErrorMessage {
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add {
-				my += value;
+				ErrorMessage_Event += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove {
-				my -= value;
+				ErrorMessage_Event -= value;
 			}
 		}
 		#endregion
@@ -230,7 +230,7 @@ namespace LanraRel.Records.MasterParts.Obbero.v2 {
 			PostData Post = new PostData(ConnectionString, Header_FromID, Header_CPAID, Connection_Username, Connection_Password, TestServer, USE_SAP_XML);
 
 			if (Post.IsTestServer) {
-				if (mx != null) mx();
+				if (IsTestServer_Event != null) IsTestServer_Event();
 			}
 			this.dtStart = System.DateTime.Now;
 			string strRes = Post.PostDataAndReceiveResults("Order",XML_Info);
@@ -243,8 +243,8 @@ namespace LanraRel.Records.MasterParts.Obbero.v2 {
 			// Listeners are told about a SOAP fault before wasSoapError makes ProcessResults
 			// return null.
 			if (Post.SOAP_Error != "") {
-				if (my != null) {
-					my(Post.SOAP_Error);
+				if (ErrorMessage_Event != null) {
+					ErrorMessage_Event(Post.SOAP_Error);
 				}
 			}
 

@@ -18,24 +18,24 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
         }
 
         //	Create events
-        GeneralDelegate ns;
+        GeneralDelegate IsTestServer_Event;
         /// <summary>
         /// This is raised before posting whenever the post targets the test server.
         /// </summary>
         public event GeneralDelegate IsTestServer
         {
-            add { ns += value; }
-            remove { ns -= value; }
+            add { IsTestServer_Event += value; }
+            remove { IsTestServer_Event -= value; }
         }
 
-        GeneralDelegate_String nt;
+        GeneralDelegate_String ErrorMessage_Event;
         /// <summary>
         /// This receives the SOAP error text reported by the post.
         /// </summary>
         public event GeneralDelegate_String ErrorMessage
         {
-            add { nt += value; }
-            remove { nt -= value; }
+            add { ErrorMessage_Event += value; }
+            remove { ErrorMessage_Event -= value; }
         }
 
         bool wasSoapError = false;
@@ -130,8 +130,8 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
             // Listeners are told about test-server use before the post is made.
             if (post.IsTestServer)
             {
-                if (this.ns != null)
-                    this.ns();
+                if (this.IsTestServer_Event != null)
+                    this.IsTestServer_Event();
             }
 
             // The time around the post is recorded because response times vary. The times are
@@ -156,8 +156,8 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
             // and logged.
             if (post.SOAP_Error != "")
             {
-                if (this.nt != null)
-                    this.nt(post.SOAP_Error);
+                if (this.ErrorMessage_Event != null)
+                    this.ErrorMessage_Event(post.SOAP_Error);
             }
 
             if (post.SOAP_Error != "")
