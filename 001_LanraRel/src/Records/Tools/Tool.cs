@@ -229,7 +229,7 @@ namespace LanraRel.Records.Tools
 							// With no subscriber, the event field is null and the call throws
 							// NullReferenceException, which is ignored. An exception of that type
 							// thrown inside a handler is ignored as well.
-							this.Inserted_Record_Event((long)EBisGeneral_Record.NewPKeyVal);
+							this.Inserted_Record_Event(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch (NullReferenceException) {}
 
@@ -241,7 +241,7 @@ namespace LanraRel.Records.Tools
 						{
 							// Gets the id that Delete stored in NewPKeyVal before the row was
 							// removed.
-							this.Deleted_Record_Event(((long)EBisGeneral_Record.NewPKeyVal));
+							this.Deleted_Record_Event(EBisGeneral_Record.NewPKeyVal);
 						}
 						catch (NullReferenceException) {}
 
@@ -285,7 +285,7 @@ namespace LanraRel.Records.Tools
 			// The id is read before Rows[0].Delete(). It is copied to a local because NewPKeyVal
 			// is static and shared by every record object.
 			EBisGeneral_Record.NewPKeyVal = Convert.ToInt64(ds.Tables[0].Rows[0]["id"]);
-			long NewPKeyValForLog = (long)EBisGeneral_Record.NewPKeyVal;
+			long NewPKeyValForLog = EBisGeneral_Record.NewPKeyVal;
 
 
 			DidInsert	= false;
