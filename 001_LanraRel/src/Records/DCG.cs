@@ -911,8 +911,8 @@ namespace LanraRel.Records
                         // text.
                         if (onItem >= 0)
                         {
-                            if ((arrField[onItem].ToString().ToLower() == (string)dsMultiTask.Tables[0].Rows[i][3].ToString().ToLower() && dsMultiTask.Tables[0].Rows[i][0].ToString() == "1")
-                                || (arrField[onItem].ToString().ToLower() == (string)dsMultiTask.Tables[0].Rows[i][2].ToString().ToLower() && dsMultiTask.Tables[0].Rows[i][0].ToString() == "3"))
+                            if ((arrField[onItem].ToString().ToLower() == dsMultiTask.Tables[0].Rows[i][3].ToString().ToLower() && dsMultiTask.Tables[0].Rows[i][0].ToString() == "1")
+                                || (arrField[onItem].ToString().ToLower() == dsMultiTask.Tables[0].Rows[i][2].ToString().ToLower() && dsMultiTask.Tables[0].Rows[i][0].ToString() == "3"))
                             {
                                 if (dsMultiTask.Tables[0].Rows[i][0].ToString() == "1" )
                                     { ChangeCurrentFieldValue(dsMultiTask.Tables[0].Rows[i][2].ToString()); }
@@ -928,8 +928,8 @@ namespace LanraRel.Records
                         SetIndexAfterRefresh(dsMultiTask.Tables[0].Rows[i][1].ToString());
                         if (onItem >= 0)
                         {
-                            if ((arrField[onItem].ToString().ToLower() == (string)dsMultiTask.Tables[0].Rows[i][3].ToString().ToLower() && dsMultiTask.Tables[0].Rows[i][0].ToString() == "1")
-                                || (arrField[onItem].ToString().ToLower() == (string)dsMultiTask.Tables[0].Rows[i][2].ToString().ToLower()) && dsMultiTask.Tables[0].Rows[i][0].ToString() == "3")
+                            if ((arrField[onItem].ToString().ToLower() == dsMultiTask.Tables[0].Rows[i][3].ToString().ToLower() && dsMultiTask.Tables[0].Rows[i][0].ToString() == "1")
+                                || (arrField[onItem].ToString().ToLower() == dsMultiTask.Tables[0].Rows[i][2].ToString().ToLower()) && dsMultiTask.Tables[0].Rows[i][0].ToString() == "3")
                             {
                                 if (dsMultiTask.Tables[0].Rows[i][0].ToString() == "1")
                                 { ChangeCurrentFieldValue(dsMultiTask.Tables[0].Rows[i][2].ToString()); }
