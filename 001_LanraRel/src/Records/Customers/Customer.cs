@@ -263,11 +263,11 @@ namespace LanraRel.Records.Customers
 					// successful load is logged with code 4.
 					if (DidAdd == true)
 					{
-						objSec.LogDatabaseTransaction("customers", ds.Tables[0].Rows[0]["id"].ToString(), sval, "", "", "", "", 1, "");
+						objSec.LogDatabaseTransaction("customers", ds.Tables[0].Rows[0]["id"].ToString(), sval, "", "", "", "", (int)ActionTaken.Add, "");
 					}
 					else
 					{
-						objSec.LogDatabaseTransaction("customers", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 4, "");
+						objSec.LogDatabaseTransaction("customers", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)ActionTaken.View, "");
 					};
 				};
 			}
@@ -367,7 +367,7 @@ namespace LanraRel.Records.Customers
 							{
 								if (WillInsert == false)
 								{
-									objSec.LogDatabaseTransaction("customers", ds.Tables[0].Rows[0]["id"].ToString(), loadedName, Name, "", "", "", 3, "");
+									objSec.LogDatabaseTransaction("customers", ds.Tables[0].Rows[0]["id"].ToString(), loadedName, Name, "", "", "", (int)ActionTaken.Modify, "");
 								};
 							}
 
@@ -559,7 +559,7 @@ namespace LanraRel.Records.Customers
 			{
 				// The delete is logged with code 2, using the name that was loaded, not any
 				// unsaved edit to it.
-				objSec.LogDatabaseTransaction("customers", DeletedRecord_ID.ToString(), loadedName, "", "", "", "", 2, "");
+				objSec.LogDatabaseTransaction("customers", DeletedRecord_ID.ToString(), loadedName, "", "", "", "", (int)ActionTaken.Delete, "");
 			}
 
 			/*Record Deleted*/

@@ -131,10 +131,10 @@ namespace LanraRel.Records.Customers {
 
 				// Log stuff
 				if (DidAdd) {
-					objSec.LogDatabaseTransaction ("customers_otcinfo", ds.Tables[0].Rows[0]["id"].ToString(), customer_name, "", "", "", "", 1, "");
+					objSec.LogDatabaseTransaction ("customers_otcinfo", ds.Tables[0].Rows[0]["id"].ToString(), customer_name, "", "", "", "", (int)LanraRel.Security.ActionTaken.Add, "");
 
 				} else {
-					objSec.LogDatabaseTransaction ("customers_otcinfo", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 4, "");
+					objSec.LogDatabaseTransaction ("customers_otcinfo", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.View, "");
 				}
 			} else {
 				customer_name = "";
@@ -177,7 +177,7 @@ namespace LanraRel.Records.Customers {
 
 						if (!WillDelete && !WillInsert) {
 							if (ds.Tables[0].Rows.Count > 0) {
-								objSec.LogDatabaseTransaction ("customers_otcinfo", ds.Tables[0].Rows[0]["id"].ToString(), customer_name, "", "", "", "", 3, "");
+								objSec.LogDatabaseTransaction ("customers_otcinfo", ds.Tables[0].Rows[0]["id"].ToString(), customer_name, "", "", "", "", (int)LanraRel.Security.ActionTaken.Modify, "");
 							}
 						}
 						if (!WillDelete) {
@@ -274,7 +274,7 @@ namespace LanraRel.Records.Customers {
 			SaveInfo();
 
 			// Log stuff
-			objSec.LogDatabaseTransaction ("customers_otcinfo", tmpPKey.ToString(), tmpCustomer, "", "", "", "", 2, "");
+			objSec.LogDatabaseTransaction ("customers_otcinfo", tmpPKey.ToString(), tmpCustomer, "", "", "", "", (int)LanraRel.Security.ActionTaken.Delete, "");
 
 			IsDirty = false;
 			DidDeleteRecord (tmpPKey);

@@ -217,7 +217,7 @@ namespace LanraRel.Records.Deposits
                         {
                             if (ds.Tables[0].Rows.Count > 0)
                             {
-                                this.objSec.LogDatabaseTransaction("deposits", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 3, this.LocationID, this.CompanyName);
+                                this.objSec.LogDatabaseTransaction("deposits", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Modify, this.LocationID, this.CompanyName);
                             }
                         }
 					}
@@ -362,7 +362,7 @@ namespace LanraRel.Records.Deposits
 			this.SaveInfo();
 
 			this.objSec.LogDatabaseTransaction("deposits", testID.ToString(), type.ToString(), fk.ToString(), 
-				dblAmount.ToString(), who, "", 2, loc, co);
+				dblAmount.ToString(), who, "", (int)LanraRel.Security.ActionTaken.Delete, loc, co);
 
 			this.IsDirty = false;
 

@@ -332,7 +332,7 @@ namespace LanraRel.Records.MasterParts
 			{
 				// Every found load writes an audit entry with code 4. Inserts use 1, updates 3,
 				// and deletes 2 (one entry per location).
-				objSec.LogDatabaseTransaction("MParts" , ds.Tables[0].Rows[0]["id"].ToString() , "" , "" , "" , "" , "" , 4, glbLocNow);
+				objSec.LogDatabaseTransaction("MParts" , ds.Tables[0].Rows[0]["id"].ToString() , "" , "" , "" , "" , "" , (int)LanraRel.Security.ActionTaken.View, glbLocNow);
 			}
 			// These snapshots are what SaveInfo compares against to detect renames, description
 			// changes and cost changes. ManualRetail_HasChanged also compares against them.
@@ -417,11 +417,11 @@ namespace LanraRel.Records.MasterParts
 							{
 								if (this.WillInsert == true)
 								{
-									objSec.LogDatabaseTransaction("MParts", ds.Tables[0].Rows[0]["id"].ToString() , PartNumber , "" , "" , "" , "" , 1, glbLocNow);
+									objSec.LogDatabaseTransaction("MParts", ds.Tables[0].Rows[0]["id"].ToString() , PartNumber , "" , "" , "" , "" , (int)LanraRel.Security.ActionTaken.Add, glbLocNow);
 								}
 								else
 								{
-									objSec.LogDatabaseTransaction("MParts", ds.Tables[0].Rows[0]["id"].ToString() , LoadedPart , PartNumber , "" , "" , "" , 3, glbLocNow);
+									objSec.LogDatabaseTransaction("MParts", ds.Tables[0].Rows[0]["id"].ToString() , LoadedPart , PartNumber , "" , "" , "" , (int)LanraRel.Security.ActionTaken.Modify, glbLocNow);
 								}
 							}
 
@@ -803,7 +803,7 @@ namespace LanraRel.Records.MasterParts
             // deletion. An entry is written even when the quantity is 0.
             for (int thisInd = 0; thisInd < dValPerLoc.Length; thisInd++)
             {
-                this.objSec.LogDatabaseTransaction("MParts", lKeepID.ToString() , this.partNumDeleted , dQtyPerLoc[thisInd].ToString() , dValPerLoc[thisInd].ToString() , "" , "" , 2, sLocs[thisInd]);
+                this.objSec.LogDatabaseTransaction("MParts", lKeepID.ToString() , this.partNumDeleted , dQtyPerLoc[thisInd].ToString() , dValPerLoc[thisInd].ToString() , "" , "" , (int)LanraRel.Security.ActionTaken.Delete, sLocs[thisInd]);
             }
 
             this.IsDirty = false;

@@ -111,7 +111,7 @@ namespace LanraRel.Records.MasterParts
 
 			if (ds.Tables[0].Rows.Count > 0)
 			{
-				objSec.LogDatabaseTransaction("mparts_perloc", ds.Tables[0].Rows[0]["id"].ToString(), strPartNumber, "", "", "", "", inserted ? 1 : 3, EBisGeneral_Record.glbLocNow);
+				objSec.LogDatabaseTransaction("mparts_perloc", ds.Tables[0].Rows[0]["id"].ToString(), strPartNumber, "", "", "", "", inserted ? (int)LanraRel.Security.ActionTaken.Add : (int)LanraRel.Security.ActionTaken.Modify, EBisGeneral_Record.glbLocNow);
 			}
 
 			FoundRecord = ds.Tables[0].Rows.Count > 0;

@@ -163,11 +163,11 @@ namespace LanraRel.Records.MasterParts
 
 			if (inserted)
 			{
-				objSec.LogDatabaseTransaction("mparts_stock", ds.Tables[0].Rows[0]["id"].ToString(), PartNumber, Cost.ToString(), "", "", "", 1, EBisGeneral_Record.glbLocNow);
+				objSec.LogDatabaseTransaction("mparts_stock", ds.Tables[0].Rows[0]["id"].ToString(), PartNumber, Cost.ToString(), "", "", "", (int)LanraRel.Security.ActionTaken.Add, EBisGeneral_Record.glbLocNow);
 			}
 			else
 			{
-				objSec.LogDatabaseTransaction("mparts_stock", ds.Tables[0].Rows[0]["id"].ToString(), PartNumber, loadedCost.ToString(), Cost.ToString(), "", "", 3, EBisGeneral_Record.glbLocNow);
+				objSec.LogDatabaseTransaction("mparts_stock", ds.Tables[0].Rows[0]["id"].ToString(), PartNumber, loadedCost.ToString(), Cost.ToString(), "", "", (int)LanraRel.Security.ActionTaken.Modify, EBisGeneral_Record.glbLocNow);
 			}
 
 			if (bUseIndivInfo)
@@ -215,7 +215,7 @@ namespace LanraRel.Records.MasterParts
 			cb.Dispose();
 
 			Update_Manufacturer_Inventory_RemoteServer(EBisGeneral_Record.dbString, part);
-			objSec.LogDatabaseTransaction("mparts_stock", id.ToString(), part, cost.ToString(), "", "", "", 2, EBisGeneral_Record.glbLocNow);
+			objSec.LogDatabaseTransaction("mparts_stock", id.ToString(), part, cost.ToString(), "", "", "", (int)LanraRel.Security.ActionTaken.Delete, EBisGeneral_Record.glbLocNow);
 
 			if (bUseIndivInfo)
 			{

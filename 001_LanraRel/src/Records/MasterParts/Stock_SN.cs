@@ -250,7 +250,7 @@ namespace LanraRel.Records.MasterParts
 			// just created above.
 			if (FoundRecord && DidAdd == false)
 			{
-				objSec.LogDatabaseTransaction("mparts_serial", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 4, EBisGeneral_Record.glbLocNow);
+				objSec.LogDatabaseTransaction("mparts_serial", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.View, EBisGeneral_Record.glbLocNow);
 			}
 			
 			// Snapshot of the loaded state. SaveInfo compares against these values to decide on
@@ -342,11 +342,11 @@ namespace LanraRel.Records.MasterParts
 							#region Event Logging
 							if (WillInsert)
 							{
-								objSec.LogDatabaseTransaction("mparts_serial", ds.Tables[0].Rows[0]["id"].ToString(), this.PartNumber, this.Cost.ToString(), "", "", "", 1, EBisGeneral_Record.glbLocNow);
+								objSec.LogDatabaseTransaction("mparts_serial", ds.Tables[0].Rows[0]["id"].ToString(), this.PartNumber, this.Cost.ToString(), "", "", "", (int)LanraRel.Security.ActionTaken.Add, EBisGeneral_Record.glbLocNow);
 							}
 							else
 							{
-								objSec.LogDatabaseTransaction("mparts_serial", ds.Tables[0].Rows[0]["id"].ToString(), this.PartNumber, loadedCost.ToString(), this.Cost.ToString(), "", "", 3, EBisGeneral_Record.glbLocNow);
+								objSec.LogDatabaseTransaction("mparts_serial", ds.Tables[0].Rows[0]["id"].ToString(), this.PartNumber, loadedCost.ToString(), this.Cost.ToString(), "", "", (int)LanraRel.Security.ActionTaken.Modify, EBisGeneral_Record.glbLocNow);
 							}
 							#endregion
 						}
@@ -538,7 +538,7 @@ namespace LanraRel.Records.MasterParts
 
 			// The audit (code 2) and history entries are written only after SaveInfo returned
 			// without throwing.
-			objSec.LogDatabaseTransaction("mparts_serial", lngID.ToString(), strPart, dblCost.ToString(), "", "", "", 2, EBisGeneral_Record.glbLocNow);
+			objSec.LogDatabaseTransaction("mparts_serial", lngID.ToString(), strPart, dblCost.ToString(), "", "", "", (int)LanraRel.Security.ActionTaken.Delete, EBisGeneral_Record.glbLocNow);
 			#endregion
 
 			#region History Logging
@@ -906,7 +906,7 @@ namespace LanraRel.Records.MasterParts
 
 			long								lngSID	= Convert.ToInt64(cmd.Parameters["@IDENTITY"].Value);
 			#region Event Logging
-			SecBase.LogDatabaseTransaction("mparts_serial", lngSID.ToString(), partInfo.PartNumber, partInfo.Cost.ToString(), "", "", "", 1, LocationID);
+			SecBase.LogDatabaseTransaction("mparts_serial", lngSID.ToString(), partInfo.PartNumber, partInfo.Cost.ToString(), "", "", "", (int)LanraRel.Security.ActionTaken.Add, LocationID);
 			#endregion
 
 			#region History Logging

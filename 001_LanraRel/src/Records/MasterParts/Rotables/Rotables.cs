@@ -200,11 +200,11 @@ namespace LanraRel.Records.MasterParts.Rotables
 			{
 				if (base.DidAdd)
 				{
-					objSec.LogDatabaseTransaction("mparts_rotables", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 1, "");
+					objSec.LogDatabaseTransaction("mparts_rotables", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Add, "");
 				}
 				else
 				{
-					objSec.LogDatabaseTransaction("mparts_rotables", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 4, "");
+					objSec.LogDatabaseTransaction("mparts_rotables", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.View, "");
 				}
 			}
 
@@ -271,7 +271,7 @@ namespace LanraRel.Records.MasterParts.Rotables
 						// for inserts and updates.
 						if ((base.WillDelete == false) && (ds.Tables[0].Rows.Count > 0))
 						{
-							objSec.LogDatabaseTransaction("mparts_rotables", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 3, "");
+							objSec.LogDatabaseTransaction("mparts_rotables", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Modify, "");
 						}
 					}
 					catch (DBConcurrencyException e)
@@ -375,7 +375,7 @@ namespace LanraRel.Records.MasterParts.Rotables
 			base.IsDirty = true;
 			this.SaveInfo();
 
-			objSec.LogDatabaseTransaction("mparts_rotables", OldPKey.ToString(), "", "", "", "", "", 2, "");
+			objSec.LogDatabaseTransaction("mparts_rotables", OldPKey.ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Delete, "");
 
 			base.IsDirty = false;
 			this.DidDeleteRecord(OldPKey);

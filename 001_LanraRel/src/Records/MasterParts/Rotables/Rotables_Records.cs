@@ -210,11 +210,11 @@ namespace LanraRel.Records.MasterParts.Rotables
 				{
 					// Audit code 1 is logged after an add and 4 after a plain load. Nothing is
 					// logged when no row was found.
-					objSec.LogDatabaseTransaction("mparts_rotables_record", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 1, "");
+					objSec.LogDatabaseTransaction("mparts_rotables_record", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Add, "");
 				}
 				else
 				{
-					objSec.LogDatabaseTransaction("mparts_rotables_record", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 4, "");
+					objSec.LogDatabaseTransaction("mparts_rotables_record", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.View, "");
 				}
 			}
 
@@ -277,7 +277,7 @@ namespace LanraRel.Records.MasterParts.Rotables
 						// logged by Delete with code 2.
 						if(WillDelete == false && ds.Tables[0].Rows.Count > 0)
 						{
-							objSec.LogDatabaseTransaction("mparts_rotables_record", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", 3, "");
+							objSec.LogDatabaseTransaction("mparts_rotables_record", ds.Tables[0].Rows[0]["id"].ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Modify, "");
 						}
 					}
 					catch (DBConcurrencyException e)
@@ -416,7 +416,7 @@ namespace LanraRel.Records.MasterParts.Rotables
 			IsDirty = true;
 			this.SaveInfo();
 
-			objSec.LogDatabaseTransaction("mparts_rotables_record", ID.ToString(), "", "", "", "", "", 2, "");
+			objSec.LogDatabaseTransaction("mparts_rotables_record", ID.ToString(), "", "", "", "", "", (int)LanraRel.Security.ActionTaken.Delete, "");
 
 			IsDirty = false;
 			DidDeleteRecord(ID);
