@@ -310,7 +310,7 @@ namespace LanraRel.Records.Customers
 						this.Last_Modified = DateTime.Now;
 						// The program code 1 and the current user are written into the row and go
 						// out with this same update.
-						this.Last_Modified_Program = 1;
+						this.Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
 						this.Last_Modified_User = lngUserID;
 					};
 				};

@@ -384,7 +384,7 @@ namespace LanraRel.Records.Customers
 				if(WillDelete == false && ds.Tables[0].Rows.Count != 0)
 				{
 					Last_Modified = DateTime.Now;
-					Last_Modified_Program = 1;
+					Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
 					Last_Modified_User = lngUserID;
 				}
 

@@ -173,7 +173,7 @@ namespace LanraRel.Records.Deposits
 				{
 					// update info before save:
 					this.Last_Modified = System.DateTime.Now;
-                    this.Last_Modified_Program = 1;
+                    this.Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;
 					this.Last_Modified_User = this.lngUserID;
 				}
 

@@ -358,7 +358,7 @@ namespace LanraRel.Records.MasterParts
 					if (ds.Tables[0].Rows.Count != 0)
 					{
 						Last_Modified = System.DateTime.Now;
-						Last_Modified_Program = 1;		// Maintenance program.
+						Last_Modified_Program = (int)LanraRel.Config.EBisPrograms.ProgramEBis;		// Maintenance program.
 						Last_Modified_User = this.lngUserID;
 					}
 				}
