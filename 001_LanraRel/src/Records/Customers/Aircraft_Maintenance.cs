@@ -577,8 +577,7 @@ namespace LanraRel.Records.Customers
             {
                 double dblValCurrent = Convert.ToDouble(CurrentTach);
                 double dblValNew = Convert.ToDouble(NewTach);
-                double dblDiff = dblValNew - dblValCurrent;
-                return dblDiff;
+                return dblValNew - dblValCurrent;
             }
             else
             {

@@ -383,8 +383,7 @@ namespace LanraRel.Records.Customers {
         /// </summary>
         public static DataTable OtherReportDefaults_Load(string dbString) {
             // A null command is passed because this procedure takes no parameters.
-            DataTable dataTable = AccessSP.Table_SP(dbString, "WO_Reports_TachProfiles_LoadForSetupScreen", null);
-            return dataTable;
+            return AccessSP.Table_SP(dbString, "WO_Reports_TachProfiles_LoadForSetupScreen", null);
         }
 
         /// <summary>

@@ -138,8 +138,7 @@ namespace LanraRel.Records.Fuel
 				sqlnow = sqltxt;
 			}
 			
-			int num = CalvaTia.Data.AccessSP.Manual_Query_Int(Get_ConnectionString,sqlnow,(SqlCommand)null);
-			return num;
+			return CalvaTia.Data.AccessSP.Manual_Query_Int(Get_ConnectionString,sqlnow,(SqlCommand)null);
 		}
 
 

@@ -44,8 +44,7 @@ namespace LanraRel.Records.Fuel
                 strTranSQL = strTranSQL.Replace(" ORDER BY id ASC", "");
                 strSQL = strTranSQL;
             }
-            int intVal = AccessSP.Manual_Query_Int(base.Get_ConnectionString, strSQL, null);
-            return intVal;
+            return AccessSP.Manual_Query_Int(base.Get_ConnectionString, strSQL, null);
 		}
 		// start of security things
 
@@ -286,8 +285,7 @@ namespace LanraRel.Records.Fuel
                 strTranSQL = strTranSQL.Replace(" ORDER BY id ASC", "");
                 strSQL = strTranSQL;
             }
-            int intVal = AccessSP.Manual_Query_Int(base.Get_ConnectionString, strSQL, null);
-            return intVal;
+            return AccessSP.Manual_Query_Int(base.Get_ConnectionString, strSQL, null);
         }
 
 		// start of security things

@@ -101,9 +101,7 @@ namespace LanraRel.Records.Fuel
                 strSQL = tempCount;
             }
 
-            int count = AccessSP.Manual_Query_Int(base.Get_ConnectionString, strSQL, null);
-
-            return count;
+            return AccessSP.Manual_Query_Int(base.Get_ConnectionString, strSQL, null);
         }
 
         #region SECURITY - Additional Checks

@@ -628,8 +628,7 @@ namespace LanraRel.Records.MasterParts
 		
 		public static System.Data.DataTable GetStockInfo_AllLocations(string ConnectionString, string PartNumber, bool IsIndivInspection)
 		{
-            System.Data.DataTable results = GetStockInfo_AllLocations(ConnectionString, PartNumber, IsIndivInspection, new StockQuantity());
-            return results;
+            return GetStockInfo_AllLocations(ConnectionString, PartNumber, IsIndivInspection, new StockQuantity());
 		}
 
         public static System.Data.DataTable GetStockInfo_AllLocations(string ConnectionString, string PartNumber, bool IsIndivInspection, StockQuantity returnAllInfo)

@@ -276,8 +276,7 @@ namespace LanraRel.Records.Messages
 			{
 				// Any failure is reported as 0, so callers cannot tell an error apart from having
 				// no new message.
-				long newID = AccessSP.Long_SP(ConnectionString, "Internal_Messages_CheckForNewMsgs", myCommand);
-				return newID;
+				return AccessSP.Long_SP(ConnectionString, "Internal_Messages_CheckForNewMsgs", myCommand);
 			}
 			catch (Exception)
 			{

@@ -680,8 +680,7 @@ namespace LanraRel.Records.Customers.Reports
 		}
 		public static System.Data.DataTable Compliance_Report_Helicopter_LocationMakeInspectDue(string dbString)
 		{
-			System.Data.DataTable dtTemp = CalvaTia.Data.AccessSP.Table_SP(dbString, "AC_HELICOPTER_LOC_MAKE_INSPECTDUE", null);
-			return dtTemp;
+			return CalvaTia.Data.AccessSP.Table_SP(dbString, "AC_HELICOPTER_LOC_MAKE_INSPECTDUE", null);
 		}
 
 		public static System.Data.DataTable Compliance_Report_Helicopter(string dbString, string Nnumber, bool Hide_inspect, bool Hide_airframe, bool Hide_engine, bool Hide_hours, bool Hide_cycles, bool Hide_dates, double Due_hrs, double Due_cycles, int Due_days, bool Show_inactive, bool HideBulletinsOneTime, bool ShowBulletinsOnly, int InspectionsInLastDays, int Sort_order)

@@ -22,9 +22,7 @@ namespace LanraRel.Records.Kits.Reports
 		{
 			SqlCommand myCommand = new SqlCommand();
 			
-			DataTable _table = AccessSP.Table_SP(ConnectionString, "Kits_Labor_Reports_ListAll", myCommand);
-	
-			return _table;
+			return AccessSP.Table_SP(ConnectionString, "Kits_Labor_Reports_ListAll", myCommand);
 		}
 
 		/// <summary>
@@ -35,9 +33,7 @@ namespace LanraRel.Records.Kits.Reports
 			SqlCommand myCommand = new SqlCommand();
 			myCommand.Parameters.Add("@kit_name", KitName);
 	
-			DataTable _table = AccessSP.Table_SP(ConnectionString, "Kits_Labor_Reports_ListForKit", myCommand);
-
-			return _table;
+			return AccessSP.Table_SP(ConnectionString, "Kits_Labor_Reports_ListForKit", myCommand);
 		}
 	}
 }

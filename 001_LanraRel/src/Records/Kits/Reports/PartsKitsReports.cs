@@ -58,8 +58,7 @@ namespace LanraRel.Records.Kits.Reports
         public static DataView ListForKit_ByPartNumber(string ConnectionString,
             string LocationID, bool UseIndivInspection, string KitName)
         {
-            DataView dv = new DataView(ListForKit(ConnectionString, LocationID, UseIndivInspection, KitName)); ;
-            return dv;
+            return new DataView(ListForKit(ConnectionString, LocationID, UseIndivInspection, KitName));
         }
 
         public static DataView ListForKit_ByLocation(string ConnectionString,
