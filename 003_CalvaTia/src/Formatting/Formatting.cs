@@ -15,8 +15,6 @@ namespace CalvaTia.Formatting
         public static string GetNumberFormat()
         {
             //--------------------------------------------------------
-            string DecimalSeparator = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.ToString();
-            string GroupSeparator = System.Globalization.NumberFormatInfo.CurrentInfo.NumberGroupSeparator.ToString();
             string NumberFormat;
 
             NumberFormat = "#,##0.00"; 
