@@ -248,28 +248,28 @@ namespace CalvaTia.Text
 					return TextString.Substring(StartPosition);
 			}
 
-			int num1 = TextString.IndexOf(")", StartPosition);
-			int num2 = TextString.IndexOf("\r\n", StartPosition);
-			int num3 = TextString.IndexOf(" ", StartPosition);
+			int bracketPos = TextString.IndexOf(")", StartPosition);
+			int lineBreakPos = TextString.IndexOf("\r\n", StartPosition);
+			int spacePos = TextString.IndexOf(" ", StartPosition);
 
-			if (num1 > StartPosition)
+			if (bracketPos > StartPosition)
 			{
 				// A closing bracket ends the word when it comes before the next line break, if
 				// any, and before the next space.
-				if ((num1 < num2 || num2 == -1) && num1 < num3)
+				if ((bracketPos < lineBreakPos || lineBreakPos == -1) && bracketPos < spacePos)
 				{
-					return TextString.Substring(StartPosition, num1 - StartPosition);
+					return TextString.Substring(StartPosition, bracketPos - StartPosition);
 				}
 			}
 
-			if (num2 > StartPosition)
+			if (lineBreakPos > StartPosition)
 			{
-				if (num2 < TextString.IndexOf(" ", StartPosition))
-					return TextString.Substring(StartPosition, num2 - StartPosition);
+				if (lineBreakPos < TextString.IndexOf(" ", StartPosition))
+					return TextString.Substring(StartPosition, lineBreakPos - StartPosition);
 			}
 
-			// num3 is at or after the start here because the last space lies at or after it.
-			return TextString.Substring(StartPosition, num3 - StartPosition);
+			// spacePos is at or after the start here because the last space lies at or after it.
+			return TextString.Substring(StartPosition, spacePos - StartPosition);
 		}
 
 		/// <summary>Gets the file name from a full URL address.  For example: http://somesite.com/folder/subfolder/file.asp would return file.asp</summary>
