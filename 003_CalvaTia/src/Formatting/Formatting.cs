@@ -340,15 +340,15 @@ namespace CalvaTia.Formatting
             // go before it, so -5 with length 3 gives "0-5". Decimals are kept as ToString writes
             // them.
             string ret_val = "";
-            string s1 = number.ToString();
+            string numberText = number.ToString();
 
-            int i1 = MinLength - s1.Length;
-            for (int i = 0; i < i1; i++)
+            int zerosToAdd = MinLength - numberText.Length;
+            for (int i = 0; i < zerosToAdd; i++)
             {
                 ret_val = ret_val + "0";
             }
 
-            ret_val = ret_val + s1;
+            ret_val = ret_val + numberText;
 
             return ret_val;
         }
