@@ -88,8 +88,8 @@ namespace CalvaTia.Com
 			{	
 				try
 				{
-					System.Net.IPAddress aa=System.Net.IPAddress.Parse(ip);
-					server = new System.Net.Sockets.TcpListener(aa, port);
+					System.Net.IPAddress address=System.Net.IPAddress.Parse(ip);
+					server = new System.Net.Sockets.TcpListener(address, port);
 					server.Start();
 					byte[] data = new byte[256];
 					string recievedData=null;
