@@ -2242,7 +2242,7 @@ namespace CalvaTia.Records
 					{
 						// Starting at -1 searches from the first item. Without an exact match, the
 						// first item is selected.
-						int index = cmbCombo.FindStringExact(cs, (0 - 1));
+						int index = cmbCombo.FindStringExact(cs, -1);
 						if (index >= 0)
 						{
 							cmbCombo.SelectedIndex = index;
