@@ -306,7 +306,7 @@ namespace EBisSystemCheck
 						}
 						catch (Exception exi)
 						{
-							ret = ret = Formatting.AddLineToString(ret, "ERROR: The server does not have write access: " + exi.Message);
+							ret = Formatting.AddLineToString(ret, "ERROR: The server does not have write access: " + exi.Message);
 						}
 
 						// Try deleting the file
@@ -319,7 +319,7 @@ namespace EBisSystemCheck
 							}
 							catch (Exception exi)
 							{
-								ret = ret = Formatting.AddLineToString(ret, "ERROR: The server does not have delete access: " + exi.Message);
+								ret = Formatting.AddLineToString(ret, "ERROR: The server does not have delete access: " + exi.Message);
 							}
 						}
 
