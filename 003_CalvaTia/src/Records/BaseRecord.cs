@@ -1654,13 +1654,13 @@ namespace CalvaTia.Records
 			switch(MoveDirection)
 			{
 				// Unknown direction numbers fall back to MoveFirst.
-				case 1:
+				case (int)NavigationDirection.MoveFirst:
 					return Get_ForNavigation_FinalSQLStatement(NavigationDirection.MoveFirst);
-				case 2:
+				case (int)NavigationDirection.MovePrevious:
 					return Get_ForNavigation_FinalSQLStatement(NavigationDirection.MovePrevious);
-				case 3:
+				case (int)NavigationDirection.MoveNext:
 					return Get_ForNavigation_FinalSQLStatement(NavigationDirection.MoveNext);
-				case 4:
+				case (int)NavigationDirection.MoveLast:
 					return Get_ForNavigation_FinalSQLStatement(NavigationDirection.MoveLast);
 			}
 			return Get_ForNavigation_FinalSQLStatement(NavigationDirection.MoveFirst);
@@ -1957,13 +1957,13 @@ namespace CalvaTia.Records
 				default:
 					MoveDirection(NavigationDirection.MoveFirst);
 					break;
-				case 2:
+				case (int)NavigationDirection.MovePrevious:
 					MoveDirection(NavigationDirection.MovePrevious);
 					break;
-				case 3:
+				case (int)NavigationDirection.MoveNext:
 					MoveDirection(NavigationDirection.MoveNext);
 					break;
-				case 4:
+				case (int)NavigationDirection.MoveLast:
 					MoveDirection(NavigationDirection.MoveLast);
 					break;
 			}
