@@ -67,9 +67,8 @@ namespace CalvaTia.Com
 			DataSet ds=new DataSet("EBisMsg");
 			ds.Tables.Add(dtType);			
 			ds.Tables.Add(dtMsg);
-			string str=ds.GetXml();
 			
-			return str;
+			return ds.GetXml();
 		}
 
 		//Shutdown all EBis Computers
@@ -80,8 +79,7 @@ namespace CalvaTia.Com
 			DataSet ds=new DataSet("EBisMsg");
 			ds.Tables.Add(dtType);
 			
-			string st=ds.GetXml();
-			return st;
+			return ds.GetXml();
 		}
 
 		#endregion

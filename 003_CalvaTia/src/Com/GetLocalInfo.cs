@@ -38,8 +38,7 @@ namespace CalvaTia.Com
 		/// <returns>Local IPAddress.</returns>
 		public static string GetIPAddress()
 		{
-			string st=GetHostName();
-			return GetIPAddress(st);
+			return GetIPAddress(GetHostName());
 		}			
 			
 	}

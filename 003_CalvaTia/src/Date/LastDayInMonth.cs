@@ -11,9 +11,8 @@ namespace CalvaTia.Date
 		///+Doesn't fail+
 		public static DateTime GetLastDay(DateTime dtStartDate)
 		{
-			DateTime dtReturn=new DateTime(dtStartDate.Year, dtStartDate.Month, System.DateTime.DaysInMonth(dtStartDate.Year, 
+			return new DateTime(dtStartDate.Year, dtStartDate.Month, System.DateTime.DaysInMonth(dtStartDate.Year, 
 				dtStartDate.Month)); 
-			return dtReturn;            
 		}
 
 		///Gets the last day in a month as number
