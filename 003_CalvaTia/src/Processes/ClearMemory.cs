@@ -29,7 +29,7 @@ namespace CalvaTia.Processes
             {
                 Process proc = null;
                 proc = Process.GetCurrentProcess();
-                int _usedMemInK = (int)proc.WorkingSet / 1024;
+                int _usedMemInK = proc.WorkingSet / 1024;
 
                 if (_usedMemInK > ClearIfBiggerThan)
                 {

@@ -125,7 +125,7 @@ namespace CalvaTia.Records
 				{
 					// The parameters are copied by name, type, size and value rather than the
 					// SqlCommand being reused, which keeps it usable after each Load.
-					this.da.SelectCommand.Parameters.Add(this.cParams.Parameters[i].ParameterName, this.cParams.Parameters[i].SqlDbType, (int) this.cParams.Parameters[i].Size);
+					this.da.SelectCommand.Parameters.Add(this.cParams.Parameters[i].ParameterName, this.cParams.Parameters[i].SqlDbType, this.cParams.Parameters[i].Size);
 					this.da.SelectCommand.Parameters[this.cParams.Parameters[i].ParameterName].Value	= this.cParams.Parameters[i].Value;
 				}
 			}
