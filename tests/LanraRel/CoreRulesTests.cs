@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
 using LanraRel.Config;
 using LanraRel.Customize.Reports;
 using LanraRel.Integrations.Avalara;
@@ -123,6 +127,39 @@ namespace Tests.LanraRelCore
 			});
 			Assert.Contains("\"Qty\": 10.5,", body);
 			Assert.Contains("\"Amount\": 2.25\r\n}", body);
+		}
+
+		// Answers one request on 127.0.0.1 with the reply; the url field of c points there over https.
+		static HttpListener ServeOnce(Common c, string reply, out string url)
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			HttpListener server = new HttpListener();
+			server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			server.Start();
+			server.BeginGetContext(delegate(IAsyncResult r)
+			{
+				HttpListenerContext ctx = server.EndGetContext(r);
+				byte[] b = Encoding.ASCII.GetBytes(reply);
+				ctx.Response.OutputStream.Write(b, 0, b.Length);
+				ctx.Response.Close();
+			}, null);
+			url = "https://127.0.0.1:" + port + "/1.0/tax/get";
+			typeof(Common).GetField("url", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, url);
+			return server;
+		}
+
+		[Fact]
+		public void Avalara_SendRequest_NoHttps_LaterCallsKeepTheHttpsUrl()
+		{
+			var c = new Common("");
+			string url;
+			HttpListener server = ServeOnce(c, "{}", out url);
+			c.SendRequest(true, true);
+			server.Stop();
+			Assert.Equal(url, typeof(Common).GetField("url", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c));
 		}
 	}
 }

@@ -135,14 +135,15 @@ namespace LanraRel.Integrations.Avalara {
                 message = GetPostString();
             }
 
+            String reqUrl = url;
             if (noHttps) { //used for the example server vs. the real avatax server. this overrides whatever url was set in the constructor
-                // The scheme is rewritten on the field itself, so every later call on this object
-                // also stays on http.
-                url = url.Replace("https://", "http://");
+                // Only this call's copy of the url is rewritten, so later calls on this object
+                // go to the url as set.
+                reqUrl = url.Replace("https://", "http://");
             }
 
             //build request  
-            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
+            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(reqUrl);
             req.KeepAlive = true;
             req.Timeout = 10000;
             req.Method = "POST";
