@@ -161,5 +161,16 @@ namespace Tests.LanraRelCore
 			server.Stop();
 			Assert.Equal(url, typeof(Common).GetField("url", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c));
 		}
+
+		[Fact]
+		public void Avalara_SendRequest_ReturnsTheTaxResult()
+		{
+			var c = new Common("");
+			string url;
+			HttpListener server = ServeOnce(c, "{\"TotalTax\": 0.9}", out url);
+			string result = c.SendRequest(true, true);
+			server.Stop();
+			Assert.Equal("{\"TotalTax\": 0.9}", result);
+		}
 	}
 }

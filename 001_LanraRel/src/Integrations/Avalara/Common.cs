@@ -126,7 +126,8 @@ namespace LanraRel.Integrations.Avalara {
         /// <summary>
         /// TestString will supercede a complete message (if you are testing) - NOHTTPS sends through an http message as opposed to SSL
         /// </summary>
-        public void SendRequest(Boolean testString, Boolean noHttps) {
+        /// <returns>the service's reply, the tax result as JSON</returns>
+        public string SendRequest(Boolean testString, Boolean noHttps) {
             String message = GetPostString();
             if (testString) {
                 message = GetTestString();
@@ -179,6 +180,7 @@ namespace LanraRel.Integrations.Avalara {
             String ret = readStream.ReadToEnd();
             readStream.Close();
             res.Close();
+            return ret;
         }
     }
 }
