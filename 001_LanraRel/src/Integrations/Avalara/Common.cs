@@ -126,7 +126,8 @@ namespace LanraRel.Integrations.Avalara {
         /// <summary>
         /// TestString will supercede a complete message (if you are testing) - NOHTTPS sends through an http message as opposed to SSL
         /// </summary>
-        public void SendRequest(Boolean testString, Boolean noHttps) {
+        /// <returns>the service's reply, the tax result as JSON</returns>
+        public string SendRequest(Boolean testString, Boolean noHttps) {
             String message = GetPostString();
             if (testString) {
                 message = GetTestString();
@@ -135,14 +136,15 @@ namespace LanraRel.Integrations.Avalara {
                 message = GetPostString();
             }
 
+            String reqUrl = url;
             if (noHttps) { //used for the example server vs. the real avatax server. this overrides whatever url was set in the constructor
-                // The scheme is rewritten on the field itself, so every later call on this object
-                // also stays on http.
-                url = url.Replace("https://", "http://");
+                // Only this call's copy of the url is rewritten, so later calls on this object
+                // go to the url as set.
+                reqUrl = url.Replace("https://", "http://");
             }
 
             //build request  
-            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
+            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(reqUrl);
             req.KeepAlive = true;
             req.Timeout = 10000;
             req.Method = "POST";
@@ -178,6 +180,7 @@ namespace LanraRel.Integrations.Avalara {
             String ret = readStream.ReadToEnd();
             readStream.Close();
             res.Close();
+            return ret;
         }
     }
 }
