@@ -425,7 +425,7 @@ namespace LanraRel.Records.WO.Reports
                 bOrderStatus = false;
             }
 
-            LoadWarrantyPayLaborInfo();
+            LoadWarrantyPayLaborInfo(WO_Overview_ID);
             long lngItemParentID = 0;
             tax_warranty_breakdown = "";
             tax_warranty_amount = 0;
@@ -770,18 +770,20 @@ namespace LanraRel.Records.WO.Reports
             }
         }
             /// <summary>
-            /// Loads the warranties, which are used to determine if warranty pays labor.
+            /// Loads the work order's warranties, which are used to determine if warranty pays labor.
             /// </summary>
-            private void LoadWarrantyPayLaborInfo()
+            private void LoadWarrantyPayLaborInfo(long WO_Overview_ID)
             {
-                string sql = "SELECT name, pays_labor FROM WO_Warranty_ForWO ORDER BY name ASC";
+                string sql = "SELECT name, pays_labor FROM WO_Warranty_ForWO WHERE fid = @fid ORDER BY name ASC";
+                System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand();
+                cmd.Parameters.Add("@fid", WO_Overview_ID);
                 // Reloaded on every calculation so that warranty labor settings reflect the
                 // current data.
                 if (dtWarrVend != null)
                 {
                     dtWarrVend = null;
                 }
-                dtWarrVend = CalvaTia.Data.AccessSP.Manual_Query_DataSet(this.dbString, sql, null).Tables[0];
+                dtWarrVend = CalvaTia.Data.AccessSP.Manual_Query_DataSet(this.dbString, sql, cmd).Tables[0];
             }
             /// <summary>
             /// Checks to see if this warranty pays labor.
