@@ -292,7 +292,7 @@ namespace LanraRel.Customize.Fields
 					//
 					cmd.Parameters.Clear();
 					cmd.CommandType = CommandType.Text;
-					cmd.CommandText = "DELETE FROM Custom_Reports WHERE (SELECT custom_reports.id FROM Custom_Reports, Custom_Reports_Overview WHERE custom_reports.fieldname = @fieldname AND custom_reports.is_custom = 1 AND custom_reports_overview.name = @name) = custom_reports.id";
+					cmd.CommandText = "DELETE FROM Custom_Reports WHERE (SELECT custom_reports_overview.name FROM Custom_Reports_Overview WHERE custom_reports_overview.id = custom_reports.fid) = @name AND custom_reports.fieldname = @fieldname AND custom_reports.is_custom = 1";
 					cmd.Parameters.AddWithValue("@fieldname", OldFieldName);
 					cmd.Parameters.AddWithValue("@name", strForWhat);
 					//
