@@ -227,9 +227,10 @@ namespace LanraRel.Records.WO
                 // index 2 becomes the OSR labor breakdown.
                 strComplex = this.Get_DepartmentTotals(dsTempSet.Tables["Horiz_DepartmentSubtotals"]);
 
-                newID = this.Actual_LogTables(dr, 
+                if (this.Actual_LogTables(dr, 
                     strComplex[0], strComplex[1], strComplex[2],
-                    strComplex[3], strComplex[4], strComplex[5]);
+                    strComplex[3], strComplex[4], strComplex[5]) == -1)
+                    newID = -1;
             }
 
             //Warranty Totals
@@ -260,9 +261,10 @@ namespace LanraRel.Records.WO
                         true, dsTempSet.Tables["Horiz_DepartmentSubtotals"]);
                 }
 
-                newID = this.Actual_LogTables(dr, 
+                if (this.Actual_LogTables(dr, 
                     strComplex[0], strComplex[1], strComplex[2],
-                    strComplex[3], strComplex[4], strComplex[5]);
+                    strComplex[3], strComplex[4], strComplex[5]) == -1)
+                    newID = -1;
 
                 dsLastTotals[totalslogindex] = dsTempSet;
                 totalslogindex++;
