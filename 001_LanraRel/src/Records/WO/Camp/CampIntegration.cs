@@ -265,7 +265,7 @@ namespace LanraRel.Records.WO.Camp
 			CAMP_Results r = new CAMP_Results();
 			LanraRel.Camp_WO.Aircraft a = new LanraRel.Camp_WO.Aircraft();
 			this.SetResults(ref r);
-			r.retrieveType = CAMP_Enum.ListWorkOrders;
+			r.retrieveType = CAMP_Enum.GetWorkOrder;
 
 			// If both login and parsing was OK, to go:
 			if(! r.WasError)
