@@ -69,6 +69,12 @@ namespace Tests.LanraRelCore
 			Assert.Equal(expected, Tax.FigureOutActualTax(amount, method, rate, below, above, brk), 6);
 		}
 
+		[Fact]
+		public void PageHeader_StoredFour_IsTheSuperLongLogo()
+		{
+			Assert.Equal(PageHeaderChoice.SuperLongLogo, GeneralInfo.GetPageHeader(4));
+		}
+
 		// A record held in memory whose reload clears and refills its table, as LoadInfo does.
 		class ForceSavedRecord : EBisGeneral_Record
 		{

@@ -84,6 +84,8 @@ namespace LanraRel.Customize.Reports
                     return PageHeaderChoice.SquareLogo;
                 case 3:
                     return PageHeaderChoice.LongLogo;
+                case 4:
+                    return PageHeaderChoice.SuperLongLogo;
                 default:
                     return PageHeaderChoice.NoLogo;
             }
