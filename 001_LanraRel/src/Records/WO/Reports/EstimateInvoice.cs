@@ -776,7 +776,7 @@ namespace LanraRel.Records.WO.Reports
             {
                 string sql = "SELECT name, pays_labor FROM WO_Warranty_ForWO WHERE fid = @fid ORDER BY name ASC";
                 System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand();
-                cmd.Parameters.Add("@fid", WO_Overview_ID);
+                cmd.Parameters.AddWithValue("@fid", WO_Overview_ID);
                 // Reloaded on every calculation so that warranty labor settings reflect the
                 // current data.
                 if (dtWarrVend != null)
