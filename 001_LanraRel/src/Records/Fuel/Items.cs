@@ -419,6 +419,10 @@ namespace LanraRel.Records.Fuel
 		}
 		public void Delete()
 		{
+			if (base.Security_CanDelete == false)
+			{
+				throw(new System.ApplicationException("sec101"));
+			}
 			//Make sure we have a loaded record...
 			//ArgumentNullExceptions have been integrated into the class module for you already
 			int myid = PrimaryKey;

@@ -375,6 +375,7 @@ namespace LanraRel.Records.Fuel
 		}
         public void Delete()
         {
+            if (!base.Security_CanDelete) throw new System.ApplicationException("sec101");
             int loadedID = PrimaryKey;
 
             SqlCommand com = new SqlCommand();

@@ -357,6 +357,10 @@ namespace LanraRel.Records.Fuel
 
         public void Delete()
         {
+            if (!Security_CanDelete)
+            {
+                throw new ApplicationException("sec101");
+            }
             // The id is captured before the call, because a successful delete clears the row and
             // PrimaryKey can no longer be read.
             int ID = PrimaryKey;
