@@ -26,6 +26,10 @@ namespace LanraRel.Records.Cores
 		private bool bAutoAdjust_MPartCoreQty;
 		private string strCompanyName = "";
 		private string strPreviousStatus = "";
+		// This record's own connection string and location, which the static ones on
+		// EBisGeneral_Record would not keep once another record is constructed.
+		private new string dbString;
+		private new string glbLocNow;
 
 		#region Public Functions
 		public Cores(String ConnectionString, String UserName, String locationID,
@@ -33,9 +37,12 @@ namespace LanraRel.Records.Cores
 		{
 			this.ds = new DataSet();
 			// dbString and glbLocNow are static on EBisGeneral_Record. Constructing any record
-			// this way changes them for every instance in the process.
+			// this way changes them for every instance in the process, so this record loads and
+			// saves through its own copies.
 			EBisGeneral_Record.dbString = ConnectionString;
 			EBisGeneral_Record.glbLocNow = locationID;
+			this.dbString = ConnectionString;
+			this.glbLocNow = locationID;
 			this.strCompanyName = CompanyName;
 			this.objSec = new Security_Base(ConnectionString, UserName,
                 EBis_Sections.Cores);
@@ -82,7 +89,7 @@ namespace LanraRel.Records.Cores
 			}
 			JustLoadedRecord();
 
-			da = new SqlDataAdapter("", EBisGeneral_Record.dbString);
+			da = new SqlDataAdapter("", dbString);
 			da.SelectCommand.CommandType = System.Data.CommandType.StoredProcedure;
 			da.SelectCommand.CommandText = "Cores_Select";
 			da.SelectCommand.Parameters.Add("@id", id);
@@ -437,7 +444,7 @@ namespace LanraRel.Records.Cores
 			d.ItemNumber = 0;
 			// glbLocNow is static, so this is the location of the most recently constructed record
 			// object.
-			d.LocationID = glbLocNow;
+			d.LocationID = EBisGeneral_Record.glbLocNow;
 			d.MainNumber = "";
 			d.PartNumber = "";
 			d.ItemNumber = 0;
