@@ -1249,13 +1249,13 @@ namespace LanraRel.Records.PO.Parts
 			p.Load(id);
 
 			if (p.DidFindRecord) {
-				// For example, qtyNeed 5, qtyShip 3 and QtyAdd 2 give 7. That is at least 3, so
-				// the line's needed quantity is set to its stored shipped quantity. When the sum
-				// stays below qtyShip, the line is left unchanged.
-				double dblQty = qtyNeed + QtyAdd;
+				// The receipt went onto a new line, so this line needs that much less, but never
+				// less than it has shipped. For example, qtyNeed 10, qtyShip 3 and QtyAdd 2 give 8;
+				// qtyNeed 10, qtyShip 3 and QtyAdd 9 give 3.
+				double dblQty = Math.Max(qtyNeed - QtyAdd, qtyShip);
 
 				if (dblQty >= qtyShip) {
-					p.Qty_Needed = p.Qty_Shipped;
+					p.Qty_Needed = dblQty;
 					p.SaveInfo();
 				}
 			}
