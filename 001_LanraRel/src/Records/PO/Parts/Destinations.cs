@@ -585,10 +585,10 @@ namespace LanraRel.Records.PO.Parts
 					objSec.LogDatabaseTransaction("po_parts_dest",ds.Tables[0].Rows[0]["id"].ToString(),"","","","","",(int)LanraRel.Security.ActionTaken.View,"");
 			}
 
-			// This is the baseline for the estimate-ID check in SaveInfo. The item number comes
-			// from the argument, so it is 0 when reached through Load.
+			// This is the baseline for the estimate-ID check in SaveInfo, read from the loaded or
+			// created row.
 			strPreviousDestNum = Destination_Number;
-			strPreviousItemNum = ItemNum;
+			strPreviousItemNum = Destination_ItemNumber;
 			strPreviousDestType= Destination_Type;
 
 			loadedValue = FoundRecord ? PrimaryKey : lval;
