@@ -390,12 +390,17 @@ namespace LanraRel.Records.MasterParts
 						}
 
 						#region Ixvavan
-						// Uses the part number as it was when loaded or last saved, not the value
-						// being saved now. After a delete, loadedPart is cleared so later saves
-						// skip the online update.
+						// The part number as it was when loaded or last saved is updated first, then
+						// the part being saved now when it differs (a new record or a changed part
+						// number). After a delete, loadedPart is cleared so later saves skip the
+						// first update.
 						if (bUpdateIxvavan && loadedPart != "")
 						{
 							PartStore.Manufacturer_Updates.UpdatePartQuantity(EBisGeneral_Record.dbString, manuf_username, manuf_password, "Ixvavan", loadedPart);
+						}
+						if (bUpdateIxvavan && WillDelete == false && PartNumber != loadedPart)
+						{
+							PartStore.Manufacturer_Updates.UpdatePartQuantity(EBisGeneral_Record.dbString, manuf_username, manuf_password, "Ixvavan", PartNumber);
 						}
 						#endregion
 
