@@ -254,15 +254,18 @@ namespace LanraRel.Records.OTC
                         case "export_date":
                             break;
                         case "tax_items":
-                            // When RemoveCarriageReturns is false, the tax text columns are not
-                            // copied at all and stay DBNull in the result. They are not copied
-                            // with their line breaks either.
+                            // When RemoveCarriageReturns is false, the tax text columns are
+                            // copied as they are, line breaks included.
                             if (RemoveCarriageReturns == true)
                                 drNew["tax_items"] = dvMain[x][i].ToString().Replace("\r", "").Replace("\n", "");
+                            else
+                                drNew["tax_items"] = dvMain[x][i];
                             break;
                         case "tax_breakdown":
                             if (RemoveCarriageReturns == true)
                                 drNew["tax_breakdown"] = dvMain[x][i].ToString().Replace("\r", "").Replace("\n", "");
+                            else
+                                drNew["tax_breakdown"] = dvMain[x][i];
                             break;
                         // Renamed columns: "otc_id" maps to "id" and "po_num" maps to
                         // "customer_po" in the vertical layout.
