@@ -104,6 +104,23 @@ namespace Tests.CalvaTia
 		}
 
 		[Fact]
+		public void IsValid_CalledAgainWithinASecond_StillFindsTheHost()
+		{
+			TcpListener host = new TcpListener(IPAddress.Loopback, 0);
+			host.Start();
+			int port = ((IPEndPoint)host.LocalEndpoint).Port;
+			IsConnectionValid check = new IsConnectionValid();
+			int failed = 0;
+			for (DateTime end = DateTime.Now.AddSeconds(1.5); DateTime.Now < end; )
+			{
+				if (!check.IsValid("127.0.0.1", port)) failed++;		// each call's timer goes off a second after it starts
+				while (host.Pending()) host.AcceptTcpClient().Close();
+			}
+			host.Stop();
+			Assert.Equal(0, failed);
+		}
+
+		[Fact]
 		public void Listen_PortInUse_StartsAgainOnceTheNextStartFindsItFree()
 		{
 			TcpListener blocker = new TcpListener(IPAddress.Loopback, 0);

@@ -33,6 +33,7 @@ namespace CalvaTia.Com
 				bHasConnection=false;
 			}
 
+			myTimer.Stop();
 			tcp.Close();	
 			return bHasConnection;
 		}
