@@ -46,6 +46,13 @@ namespace Tests.CalvaTia
 			Assert.Equal("1.234,50", 1234.5.ToString(Formatting.GetNumberFormat()));
 		}
 
+		[Fact]
+		public void CityStateZip_OutsideDollarCultures_KeepsTheState()
+		{
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			Assert.Equal("10115 Berlin BE  Germany", Formatting.MakeCityStateZipLine("Berlin", "BE", "10115", "Germany", true));
+		}
+
 		[Theory]
 		[InlineData("d", 1.5)]
 		[InlineData("m", 2160)]

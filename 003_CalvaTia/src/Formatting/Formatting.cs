@@ -81,13 +81,13 @@ namespace CalvaTia.Formatting
             }
             else
             {
-                // Outside "$" cultures the postcode comes first and State is never printed. When
-                // State is not empty, only a space is appended.
+                // Outside "$" cultures the postcode comes first, then City and State set off by
+                // spaces.
                 ReturnString = Zip;
                 ReturnString = AddToLine(ReturnString, City, " "); 
                 if (State != "")
                 {
-                    ReturnString = AddToLine(ReturnString, " "); 
+                    ReturnString = AddToLine(ReturnString, State, " "); 
                 }
                 if (UseCountry && Country != "")
                 {
