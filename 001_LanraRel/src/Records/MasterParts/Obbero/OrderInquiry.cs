@@ -49,7 +49,7 @@ namespace LanraRel.Records.MasterParts.Obbero
 			else
 			{
 				// Create our XML
-				string xml = OrderInquiry_Create_MainXML(w.AccountID, w.PartyID, w.CompanyName, Obbero_OrderNumber, Order_Guid);
+				string xml = OrderInquiry_Create_MainXML(w.AccountID, w.CompanyName, w.PartyID, Obbero_OrderNumber, Order_Guid);
 
 				// Send
 				string results = "";

@@ -70,7 +70,7 @@ namespace LanraRel.Records.MasterParts.Obbero
 			else
 			{
 				// Create the XML string to post here...
-				string XML_ToSend = Create_MainXML(sh.AccountID, sh.PartyID, sh.CompanyName,
+				string XML_ToSend = Create_MainXML(sh.AccountID, sh.CompanyName, sh.PartyID,
 					Obbero_OrderNumber, PONumber, Order_GUID,  StartDate, EndDate);
 
 				if(WriteRawXMLLogs)
