@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using LanraRel.Records.Import;
 using LanraRel.Records.MasterParts;
 using LanraRel.Records.MasterParts.Obbero;
@@ -100,6 +102,29 @@ namespace Tests.LanraRelRecords
 			Assert.Equal("EAST", details.Rows[0]["location"]);
 			Assert.Equal("P2", details.Rows[1]["part_number"]);
 			Assert.Equal("WEST", details.Rows[1]["location"]);
+		}
+
+		// Order status numbers are read as the reply writes them, with a point, whatever the
+		// machine's culture.
+		[Fact]
+		public void OrderInquiryReply_NumbersReadWithPointUnderCommaCulture()
+		{
+			string xml = "<OrderResponse xmlns:cac=\"urn:cac\" xmlns:cbc=\"urn:cbc\"><Line><Item>"
+				+ "<cbc:Quantity>1.5</cbc:Quantity><Price><cbc:PriceAmount>12.25</cbc:PriceAmount>"
+				+ "<cac:SellersItemIdentification><cac:ID>P1</cac:ID></cac:SellersItemIdentification>"
+				+ "</Price></Item></Line></OrderResponse>";
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				DataTable lines = new OrderInquiry().ProcessResults(xml).Tables["LineItems"];
+				Assert.Equal(1.5, lines.Rows[0]["qty"]);
+				Assert.Equal(12.25, lines.Rows[0]["price_ea"]);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 
@@ -571,7 +572,7 @@ namespace LanraRel.Records.MasterParts.Obbero
                                         // Prices come as whole numbers scaled by 10000. For
                                         // example, 125000 becomes 12.5. A value that does not
                                         // parse is stored as 0.
-                                        r[3] = Convert.ToDouble(reader.Value)/10000;
+                                        r[3] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture)/10000;
                                     }
                                     catch(Exception)
                                     {
@@ -586,7 +587,7 @@ namespace LanraRel.Records.MasterParts.Obbero
 								case 3:
                                     try
                                     {
-                                        r[2] = Convert.ToDouble(reader.Value)/10000;
+                                        r[2] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture)/10000;
                                     }
                                     catch(Exception)
                                     {
@@ -601,7 +602,7 @@ namespace LanraRel.Records.MasterParts.Obbero
 								case 3:
                                     try
                                     {
-                                        r[1] = Convert.ToDouble(reader.Value);
+                                        r[1] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture);
                                     }
                                     catch(Exception)
                                     {
@@ -621,7 +622,7 @@ namespace LanraRel.Records.MasterParts.Obbero
                         
                         try
                         {
-                            rr[1] = Convert.ToDouble(reader.Value);
+                            rr[1] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture);
                         }
                         catch(Exception)
                         {

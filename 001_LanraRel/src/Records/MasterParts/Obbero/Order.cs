@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using CalvaTia.Data;
 using CalvaTia.FileIO;
@@ -516,7 +517,7 @@ namespace LanraRel.Records.MasterParts.Obbero
                                     // inquiry parser, these numeric conversions throw on bad
                                     // input.
                                     rr = tblDetail.NewRow();
-									rr["qty"] = Convert.ToDouble(reader.Value);
+									rr["qty"] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture);
 								break;
 							}
 						break;
@@ -524,7 +525,7 @@ namespace LanraRel.Records.MasterParts.Obbero
 							switch(last_level)
 							{
 								case 3:
-                                    rr["qty_max_backorder"] = Convert.ToDouble(reader.Value);
+                                    rr["qty_max_backorder"] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture);
 								break;
 							}
 						break;
@@ -532,7 +533,7 @@ namespace LanraRel.Records.MasterParts.Obbero
 							switch(last_level)
 							{
 								case 4:
-                                    rr["price_ea"] = Convert.ToDouble(reader.Value);
+                                    rr["price_ea"] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture);
 								break;
 							}
 						break;

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Xml;
+using System.Globalization;
 using LanraRel.Config;
 using CalvaTia.FileIO;
 using CalvaTia.Formatting;
@@ -263,12 +264,12 @@ namespace LanraRel.Records.MasterParts.Obbero
 							// seller cac:ID is read, so the seller identification has to close
 							// each line item.
 							lir = i.NewRow();
-							// Numbers and dates are converted with the current culture.
-							lir["qty"] = Convert.ToDouble(reader.Value);
+							// Numbers and dates are read in the invariant culture the reply is written in.
+							lir["qty"] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture);
 						}
 						else if((xmlelement == "cbc:MaximumBackorderQuantity")&&(xdepth == 3))
 						{
-							lir["qty_max_backorder"] = Convert.ToDouble(reader.Value);
+							lir["qty_max_backorder"] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture);
 						}
 						else if((xmlelement == "cbc:Note")&&(xdepth == 3))
 						{
@@ -276,11 +277,11 @@ namespace LanraRel.Records.MasterParts.Obbero
 						}
 						else if((xmlelement == "cbc:PromisedDateTime")&&(xdepth == 4))
 						{
-							lir["promised_date"] = Convert.ToDateTime(reader.Value);
+							lir["promised_date"] = Convert.ToDateTime(reader.Value, CultureInfo.InvariantCulture);
 						}
 						else if((xmlelement == "cbc:PriceAmount")&&(xdepth == 4))
 						{
-							lir["price_ea"] = Convert.ToDouble(reader.Value);
+							lir["price_ea"] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture);
 						}
 						else if((xmlelement == "cbc:Description")&&(xdepth == 4))
 						{

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
 using System.Xml;
+using System.Globalization;
 using System.Windows.Forms;
 using System.IO;
 using LanraRel.Records.MasterParts.Obbero;
@@ -426,7 +427,7 @@ namespace LanraRel.Records.MasterParts.Obbero
 						}
 						else if(currenttag == "cbc:ActualDeliveryDateTime" && currentdepth == 2)
 						{
-							overviewrow["delivery_date"] = System.Convert.ToDateTime(tr.Value);
+							overviewrow["delivery_date"] = System.Convert.ToDateTime(tr.Value, CultureInfo.InvariantCulture);
 						}
 						else if(currenttag == "cbc:StreetName" && currentdepth == 3)
 						{
@@ -454,7 +455,7 @@ namespace LanraRel.Records.MasterParts.Obbero
 							// The item is the index of the segment, not a line number from the
 							// reply, so all line items from one segment share it.
 							partsrow["item"] = i.ToString();
-							partsrow["qty"] = System.Convert.ToDouble(tr.Value);
+							partsrow["qty"] = System.Convert.ToDouble(tr.Value, CultureInfo.InvariantCulture);
 							// A second delivered quantity after a handling ID has been recorded
 							// sets HasBeenSHipped, which stops more package IDs from being added
 							// for this segment.
@@ -463,7 +464,7 @@ namespace LanraRel.Records.MasterParts.Obbero
 						}
 						else if(currenttag == "cbc:BackorderQuantity" && currentdepth == 2)
 						{
-							partsrow["qty_backorder"] = System.Convert.ToDouble(tr.Value);
+							partsrow["qty_backorder"] = System.Convert.ToDouble(tr.Value, CultureInfo.InvariantCulture);
 						}
 						else if(currenttag == "cbc:BackorderReason" && currentdepth == 2)
 						{
@@ -492,7 +493,7 @@ namespace LanraRel.Records.MasterParts.Obbero
 							// The price is the last field of a line item, so the row is added
 							// here. A line without a price is never added.
 							currentprefix = "";
-							partsrow["price_ea"] = System.Convert.ToDouble(tr.Value);
+							partsrow["price_ea"] = System.Convert.ToDouble(tr.Value, CultureInfo.InvariantCulture);
 							PartsTable.Rows.Add(partsrow);
 							partsrow = null;
 						}

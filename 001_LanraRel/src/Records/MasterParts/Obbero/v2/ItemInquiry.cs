@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -773,7 +774,7 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                                 #endregion
 
                                 drParts = dtMain.NewRow();
-                                drParts["qty_central"] = Convert.ToDouble(xmlr.Value);
+                                drParts["qty_central"] = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
 
                                 drParts["qty_total_with_alts"] = 0;
                                 drParts["qty_closest"] = 0;
@@ -782,12 +783,12 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                             }
                             else if (path.IndexOf("QtyOnHandAtAllLocations") != -1 && intPathDepth == 4)
                             {
-                                drParts["qty_total"] = Convert.ToDouble(xmlr.Value);
+                                drParts["qty_total"] = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
                             }
                             else if (path.IndexOf("StandardPackageQuantity") != -1 && intPathDepth == 4)
                             {
-                                drParts["qty_min"] = Convert.ToDouble(xmlr.Value);
-                                prev_min_qty = Convert.ToDouble(xmlr.Value);
+                                drParts["qty_min"] = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
+                                prev_min_qty = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
                             }
                             else if (path.IndexOf("ID") != -1 && intPathDepth == 5 && drParts["part_number"].ToString() == "")
                             {
@@ -855,18 +856,18 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                                 #endregion
 
                                 drParts = dtMain.NewRow();
-                                drParts["qty_central"] = Convert.ToDouble(xmlr.Value);
+                                drParts["qty_central"] = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
                                 drParts["qty_closest"] = 0;
                                 drParts["line_code"] = "";
                             }
                             else if (path.IndexOf("QtyOnHandAtAllLocations") != -1 && intPathDepth == 4)
                             {
-                                drParts["qty_total"] = Convert.ToDouble(xmlr.Value);
+                                drParts["qty_total"] = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
                             }
                             else if (path.IndexOf("StandardPackageQuantity") != -1 && intPathDepth == 4)
                             {
-                                drParts["qty_min"] = Convert.ToDouble(xmlr.Value);
-                                prev_min_qty = Convert.ToDouble(xmlr.Value);
+                                drParts["qty_min"] = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
+                                prev_min_qty = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
                             }
 
                             else if (path.IndexOf("ID") != -1 && intPathDepth == 5 && drParts["part_number"].ToString() == "")
@@ -1217,7 +1218,7 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                                 #endregion
 
                                 drParts = dtMain.NewRow();
-                                drParts["qty_central"] = Convert.ToDouble(xmlr.Value);
+                                drParts["qty_central"] = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
 
                                 drParts["qty_total_with_alts"] = 0;
                                 drParts["qty_closest"] = 0;
@@ -1227,12 +1228,12 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                             }
                             else if (path.IndexOf("QtyOnHandAtAllLocations") != -1 && intPathDepth == 4)
                             {
-                                drParts["qty_total"] = Convert.ToDouble(xmlr.Value);
+                                drParts["qty_total"] = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
                             }
                             else if (path.IndexOf("StandardPackageQuantity") != -1 && intPathDepth == 4)
                             {
-                                drParts["qty_min"] = Convert.ToDouble(xmlr.Value);
-                                prev_min_qty = Convert.ToDouble(xmlr.Value);
+                                drParts["qty_min"] = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
+                                prev_min_qty = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
                             }
                             else if (path.IndexOf("ID") != -1 && intPathDepth == 5 && (drParts == null || drParts["part_number"] == DBNull.Value || drParts["part_number"].ToString() == ""))
                             {
@@ -1307,18 +1308,18 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                                 #endregion
 
                                 drParts = dtMain.NewRow();
-                                drParts["qty_central"] = Convert.ToDouble(xmlr.Value);
+                                drParts["qty_central"] = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
                                 drParts["qty_closest"] = 0;
                                 drParts["line_code"] = "";
                             }
                             else if (path.IndexOf("QtyOnHandAtAllLocations") != -1 && intPathDepth == 4)
                             {
-                                drParts["qty_total"] = Convert.ToDouble(xmlr.Value);
+                                drParts["qty_total"] = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
                             }
                             else if (path.IndexOf("StandardPackageQuantity") != -1 && intPathDepth == 4)
                             {
-                                drParts["qty_min"] = Convert.ToDouble(xmlr.Value);
-                                prev_min_qty = Convert.ToDouble(xmlr.Value);
+                                drParts["qty_min"] = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
+                                prev_min_qty = Convert.ToDouble(xmlr.Value, CultureInfo.InvariantCulture);
                             }
 
                             else if (path.IndexOf("ID") != -1 && intPathDepth == 5 && drParts["part_number"].ToString() == "")

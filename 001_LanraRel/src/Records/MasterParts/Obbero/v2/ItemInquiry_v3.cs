@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Globalization;
 using System.IO;
 using System.Data;
 using System.Collections;
@@ -617,18 +618,18 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
 							nMinQty = 0;
 
 							drM = dtMain.NewRow();
-							drM["qty_central"] = Convert.ToDouble(tr.Value);
+							drM["qty_central"] = Convert.ToDouble(tr.Value, CultureInfo.InvariantCulture);
 							drM["qty_total_with_alts"] = 0;
 							drM["qty_closest"] = 0;
 							drM["qty_min"] = 0;
 							drM["line_code"] = "";
 						}
 						else if(czTagName.IndexOf("QtyOnHandAtAllLocations") != -1 && nTagDepth == 4)
-							drM["qty_total"] = Convert.ToDouble(tr.Value);
+							drM["qty_total"] = Convert.ToDouble(tr.Value, CultureInfo.InvariantCulture);
 						else if(czTagName.IndexOf("StandardPackageQuantity") != -1 && nTagDepth == 4)
 						{
-							drM["qty_min"] = Convert.ToDouble(tr.Value);
-							nMinQty = Convert.ToDouble(tr.Value);
+							drM["qty_min"] = Convert.ToDouble(tr.Value, CultureInfo.InvariantCulture);
+							nMinQty = Convert.ToDouble(tr.Value, CultureInfo.InvariantCulture);
 						}
 						else if(czTagName.IndexOf("ID") != -1 && nTagDepth == 5 && drM["part_number"].ToString() == "")
 						{
@@ -688,16 +689,16 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
 							nMinQty = 0;
 
 							drM = dtMain.NewRow();
-							drM["qty_central"] = Convert.ToDouble(tr.Value);
+							drM["qty_central"] = Convert.ToDouble(tr.Value, CultureInfo.InvariantCulture);
 							drM["qty_closest"] = 0;
 							drM["line_code"] = "";
 						}
 						else if(czTagName.IndexOf("QtyOnHandAtAllLocations") != -1 && nTagDepth == 4)
-							drM["qty_total"] = Convert.ToDouble(tr.Value);
+							drM["qty_total"] = Convert.ToDouble(tr.Value, CultureInfo.InvariantCulture);
 						else if(czTagName.IndexOf("StandardPackageQuantity") != -1 && nTagDepth == 4)
 						{
-							drM["qty_min"] = Convert.ToDouble(tr.Value);
-							nMinQty = Convert.ToDouble(tr.Value);
+							drM["qty_min"] = Convert.ToDouble(tr.Value, CultureInfo.InvariantCulture);
+							nMinQty = Convert.ToDouble(tr.Value, CultureInfo.InvariantCulture);
 						}
 						else if(czTagName.IndexOf("ID") != -1 && nTagDepth == 5 && drM["part_number"].ToString() == "")
 						{

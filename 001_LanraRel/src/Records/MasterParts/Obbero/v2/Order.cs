@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 using System.Xml;
+using System.Globalization;
 using System.Xml.Schema;
 using System.IO;
 
@@ -841,10 +842,10 @@ namespace LanraRel.Records.MasterParts.Obbero.v2 {
 						}
 					}
 					else if (strCurr.IndexOf("Quantity")!=-1 && numDepth==3 && Convert.ToDouble(drLineItems["qty"])==-1) {
-						drLineItems["qty"] = Convert.ToDouble(xmlReader.Value);
+						drLineItems["qty"] = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 					}
 					else if (strCurr.IndexOf("MaximumBackorderQuantity")!=-1 && numDepth==3) {
-						drLineItems["qty_max_backorder"] = Convert.ToDouble(xmlReader.Value);
+						drLineItems["qty_max_backorder"] = Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture);
 					}
 					else if (strCurr.IndexOf("Note")!=-1 && numDepth==2) {
 						drLineItems["notes"] = xmlReader.Value;
@@ -853,7 +854,7 @@ namespace LanraRel.Records.MasterParts.Obbero.v2 {
 						drLineItems["location_code"] = xmlReader.Value;
 					}
 					else if (strCurr.IndexOf("PriceAmount")!=-1 && numDepth==5 && drLineItems!=null && Convert.ToDouble(drLineItems["price_ea"])==0) {
-						drLineItems["price_ea"] = System.Math.Round(Convert.ToDouble(xmlReader.Value), RoundDigits);
+						drLineItems["price_ea"] = System.Math.Round(Convert.ToDouble(xmlReader.Value, CultureInfo.InvariantCulture), RoundDigits);
 						// A row is added as soon as it has a price and a seller part, and
 						// drLineItems is then cleared. That stops the flush at the next
 						// RespondedOrderLine or at the end from adding the same row twice.

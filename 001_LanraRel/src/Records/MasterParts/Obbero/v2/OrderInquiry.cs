@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Data;
 using System.Xml;
+using System.Globalization;
 
 using CalvaTia.FileIO;
 using CalvaTia.Records;
@@ -373,11 +374,11 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                     }
                     else if (nodeName.IndexOf("Quantity") != -1 && depth == 3 && Convert.ToDouble(dr["qty"]) == -1)
                     {
-                        dr["qty"] = Convert.ToDouble(reader.Value);
+                        dr["qty"] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture);
                     }
                     else if (nodeName.IndexOf("MaximumBackorderQuantity") != -1 && depth == 3)
                     {
-                        dr["qty_max_backorder"] = Convert.ToDouble(reader.Value);
+                        dr["qty_max_backorder"] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture);
                     }
                     else if (nodeName.IndexOf("Note") != -1 && depth == 3)
                     {
@@ -385,9 +386,9 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                     }
                     else if (nodeName.IndexOf("PromisedDateTime") != -1 && depth == 4)
                     {
-                        // The value is parsed with the current culture. The column stays DBNull
+                        // The value is parsed in the invariant culture. The column stays DBNull
                         // when no promised date is given.
-                        dr["promised_date"] = Convert.ToDateTime(reader.Value);
+                        dr["promised_date"] = Convert.ToDateTime(reader.Value, CultureInfo.InvariantCulture);
                     }
                     else if (nodeName.IndexOf("CoordinateSystemCode") != -1 && depth == 6)
                     {
@@ -395,7 +396,7 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                     }
                     else if (nodeName.IndexOf("PriceAmount") != -1 && depth == 5 && dr != null && Convert.ToDouble(dr["price_ea"]) == 0)
                     {
-                        dr["price_ea"] = Convert.ToDouble(reader.Value);
+                        dr["price_ea"] = Convert.ToDouble(reader.Value, CultureInfo.InvariantCulture);
                         if (dr["part_number_seller"].ToString() != "")
                         {
                             lineItems.Rows.Add(dr);

@@ -527,7 +527,7 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                                 if (strVar.IndexOf("DeliveredQuantity") != -1 && nLevel == 2)
                                 {
                                     drLineItem["asn_guid"] = asn_guid;
-                                    drLineItem["qty_ship"] = Convert.ToDouble(txtReader.Value);
+                                    drLineItem["qty_ship"] = Convert.ToDouble(txtReader.Value, CultureInfo.InvariantCulture);
                                     drLineItem["freight_party"] = strFreight_Party;
                                     drLineItem["tracking_number"] = strTracking_Number;
                                     drLineItem["delivery_date"] = strDelivery_Date;
@@ -550,7 +550,7 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                                 else if (strVar.IndexOf("PriceAmount") != -1 && nLevel == 4
                                     && Convert.ToDouble(drLineItem["price_ea"]) == 0)
                                 {
-                                    drLineItem["price_ea"] = Convert.ToDouble(txtReader.Value);
+                                    drLineItem["price_ea"] = Convert.ToDouble(txtReader.Value, CultureInfo.InvariantCulture);
                                 }
                                 else if (strLookFor == "serial" && strVar.IndexOf("ID") != -1 && nLevel == 4
                                     && drLineItem["serials"].ToString() == "")
@@ -791,7 +791,7 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                                 if (strVar.IndexOf("DeliveredQuantity") != -1 && nLevel == 2)
                                 {
                                     drLineItem["asn_guid"] = asn_guid;
-                                    drLineItem["qty_ship"] = Convert.ToDouble(txtReader.Value);
+                                    drLineItem["qty_ship"] = Convert.ToDouble(txtReader.Value, CultureInfo.InvariantCulture);
                                     drLineItem["freight_party"] = strFreight_Party;
                                     drLineItem["tracking_number"] = strTracking_Number;
                                     drLineItem["delivery_date"] = strDelivery_Date;
@@ -812,7 +812,7 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                                 else if (strVar.IndexOf("PriceAmount") != -1 && nLevel == 4
                                     && Convert.ToDouble(drLineItem["price_ea"]) == 0)
                                 {
-                                    drLineItem["price_ea"] = Convert.ToDouble(txtReader.Value);
+                                    drLineItem["price_ea"] = Convert.ToDouble(txtReader.Value, CultureInfo.InvariantCulture);
                                 }
                                 else if (strLookFor == "serial" && strVar.IndexOf("ID") != -1 && nLevel == 4
                                     && drLineItem["serials"].ToString() == "")
