@@ -126,5 +126,16 @@ namespace Tests.LanraRelRecords
 				Thread.CurrentThread.CurrentCulture = culture;
 			}
 		}
+
+		// The order carries its notes, and a ship-to street holding the word STATE is sent as entered.
+		[Fact]
+		public void OrderMessage_CarriesNotesAndShipToAsEntered()
+		{
+			string xml = (string)typeof(Order).GetMethod("Order_Create_MainXML", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(new Order(), new object[] { "A1", "Shop", "C1", "PO1", "CALL & CONFIRM", "UP", "Shop", "1 STATE ST", "Town", "tx", "75001" });
+			Assert.Contains("<cbc:Note>CALL &amp; CONFIRM</cbc:Note>", xml);
+			Assert.Contains("<cbc:StreetName>1 STATE ST</cbc:StreetName>", xml);
+			Assert.Contains("<cac:CountrySubentityCode>TX</cac:CountrySubentityCode>", xml);
+		}
 	}
 }

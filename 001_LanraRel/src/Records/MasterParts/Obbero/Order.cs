@@ -237,6 +237,7 @@ namespace LanraRel.Records.MasterParts.Obbero
             // reply's GUID element.
             s += "<GUID>NEWGUID</GUID>";
             s += "<cbc:IssueDate>ISSUE_DATE</cbc:IssueDate>";
+            s += "<cbc:Note>[NOTE]</cbc:Note>";
             s += "<cac:BuyerParty>";
             s += "<cac:SellerAssignedAccountID>ACCTID</cac:SellerAssignedAccountID>";
             s += "<cac:Party>";
@@ -269,9 +270,9 @@ namespace LanraRel.Records.MasterParts.Obbero
             s += "<cbc:StreetName>STREET_NAME</cbc:StreetName>";
             s += "<cbc:CityName>CITY_NAME</cbc:CityName>";
             s += "<cbc:PostalZone>ZIP_CODE</cbc:PostalZone>";
-            // "STATE" is replaced in every place it appears. If it appears in a value inserted
-            // earlier, that value is changed too. The other placeholders share this risk.
-            s += "<cac:CountrySubentityCode>STATE</cac:CountrySubentityCode>";
+            // Each placeholder is replaced in every place it appears, so its name must be one
+            // that no value inserted earlier holds (a plain STATE would change "1 STATE ST").
+            s += "<cac:CountrySubentityCode>STATE_CODE</cac:CountrySubentityCode>";
             s += "</cac:DeliveryAddress>";
             s += "</cac:Delivery>";
             s += "[INSERT_HERE]";
@@ -287,7 +288,7 @@ namespace LanraRel.Records.MasterParts.Obbero
             s = s.Replace("ISSUE_DATE", System.DateTime.Now.ToString(System.Globalization.DateTimeFormatInfo.CurrentInfo.SortableDateTimePattern));
 
             // Accont info
-            s = s.Replace("[NOTE]", Formatting.FixXMLDocument(Notes));
+            s = s.Replace("[NOTE]", Common.FixXML(Notes));
             s = s.Replace("ACCTID", AccountID);
             s = s.Replace("PARTIDENT", Formatting.FixXMLDocument(CompanyCode));
             s = s.Replace("PARTNAME", Formatting.FixXMLDocument(CompanyName));
@@ -300,7 +301,7 @@ namespace LanraRel.Records.MasterParts.Obbero
             s = s.Replace("DELIVERY_NAME", Formatting.FixXMLDocument(ShipTo_CompanyName));
             s = s.Replace("STREET_NAME", Formatting.FixXMLDocument(ShipTo_Street));
             s = s.Replace("CITY_NAME", Formatting.FixXMLDocument(ShipTo_City));
-            s = s.Replace("STATE", Formatting.FixXMLDocument(ShipTo_State.ToUpper()));
+            s = s.Replace("STATE_CODE", Formatting.FixXMLDocument(ShipTo_State.ToUpper()));
             s = s.Replace("ZIP_CODE", Formatting.FixXMLDocument(ShipTo_Zip));
 
             return s;
