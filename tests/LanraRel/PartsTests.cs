@@ -8,6 +8,7 @@ using LanraRel.Records.Import;
 using LanraRel.Records.MasterParts;
 using LanraRel.Records.MasterParts.Obbero;
 using Xunit;
+using ShippingNoticeV2 = LanraRel.Records.MasterParts.Obbero.v2.ShippingNotice;
 
 namespace Tests.LanraRelRecords
 {
@@ -136,6 +137,25 @@ namespace Tests.LanraRelRecords
 			Assert.Contains("<cbc:Note>CALL &amp; CONFIRM</cbc:Note>", xml);
 			Assert.Contains("<cbc:StreetName>1 STATE ST</cbc:StreetName>", xml);
 			Assert.Contains("<cac:CountrySubentityCode>TX</cac:CountrySubentityCode>", xml);
+		}
+
+		// A ship notice's order reference fills the Obbero order number as well as the invoice
+		// number, in both reply formats (one reply here that both parsers read).
+		[Theory]
+		[InlineData("ProcessResults_New")]
+		[InlineData("ProcessResults_Current")]
+		public void ShippingNoticeReply_FillsOrderNumber(string parser)
+		{
+			string xml = "<DespatchAdviceResponse><ns1:DespatchAdvice xmlns:ns1=\"urn:x\" xmlns:ns=\"urn:y\"><ns:ID>A1</ns:ID>"
+				+ "<ns:OrderReference><ns:BuyersID>PO1</ns:BuyersID><ns:SellersID>S99</ns:SellersID></ns:OrderReference>"
+				+ "<ns:DespatchLine><ns:DeliveredQuantity>1</ns:DeliveredQuantity></ns:DespatchLine></ns1:DespatchAdvice></DespatchAdviceResponse>";
+			Type t = typeof(ShippingNoticeV2);
+			DataSet ds = (DataSet)t.GetMethod(parser, BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(Activator.CreateInstance(t), new object[] { xml });
+
+			DataRow row = ds.Tables["Overview"].Rows[0];
+			Assert.Equal("S99", row["invoice_number"]);
+			Assert.Equal("S99", row["obbero_order_num"]);
 		}
 	}
 }

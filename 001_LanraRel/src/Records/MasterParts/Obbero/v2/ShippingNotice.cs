@@ -480,7 +480,9 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                             {
                                 drOverview["invoice_number"] = txtReader.Value;
                             }
-                            else if (strVar.IndexOf("SellersID") != -1 && nLevel == 2)
+                            // The same SellersID is the Obbero order number, so this test starts
+                            // a chain of its own.
+                            if (strVar.IndexOf("SellersID") != -1 && nLevel == 2)
                             {
                                 drOverview["obbero_order_num"] = txtReader.Value;
                             }
@@ -749,7 +751,9 @@ namespace LanraRel.Records.MasterParts.Obbero.v2
                             {
                                 drOverview["invoice_number"] = txtReader.Value;
                             }
-                            else if (strVar.IndexOf("SellersID") != -1 && nLevel == 2)
+                            // The same SellersID is the Obbero order number, so this test starts
+                            // a chain of its own.
+                            if (strVar.IndexOf("SellersID") != -1 && nLevel == 2)
                             {
                                 drOverview["obbero_order_num"] = txtReader.Value;
                             }
