@@ -1,11 +1,14 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using LanraRel.Records.Import;
 using LanraRel.Records.MasterParts;
 using LanraRel.Records.MasterParts.Obbero;
 using Xunit;
+using ShippingNoticeV2 = LanraRel.Records.MasterParts.Obbero.v2.ShippingNotice;
 
 namespace Tests.LanraRelRecords
 {
@@ -100,6 +103,59 @@ namespace Tests.LanraRelRecords
 			Assert.Equal("EAST", details.Rows[0]["location"]);
 			Assert.Equal("P2", details.Rows[1]["part_number"]);
 			Assert.Equal("WEST", details.Rows[1]["location"]);
+		}
+
+		// Order status numbers are read as the reply writes them, with a point, whatever the
+		// machine's culture.
+		[Fact]
+		public void OrderInquiryReply_NumbersReadWithPointUnderCommaCulture()
+		{
+			string xml = "<OrderResponse xmlns:cac=\"urn:cac\" xmlns:cbc=\"urn:cbc\"><Line><Item>"
+				+ "<cbc:Quantity>1.5</cbc:Quantity><Price><cbc:PriceAmount>12.25</cbc:PriceAmount>"
+				+ "<cac:SellersItemIdentification><cac:ID>P1</cac:ID></cac:SellersItemIdentification>"
+				+ "</Price></Item></Line></OrderResponse>";
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				DataTable lines = new OrderInquiry().ProcessResults(xml).Tables["LineItems"];
+				Assert.Equal(1.5, lines.Rows[0]["qty"]);
+				Assert.Equal(12.25, lines.Rows[0]["price_ea"]);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
+		// The order carries its notes, and a ship-to street holding the word STATE is sent as entered.
+		[Fact]
+		public void OrderMessage_CarriesNotesAndShipToAsEntered()
+		{
+			string xml = (string)typeof(Order).GetMethod("Order_Create_MainXML", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(new Order(), new object[] { "A1", "Shop", "C1", "PO1", "CALL & CONFIRM", "UP", "Shop", "1 STATE ST", "Town", "tx", "75001" });
+			Assert.Contains("<cbc:Note>CALL &amp; CONFIRM</cbc:Note>", xml);
+			Assert.Contains("<cbc:StreetName>1 STATE ST</cbc:StreetName>", xml);
+			Assert.Contains("<cac:CountrySubentityCode>TX</cac:CountrySubentityCode>", xml);
+		}
+
+		// A ship notice's order reference fills the Obbero order number as well as the invoice
+		// number, in both reply formats (one reply here that both parsers read).
+		[Theory]
+		[InlineData("ProcessResults_New")]
+		[InlineData("ProcessResults_Current")]
+		public void ShippingNoticeReply_FillsOrderNumber(string parser)
+		{
+			string xml = "<DespatchAdviceResponse><ns1:DespatchAdvice xmlns:ns1=\"urn:x\" xmlns:ns=\"urn:y\"><ns:ID>A1</ns:ID>"
+				+ "<ns:OrderReference><ns:BuyersID>PO1</ns:BuyersID><ns:SellersID>S99</ns:SellersID></ns:OrderReference>"
+				+ "<ns:DespatchLine><ns:DeliveredQuantity>1</ns:DeliveredQuantity></ns:DespatchLine></ns1:DespatchAdvice></DespatchAdviceResponse>";
+			Type t = typeof(ShippingNoticeV2);
+			DataSet ds = (DataSet)t.GetMethod(parser, BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(Activator.CreateInstance(t), new object[] { xml });
+
+			DataRow row = ds.Tables["Overview"].Rows[0];
+			Assert.Equal("S99", row["invoice_number"]);
+			Assert.Equal("S99", row["obbero_order_num"]);
 		}
 	}
 }
