@@ -129,18 +129,21 @@ namespace LanraRel.Records.MasterParts.Obbero
 
 						// Get our data
 						lastPartNumber = partNumbers[i];
-						// Columns 2 and 3 hold cost and retail. A value that fails to convert is
-						// written as 0, not skipped.
+						// Columns 2 and 3 hold cost and retail. A part whose cost or retail is
+						// missing is skipped, not written as 0, and is named in Get_Errors.
+						bool hasPrices = true;
 						try {cost = Convert.ToDouble(dt.Rows[i][2]);}
 						catch(Exception) 
 						{
 							cost = 0.00;
+							hasPrices = false;
 						}
 
 						try {retail = Convert.ToDouble(dt.Rows[i][3]);}
 						catch(Exception) 
 						{
 							retail = 0.00;
+							hasPrices = false;
 						}
 
 						// Raise our event
@@ -150,7 +153,14 @@ namespace LanraRel.Records.MasterParts.Obbero
 						}
 
 						// Finally update our records
-						UpdatePart(lastPartNumber, cost, retail);
+						if(hasPrices)
+						{
+							UpdatePart(lastPartNumber, cost, retail);
+						}
+						else
+						{
+							this.errors += "Part Number: " + lastPartNumber + " had no price and was not updated.\r\n\r\n";
+						}
 					}
 				}
 				catch(Exception e) 
