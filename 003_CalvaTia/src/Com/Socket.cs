@@ -63,11 +63,14 @@ namespace CalvaTia.Com
 					if(thr1.IsAlive)
 					{
 						// This will cause the socket to release from the AcceptTcpClient
-						// method. Thus, a SocketException will be thrown.
+						// method. Thus, a SocketException will be thrown, or an InvalidOperationException
+						// when the thread was between two calls, and the thread ends. Only a thread
+						// still held after a second, reading a client, is aborted.
 						try
 						{
 							server.Stop();
-							thr1.Abort();
+							if(!thr1.Join(1000))
+								thr1.Abort();
 						}
 						catch(SocketException)
 						{
@@ -131,6 +134,10 @@ namespace CalvaTia.Com
 					// again in the meantime runs on a new thread and stays marked as started.
 					if(thr1 == System.Threading.Thread.CurrentThread)
 						isStarted = false;
+				}
+				catch(InvalidOperationException)
+				{
+					// StopListen closed the listener between two AcceptTcpClient calls.
 				}
 
 			}
